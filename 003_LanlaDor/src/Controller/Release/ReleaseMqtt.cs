@@ -1,0 +1,53 @@
+using DmCommonClassLibrary.Client;
+using DmCommonClassLibrary.Service;
+using LanlaDor.Configuration;
+using LanlaDor.Error;
+using LanlaDor.Model.Parameters.ModeOptions.Bluetooth;
+using System;
+
+namespace LanlaDor.Controller.Release
+{
+    /// <summary>
+    /// Release check for the MQTT forwarding service. It passes only when the service answers and
+    /// the send-to-MQTT option is not running.
+    /// </summary>
+    public class ReleaseMqtt : LanlaDor.Controller.Release.IReleaseProcess
+    {
+        public string getTranslatedComment()
+        {
+            return LanlaDor.Properties.Resources.ReleaseMqttService_TranslatedComment;
+        }
+
+        public bool process(object o)
+        {
+            DmClientRequest request = new DmClientRequest();
+            request.EServiceFunction = EnuServiceFunction.GetActiveAction;
+            request.EServiceApplication = EnuServiceApplications.DmService2Mqtt;
+            object response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
+
+            if (response is BaseError)
+            {
+                return false;
+            }
+
+            if (response is DmServiceResponse && (response as DmServiceResponse).ServiceInformation != null)
+            {
+                ServiceInformation info = (response as DmServiceResponse).ServiceInformation;
+                if (info.LRunningOptions.Count > 0)
+                {
+                    foreach (ServiceTaskInformation taskInfo in info.LRunningOptions)
+                    {
+                        // The send-to-MQTT option still running blocks the release.
+                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.DmSend2Mqtt))
+                        {
+                            return false;
+                        }
+                    }
+                }
+                return true;
+            }
+
+            return false;
+        }
+    }
+}

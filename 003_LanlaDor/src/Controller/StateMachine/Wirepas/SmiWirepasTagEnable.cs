@@ -1,0 +1,44 @@
+namespace LanlaDor.Controller.StateMachine.Wirepas
+{
+    using LanlaDor.Controller.Mapping;
+    using LanlaDor.Controller.StateMachine;
+    using LanlaDor.Controller.StateMachineUpdate;
+    using LanlaDor.Views.Production.StatesConfiguration;
+    using System;
+
+    /// <summary>
+    /// Step that writes the tag configuration with the enable flag set, so the tag is switched on.
+    /// </summary>
+    [Serializable]
+    public class SmiWirepasTagEnable : SmiWirepasTagWriteConfiguration
+    {
+        public SmiWirepasTagEnable()
+        {
+            this.initializeComponents();
+            this.m_bStateTagToWrite = true;
+        }
+
+        /// <summary>
+        /// Copy constructor: the flag is forced to true rather than copied, and the quick-config
+        /// choice is carried over from the source step.
+        /// </summary>
+        public SmiWirepasTagEnable(SmiWirepasTagEnable smi)
+        {
+            this.initializeComponents();
+            this.m_oMapItem = ToolsMapping.clone(smi.OMapItem);
+            if (smi.TransitionConfiguration != null)
+            {
+                this.m_transitionConfig = new TransitionConfiguration(smi.TransitionConfiguration);
+            }
+            this.m_strGuiAdapterFile = smi.StrGuiAdapterFile;
+
+            this.m_bStateTagToWrite = true;
+            this.m_bQuickConfig = smi.BQuickConfig;
+        }
+
+        private void initializeComponents()
+        {
+            updateType(EnuStateMachineStepsAvailable.WirepasTagEnable);
+        }
+    }
+}

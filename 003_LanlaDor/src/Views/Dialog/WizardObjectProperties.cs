@@ -1,0 +1,10 @@
+using LanlaDor.Model.GenericController;
+using LanlaDor.Model.Theme;
+
+namespace LanlaDor.Views.Dialog
+{
+    /// <summary>
+    /// The item is untyped; handlers must cast it.
+    /// </summary>
+    public delegate void NotifyNewCoreMapItemEventHandler(object item);
+}

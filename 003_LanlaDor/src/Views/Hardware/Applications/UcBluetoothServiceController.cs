@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+using BraviRen.Components.Basics;
+using LanlaDor.Configuration;
+using LanlaDor.Controller;
+using LanlaDor.Controller.Communication;
+using LanlaDor.Controller.Communication.Bluetooth;
+using LanlaDor.Error;
+using LanlaDor.Views.Hardware.Applications;
+using SyvoMex.Icons;
+using SyvoMex.Log;
+using SyvoMex.Model.Themes;
+using SyvoMex.Model.Users;
+using XmlConfiguration.Configuration;
+
+namespace LanlaDor.Views.Hardware.Applications
+{
+    /// <summary>
+    /// Service panel bound to the Bluetooth technology; all behaviour comes from
+    /// UcApplicationServiceController.
+    /// </summary>
+    public class UcBluetoothServiceController : UcApplicationServiceController
+    {
+        public UcBluetoothServiceController() : 
+            base(DmCommonClassLibrary.Service.EnuServiceOptions.Bluetooth)
+        {
+        }
+    }
+}
