@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace LanlaTor.ProductionFile
 {
-    using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
+    using JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model;
 
     public class EnuCustomerFields : EnuInteroperableTagFields
     {

@@ -8,6 +8,7 @@ namespace IxsaZa.Model.Wirepas
     {
         public WirepasJsonObject() { }
 
+        [JsonPropertyName("flowData")]
         public FlowDataReceived FlowData { get; set; }
 
         /// <summary>
@@ -55,6 +56,7 @@ namespace IxsaZa.Model.Wirepas
             public UInt32 sourceEndpoint { get; set; }
             public UInt32 destinationEndpoint { get; set; }
             public UInt32 travelTimeMs { get; set; }
+            [JsonNumberHandling(JsonNumberHandling.AllowReadingFromString)]
             public UInt64 rxTimeMsEpoch { get; set; }
             public UInt32 qos { get; set; }
             public String payload { get; set; }
@@ -62,6 +64,7 @@ namespace IxsaZa.Model.Wirepas
 
         public class FlowDataReceived
         {
+            [JsonPropertyName("dataPacket")]
             public DataPacketReceived DataPacket { get; set; }
         }
     }

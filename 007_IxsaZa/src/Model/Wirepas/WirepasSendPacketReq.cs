@@ -101,7 +101,7 @@ namespace IxsaZa.Model.Wirepas
             try
             {
                 // Serialize our SendPacketReq object 
-                return JsonSerializer.Serialize(genericMessage.Wirepas.SendPacketReq);
+                return JsonFormatter.Default.Format(genericMessage.Wirepas.SendPacketReq);
             }
             catch
             {

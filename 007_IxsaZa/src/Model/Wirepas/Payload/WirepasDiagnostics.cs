@@ -231,6 +231,10 @@ namespace IxsaZa.Model.Wirepas.Payload
 					{
 						voltage = (UInt16)NumberConversion.toInt(item.result);
 					}
+					if ((item.result != null) && (item.blockName.Equals(ParserFactory.KEY_NODE_MAX_BUFFER_USAGE)) && (NumberConversion.IsNumber(item.result)))
+					{
+						max_buffer_usage = (UInt16)NumberConversion.toInt(item.result);
+					}
 					if ((item.result != null) && (item.blockName.Equals(ParserFactory.KEY_NODE_AVERAGE_BUFFER_USAGE)) && (NumberConversion.IsNumber(item.result)))
 					{
 						average_buffer_usage = (UInt16)NumberConversion.toInt(item.result);
@@ -348,8 +352,8 @@ namespace IxsaZa.Model.Wirepas.Payload
 				NodeDiagResults.Minimum_Delay_from_sink_2 = minimum_delay_from_sink_2;
 				NodeDiagResults.Samples_received_2 = samples_received_2;
 				NodeDiagResults.Dropped_packets = dropped_packets;
-				NodeDiagResults.Sink_Address = next_hop_address_1;
-				NodeDiagResults.Next_hop_address_1= sink_address;
+				NodeDiagResults.Sink_Address = sink_address;
+				NodeDiagResults.Next_hop_address_1= next_hop_address_1;
 				NodeDiagResults.Cost_1 = cost_1;
 				NodeDiagResults.Link_quality_1 = link_quality_1;
 				NodeDiagResults.Next_hop_address_2 = next_hop_address_2;

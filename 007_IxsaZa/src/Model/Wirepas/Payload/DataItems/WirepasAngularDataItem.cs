@@ -1,4 +1,5 @@
 using System;
+using IxsaZa.Model.Synovio.Payload.DataItems;
 
 namespace IxsaZa.Model.Wirepas.Payload.DataItems
 {
@@ -6,7 +7,7 @@ namespace IxsaZa.Model.Wirepas.Payload.DataItems
     /// Carries the battery fields from the base class; unlike the other sensors it keeps no prefix,
     /// so setPrefix has no effect on the text.
     /// </summary>
-    public class WirepasAngularDataItem : WirepasSensorBatteryDataItem, IWirepasSensor
+    public class WirepasAngularDataItem : WirepasSensorBatteryDataItem, ISynovioSensor
     {
         /**-------- ANGULAR DATA ----------------------*/
         private int m_x;

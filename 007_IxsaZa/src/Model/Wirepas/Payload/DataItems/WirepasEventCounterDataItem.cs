@@ -1,11 +1,12 @@
 using System;
+using IxsaZa.Model.Synovio.Payload.DataItems;
 
 namespace IxsaZa.Model.Wirepas.Payload.DataItems
 {
     /// <summary>
     /// Reports the magnetic state and counter as raw numbers with no unit.
     /// </summary>
-    public class WirepasEventCounterDataItem : WirepasSensorBatteryDataItem, IWirepasSensor
+    public class WirepasEventCounterDataItem : WirepasSensorBatteryDataItem, ISynovioSensor
     {
         private string m_strPrefix = String.Empty;
 

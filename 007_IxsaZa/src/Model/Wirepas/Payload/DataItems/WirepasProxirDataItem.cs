@@ -1,11 +1,12 @@
 using System;
+using IxsaZa.Model.Synovio.Payload.DataItems;
 
 namespace IxsaZa.Model.Wirepas.Payload.DataItems
 {
     /// <summary>
     /// Distance is read in millimetres; integrity is passed through as a raw number.
     /// </summary>
-    public class WirepasProxirDataItem : WirepasSensorBatteryDataItem, IWirepasSensor
+    public class WirepasProxirDataItem : WirepasSensorBatteryDataItem, ISynovioSensor
     {
         private string m_strPrefix = String.Empty;
         private const string DISTANCE_UNIT = "mm";

@@ -1,11 +1,12 @@
 using System;
+using IxsaZa.Model.Synovio.Payload.DataItems;
 
 namespace IxsaZa.Model.Wirepas.Payload.DataItems
 {
     /// <summary>
     /// Keeps the raw reading and its decoded value in step through the temperature_raw setter.
     /// </summary>
-    public class WirepasTemperatureDataItem : WirepasSensorBatteryDataItem, IWirepasSensor
+    public class WirepasTemperatureDataItem : WirepasSensorBatteryDataItem, ISynovioSensor
     {
         private string m_strPrefix = String.Empty;
         private const double D_TEMP_SHIFT = 100;

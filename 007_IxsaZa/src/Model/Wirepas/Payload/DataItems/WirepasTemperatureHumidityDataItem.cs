@@ -1,10 +1,12 @@
+using IxsaZa.Model.Synovio.Payload.DataItems;
+
 namespace IxsaZa.Model.Wirepas.Payload.DataItems
 {
     /// <summary>
     /// Temperature is decoded from hundredths of a degree, while humidity is taken as a whole
     /// percent with no scaling.
     /// </summary>
-    public class WirepasTemperatureHumidityDataItem : WirepasSensorBatteryDataItem, IWirepasSensor
+    public class WirepasTemperatureHumidityDataItem : WirepasSensorBatteryDataItem, ISynovioSensor
     {
         private const double D_TEMP_SHIFT = 100;
         private const string TEMPERATURE_UNIT = "°C";

@@ -1,0 +1,6 @@
+namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model
+{
+    public class MicroserviceInfos
+    {
+    }
+}
