@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace SyvoMex.Model.Users
+{
+    /// <summary>
+    /// User of the applications: login, name and role. The password is held in memory only, the
+    /// keystore keeps it.
+    /// </summary>
+    public class UserBase
+    {
+        /// <summary>
+        /// Login
+        /// </summary>
+        public string StrLogin { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Password, never written to the profile file
+        /// </summary>
+        [XmlIgnore]
+        public string StrUserPassword { get; set; } = string.Empty;
+
+        /// <summary>
+        /// First name
+        /// </summary>
+        public string StrFirstName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Last name
+        /// </summary>
+        public string StrLastName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Role
+        /// </summary>
+        public EnuUserType ERole { get; set; } = EnuUserType.None;
+
+        public UserBase()
+        {
+        }
+
+        /// <summary>
+        /// Copy constructor
+        /// </summary>
+        public UserBase(UserBase user)
+        {
+            StrLogin = user.StrLogin;
+            StrUserPassword = user.StrUserPassword;
+            StrFirstName = user.StrFirstName;
+            StrLastName = user.StrLastName;
+            ERole = user.ERole;
+        }
+
+        /// <summary>
+        /// Writes the user to the given XML file
+        /// </summary>
+        /// <returns>true when written</returns>
+        public bool serialize(string strFilePath)
+        {
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(GetType());
+                using (StreamWriter writer = new StreamWriter(strFilePath))
+                {
+                    serializer.Serialize(writer, this);
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Fills the user from the given XML file; the password is left as it is
+        /// </summary>
+        /// <returns>true when read</returns>
+        public bool deserialize(string strFilePath)
+        {
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(GetType());
+                UserBase read;
+                using (StreamReader reader = new StreamReader(strFilePath))
+                {
+                    read = serializer.Deserialize(reader) as UserBase;
+                }
+                if (read == null)
+                    return false;
+                copyFrom(read);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Takes the stored values of the given user (all but the password)
+        /// </summary>
+        protected virtual void copyFrom(UserBase user)
+        {
+            StrLogin = user.StrLogin;
+            StrFirstName = user.StrFirstName;
+            StrLastName = user.StrLastName;
+            ERole = user.ERole;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Net.Sockets;
+using System.Text;
+using SyvoMex.Error;
+
+namespace SyvoMex.Network
+{
+    /// <summary>
+    /// Connection to a TCP server, used to send messages to it
+    /// </summary>
+    public class TcpClientObject
+    {
+        private readonly TcpClient m_oClient;
+        private int m_iCounterClientSendExceptionOccurs = 0;
+
+        /// <summary>
+        /// Connect to the server
+        /// </summary>
+        /// <param name="strHost">host name or address of the server</param>
+        /// <param name="iPort">port of the server</param>
+        public TcpClientObject(string strHost, int iPort)
+        {
+            m_oClient = new TcpClient(strHost, iPort);
+        }
+
+        /// <summary>
+        /// Free object the owner attaches to the connection
+        /// </summary>
+        public object Tag { get; set; }
+
+        /// <summary>
+        /// Identifier of the connection
+        /// </summary>
+        public string ClientId { get; set; }
+
+        /// <summary>
+        /// Key of the client the connection belongs to
+        /// </summary>
+        public string StrClientKey { get; set; }
+
+        /// <summary>
+        /// Number of exceptions counted while sending to the server
+        /// </summary>
+        public int CounterClientSendExceptionOccurs => m_iCounterClientSendExceptionOccurs;
+
+        /// <summary>
+        /// Send a message to the server
+        /// </summary>
+        /// <returns>ERR_OK when sent, ERR_CLIENT_NOT_CONNECTED when the connection is closed</returns>
+        public int Send(string strMessage)
+        {
+            Socket socket = m_oClient.Client;
+            if (socket == null || !socket.Connected)
+            {
+                return (int)ErrorServiceHandlerBase.ERR_CLIENT_NOT_CONNECTED;
+            }
+            byte[] buffer = Encoding.ASCII.GetBytes(strMessage);
+            m_oClient.GetStream().Write(buffer, 0, buffer.Length);
+            return (int)ErrorServiceHandlerBase.ERR_OK;
+        }
+
+        /// <summary>
+        /// Count one more send exception
+        /// </summary>
+        public void incrementExceptionCounter()
+        {
+            m_iCounterClientSendExceptionOccurs++;
+        }
+
+        /// <summary>
+        /// Reset the send exception counter
+        /// </summary>
+        public void resetExceptionCounter()
+        {
+            m_iCounterClientSendExceptionOccurs = 0;
+        }
+
+        /// <summary>
+        /// Close the connection
+        /// </summary>
+        public void Close()
+        {
+            m_oClient.Close();
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using SyvoMex.Model.Versionning;
+using SyvoMex.Tools;
+using SyvoMex.Tools.Windows.Services;
+using Xunit;
+
+namespace DeviceManager.Tests.SyvoMexTests
+{
+    public class ToolsTests
+    {
+        [Fact]
+        public void HexStringsAndByteArraysConvertBothWays()
+        {
+            Assert.Equal("0011FE", ConversionTools.ByteArrayToString(new byte[] { 0x00, 0x11, 0xFE }));
+            Assert.Equal(new byte[] { 0x00, 0x11, 0xFE }, ConversionTools.ToByteArray("0011fe"));
+        }
+
+        [Fact]
+        public void DecimalsAreReadWithEitherSeparator()
+        {
+            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                foreach (string strCulture in new[] { "fr-FR", "en-US" })
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(strCulture);
+                    Assert.Equal(1.5, CultureToolbox.getDouble("1,5"));
+                    Assert.Equal(1.5, CultureToolbox.getDouble("1.5"));
+                    Assert.Equal(0, CultureToolbox.getDouble("abc"));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+        }
+
+        [Fact]
+        public void VersionsCompareFromMajorToRevision()
+        {
+            JALNOTORVersion local = new JALNOTORVersion() { major = 2, minor = 4, release = 1 };
+            Assert.Equal(-1, local.compare(new JALNOTORVersion() { major = 2, minor = 10, release = 0 }));
+            Assert.Equal(1, local.compare(new JALNOTORVersion() { major = 2, minor = 4, release = 0, revision = 9 }));
+            Assert.Equal(0, local.compare(new JALNOTORVersion() { major = 2, minor = 4, release = 1 }));
+        }
+
+        [Fact]
+        public void ServiceStateWithoutServiceHandleReportsNothingAndDoesNotThrow()
+        {
+            ServiceState state = new ServiceState();
+            state.setServicePending(IntPtr.Zero);
+            state.setServiceRunning(IntPtr.Zero);
+            state.setServiceStopPending(IntPtr.Zero);
+            state.setServiceStopped(IntPtr.Zero);
+        }
+    }
+}
