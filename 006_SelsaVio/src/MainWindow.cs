@@ -50,7 +50,7 @@ namespace SelsaVio
         NfcLocker m_nfc_locker = new NfcLocker(null);
         NfcTagProductionEnable m_nfc_production_enable = new NfcTagProductionEnable();
         ApplicationSettings m_settings = new ApplicationSettings();
-        About m_about = new About();
+        Views.About m_about = new Views.About();
         UserLogin login = new UserLogin();
         LeftMenuItem uiDesigner = new LeftMenuItem();
         LeftMenu menu = new LeftMenu();
@@ -141,9 +141,9 @@ namespace SelsaVio
                 }
                 else 
                 {
-                    // With no stored user, the menu falls back to the CLIENT role, which hides
+                    // With no stored user, the menu falls back to the None role, which hides
                     // every restricted page.
-                    updateUser(new UserBase() { ERole = EnuUserType.CLIENT });
+                    updateUser(new UserBase() { ERole = EnuUserType.None });
                 }
               
             }
@@ -254,7 +254,7 @@ namespace SelsaVio
         }
 
         /// <summary>
-        /// Sets menu visibility by role. ADMIN and SUPER_ADMIN see everything. COMPANY and
+        /// Sets menu visibility by role. Administrator and Superuser see everything. client and
         /// COMPANY_USER see configuration and stock activation only. Any other role sees none of
         /// the five items. Activation, settings and about are never hidden here.
         /// </summary>
@@ -262,7 +262,7 @@ namespace SelsaVio
         {
             menu.setUserName(user);
 
-            if(user.ERole.Equals(EnuUserType.SUPER_ADMIN) || user.ERole.Equals(EnuUserType.ADMIN))
+            if(user.ERole.Equals(EnuUserType.Superuser) || user.ERole.Equals(EnuUserType.Administrator))
             {
                 configuration.Visibility = Visibility.Visible;
                 nfcRaw.Visibility = Visibility.Visible;
@@ -270,7 +270,7 @@ namespace SelsaVio
                 uiDesigner.Visibility = Visibility.Visible;
                 production_enabling.Visibility = Visibility.Visible;
             }
-            else if (user.ERole.Equals(EnuUserType.COMPANY) || user.ERole.Equals(EnuUserType.COMPANY_USER))
+            else if (user.ERole.Equals(EnuUserType.client) || user.ERole.Equals(EnuUserType.COMPANY_USER))
             {
                 configuration.Visibility = Visibility.Visible;
                 nfcRaw.Visibility = Visibility.Collapsed;

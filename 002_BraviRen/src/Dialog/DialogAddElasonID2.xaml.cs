@@ -6,12 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 
-using SyvoMex.Console;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Tools;
 using JalnotorTagClassLibrary.JalnotorTags.Elason;
-using JalnotorTagClassLibrary.JalnotorTags.Elason.Factory;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants;
-using JalnotorTagClassLibrary.JalnotorTags.Elason.Modules;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Syntax;
 
 

@@ -6,10 +6,8 @@ namespace BraviRen.Dialog
 
     using BraviRen.Tools;
 
-    using SyvoMex.Controls.Attached;
     using SyvoMex.Icons;
     using SyvoMex.Interfaces;
-    using SyvoMex.Localization;
     using SyvoMex.Model.Themes;
 
     using BraviRen.Components.Basics;

@@ -10,7 +10,6 @@ namespace BraviRen.Dialog
     using BraviRen.Components.Hardware.Configuration.NfcDisplay;
     using BraviRen.Dialog.Controls;
 
-    using SyvoMex.Host.Impl;
     using SyvoMex.Icons;
     using SyvoMex.Interfaces;
     using SyvoMex.Model.Themes;
@@ -18,7 +17,7 @@ namespace BraviRen.Dialog
 
     using JalnotorTagClassLibrary.JalnotorTags;
     using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;
-    using JalnotorTagClassLibrary.JalnotorTags.Lora.Configuration.TagLora;
+    using static JalnotorTagClassLibrary.JalnotorTags.Lora.Configuration.TagLora;
 
     /// <summary>
     /// Dialog Factory
@@ -823,7 +822,7 @@ namespace BraviRen.Dialog
         public static DialogOkCancel getFrameCustomSelect(NotifyObjectUpdatedEventHandler evObjectUpdated,
                                                           UITheme                         theme = null,
                                                           Window                          parent = null,
-                                                          EnuUserType                     userType = EnuUserType.AdministratorExpert)
+                                                          EnuUserType                     userType = EnuUserType.Superuser)
         {
             // userType defaults to AdministratorExpert when the caller gives none.
             LibLocalization.getInstance().TranslationDictionnary.setCurrentLocale(System.Threading.Thread.CurrentThread.CurrentCulture.Name);

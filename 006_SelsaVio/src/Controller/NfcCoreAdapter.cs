@@ -1,16 +1,4 @@
-using JalnotorCommunicationLibrary.EventArgs;
-using BraviRen.INFC;
-using BraviRen.NFCCollection;
-using SyvoMex.Errors;
 using SyvoMex.Interfaces;
-using JalnotorTagClassLibrary.DataTag.NFCTag;
-using JalnotorTagClassLibrary.DataTag.NFCTag.DataPacket.NDEF.TLVBlock.MessageTLV;
-using JalnotorTagClassLibrary.DataTag.NFCTag.DataPacket.NDEF.TLVBlock.MessageTLV.RecordType.PrimitiveRecord;
-using JalnotorTagClassLibrary.DataTag.NFCTag.DataPacket.NDEF.TLVBlock.MessageTLV.RecordType.WellKnownRecord;
-using JalnotorTagClassLibrary.DataTag.NfcTagSystemFile;
-using JalnotorTagClassLibrary.General;
-using JalnotorTagClassLibrary.Packet;
-using JalnotorTagClassLibrary.Packet.TypeA4;
 
 namespace SelsaVio.Controller
 {

@@ -1,4 +1,3 @@
-using BraviRen.INFC;
 using SyvoMex.Interfaces;
 using System.Collections.Generic;
 

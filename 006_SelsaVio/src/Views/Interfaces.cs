@@ -1,6 +1,5 @@
 namespace SelsaVio.Views
 {
-    public delegate void FullConfigChange(object sender, bool bFull);  // generic event handler
     /// <summary>
     /// Implementers must be able to run update() again after release().
     /// </summary>

@@ -166,7 +166,7 @@ namespace SelsaVio.Views
         public void localizeComponents()
         {
             // Set localizations
-            JalnotorCommunicationLibrary.LibLocalization.getInstance().TranslationDictionnary.setCurrentLocale(System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+            LibLocalization.getInstance().TranslationDictionnary.setCurrentLocale(System.Threading.Thread.CurrentThread.CurrentCulture.Name);
 
             // Looked up after the locale is set just above, so the current thread culture applies.
             btnUnpin.setTooltipTitle(LibLocalization.getInstance().TranslationDictionnary.get("WidgetTitle_btnUnpin"));

@@ -165,7 +165,7 @@ namespace SelsaVio.Views
                 bool? locked = NFCReaderController.getInstance().isLocked();
                 if (locked == null)
                 {
-                    locker.setTagState(TagNfcLocker.eNfcLockedState.incompatible);
+                    locker.setTagState(TagNfcLocker.eNfcLockedState.error);
                     return;
                 }
                 if ((bool)locked)
@@ -174,7 +174,7 @@ namespace SelsaVio.Views
                 }
                 else
                 {
-                    locker.setTagState(TagNfcLocker.eNfcLockedState.notLocked);
+                    locker.setTagState(TagNfcLocker.eNfcLockedState.unlocked);
                 }
 
             }

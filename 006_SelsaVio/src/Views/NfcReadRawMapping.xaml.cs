@@ -4,26 +4,19 @@ using System.Windows.Controls;
 using System.Threading;
 
 using BraviRen;
-using BraviRen.DataGrids;
 using SyvoMex;
 using BraviRen.Components.Basics;
-using BraviRen.Components.Dropdown;
-using BraviRen.Components.Messages;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 
-using BraviRen.Components.Basics.Button;
 
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using BraviRen.Components.Hardware.Configuration;
 using SyvoMex.Log;
 using SyvoMex.Model.Themes;
-using SyvoMex.WpfHelper;
 using JalnotorTagClassLibrary.JalnotorTags;
 using SelsaVio.Controller;
-using SelsaVio.Helper;
 
-using BraviRen.Components.Basics.Layout;
 
 namespace SelsaVio.Views
 {

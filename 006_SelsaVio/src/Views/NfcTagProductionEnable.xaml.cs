@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
+using SelsaVio.Configuration;
 using SelsaVio.Controller;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
@@ -34,7 +35,6 @@ namespace SelsaVio.Views
     public partial class NfcTagProductionEnable : UserControl, IUserControlBase, IUserTheme, IUpdateComponent, IPinnableControl
     {
         #region Constant
-        private const string KEY_DATABASE_URL = "http://192.168.0.240:80/production/";
         private const string KEY_DEFAULT_FOLDER = "C:/jalnotor/devicemanager/production/StockUpdate/";
         /// <summary>
         /// Each match is one stock record in the server's JSON reply, with the tag id and customer
@@ -137,8 +137,8 @@ namespace SelsaVio.Views
             setUnpinButtonVisible(false);
 
             swRestock.evSwitchChanged += new CheckHandlerChanged(SwRestock_evSwitchChanged);
-            ltbOrdernum.evTextChanged += new TextChangedEventHandler(LtbOrdernum_evTextChange);
-            ltbCustomer.evTextChanged += new TextChangedEventHandler(LtbCustomer_evTextChange);
+            ltbOrdernum.evTextChanged += new System.Windows.Controls.TextChangedEventHandler(LtbOrdernum_evTextChange);
+            ltbCustomer.evTextChanged += new System.Windows.Controls.TextChangedEventHandler(LtbCustomer_evTextChange);
 
             //NFC
             nfc.evReadNfcRequest += new NfcReadRequestClickHandler(Nfc_evReadNfcRequest);
@@ -340,7 +340,7 @@ namespace SelsaVio.Views
             Dispatcher.BeginInvoke((Action)(() =>
             {
                 nfc.updateStateUnknown();
-                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.UFT_ACTIVE);
+                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.working);
             }));
 
             // Watching is paused so the write and read-back below are not broken by new detection
@@ -358,7 +358,7 @@ namespace SelsaVio.Views
             JalnotorTagTechno techno = TagFactory.getInstance().getTagTechno(out_read.Item1);
             // Wirepas tags are identified by their Wirepas id and carry network address and
             // channel to the database. They skip the duplicate check.
-            if (techno.Equals(JalnotorTagTechno.WIREPAS) && tag_base != null && tag_base.properties?.naming?.wirepasIdentifiant.value != null)
+            if (techno.Equals(JalnotorTagTechno.Wirepas) && tag_base != null && tag_base.properties?.naming?.wirepasIdentifiant.value != null)
             {
                 // special wirepas
                 m_strTagId = tag_base.properties.naming.wirepasIdentifiant.value.ToString();
@@ -433,7 +433,7 @@ namespace SelsaVio.Views
                             nfc.updateStateUnknown();
                         }
 
-                        nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.UFT_DONE_OK);
+                        nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
                     }));
                 }
             }
@@ -446,7 +446,7 @@ namespace SelsaVio.Views
                 Dispatcher.BeginInvoke((Action)(() =>
                 {
                     nfc.updateStateError();
-                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.UFT_DONE_OK);
+                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
                 }));
             }
             else
@@ -454,7 +454,7 @@ namespace SelsaVio.Views
                 Dispatcher.BeginInvoke((Action)(() =>
                 {
                     nfc.updateState(m_bTargetState);
-                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.UFT_DONE_OK);
+                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
 
                     // Only a success clears the previous error text.
                     tbOk.Content = m_iOk;
@@ -471,7 +471,7 @@ namespace SelsaVio.Views
         {
             Dispatcher.BeginInvoke((Action)(() =>
             {
-                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.UFT_INACTIVE);
+                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.approach);
             }));
         }
         #endregion
@@ -512,7 +512,7 @@ namespace SelsaVio.Views
                     }
                     else
                     {
-                        if (techno.Equals(JalnotorTagTechno.WIREPAS) && tag_base != null && tag_base.properties?.naming?.wirepasIdentifiant.value != null)
+                        if (techno.Equals(JalnotorTagTechno.Wirepas) && tag_base != null && tag_base.properties?.naming?.wirepasIdentifiant.value != null)
                         {
                             // special wirepas
                             m_strTagId = tag_base.properties.naming.wirepasIdentifiant.value.ToString();
@@ -616,7 +616,7 @@ namespace SelsaVio.Views
         /// </summary>
         public void updateUserTheme(UserTheme theme)
         {
-            this.updateUserTheme(theme);
+            this.updateUserTheme(theme.component);
         }
 
         /// <summary>
@@ -685,7 +685,7 @@ namespace SelsaVio.Views
             string strPage = "prodarch_ajax.php";
             // The name is escaped because it comes from the tag; the techno is sent in lower case.
             string strParams = "action=get-duplicates&name=" + Uri.EscapeDataString(strName) +"&techno=" + techno.ToString().ToLower();
-            string strUrl = KEY_DATABASE_URL + strPage + "?" + strParams;
+            string strUrl = AppConfiguration.getInstance().SStockServerUrl + strPage + "?" + strParams;
             string strResult = SendRequest(strUrl);
 
             Regex reg = new Regex(KEY_TAG_DOUBLON);
@@ -778,14 +778,14 @@ namespace SelsaVio.Views
             // The id and techno are not escaped, so they are sent as they stand; the order and
             // customer fields are escaped.
             string strParams = "action=stock-update&id=" + m_strTagId + "&techno=" + techno.ToString().ToLower() + "&ordernum=" + Uri.EscapeDataString(strOrdernum) + "&ofnum=" + Uri.EscapeDataString(strOfnum) + "&client=" + Uri.EscapeDataString(m_strCustomer ?? string.Empty);
-            if (techno.Equals(JalnotorTagTechno.WIREPAS))
+            if (techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 // Wirepas tags have no name, so their network address and channel are sent as
                 // well.
                 strParams += "&param1=" + m_strParam1 + "&param2=" + m_strParam2;
             }
 
-            string strUrl = KEY_DATABASE_URL + strPage + "?" + strParams;
+            string strUrl = AppConfiguration.getInstance().SStockServerUrl + strPage + "?" + strParams;
             bReturn = (SendRequest(strUrl).Equals("OK") ? true : false);
 
             if (bReturn == true)

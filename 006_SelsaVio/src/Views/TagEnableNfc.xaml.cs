@@ -5,7 +5,6 @@ using System.ComponentModel;
 
 using BraviRen.Components.Basics;
 using BraviRen.Components.Hardware.Configuration;
-using BraviRen.Face.Configuration;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
@@ -210,7 +209,7 @@ namespace SelsaVio.Views
             // initialize progress
             Dispatcher.BeginInvoke(new Action(() => {
                 nfc.updateStateUnknown();
-                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.readingEnd);
+                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.working);
             }));
 
             // Watching is paused during the read, write and readback and resumed on both branches
@@ -259,7 +258,7 @@ namespace SelsaVio.Views
                         nfc.updateStateUnknown();
                     }
 
-                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.writingEnd);
+                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
                 }));
             }
             else
@@ -268,7 +267,7 @@ namespace SelsaVio.Views
 
                 Dispatcher.BeginInvoke(new Action(() => {
                     nfc.updateStateError();
-                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.writingEnd);
+                    nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
                 }));
             }
 
@@ -278,7 +277,7 @@ namespace SelsaVio.Views
         private void NfcTagEnable_evTagRemoved(object sender)
         {
             Dispatcher.BeginInvoke(new Action(() => {
-                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.tagRemoved);
+                nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.approach);
             }));
         }
 

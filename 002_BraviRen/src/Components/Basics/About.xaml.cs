@@ -7,18 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using BraviRen.Tools;
-using SyvoMex.Books;
-using SyvoMex.Capabilities;
-using SyvoMex.DataHolder;
-using SyvoMex.EncodedText;
-using SyvoMex.Homes;
 using SyvoMex.Interfaces;
-using SyvoMex.Model.Icons;
 using SyvoMex.Model.Themes;
-using SyvoMex.Parameters;
-using SyvoMex.Plan;
-using SyvoMex.Rights;
-using SyvoMex.Users;
 
 namespace BraviRen.Components.Basics
 {

@@ -1,13 +1,6 @@
-using SyvoMex.Capabilities;
-using SyvoMex.Homes;
-using SyvoMex.Rights;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
-using SyvoMex.Model.Icons;
 using SyvoMex.Model.Themes;
-using SyvoMex.Parameters;
-using SyvoMex.Plan;
-using SyvoMex.Users;
 
 using System;
 using System.Linq;
@@ -20,14 +13,10 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Runtime.CompilerServices;
 using BraviRen.Tools;
-using SyvoMex.EncodedText;
 using SyvoMex.Log;
-using SyvoMex.Books;
-using SyvoMex.DataHolder;
 
 namespace BraviRen.Components.Basics
 {
-    public delegate void ClickHandler(CircleButton _circlebutton);
     /// <summary>
     /// Logique d'interaction pour CircleButton.xaml
     /// </summary>

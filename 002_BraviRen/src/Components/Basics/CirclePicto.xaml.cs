@@ -1,19 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using BraviRen.Tools;
-using SyvoMex.Books;
-using SyvoMex.Capabilities;
-using SyvoMex.DataHolder;
-using SyvoMex.EncodedText;
-using SyvoMex.Homes;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
-using SyvoMex.Model.Icons;
 using SyvoMex.Model.Themes;
-using SyvoMex.Parameters;
-using SyvoMex.Plan;
-using SyvoMex.Rights;
-using SyvoMex.Users;
 
 namespace BraviRen.Components.Basics
 {

@@ -162,16 +162,16 @@ namespace BraviRen.Components.Basics
         /// <param name="uitheme">User theme</param>
         public void updateUserTheme(UITheme uitheme)
         {
-            borderGrid.Background = Tools.ColorAdapter.getBrush(uitheme.background);
+            borderGrid.Background = BraviRen.Tools.ColorAdapter.getBrush(uitheme.background);
 
-            elInner.Fill = Tools.ColorAdapter.getBrush(uitheme.background);
+            elInner.Fill = BraviRen.Tools.ColorAdapter.getBrush(uitheme.background);
 
-            borderGrid.BorderBrush = Tools.ColorAdapter.getBrush(uitheme.text_main);
-            elOuter.Fill = Tools.ColorAdapter.getBrush(uitheme.text_main);
-            lblPicto.Foreground = Tools.ColorAdapter.getBrush(uitheme.text_main);
-            tbTitle.Foreground = Tools.ColorAdapter.getBrush(uitheme.text_main);
-            tbSubTitle.Foreground = Tools.ColorAdapter.getBrush(uitheme.text_main);
-            sepRect.Fill = Tools.ColorAdapter.getBrush(uitheme.text_main);
+            borderGrid.BorderBrush = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
+            elOuter.Fill = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
+            lblPicto.Foreground = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
+            tbTitle.Foreground = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
+            tbSubTitle.Foreground = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
+            sepRect.Fill = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
 
             this.btnDownState.updateUserTheme(uitheme);
             this.btnUpState.updateUserTheme(uitheme);

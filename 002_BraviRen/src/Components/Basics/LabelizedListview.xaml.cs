@@ -196,7 +196,7 @@ namespace BraviRen.Components.Basics
             btnClear.updateUserTheme(uitheme);
             // The list view itself is not re-coloured; only the buttons and the caption follow the
             // theme.
-            lblDisplaytext.Foreground = Tools.ColorAdapter.getBrush(uitheme.text_main);
+            lblDisplaytext.Foreground = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
         }
         #endregion
     }

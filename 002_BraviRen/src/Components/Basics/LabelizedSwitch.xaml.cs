@@ -92,7 +92,7 @@ namespace BraviRen.Components.Basics
 
         public void updateUserTheme(UITheme uitheme)
         {
-            lblDisplaytext.Foreground = Tools.ColorAdapter.getBrush(uitheme.text_main);
+            lblDisplaytext.Foreground = BraviRen.Tools.ColorAdapter.getBrush(uitheme.text_main);
         }
 
         public void setSwitchState(Boolean bEnableState)

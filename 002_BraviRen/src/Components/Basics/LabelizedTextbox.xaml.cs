@@ -18,7 +18,7 @@ namespace BraviRen.Components.Basics
         /// <summary>
         /// Handlers are attached to the inner TextBox, so the sender they receive is that box.
         /// </summary>
-        public event TextChangedEventHandler evTextChanged 
+        public event System.Windows.Controls.TextChangedEventHandler evTextChanged 
         {
             add { lock(lockThis) { tbValue.TextChanged += value; } }
             remove { lock (lockThis) { tbValue.TextChanged -= value; } }

@@ -1,5 +1,4 @@
 using BraviRen.Tools;
-using SyvoMex.Controller;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Resizing;
 using SyvoMex.Model.Themes;

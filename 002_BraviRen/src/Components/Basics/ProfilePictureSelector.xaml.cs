@@ -13,7 +13,6 @@ using SyvoMex.Interfaces;
 using SyvoMex.Log;
 using SyvoMex.Model.Themes;
 using SyvoMex.Tools;
-using SyvoMex.Users;
 
 namespace BraviRen.Components.Basics
 {
@@ -256,7 +255,7 @@ namespace BraviRen.Components.Basics
                 {
                     // A failed save is only logged; updatePicture still runs below and falls back
                     // to the placeholder if no avatar file is left.
-                    ECMCLogger.getInstance().Logger.add(new LogItem("User cannot save is own avatar : " + ex.Message, EnuLogLevel.ERROR,
+                    LoggerHandler.getInstance().Logger.add(new LogItem("User cannot save is own avatar : " + ex.Message, EnuLogLevel.Error,
     EnuLogOrigin.CORE_MANAGER));
                 }
 

@@ -54,10 +54,10 @@ namespace BraviRen.Dialog.Controls
             cbbTagVersion.setDisplayLabel(LibLocalization.getInstance().TranslationDictionnary.get("DefaultFactorySettings_Version"));
 
             List<string> technologies = new List<string>();
-            technologies.Add(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.BLE));
-            technologies.Add(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.WIREPAS));
+            technologies.Add(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.Ble));
+            technologies.Add(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.Wirepas));
             technologies.Add(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.LORA));
-            technologies.Add(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.QUUPPA));
+            technologies.Add(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.Quuppa));
 
             cbbTechno.addValues(technologies);
             // The first entry is selected before the handlers are attached, so the lists are
@@ -85,7 +85,7 @@ namespace BraviRen.Dialog.Controls
         /// </summary>
         public object getValues()
         {
-            if (m_techno.Equals(JalnotorTagTechno.BLE))
+            if (m_techno.Equals(JalnotorTagTechno.Ble))
             {
                 // Only the selected model name is passed to the factory; the selected version is
                 // not, so the model names must be enough to pick the defaults.
@@ -94,7 +94,7 @@ namespace BraviRen.Dialog.Controls
 
                 return new Tuple<string, string>(jsonString, jsonValues);
             }
-            else if (m_techno.Equals(JalnotorTagTechno.WIREPAS))
+            else if (m_techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 string jsonString = TagWleFactory.getInstance().getDefaultJsonConfig(this.cbbType.getSelectedValue());
                 string jsonValues = TagWleFactory.getInstance().getDefaultJsonValues(this.cbbType.getSelectedValue());
@@ -108,7 +108,7 @@ namespace BraviRen.Dialog.Controls
 
                 return new Tuple<string, string>(jsonString, jsonValues);
             }
-            else if (m_techno.Equals(JalnotorTagTechno.QUUPPA))
+            else if (m_techno.Equals(JalnotorTagTechno.Quuppa))
             {
                 string jsonString = TagQpFactory.getInstance().getDefaultJsonConfig(this.cbbType.getSelectedValue());
                 string jsonValues = TagQpFactory.getInstance().getDefaultJsonValues(this.cbbType.getSelectedValue());
@@ -143,12 +143,12 @@ namespace BraviRen.Dialog.Controls
             // AvailableTechnoTagsTranslator.
             JalnotorTagTechno techno = AvailableTechnoTagsTranslator.getEnumeration(cbbTechno.getSelectedValue());
 
-            if (techno.Equals(JalnotorTagTechno.BLE))
+            if (techno.Equals(JalnotorTagTechno.Ble))
             {
                 List<string> versions = TagBleFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
             }
-            else if (techno.Equals(JalnotorTagTechno.WIREPAS))
+            else if (techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 List<string> versions = TagWleFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
@@ -158,7 +158,7 @@ namespace BraviRen.Dialog.Controls
                 List<string> versions = TagLoraFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
             }
-            else if (techno.Equals(JalnotorTagTechno.QUUPPA))
+            else if (techno.Equals(JalnotorTagTechno.Quuppa))
             {
                 List<string> versions = TagQpFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
@@ -177,12 +177,12 @@ namespace BraviRen.Dialog.Controls
             // belongs to the current technology.
             string version = cbbTagVersion.getSelectedValue();
 
-            if (techno.Equals(JalnotorTagTechno.BLE))
+            if (techno.Equals(JalnotorTagTechno.Ble))
             {
                 List<string> versions = TagBleFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(versions);
             }
-            else if (techno.Equals(JalnotorTagTechno.WIREPAS))
+            else if (techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 List<string> versions = TagWleFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(versions);
@@ -192,7 +192,7 @@ namespace BraviRen.Dialog.Controls
                 List<string> versions = TagLoraFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(versions);
             }
-            else if (techno.Equals(JalnotorTagTechno.QUUPPA))
+            else if (techno.Equals(JalnotorTagTechno.Quuppa))
             {
                 List<string> versions = TagQpFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(versions);

@@ -6,19 +6,14 @@ using BraviRen.Configuration;
 using BraviRen.Components.Basics;
 using BraviRen.Model;
 
-using JalnotorLib;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using BraviRen.Tools;
-using BraviRen.API;
-using JalnotorCommunicationLibrary;
 using JalnotorTagClassLibrary.JalnotorTags.CustomFrames;
 
 
 using Microsoft.Win32;
 using System.Drawing.Imaging;
-using DmCommonClassLibrary;
-using SyvoMex.Model;
 using BraviRen.Dialog;
 
 namespace BraviRen.Dialog.Controls

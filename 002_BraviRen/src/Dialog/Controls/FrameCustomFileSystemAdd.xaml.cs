@@ -1,6 +1,5 @@
-using BraviRen.Model.CustomFrameFileSystem;
+using static BraviRen.Model.CustomFrameFileSystem;
 using SyvoMex.Interfaces;
-using SyvoMex.LibFilesCustom;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags.CustomFrames;
 using System.IO;

@@ -1,13 +1,10 @@
 using BraviRen.Components.Basics;
 using BraviRen.Configuration;
 using BraviRen.Model;
-using BraviRen.Network.Operation;
 using BraviRen.Tools;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
-using SyvoMex.Model;
 using SyvoMex.Model.Themes;
-using JalnotorTagClassLibrary.JalnotorTags.CustomFrames.CustomFields;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

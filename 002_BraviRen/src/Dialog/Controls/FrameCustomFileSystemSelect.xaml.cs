@@ -136,7 +136,7 @@ namespace BraviRen.Dialog.Controls
         {
             // Only these four user types are offered the built-in choice; every other type sees
             // registry entries only.
-            if (userType.Equals(EnuUserType.Analyst) || userType.Equals(EnuUserType.SuperAnalyst) || userType.Equals(EnuUserType.Maker) || userType.Equals(EnuUserType.Admin))
+            if (userType.Equals(EnuUserType.Analyst) || userType.Equals(EnuUserType.SuperAnalyst) || userType.Equals(EnuUserType.Manufacturer) || userType.Equals(EnuUserType.Administrator))
             {
                 this.cbbCustomFrame.addValues(new List<string>(this.m_dicFiles.Keys)
                 {

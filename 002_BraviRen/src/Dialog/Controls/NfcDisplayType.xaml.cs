@@ -1,5 +1,4 @@
 using BraviRen.Components.Hardware.Configuration.NfcDisplay;
-using BraviRen.Dialog.DataContainers;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using System;

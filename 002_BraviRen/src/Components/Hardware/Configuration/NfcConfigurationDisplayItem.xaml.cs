@@ -11,7 +11,7 @@ using SyvoMex.Tools;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
-using JalnotorTagClassLibrary.JalnotorTags.Lora.Configuration.TagLora;
+using static JalnotorTagClassLibrary.JalnotorTags.Lora.Configuration.TagLora;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -246,7 +246,7 @@ namespace BraviRen.Components.Hardware.Configuration
         /// </summary>
         public void updateUI(EnuUserType user, bool bFullConfig)
         {
-            if (user.Equals(EnuUserType.SUPERADMIN) || user.Equals(EnuUserType.ADMIN) || user.Equals(EnuUserType.SERVICE))
+            if (user.Equals(EnuUserType.Superuser) || user.Equals(EnuUserType.Administrator) || user.Equals(EnuUserType.Support))
             {
                 if (bFullConfig)
                 {

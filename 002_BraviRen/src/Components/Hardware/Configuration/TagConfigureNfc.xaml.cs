@@ -50,7 +50,7 @@ namespace BraviRen.Components.Hardware.Configuration
         private const int I_DIALOG_HEIGHT = 450;
         private const string FILTER_SAVE = "JSON Files | *.json";
 
-        EnuUserType m_currentUserType = EnuUserType.none;
+        EnuUserType m_currentUserType = EnuUserType.None;
         /// <summary>
         /// Key that picks the technology bucket in TagFactoryWrapperUserPreferences, used for
         /// collapsed states and per-entry display settings. It is set only by manageOptions, from
@@ -243,7 +243,7 @@ namespace BraviRen.Components.Hardware.Configuration
             updateUserTheme(new UserTheme().component);
             // With techno NONE none of the techno branches run. The user type is still none here,
             // so the factory, save and custom buttons are not added either.
-            manageOptions(string.Empty, JalnotorTagTechno.NONE, m_currentUserType);
+            manageOptions(string.Empty, JalnotorTagTechno.UNKNOW, m_currentUserType);
         }
 
         public void localizeComponents()
@@ -299,7 +299,7 @@ namespace BraviRen.Components.Hardware.Configuration
             if (version != null)
             {
                 // Manage bluetooth options
-                if (techno.Equals(JalnotorTagTechno.BLE))
+                if (techno.Equals(JalnotorTagTechno.Ble))
                 {
                     // Version 3.x is matched by prefix through the short version form, so any
                     // 3.0.x build qualifies. The 2.x keys are matched exactly.
@@ -338,9 +338,9 @@ namespace BraviRen.Components.Hardware.Configuration
                         )
                     {
                         // Add only for this version and superior
-                        if ((userLevel.Equals(EnuUserType.administrator)) ||
+                        if ((userLevel.Equals(EnuUserType.Administrator)) ||
                             (userLevel.Equals(EnuUserType.client)) ||
-                            (userLevel.Equals(EnuUserType.user)) ||
+                            (userLevel.Equals(EnuUserType.User)) ||
                             (userLevel.Equals(EnuUserType.user_plus)))
                         {
                             stackedAdditionnalButtons.Children.Add(cbtnProductionParams);
@@ -376,7 +376,7 @@ namespace BraviRen.Components.Hardware.Configuration
                         m_strKeyWrapperTechno = TagFactoryWrapperUserPreferences.KEY_BLUETOOTH;
                     }
                 }
-                else if (techno.Equals(JalnotorTagTechno.WLE))
+                else if (techno.Equals(JalnotorTagTechno.Wirepas))
                 {
                     // WLE 3.0 and 3.1 are matched by prefix through the BLE factory's short
                     // version helper, with the WLE version keys as input.
@@ -384,9 +384,9 @@ namespace BraviRen.Components.Hardware.Configuration
                         (version.StartsWith(TagBleFactory.getInstance().getShortVersionForDummyBussinesMagager(TagWleFactory.KEY_VERSION_3_1_0)))
                         )
                     {
-                        if ((userLevel.Equals(EnuUserType.administrator)) ||
+                        if ((userLevel.Equals(EnuUserType.Administrator)) ||
                             (userLevel.Equals(EnuUserType.client)) ||
-                            (userLevel.Equals(EnuUserType.user)) ||
+                            (userLevel.Equals(EnuUserType.User)) ||
                             (userLevel.Equals(EnuUserType.user_plus)))
                         {
                             stackedAdditionnalButtons.Children.Add(cbtnProductionParams);
@@ -415,7 +415,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     }
 
                 }
-                else if (techno.Equals(JalnotorTagTechno.QUUPPA))
+                else if (techno.Equals(JalnotorTagTechno.Quuppa))
                 {
                     m_strKeyWrapperTechno = TagFactoryWrapperUserPreferences.KEY_QUUPPA;
                 }
@@ -425,11 +425,11 @@ namespace BraviRen.Components.Hardware.Configuration
                 }
 
                 // Factory available depending on the user level and techno
-                if ((userLevel.Equals(EnuUserType.administrator)) ||
+                if ((userLevel.Equals(EnuUserType.Administrator)) ||
                     (userLevel.Equals(EnuUserType.client)) ||
                     (userLevel.Equals(EnuUserType.user_plus)))
                 {
-                    if (!techno.Equals(JalnotorTagTechno.NONE)) // Some configuration is not available when the tag is not set fully
+                    if (!techno.Equals(JalnotorTagTechno.UNKNOW)) // Some configuration is not available when the tag is not set fully
                     {
                         stackedAdditionnalButtons.Children.Add(cbtnFullConfig);
                     }
@@ -452,7 +452,7 @@ namespace BraviRen.Components.Hardware.Configuration
             JalnotorTagTechno techno = TagFactory.getInstance().getTagTechno(config);
             // An empty string means the firmware label is not shown. The label is left out both
             // for roles that may not see it and when the factory returns nothing.
-            string fwrs = (((m_currentUserType.Equals(EnuUserType.administrator)) ||
+            string fwrs = (((m_currentUserType.Equals(EnuUserType.Administrator)) ||
                 (m_currentUserType.Equals(EnuUserType.client)) ||
                 (m_currentUserType.Equals(EnuUserType.user_plus))) ?
                 TagFactory.getInstance().getTagFwRs(config) : string.Empty);

@@ -6,7 +6,6 @@ using BraviRen.Tools;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Log;
-using SyvoMex.Model.Baseline;
 using SyvoMex.Model.Themes;
 using SyvoMex.Model.Users;
 using SyvoMex.Tools;
@@ -14,12 +13,9 @@ using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Common;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 using JalnotorTagClassLibrary.JalnotorTags.CustomFrames;
-using JalnotorTagClassLibrary.JalnotorTags.CustomFrames.Syntax;
 using JalnotorTagClassLibrary.JalnotorTags.CustomFrames.Wrapper;
-using JalnotorTagClassLibrary.JalnotorTags.CustomFrames.XPath;
 using JalnotorTagClassLibrary.JalnotorTags.Elason;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
-using JalnotorTagClassLibrary.JalnotorTags.Elason.Status;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -56,7 +52,7 @@ namespace BraviRen.Components.Hardware.Configuration
     private TagReadError m_error = new TagReadError();
 
     private UITheme m_uitheme = new UITheme();
-    private EnuUserType m_currentUserType = EnuUserType.ANONYMOUS;
+    private EnuUserType m_currentUserType = EnuUserType.None;
 
     #region Functions
 
@@ -234,7 +230,7 @@ namespace BraviRen.Components.Hardware.Configuration
     {
       // The selection dialog is always opened as ANONYMOUS, whatever the current user type is. The
       // chosen preset comes back through CustomFrame_evObjectUpdated.
-      Window l_uiPopIn = DialogFactory.getFrameCustomSelect(CustomFrame_evObjectUpdated, this.m_uitheme, this.m_owner, EnuUserType.ANONYMOUS);
+      Window l_uiPopIn = DialogFactory.getFrameCustomSelect(CustomFrame_evObjectUpdated, this.m_uitheme, this.m_owner, EnuUserType.None);
       l_uiPopIn.ShowDialog();
     }
 
@@ -663,9 +659,9 @@ namespace BraviRen.Components.Hardware.Configuration
     public void updateUI(EnuUserType user)
     {
       bool enable = false;
-      if (user.Equals(EnuUserType.SUPER_ADMINISTRATOR) ||
-          user.Equals(EnuUserType.ADMINISTRATOR) ||
-          user.Equals(EnuUserType.MANUFACTURER))
+      if (user.Equals(EnuUserType.Superuser) ||
+          user.Equals(EnuUserType.Administrator) ||
+          user.Equals(EnuUserType.Manufacturer))
       {
         enable = true;
       }

@@ -22,9 +22,6 @@ using System.Windows.Controls;
 namespace BraviRen.Components.Hardware.Configuration
 {
 
-    public delegate void NfcReadRequestClickHandler(Object sender);
-    public delegate void NfcWriteRequestClickHandler(Object sender, object confing, object values);
-    public delegate void NfcWatchRequestClickHandler(Object sender, bool approachStateTo, bool enableWatch);
     /// <summary>
     /// Logique d'interaction pour TagEnableNfc.xaml
     /// </summary>

@@ -7,13 +7,11 @@ namespace BraviRen.Components.Hardware.Configuration
     using SyvoMex.Icons;
     using SyvoMex.Interfaces;
     using SyvoMex.Log;
-    using SyvoMex.Math;
     using SyvoMex.Model.Themes;
     using JalnotorTagClassLibrary.JalnotorTags;
     using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
     using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
     using JalnotorTagClassLibrary.JalnotorTags.Elason;
-    using JalnotorTagClassLibrary.JalnotorTags.Elason.Common;
     using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
     using JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants;
     using Formats = JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants.ID2s.Formats;

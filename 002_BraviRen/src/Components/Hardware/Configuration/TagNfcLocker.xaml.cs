@@ -227,10 +227,8 @@ namespace BraviRen.Components.Hardware.Configuration {
             }
         }
 
-        public delegate void WriteLockStateEventHandler(TagNfcLocker source, bool bNeedLock, NfcSecurityInfos infos);
         public event WriteLockStateEventHandler evWriteLock;
 
-        public delegate void ReadLockStateEventhandler(TagNfcLocker source);
         public event ReadLockStateEventhandler evReadLock;
     }
 }

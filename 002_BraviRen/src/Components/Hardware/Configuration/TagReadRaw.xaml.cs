@@ -12,17 +12,6 @@ using SyvoMex.Model.Themes;
 
 namespace BraviRen.Components.Hardware.Configuration
 {
-    /// <summary>
-    /// Raised when the read button is clicked; the sender is always this control, not the button.
-    /// </summary>
-    public delegate void ReadRequestEventHandler(object sender);
-    /// <summary>
-    /// Raised only after the write dialog is confirmed and it returns a string, string, bool tuple;
-    /// the two strings go to the handler unchanged.
-    /// </summary>
-    public delegate void WriteRequestEventhandler(object sender, string config, string value,bool bWriteConfigOnFirstSector);
-    public delegate void WatchRequestEventHandler(object sender);
-    public delegate void EraseRequestEventHandler(object sender);
 
 
 

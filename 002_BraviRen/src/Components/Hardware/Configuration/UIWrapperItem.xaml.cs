@@ -103,7 +103,7 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 // Failures are logged rather than rethrown. The caller learns of them only through
                 // the false return value.
-                LoggerHandler.getInstance().Logger.add(ex);
+                LoggerHandler.getInstance().Logger.add(new LogItem(ex));
 
                 return false;
             }

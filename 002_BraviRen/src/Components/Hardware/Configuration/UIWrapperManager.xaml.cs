@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.IO;
 using System.Windows.Annotations;
+using TabItem = System.Windows.Controls.TabItem;
 
 namespace BraviRen.Components.Hardware.Configuration
 {
@@ -143,7 +144,7 @@ namespace BraviRen.Components.Hardware.Configuration
             }
             catch (Exception e)
             {
-                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(e);
+                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(e));
             }
             return false;
         }
@@ -167,7 +168,7 @@ namespace BraviRen.Components.Hardware.Configuration
             }
             catch (Exception e)
             {
-                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(e);
+                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(e));
             }
             return false;
         }

@@ -1,6 +1,15 @@
 namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model
 {
-    public class JalnotorModelVersion
+    /// <summary>
+    /// The version of the interoperable record format (JalnotorBaseData).
+    /// </summary>
+    public static class JalnotorModelVersion
     {
+        public const string VERSION = "1.0";
+
+        public static string get()
+        {
+            return VERSION;
+        }
     }
 }

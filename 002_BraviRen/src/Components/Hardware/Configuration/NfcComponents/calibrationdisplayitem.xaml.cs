@@ -1,7 +1,7 @@
 using BraviRen.Dialog;
 using SyvoMex.Icons;
 using SyvoMex.Tools;
-using BrareTorClassLibrary.ElaTags.Bluetooth.Configuration.DataLogger;
+using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;
 using System.Windows;
 using System.Windows.Controls;
 

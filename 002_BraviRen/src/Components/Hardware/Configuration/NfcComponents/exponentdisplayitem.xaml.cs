@@ -1,6 +1,6 @@
 using BraviRen.Dialog;
 using SyvoMex.Icons;
-using BrareTorClassLibrary.ElaTags.Bluetooth.Configuration.DataLogger;
+using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;
 using System;
 using System.Text;
 using System.Threading;

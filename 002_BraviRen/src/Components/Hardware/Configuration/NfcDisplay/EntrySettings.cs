@@ -1,8 +1,5 @@
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Elason;
-using JalnotorTagClassLibrary.JalnotorTags.Elson;
-using JalnotorTagClassLibrary.JalnotorTags.Entrust;
-using JalnotorTagClassLibrary.JalnotorTags.FacilityCodes;
 using System.Collections.Generic;
 
 namespace BraviRen.Components.Hardware.Configuration.NfcDisplay

@@ -118,7 +118,7 @@ namespace BraviRen.Components.Hardware.Configuration.NfcDisplay
                     int indexOf0011 = config.IndexOf("0011");
                     int indexOfFE = config.LastIndexOf("FE");
 
-                    ElasonTlv readData = ElasonParser.get(ConversionTools.ToByteArray(config.Substring(indexOf0011, indexOfFE - indexOf0011)), JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants.EnuIdentifiantsLevel.idlevel2);
+                    ElasonTlv readData = ElasonParser.get(ConversionTools.ToByteArray(config.Substring(indexOf0011, indexOfFE - indexOf0011)), JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants.EnuIdentifiantsLevel.ID2);
 
                     result = StringifyElasonRecurse(readData);
                     return result;

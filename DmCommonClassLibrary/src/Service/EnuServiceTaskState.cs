@@ -1,0 +1,8 @@
+namespace DmCommonClassLibrary.Service
+{
+    public enum EnuServiceTaskState
+    {
+        STOPPED,
+        RUNNING
+    }
+}

@@ -1,0 +1,18 @@
+namespace JalnotorTagClassLibrary.JalnotorTags.Common.Tools
+{
+    /// <summary>
+    /// Integer to byte conversions of the tag binary formats (big-endian).
+    /// </summary>
+    public static class ConvertHexadecimal
+    {
+        public static byte[] getInterger16ToByteArray(short value)
+        {
+            return new byte[] { (byte)((value >> 8) & 0xFF), (byte)(value & 0xFF) };
+        }
+
+        public static byte[] getInterger32ToByteArray(int value)
+        {
+            return new byte[] { (byte)((value >> 24) & 0xFF), (byte)((value >> 16) & 0xFF), (byte)((value >> 8) & 0xFF), (byte)(value & 0xFF) };
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model
+{
+    public class JalnotorDiagnosticObject
+    {
+        public JalnotorValueObject batteryVoltage;
+    }
+}

@@ -1,0 +1,7 @@
+namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model
+{
+    public class JalnotorProductionInfos
+    {
+        public bool? ColdChainMode;
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+
+namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.ParseCustomFrame
+{
+    public static class CustomFrameParser
+    {
+        /// <summary>
+        /// The number of payload bytes a custom frame takes.
+        /// </summary>
+        public static int GetCustomFrameLength(List<PayloadFrameCustomItem> items)
+        {
+            int length = 0;
+            foreach (PayloadFrameCustomItem i in items)
+            {
+                length = Math.Max(length, i.offset + i.item.length);
+            }
+            return length;
+        }
+
+        /// <summary>
+        /// Reads the value of each field from the payload: numbers times the field's scale,
+        /// hexN fields as hexadecimal text. Throws FormatException when the payload is shorter
+        /// than the frame.
+        /// </summary>
+        public static List<PayloadFrameCustomItem> parse(byte[] payload, List<PayloadFrameCustomItem> items)
+        {
+            if (payload.Length < GetCustomFrameLength(items)) throw new FormatException("Payload shorter than its custom frame");
+            foreach (PayloadFrameCustomItem i in items)
+            {
+                i.value = read(payload, i.offset, i.item.format, i.item.length, i.item.scale);
+            }
+            return items;
+        }
+
+        private static object read(byte[] data, int offset, string format, int length, double scale)
+        {
+            long raw = 0;
+            for (int k = 0; k < length && !format.StartsWith("hex"); k++) raw = (raw << 8) | data[offset + k];
+            switch (format)
+            {
+                case "u8":
+                case "u16":
+                case "u32":
+                    return raw * scale;
+                case "i8":
+                    return (sbyte)raw * scale;
+                case "i16":
+                    return (short)raw * scale;
+                case "i32":
+                    return (int)raw * scale;
+                default:
+                    return BitConverter.ToString(data, offset, length).Replace("-", string.Empty);
+            }
+        }
+    }
+}

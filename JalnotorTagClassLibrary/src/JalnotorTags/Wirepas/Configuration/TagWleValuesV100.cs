@@ -1,0 +1,6 @@
+namespace JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration
+{
+    public class TagWleValuesV100
+    {
+    }
+}

@@ -1,0 +1,14 @@
+// Stands in for the microservice client of JalnotorCommunicationLibrary; no microservice runs on
+// this machine, so none is ever found and callers take their other paths.
+namespace JalnotorCommunicationLibrary.Microservices.Communication
+{
+    public abstract class MsCommunication
+    {
+        protected MsCommunication(string strName)
+        {
+            StrName = strName ?? string.Empty;
+        }
+
+        public string StrName { get; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for ScottPlot 4 (ScottPlot.WPF package): the LineStyle enum.
+namespace ScottPlot
+{
+    public enum LineStyle
+    {
+        None,
+        Solid,
+        Dash,
+        DashDot,
+        DashDotDot,
+        Dot
+    }
+}

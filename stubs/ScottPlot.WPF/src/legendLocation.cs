@@ -1,0 +1,16 @@
+// Stand-in for ScottPlot 4 (ScottPlot.WPF package): the legendLocation enum.
+namespace ScottPlot
+{
+    public enum legendLocation
+    {
+        none,
+        lowerLeft,
+        lowerRight,
+        upperLeft,
+        upperRight,
+        upperCenter,
+        lowerCenter,
+        middleLeft,
+        middleRight
+    }
+}

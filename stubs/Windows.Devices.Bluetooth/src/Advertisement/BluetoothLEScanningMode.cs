@@ -1,0 +1,9 @@
+// Stands in for the Windows Runtime Windows.Devices.Bluetooth.Advertisement.BluetoothLEScanningMode.
+namespace Windows.Devices.Bluetooth.Advertisement
+{
+    public enum BluetoothLEScanningMode
+    {
+        Passive,
+        Active
+    }
+}

@@ -1,0 +1,12 @@
+// Stands in for the M2Mqtt library's uPLibrary.Networking.M2Mqtt.MqttSslProtocols (TLS choice of the client).
+namespace uPLibrary.Networking.M2Mqtt
+{
+    public enum MqttSslProtocols
+    {
+        None,
+        SSLv3,
+        TLSv1_0,
+        TLSv1_1,
+        TLSv1_2
+    }
+}
