@@ -17,6 +17,7 @@ using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V200;
 using Newtonsoft.Json.Linq;
 
 namespace JalnotorTagClassLibrary.JalnotorTags
@@ -79,12 +80,24 @@ namespace JalnotorTagClassLibrary.JalnotorTags
             object oValues = null;
             if (oConfig != null && !string.IsNullOrWhiteSpace(values))
             {
-                if (oConfig is TagBleConfig) oValues = read<TagBleValues>(values);
-                else if (oConfig is TagWleConfig) oValues = read<TagWleValues>(values);
-                else if (oConfig is TagLoraConfig) oValues = read<TagLoraValues>(values);
-                else if (parse(values) != null) oValues = JsonTools.fromJson(values, oConfig.GetType());
+                if (oConfig is TagBleConfig) oValues = read(values, typeof(TagBleValues));
+                else if (oConfig is TagWleConfig wleConfig) oValues = read(values, getWleValuesType(wleConfig));
+                else if (oConfig is TagLoraConfig) oValues = read(values, typeof(TagLoraValues));
+                else if (parse(values) != null) oValues = read(values, oConfig.GetType());
             }
             return new Tuple<object, object>(oConfig, oValues);
+        }
+
+        /// <summary>
+        /// The values model of a Wirepas schema: V006 when it describes the node settings
+        /// (noderole, networkID), V101 when it has v101_class, else V100.
+        /// </summary>
+        private static Type getWleValuesType(TagWleConfig config)
+        {
+            TagWleConfig.TagWleConfig_properties p = config.properties;
+            if (p?.noderole != null || p?.networkID != null) return typeof(TagWleValuesV006);
+            if (p?.v101_class != null) return typeof(TagWleValuesV101);
+            return typeof(TagWleValuesV100);
         }
 
         /// <summary>
@@ -106,13 +119,18 @@ namespace JalnotorTagClassLibrary.JalnotorTags
                     string version = TagBleFactory.getInstance().getVersionFromKey(info);
                     return TagVersionFactory.compareVersions(version, TagBleFactory.KEY_VERSION_3_0_0) >= 0 ? (object)read<TagBleBase300>(config) : read<TagBle>(config);
                 }
-                if (TagWleFactory.getInstance().getVersionFromKey(info) != null) return read<TagWle>(config);
+                if (TagWleFactory.getInstance().getVersionFromKey(info) != null)
+                {
+                    string version = TagWleFactory.getInstance().getVersionFromKey(info);
+                    return TagVersionFactory.compareVersions(version, TagWleFactory.KEY_VERSION_2_1_0) >= 0 ? (object)read<TagWleV210>(config) : read<TagWle>(config);
+                }
                 if (TagLoraFactory.getInstance().getVersionFromKey(info) != null) return read<TagLora>(config);
             }
 
             if (o["properties"] is JObject props)
             {
-                if (props["network_id"] != null || props["noderole"] != null || props["v100_id"] != null) return read<TagWleConfig>(config);
+                if (props["networkID"] != null || props["noderole"] != null) return read<TagWleConfigV006>(config);
+                if (props["v100_id"] != null) return read<TagWleConfig>(config);
                 if (props["lora_dr_mode"] != null || props["tag_address"] != null) return read<TagLoraConfig>(config);
                 if (title == null && info == null) return read<TagBleConfig>(config);
             }
@@ -121,13 +139,21 @@ namespace JalnotorTagClassLibrary.JalnotorTags
 
         private static T read<T>(string json)
         {
+            return (T)read(json, typeof(T));
+        }
+
+        /// <summary>
+        /// The JSON read with the model; null when it does not fit it.
+        /// </summary>
+        private static object read(string json, Type type)
+        {
             try
             {
-                return JsonTools.fromJson<T>(json);
+                return JsonTools.fromJson(json, type);
             }
             catch (Newtonsoft.Json.JsonException)
             {
-                return default(T);
+                return null;
             }
         }
 
@@ -191,6 +217,7 @@ namespace JalnotorTagClassLibrary.JalnotorTags
             {
                 case TagBleBase300 t: return t.FW_RS ?? string.Empty;
                 case TagWle t: return t.FW_RS ?? string.Empty;
+                case TagQp t: return t.FW_RS ?? string.Empty;
                 case TagElasonBase t: return t.release_state?.value?.ToString() ?? string.Empty;
                 default: return string.Empty;
             }
@@ -212,11 +239,26 @@ namespace JalnotorTagClassLibrary.JalnotorTags
         }
 
         /// <summary>
-        /// The values a list parameter can take (key as in the configuration forms).
+        /// The values a list parameter can take (key as in the configuration forms): LoRa
+        /// sensors, BLE advertising channels, Elason sensor formats and Wirepas roles; none for
+        /// another key.
         /// </summary>
         public List<object> getAvailableParameters(string key)
         {
             if (TagLoraConstants.KEY_TAG_LORA_SENSORS.Equals(key)) return new List<object>(TagLoraConstants.AVAILABLE_SENSORS);
+            if (Elason.TagElasonConstants.KEY_TAG_BLE_TX_CHANNELS.Equals(key)) return new List<object> { 37, 38, 39 };
+            if (Elason.TagElasonConstants.KEY_TAG_SENSOR_FORMAT.Equals(key))
+            {
+                List<object> formats = new List<object>();
+                foreach (System.Reflection.FieldInfo f in typeof(Elason.Identifiants.ID2s.Formats).GetFields()) formats.Add(f.GetValue(null));
+                return formats;
+            }
+            if (Elason.TagElasonConstants.KEY_TAG_WP_ROLE.Equals(key))
+            {
+                List<object> roles = new List<object>();
+                foreach (EnuTagRole role in Enum.GetValues(typeof(EnuTagRole))) if (role != EnuTagRole.Unknown) roles.Add(TagRoleTranslate.getTranslated(role));
+                return roles;
+            }
             return new List<object>();
         }
 

@@ -8,6 +8,7 @@ using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration;
 using Xunit;
 
 namespace DeviceManager.Tests.JalnotorTags
@@ -28,8 +29,8 @@ namespace DeviceManager.Tests.JalnotorTags
             TagElasonBase tag = Assert.IsType<TagElasonBase>(pair.Item1);
             Assert.Equal("3.2.1", TagFactory.getInstance().getTagVersion(tag));
             Assert.Equal(JalnotorTagTechno.Wirepas, TagFactory.getInstance().getTagTechno(tag));
-            Assert.Equal(new List<object> { 37L, 38L }, tag.properties.ble_tx_channels.value);
-            Assert.Equal(1000L, tag.getProperty(EnuElasonProperties.KEY_TAG_TX_EMIT_PERIOD).value);
+            Assert.Equal(new List<object> { 37, 38 }, tag.properties.ble_tx_channels.value);
+            Assert.Equal(1000, tag.getProperty(EnuElasonProperties.KEY_TAG_TX_EMIT_PERIOD).value);
 
             string json = TagFactory.getInstance().getJson(tag);
             Assert.True(TagFactory.getInstance().isElason(json));
@@ -55,6 +56,17 @@ namespace DeviceManager.Tests.JalnotorTags
         }
 
         [Fact]
+        public void CommonParametersSetThroughTheBaseClassAreKeptInV300()
+        {
+            TagBleBase200 tag = (TagBleBase200)TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, TagBleFactory.KEY_VERSION_4_3_0);
+            tag.properties = new JalnotorTagClassLibrary.JalnotorTags.Common.Configuration.GenericProperties { Name = new JsonField("G1") };
+
+            TagBleBase300 read = (TagBleBase300)TagFactory.getInstance().getConfig(TagFactory.getInstance().getJson(tag));
+
+            Assert.Equal("G1", read.properties.Name.value);
+        }
+
+        [Fact]
         public void SchemaConfigurationTakesItsValuesApart()
         {
             string config = "{\"FirmwareVersion\":\"1.0.0\",\"properties\":{\"name\":{\"type\":\"str\",\"default_value\":\"T\"}," +
@@ -63,9 +75,12 @@ namespace DeviceManager.Tests.JalnotorTags
 
             TagBleConfig schema = Assert.IsType<TagBleConfig>(pair.Item1);
             TagBleValues values = Assert.IsType<TagBleValues>(pair.Item2);
-            Assert.Equal(new List<object> { 0L, 4L }, schema.properties.power.enumeration);
+            Assert.Equal(new List<object> { 0, 4 }, schema.properties.power.enumeration);
             Assert.Equal("N1", values.name);
             Assert.True(TagFactory.getInstance().getEnableState(schema, values));
+
+            string wle = "{\"Title\":\"2.0\",\"properties\":{\"networkID\":{\"type\":\"str\"}}}";
+            Assert.IsType<TagWleValuesV006>(TagFactory.getInstance().getTagProperties(wle, "{\"network_id\":\"12\"}").Item2);
         }
 
         [Fact]
@@ -84,7 +99,7 @@ namespace DeviceManager.Tests.JalnotorTags
         [Fact]
         public void MergeTakesEachValueFromTheFirstSourceSettingIt()
         {
-            TagQp read = new TagQp { properties = new TagQp.TagQp_properties { Name = new JsonField("READ") } };
+            TagQp read = new TagQp { properties = new TagQp.Properties { Name = new JsonField("READ") } };
             TagQp configured = (TagQp)TagFactory.getInstance().createInstance(JalnotorTagTechno.Quuppa, "1.1.0");
             configured.production.Date = "01022026";
 

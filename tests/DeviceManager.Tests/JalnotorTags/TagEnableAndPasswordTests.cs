@@ -4,6 +4,9 @@ using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas;
 using JalnotorTagClassLibrary.JalnotorTags.Nfc;
 using Xunit;
 
@@ -22,7 +25,21 @@ namespace DeviceManager.Tests.JalnotorTags
             Tuple<object, object> read = f.getTagProperties(f.getJson(written.Item1), null);
 
             Assert.True(f.getEnableState(read.Item1, read.Item2));
-            Assert.Equal(1L, ((TagBleBase300)read.Item1).properties.EN.value);
+            Assert.Equal(1, ((TagBleBase300)read.Item1).properties.EN.value);
+        }
+
+        [Fact]
+        public void EnableStateIsSetThroughTheInteroperableView()
+        {
+            TagFactory f = TagFactory.getInstance();
+            object wle = f.createInstance(JalnotorTagTechno.Wirepas, TagWleFactory.KEY_VERSION_3_1_0);
+
+            JalnotorBaseTag view = InteroperableTagFactory.GetBaseTag(f.getJson(wle));
+            view.properties.isEnable = true;
+            object written = InteroperableTagFactory.GetFromBaseTag(view);
+
+            Assert.Equal(1, ((JalnotorPropertyObject)view.getProperty(EnuInteroperableTagFields.JalnotorWirepasAppProtocole_NetworkAddress.Value)).value);
+            Assert.True(f.getEnableState(f.getConfig(f.getJson(written)), null));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using JalnotorTagClassLibrary.JalnotorTags;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas;
 using Xunit;
 
 namespace DeviceManager.Tests.JalnotorTags
@@ -31,6 +32,16 @@ namespace DeviceManager.Tests.JalnotorTags
             TagFactory f = TagFactory.getInstance();
             Assert.False(f.matchValue("power", 3L, null, null, new List<object> { 0L, 4L }));
             Assert.False(f.matchValue("ch", new List<object> { 37L, 40L }, null, null, new List<object> { 37L, 38L, 39L }));
+        }
+
+        [Fact]
+        public void WirepasNetworkValuesFollowTheirRanges()
+        {
+            Assert.True(TagWleRules.matchWirepasAddress("00ABCD") && TagWleRules.matchTagChannel("28") && TagWleRules.matchTagClass("F9"));
+            Assert.False(TagWleRules.matchWirepasAddress("FFFFFF"));      // reserved
+            Assert.False(TagWleRules.matchWirepasAddress("1000000"));     // more than 24 bits
+            Assert.False(TagWleRules.matchWirepasChannel110(41));
+            Assert.False(TagWleRules.matchTagClassInteger(0xF8));
         }
     }
 }

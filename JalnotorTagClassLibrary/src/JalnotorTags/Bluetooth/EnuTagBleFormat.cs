@@ -18,7 +18,6 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Bluetooth
         JALNOTOR_BASE_OBJECT,
         battery,
         magnetic,
-        movement,
         io,
         ioOut,
         analog,

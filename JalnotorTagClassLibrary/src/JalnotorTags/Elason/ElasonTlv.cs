@@ -14,17 +14,5 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Elason
         public byte[] value;
         public List<ElasonTlv> content = new List<ElasonTlv>();
         public byte crc;
-
-        /// <summary>
-        /// The bytes of the block: tag, length, value.
-        /// </summary>
-        public byte[] toBytes()
-        {
-            List<byte> bytes = new List<byte>();
-            bytes.AddRange(tag.rawvalue);
-            bytes.AddRange(length.rawvalue);
-            if (value != null) bytes.AddRange(value);
-            return bytes.ToArray();
-        }
     }
 }

@@ -126,7 +126,7 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability
                     t.properties.Chan = write(t.properties.Chan, b.networkChannel);
                     break;
                 case TagQp t:
-                    if (t.properties == null) t.properties = new TagQp.TagQp_properties();
+                    if (t.properties == null) t.properties = new TagQp.Properties();
                     t.properties.Name = write(t.properties.Name, naming?.name);
                     t.properties.MacAddr = write(t.properties.MacAddr, naming?.virtualMacAddress);
                     break;

@@ -36,11 +36,11 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Quuppa
         public override object createInstance(string version)
         {
             if (version == null || !m_lVersions.Contains(version)) return null;
-            TagQp tag = new TagQp { title = version, info = KEY_TARGET_FIRMWARE };
+            TagQp tag = new TagQp { title = version, info = KEY_TARGET_FIRMWARE, FW_RS = string.Empty };
             tag.setProperty(EnuTagQpFields.Name, EnuJsonProperty.VALUE, "JALNOTOR");
             tag.setProperty(EnuTagQpFields.Enable, EnuJsonProperty.VALUE, 0);
             tag.setProperty(EnuTagQpFields.MacAddr, EnuJsonProperty.VALUE, "000000000000");
-            tag.production = new TagQp.TagQp_production();
+            tag.production = new TagQp.Production();
             return tag;
         }
     }

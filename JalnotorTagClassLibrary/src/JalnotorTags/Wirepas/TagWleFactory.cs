@@ -2,11 +2,12 @@ using System.Collections.Generic;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V200;
 
 namespace JalnotorTagClassLibrary.JalnotorTags.Wirepas
 {
     /// <summary>
-    /// The Wirepas firmware versions and their configurations (TagWle).
+    /// The Wirepas firmware versions and their configurations: TagWle, TagWleV210 from 2.1.0.
     /// </summary>
     public class TagWleFactory : TagVersionFactory
     {
@@ -42,10 +43,14 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Wirepas
         public override object createInstance(string version)
         {
             if (version == null || !m_lVersions.Contains(version)) return null;
-            TagWle tag = new TagWle { title = version, info = getFirmwareKey(version), FW_RS = string.Empty };
+            TagWle tag = compareVersions(version, KEY_VERSION_2_1_0) >= 0 ? new TagWleV210() : new TagWle();
+            tag.title = version;
+            tag.info = getFirmwareKey(version);
+            tag.FW_RS = string.Empty;
             tag.setProperty(EnuTagFields.Name, EnuJsonProperty.VALUE, "JALNOTOR");
             tag.setProperty(EnuTagFields.Enable, EnuJsonProperty.VALUE, 0);
             tag.setProperty(EnuTagFields.Netaddress, EnuJsonProperty.VALUE, 1);
+            tag.setProperty(EnuTagFields.Ch1, EnuJsonProperty.VALUE, 1);
             tag.setProperty(EnuTagFields.Ch0, EnuJsonProperty.VALUE, 1);
             tag.setProperty(EnuTagFields.Networkclass, EnuJsonProperty.VALUE, 0);
             return tag;

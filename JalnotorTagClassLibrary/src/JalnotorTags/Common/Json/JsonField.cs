@@ -6,7 +6,7 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Common.Json
     /// <summary>
     /// One parameter of a tag's JSON configuration: its current value, the value it had at
     /// initialisation, its bounds and the list of allowed values. A JSON array value is read as a
-    /// List&lt;object&gt;, numbers as long or double, so callers can use the plain .NET types.
+    /// List&lt;object&gt;, integers as int (long when larger), reals as double, so callers can use the plain .NET types.
     /// </summary>
     public class JsonField
     {
@@ -57,20 +57,6 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Common.Json
                 default:
                     value = _value;
                     break;
-            }
-        }
-
-        /// <summary>
-        /// Gets one property of the field.
-        /// </summary>
-        public object get(EnuJsonProperty property)
-        {
-            switch (property)
-            {
-                case EnuJsonProperty.init: return init;
-                case EnuJsonProperty.minimum: return minimum;
-                case EnuJsonProperty.maximum: return maximum;
-                default: return value;
             }
         }
     }

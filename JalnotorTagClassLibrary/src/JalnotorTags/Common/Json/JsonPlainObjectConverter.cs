@@ -7,7 +7,8 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Common.Json
 {
     /// <summary>
     /// Reads a JSON value held in an object member as a plain .NET value: arrays become
-    /// List&lt;object&gt;, objects Dictionary&lt;string, object&gt;, integers long, reals double.
+    /// List&lt;object&gt;, objects Dictionary&lt;string, object&gt;, integers int (long beyond its range), reals
+    /// double.
     /// </summary>
     public class JsonPlainObjectConverter : JsonConverter
     {
@@ -42,6 +43,11 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Common.Json
                 case JTokenType.Null:
                 case JTokenType.Undefined:
                     return null;
+                case JTokenType.Integer:
+                    // small integers come back as int, as the programs set them
+                    object integer = ((JValue)token).Value;
+                    if (integer is long l && l >= int.MinValue && l <= int.MaxValue) return (int)l;
+                    return integer;
                 default:
                     return ((JValue)token).Value;
             }

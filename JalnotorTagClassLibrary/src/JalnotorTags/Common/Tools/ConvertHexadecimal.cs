@@ -9,10 +9,5 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Common.Tools
         {
             return new byte[] { (byte)((value >> 8) & 0xFF), (byte)(value & 0xFF) };
         }
-
-        public static byte[] getInterger32ToByteArray(int value)
-        {
-            return new byte[] { (byte)((value >> 24) & 0xFF), (byte)((value >> 16) & 0xFF), (byte)((value >> 8) & 0xFF), (byte)(value & 0xFF) };
-        }
     }
 }

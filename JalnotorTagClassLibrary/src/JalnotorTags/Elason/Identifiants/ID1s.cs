@@ -139,11 +139,6 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants
             return m_lDefinitions.Find(d => d.Id == id);
         }
 
-        public ID1Definition getDefinition(string section, string name)
-        {
-            return m_lDefinitions.Find(d => d.Section.Equals(section ?? string.Empty) && d.Name.Equals(name));
-        }
-
         public List<ID1Definition> getDefinitions()
         {
             return new List<ID1Definition>(m_lDefinitions);

@@ -18,8 +18,9 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration
             { EnuTagQpFields.Storage_LS, "StorageLS" },
         };
 
-        public TagQp_properties properties;
-        public TagQp_production production;
+        public Properties properties;
+        public Production production;
+        public string FW_RS;
 
         public TagQp()
         {
@@ -45,11 +46,11 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration
         public bool setProperty(EnuTagQpFields field, EnuJsonProperty property, object value)
         {
             if (!m_dicFields.TryGetValue(field, out string name)) return false;
-            if (properties == null) properties = new TagQp_properties();
+            if (properties == null) properties = new Properties();
             return JsonTools.setField(properties, name, property, value);
         }
 
-        public class TagQp_properties
+        public class Properties
         {
             public JsonField Name;
             public JsonField EN;
@@ -60,7 +61,7 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration
             public JsonField StorageLS;
         }
 
-        public class TagQp_production
+        public class Production
         {
             public string Date;
 

@@ -1,6 +1,9 @@
 namespace JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration
 {
-    public class TagWleValuesV100
+    /// <summary>
+    /// The values of a Wirepas tag of the V1.00 firmware family (v100_* fields, class in v100_class).
+    /// </summary>
+    public class TagWleValuesV100 : TagWleValues
     {
     }
 }

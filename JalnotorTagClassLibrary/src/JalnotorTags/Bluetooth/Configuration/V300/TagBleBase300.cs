@@ -37,13 +37,24 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300
             { EnuTagFields.BLE_DATALOG_FILE_CREATION_DATETIME, "LogDate" },
         };
 
+        /// <summary>
+        /// The V300 parameters. Common parameters given as a plain GenericProperties (through the
+        /// base class) are kept: they are carried over into V300 parameters when read.
+        /// </summary>
         public new TagBleBase300_properties properties
         {
-            get { return base.properties as TagBleBase300_properties; }
+            get
+            {
+                if (base.properties != null && !(base.properties is TagBleBase300_properties))
+                {
+                    base.properties = JsonTools.fromJson<TagBleBase300_properties>(JsonTools.toJson(base.properties));
+                }
+                return (TagBleBase300_properties)base.properties;
+            }
             set { base.properties = value; }
         }
 
-        public TagBleBase300_production production;
+        public Production production;
 
         public string FW_RS;
 
@@ -58,7 +69,7 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300
             {
                 // production data are plain values: only their value is set
                 if (property != EnuJsonProperty.VALUE) return false;
-                if (production == null) production = new TagBleBase300_production();
+                if (production == null) production = new Production();
                 return JsonTools.setMember(production, name, name.Equals("Date") ? value?.ToString() : value);
             }
             return base.setProperty(field, property, value);
@@ -74,49 +85,6 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300
             public JsonField BattVoltSR;
             public JsonField NfcFastConnectEnable;
             public JsonField NfcFastConnectTime;
-        }
-
-        public class TagBleBase300_production
-        {
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object PWD;
-            public string Date;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object SN;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object CmdN;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object HwV;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object PR;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object MatCfg;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object SpeMatCfg;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object EN12830;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object TZ;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object DateTime;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object CalScale;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object ExtCal;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object CalNb;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object CalAB;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object CalMeas;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object PolyNb;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object PolyCoeff;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object PolyExpo;
-            [Newtonsoft.Json.JsonConverter(typeof(JsonPlainObjectConverter))]
-            public object LogDate;
         }
     }
 }
