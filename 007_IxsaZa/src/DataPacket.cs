@@ -6,7 +6,7 @@ using pbr = global::Google.Protobuf.Reflection;
 namespace IxsaZa {
 
   #region Messages
-  public sealed class DataPacket : pb::IMessage<DataPacket>
+  public sealed partial class DataPacket : pb::IMessage<DataPacket>
   {
     private static readonly pb::MessageParser<DataPacket> _parser = new pb::MessageParser<DataPacket>(() => new DataPacket());
     private pb::UnknownFieldSet _unknownFields;

@@ -824,7 +824,7 @@ namespace BraviRen.Dialog
                                                           Window                          parent = null,
                                                           EnuUserType                     userType = EnuUserType.Superuser)
         {
-            // userType defaults to AdministratorExpert when the caller gives none.
+            // userType defaults to Superuser when the caller gives none.
             LibLocalization.getInstance().TranslationDictionnary.setCurrentLocale(System.Threading.Thread.CurrentThread.CurrentCulture.Name);
 
 

@@ -20,7 +20,13 @@ namespace SyvoMex.Network
         public TcpClientObject(string strHost, int iPort)
         {
             m_oClient = new TcpClient(strHost, iPort);
+            Port = iPort;
         }
+
+        /// <summary>
+        /// Port of the server the connection goes to
+        /// </summary>
+        public int Port { get; }
 
         /// <summary>
         /// Free object the owner attaches to the connection

@@ -288,10 +288,17 @@ namespace JalnotorTagClassLibrary.JalnotorTags
 
         /// <summary>
         /// The configuration and values with the enable parameter set to the state (1 or 0 in a
-        /// JsonField, true or false in values). The objects given are changed and returned.
+        /// JsonField, true or false in values). The objects given are changed and returned; a
+        /// configuration given as JSON is first read into its models.
         /// </summary>
         public Tuple<object, object> setTagEnableState(object config, object values, bool state)
         {
+            if (config is string json)
+            {
+                Tuple<object, object> pair = getTagProperties(json, values as string);
+                config = pair.Item1;
+                values = pair.Item2;
+            }
             int iState = state ? 1 : 0;
             switch (config)
             {

@@ -38,6 +38,15 @@ namespace DeviceManager.Tests.IxsaZa
         }
 
         [Fact]
+        public void MicroservicePacket_TellsItsDataTypeFromItsEndpoints()
+        {
+            Assert.Equal("Location", new DataPacket { SourceEndpoint = 238, DestinationEndpoint = 238 }.LastUpdatedDataType);
+            Assert.Equal("Battery", new DataPacket { SourceEndpoint = 11, DestinationEndpoint = 11 }.LastUpdatedDataType);
+            Assert.Equal("Diagnostic", new DataPacket { SourceEndpoint = 253, DestinationEndpoint = 255 }.LastUpdatedDataType);
+            Assert.Equal(string.Empty, new DataPacket { SourceEndpoint = 10, DestinationEndpoint = 99 }.LastUpdatedDataType);
+        }
+
+        [Fact]
         public void InputMessage_MalformedOrEmptyMessage_LeavesNoObject()
         {
             Assert.Null(new WirepasInputMessage(new byte[] { 0x0A, 0x05, 0x01 }).WirepasObject);

@@ -31,6 +31,15 @@ namespace DeviceManager.Tests.JalnotorTags
         }
 
         [Fact]
+        public void CustomFrameGivesTheLengthAndStartOfTheAdvertisementsCarryingIt()
+        {
+            List<Tuple<int, string>> lengths = CustomFrameParser.GetCustomFrameLengths(OutputPayloadWrapper.wrap(FramecustomWrapper.unwrap(BUFFER)));
+            string payload = "02010609ff0b0afb2e37abcdef";
+            Assert.Contains(lengths, x => x.Item1 == payload.Length && payload.StartsWith(x.Item2));
+            Assert.Contains(new Tuple<int, string>(20, "09ff"), lengths);
+        }
+
+        [Fact]
         public void WrongDefinitionsAndShortPayloadsAreRejected()
         {
             Assert.Throws<FormatException>(() => FramecustomWrapper.unwrap("temperature:f64"));

@@ -21,7 +21,7 @@ namespace DeviceManager.Tests.JalnotorTags
             object tag = f.createInstance(JalnotorTagTechno.Ble, TagBleFactory.KEY_VERSION_4_3_0);
             Assert.False(f.getEnableState(tag, null));
 
-            Tuple<object, object> written = f.setTagEnableState(tag, null, true);
+            Tuple<object, object> written = f.setTagEnableState(f.getJson(tag), null, true);
             Tuple<object, object> read = f.getTagProperties(f.getJson(written.Item1), null);
 
             Assert.True(f.getEnableState(read.Item1, read.Item2));

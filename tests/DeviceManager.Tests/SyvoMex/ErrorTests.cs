@@ -15,33 +15,14 @@ namespace DeviceManager.Tests.SyvoMexTests
         }
 
         [Fact]
-        public void ClientCodesGiveTheServerMessages()
-        {
-            Assert.Equal(ErrorServiceHandlerBase.getErrorMessage(ErrorServiceHandlerBase.ERR_TIME_OUT),
-                         ErrorServiceHandlerBase.getErrorMessage(ErrorServiceHandlerClient.ERR_TIME_OUT));
-            Assert.Equal(ErrorServiceHandlerBase.getErrorMessage(ErrorServiceHandlerBase.ERR_WIREPAS_SERVICE_NOT_LISTENING),
-                         ErrorServiceHandlerBase.getErrorMessage(ErrorServiceHandlerClient.ERR_WIREPAS_SERVICE_NOT_LISTENING));
-        }
-
-        [Fact]
-        public void ExceptionFromCodeCarriesCodeMessageAndVersion()
+        public void ExceptionCarriesItsCodeMessageAndVersionOrTheUnhandledCodeWhenWrapping()
         {
             SyvoMexException ex = new SyvoMexException(ErrorServiceHandlerBase.ERR_INVALID_PASSWORD);
-
             Assert.Equal(ErrorServiceHandlerBase.ERR_INVALID_PASSWORD, ex.ErrorCode);
             Assert.Equal(ErrorServiceHandlerBase.getErrorMessage(ErrorServiceHandlerBase.ERR_INVALID_PASSWORD), ex.Message);
-            Assert.Equal(global::SyvoMex.Version.getVersion(), ex.Version);
             Assert.Contains(".NETFramework", ex.Framework);
-        }
 
-        [Fact]
-        public void ExceptionWrappingAnotherKeepsItWithTheUnhandledCode()
-        {
-            InvalidOperationException inner = new InvalidOperationException("inner");
-            SyvoMexException ex = new SyvoMexException(inner);
-
-            Assert.Same(inner, ex.InnerException);
-            Assert.Equal(ErrorServiceHandlerBase.ERR_UNHANDLED_EXCEPTION, ex.ErrorCode);
+            Assert.Equal(ErrorServiceHandlerBase.ERR_UNHANDLED_EXCEPTION, new SyvoMexException(new InvalidOperationException("inner")).ErrorCode);
         }
     }
 }

@@ -1,9 +1,8 @@
-using System;
 using System.Globalization;
 using System.Threading;
 using SyvoMex.Model.Versionning;
 using SyvoMex.Tools;
-using SyvoMex.Tools.Windows.Services;
+using SyvoMex.Tools.Network;
 using Xunit;
 
 namespace DeviceManager.Tests.SyvoMexTests
@@ -47,13 +46,12 @@ namespace DeviceManager.Tests.SyvoMexTests
         }
 
         [Fact]
-        public void ServiceStateWithoutServiceHandleReportsNothingAndDoesNotThrow()
+        public void OnlyFullIpAddressesPassTheNetworkRule()
         {
-            ServiceState state = new ServiceState();
-            state.setServicePending(IntPtr.Zero);
-            state.setServiceRunning(IntPtr.Zero);
-            state.setServiceStopPending(IntPtr.Zero);
-            state.setServiceStopped(IntPtr.Zero);
+            Assert.True(NetworkRules.checkIpAddress("192.168.1.10"));
+            Assert.False(NetworkRules.checkIpAddress("10.1"));
+            Assert.False(NetworkRules.checkIpAddress("localhost"));
+            Assert.False(NetworkRules.checkIpAddress(null));
         }
     }
 }

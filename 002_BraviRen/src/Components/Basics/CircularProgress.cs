@@ -18,6 +18,11 @@ namespace BraviRen.Components.Basics
         private readonly Ellipse m_ring = new Ellipse();
         private readonly RotateTransform m_rotation = new RotateTransform(0, D_SIZE / 2, D_SIZE / 2);
 
+        /// <summary>
+        /// True from Start until Stop: the ring is turning.
+        /// </summary>
+        public bool BStartedState { get; private set; }
+
         public CircularProgress()
         {
             m_ring.Width = D_SIZE;
@@ -41,11 +46,13 @@ namespace BraviRen.Components.Basics
                 RepeatBehavior = RepeatBehavior.Forever
             };
             m_rotation.BeginAnimation(RotateTransform.AngleProperty, turn);
+            BStartedState = true;
         }
 
         public void Stop()
         {
             m_rotation.BeginAnimation(RotateTransform.AngleProperty, null);
+            BStartedState = false;
         }
     }
 }

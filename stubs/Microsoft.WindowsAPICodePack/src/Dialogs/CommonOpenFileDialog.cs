@@ -1,6 +1,8 @@
 // Stand-in for Microsoft.WindowsAPICodePack.Dialogs.CommonOpenFileDialog (Windows API Code Pack shell
-// dialog, not served here). This machine has no Windows shell to show the dialog, so ShowDialog
-// answers as a user who closes it without choosing: Cancel, and FileName stays empty.
+// dialog, not served here): shows the Windows Forms folder browser, or the open file dialog when it
+// is not a folder picker; FileName is the folder or file chosen.
+using System.Windows.Forms;
+
 namespace Microsoft.WindowsAPICodePack.Dialogs
 {
     public class CommonOpenFileDialog
@@ -13,7 +15,21 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
 
         public CommonFileDialogResult ShowDialog()
         {
-            return CommonFileDialogResult.Cancel;
+            if (IsFolderPicker)
+            {
+                using (FolderBrowserDialog dialog = new FolderBrowserDialog() { SelectedPath = InitialDirectory ?? string.Empty })
+                {
+                    if (dialog.ShowDialog() != DialogResult.OK) return CommonFileDialogResult.Cancel;
+                    FileName = dialog.SelectedPath;
+                    return CommonFileDialogResult.Ok;
+                }
+            }
+            using (OpenFileDialog dialog = new OpenFileDialog() { InitialDirectory = InitialDirectory ?? string.Empty })
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return CommonFileDialogResult.Cancel;
+                FileName = dialog.FileName;
+                return CommonFileDialogResult.Ok;
+            }
         }
     }
 }

@@ -241,7 +241,7 @@ namespace BraviRen.Components.Hardware.Configuration
             sectionParameters.updateUserTheme(new UserTheme().component);
             // Update UI
             updateUserTheme(new UserTheme().component);
-            // With techno NONE none of the techno branches run. The user type is still none here,
+            // With techno UNKNOW none of the techno branches run. The user type is still None here,
             // so the factory, save and custom buttons are not added either.
             manageOptions(string.Empty, JalnotorTagTechno.UNKNOW, m_currentUserType);
         }

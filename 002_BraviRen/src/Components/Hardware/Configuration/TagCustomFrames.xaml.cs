@@ -228,7 +228,7 @@ namespace BraviRen.Components.Hardware.Configuration
 
     private void M_Import_evCircleButtonClick(object sender)
     {
-      // The selection dialog is always opened as ANONYMOUS, whatever the current user type is. The
+      // The selection dialog is always opened as None, whatever the current user type is. The
       // chosen preset comes back through CustomFrame_evObjectUpdated.
       Window l_uiPopIn = DialogFactory.getFrameCustomSelect(CustomFrame_evObjectUpdated, this.m_uitheme, this.m_owner, EnuUserType.None);
       l_uiPopIn.ShowDialog();

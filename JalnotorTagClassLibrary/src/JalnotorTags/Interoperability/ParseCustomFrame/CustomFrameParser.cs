@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Data;
 
 namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.ParseCustomFrame
 {
@@ -16,6 +17,24 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.ParseCustomFrame
                 length = Math.Max(length, i.offset + i.item.length);
             }
             return length;
+        }
+
+        /// <summary>
+        /// The advertisements that carry the custom frame, as (length of the raw payload in
+        /// hexadecimal characters, its leading hexadecimal text): the manufacturer data section
+        /// (length, type 0xFF, company identifier, then the frame) after the flags section
+        /// "020106", or alone. E.g. a 6-byte frame gives (26, "02010609ff") and (20, "09ff").
+        /// </summary>
+        public static List<Tuple<int, string>> GetCustomFrameLengths(List<PayloadFrameCustomItem> items)
+        {
+            int frame = GetCustomFrameLength(items);
+            string flags = AdvertisingSection.toHex(new byte[] { 2, AdvertisingSection.TYPE_FLAGS, 0x06 }, 0, 3).ToLower();
+            string manufacturer = AdvertisingSection.toHex(new byte[] { (byte)(frame + 3), AdvertisingSection.TYPE_MANUFACTURER_DATA }, 0, 2).ToLower();
+            return new List<Tuple<int, string>>
+            {
+                new Tuple<int, string>(flags.Length + (frame + 4) * 2, flags + manufacturer),
+                new Tuple<int, string>((frame + 4) * 2, manufacturer)
+            };
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration
         public string v100_add;
         public string v100_chan;
         public int v100_class;
-        public int v101_class;
+        public string v101_class;
         public string v100_role;
         public int v100_pmin;
         public int v100_pmax;

@@ -2,14 +2,16 @@
 // one reader with one presented tag, an NTAG216-like memory it holds: 16 header bytes (UID, lock
 // and capability bytes, read-only) then 872 bytes of user memory. The JSON configuration is kept in
 // the user memory as an NDEF message (TLV 0x03) of two application/json records, the configuration
-// then the values; raw writes put their bytes at the start of the user memory. A locked tag refuses
-// every write until it is unlocked with its password.
+// then the values; raw writes put their bytes at the start of the user memory, and an Elason
+// configuration written there raw is read back as its JSON. A locked tag refuses every write until
+// it is unlocked with its password.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using System.Threading;
 using JalnotorTagClassLibrary.JalnotorTags;
+using JalnotorTagClassLibrary.JalnotorTags.Elason.Wrapper;
 
 namespace JalnotorCommunicationLibrary.Nfc.NfcReader
 {
@@ -115,7 +117,7 @@ namespace JalnotorCommunicationLibrary.Nfc.NfcReader
             {
                 if (NfcReaderCurrent.Equals(string.Empty)) return new Tuple<string, string, long>(string.Empty, string.Empty, -1);
                 int iSize;
-                List<string> lRecords = readNdefRecords(out iSize);
+                List<string> lRecords = readNdefRecords(out iSize) ?? readElasonRecord(out iSize);
                 ILastSizeRead = iSize;
                 if (lRecords == null || lRecords.Count == 0)
                 {
@@ -217,6 +219,25 @@ namespace JalnotorCommunicationLibrary.Nfc.NfcReader
                 return lRecords;
             }
             catch (IndexOutOfRangeException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The JSON of the Elason configuration frame written raw at the start of the user memory;
+        /// null when the memory holds no valid Elason frame.
+        /// </summary>
+        private List<string> readElasonRecord(out int iSize)
+        {
+            iSize = 0;
+            try
+            {
+                string strJson = ElasonWrapper.getInstance().wrap(m_abMemory);
+                iSize = m_abMemory.Length;
+                return new List<string>() { strJson };
+            }
+            catch (FormatException)
             {
                 return null;
             }
