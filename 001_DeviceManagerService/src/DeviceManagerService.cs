@@ -3,16 +3,14 @@ using DeviceManagerService.Core.Controller;
 using DeviceManagerService.Core.Network;
 using DmCommonClassLibrary.Client;
 
-using SyvoMex.DataStructure;
 using SyvoMex.Error;
-using SyvoMex.IO;
 using SyvoMex.Log;
 using SyvoMex.Network;
-using SyvoMex.Settings;
 using SyvoMex.Tools.Windows.Services;
 
 using System;
 using System.Diagnostics;
+using System.Net;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
 
@@ -85,7 +83,7 @@ namespace DeviceManagerService
             // the later initialization messages reach the file.
             initializeLogger();
 
-            LoggerHandler.getInstance().Logger.add(new LogItem("[initializeService]\tUsing default constructor", EnuLogLevel.LEVEL_DEBUG, EnuLogOrigin.APPLICATION));
+            LoggerHandler.getInstance().Logger.add(new LogItem("[initializeService]\tUsing default constructor", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
             initializeService(DEFAULT_EVENT_SOURCE, DEFAULT_LOG_SOURCE);
         }
 
@@ -209,7 +207,8 @@ namespace DeviceManagerService
 
                 // The server name is set and the request handler bound before StartServer, so
                 // incoming connections are handled by TcpServiceManagement.
-                server = new TCPServer();
+                ServerConfiguration serverConfiguration = DmServiceConfiguration.getInstance().ServerConfiguration;
+                server = new TCPServer(IPAddress.Parse(serverConfiguration.StrIpServer), serverConfiguration.IPortEnrollementServer);
                 server.StrServerName = KEY_DEVICE_MANAGER_SERVICE;
 
                 TcpServiceManagement tcpServiceManagement = new TcpServiceManagement();

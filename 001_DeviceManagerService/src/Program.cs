@@ -1,9 +1,6 @@
 using DeviceManagerService.Core.Configuration;
 
-using SyvoMex.DataStructure;
-using SyvoMex.IO;
 using SyvoMex.Log;
-using SyvoMex.Settings;
 
 using System;
 using System.Diagnostics;

@@ -1,18 +1,15 @@
 using JalnotorCommunicationLibrary;
-using JalnotorCommunicationLibrary.Message;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Initialization;
 using LanlaDor.Controller.Release;
-using LanlaDor.Resources;
-using LanlaDor.Update;
-using LanlaDor.Views.Component.Information;
 using LanlaDor.Views.Component.Navigation;
 using LanlaDor.Views.Dialog;
 using LanlaDor.Views.Dialog.DialogSheet;
 using LanlaDor.Views.Navigation.Pages;
 using LanlaDor.Views.Production;
 using SyvoMex;
+using SyvoMex.Interfaces;
 using SyvoMex.Log;
 using SyvoMex.Model.Users;
 using System;
@@ -22,14 +19,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Security.Principal;
-using System.ServiceProcess;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using static LanlaDor.Controller.ProductionController;
-using SyvoMex.Model.Custom;
-using static JalnotorCommunicationLibrary.Message.WakeWordDetectedMessage;
 
 namespace LanlaDor
 {
@@ -77,14 +71,14 @@ namespace LanlaDor
             }
             catch(Exception ex)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Cannot initialize components and load initial state : {0}", ex.Message), EnuLogLevel.EnuERROR, EnuLogOrigin.EnuDevicemanager));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Cannot initialize components and load initial state : {0}", ex.Message), EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
             }
         }
 
 
         private void initializeComponent()
         {
-            LoggerHandler.getInstance().Logger.add(new LogItem(">Initialize components : Enter initializeComponent()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+            LoggerHandler.getInstance().Logger.add(new LogItem(">Initialize components : Enter initializeComponent()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
 
             // The same sign-in handler serves both the main control and the login control, so
             // either path ends up in Login_evUserSignIn.
@@ -101,13 +95,13 @@ namespace LanlaDor
 
             gridMain.Children.Add(deviceManagerInstance);
 
-            LoggerHandler.getInstance().Logger.add(new LogItem(">Initialize components : Leaving initializeComponent()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+            LoggerHandler.getInstance().Logger.add(new LogItem(">Initialize components : Leaving initializeComponent()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
         }
 
 
         private void initializeWorkers()
         { 
-            LoggerHandler.getInstance().Logger.add(new LogItem(">Initialize workers to load user configuration and GUI : Enter initializeWorkers()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+            LoggerHandler.getInstance().Logger.add(new LogItem(">Initialize workers to load user configuration and GUI : Enter initializeWorkers()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
             // Handlers are attached before RunWorkerAsync so that no progress or completion event
             // is missed.
             workerLoading.DoWork += WorkerLoading_DoWork; ;
@@ -115,14 +109,14 @@ namespace LanlaDor
             workerLoading.RunWorkerCompleted += WorkerLoading_RunWorkerCompleted;
             workerLoading.WorkerReportsProgress = true;
             workerLoading.RunWorkerAsync();
-            LoggerHandler.getInstance().Logger.add(new LogItem(">End of workers initialization : Leaving initializeWorkers()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+            LoggerHandler.getInstance().Logger.add(new LogItem(">End of workers initialization : Leaving initializeWorkers()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
         }
 
 
 
         private void initialState()
         {
-            LoggerHandler.getInstance().Logger.add(new LogItem(">Loading initial state : Enter initialState()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+            LoggerHandler.getInstance().Logger.add(new LogItem(">Loading initial state : Enter initialState()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
 
             try
             {
@@ -135,17 +129,17 @@ namespace LanlaDor
                 // something else sets it.
                 if (m_bIsAdmin == true)
                 {
-                    DmConfiguration.getInstance().CfgUser.CurrentUser.ERole = EnuUserType.EnuADMINISTRATOR;
+                    DmConfiguration.getInstance().CfgUser.CurrentUser.ERole = EnuUserType.Administrator;
                 }
 
                 deviceManagerInstance.loadFromUserRole(DmConfiguration.getInstance().CfgUser.CurrentUser);
             }
             catch (Exception ex)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("initialState Exception : " + ex.Message, EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+                LoggerHandler.getInstance().Logger.add(new LogItem("initialState Exception : " + ex.Message, EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
             }
 
-            LoggerHandler.getInstance().Logger.add(new LogItem(">Loading initial state : Leaving initialState()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+            LoggerHandler.getInstance().Logger.add(new LogItem(">Loading initial state : Leaving initialState()", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
         }
 
         private void logStartHeader()
@@ -159,15 +153,15 @@ namespace LanlaDor
                 string versionDm = string.Format("{0} version : {1}", strApplication, fileVersionInfo.FileVersion);
                 string versionCSharp = string.Format("Csharp library version : {0}", SyvoMex.Version.getVersion());
 
-                LoggerHandler.getInstance().Logger.add(new LogItem("------------------------------------------------", EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
-                LoggerHandler.getInstance().Logger.add(new LogItem(strApplicationStarting, EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
-                LoggerHandler.getInstance().Logger.add(new LogItem(versionDm, EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
-                LoggerHandler.getInstance().Logger.add(new LogItem(versionCSharp, EnuLogLevel.EnuDEBUG, EnuLogOrigin.EnuDevicemanager));
+                LoggerHandler.getInstance().Logger.add(new LogItem("------------------------------------------------", EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem(strApplicationStarting, EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem(versionDm, EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem(versionCSharp, EnuLogLevel.EnuDEBUG, EnuLogOrigin.APPLICATION));
 
             }
             catch (Exception ex)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Cannot build header in log file : {0}", ex.Message), EnuLogLevel.EnuERROR, EnuLogOrigin.EnuDevicemanager));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Cannot build header in log file : {0}", ex.Message), EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
             }
         }
 
@@ -345,18 +339,18 @@ namespace LanlaDor
                 {
                     if (item is IInitProcess)
                     {
-                        LoggerHandler.getInstance().Logger.add(new LogItem("loading configuration : " + (item as IInitProcess).getTranslatedComment(), EnuLogLevel.EnuINFO, EnuLogOrigin.EnuDevicemanager));
+                        LoggerHandler.getInstance().Logger.add(new LogItem("loading configuration : " + (item as IInitProcess).getTranslatedComment(), EnuLogLevel.LEVEL_INFORMATION, EnuLogOrigin.APPLICATION));
                         // Progress is reported before process() runs, so the splash screen names
                         // the step that is in progress.
                         workerLoading.ReportProgress((int)dCurrent, item);
-                        (item as IInitProcess).process();
+                        (item as IInitProcess).process(null);
                         dCurrent += dSegment;
                     }
                 }
             }
             catch (Exception exc)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs while loading configuration : " + exc.Message, EnuLogLevel.EnuERROR, EnuLogOrigin.EnuDevicemanager));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs while loading configuration : " + exc.Message, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
             }
         }
 
@@ -421,12 +415,12 @@ namespace LanlaDor
                     try
                     {
                         workerClosing.ReportProgress((int)dCurrent, (item as IReleaseProcess).getTranslatedComment());
-                        (item as IReleaseProcess).process();
+                        (item as IReleaseProcess).process(null);
                         dCurrent += dSegment;
                     }
                     catch (Exception exc)
                     {
-                        LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs while closing configuration : " + exc.Message, EnuLogLevel.EnuERROR, EnuLogOrigin.EnuDevicemanager));
+                        LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs while closing configuration : " + exc.Message, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
                     }
                 }
             }
@@ -486,7 +480,7 @@ namespace LanlaDor
 
             // The admin role is applied again after reloadUser, so a reload cannot demote an
             // administrator.
-            if (user.ERole.Equals(EnuUserType.EnuADMINISTRATOR) == true)
+            if (user.ERole.Equals(EnuUserType.Administrator) == true)
             {
                 DmConfiguration.getInstance().CfgUser.CurrentUser.ERole = user.ERole;
             }

@@ -1,4 +1,5 @@
 using JalnotorTagClassLibrary.JalnotorTags;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model;
 
 using System.Collections.Generic;
 
@@ -37,7 +38,7 @@ namespace LanlaDor.Configuration
             // m_eTechno is overwritten even when the key is not recognised, so a failed call
             // leaves ETechno at Unknown rather than its previous value.
             m_eTechno = AvailableTechnoTagsTranslator.fromTranslation(key);
-            if (m_eTechno.Equals(JalnotorTagTechno.Unknown))
+            if (m_eTechno.Equals(JalnotorTagTechno.UNKNOW))
             {
                 return false;
             }

@@ -1,5 +1,4 @@
 using LanlaDor.Model;
-using LanlaDor.Model.Device;
 using LanlaDor.Model.Settings;
 using SyvoMex.Log;
 using SyvoMex.Model.Users;
@@ -286,7 +285,7 @@ namespace LanlaDor.Configuration
                 {
                     // Tools appears only when it is configured and the current user is a Developer
                     // or Admin user.
-                    if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Developer) || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Admin))
+                    if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Developer) || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Administrator))
                     {
                         return true;
                     }

@@ -1,4 +1,3 @@
-using SyvoMex.Tools.OperatingSystems;
 using System;
 using System.Collections.Generic;
 using System.Linq;

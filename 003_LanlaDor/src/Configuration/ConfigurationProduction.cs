@@ -6,7 +6,6 @@ using LanlaDor.Properties;
 using LanlaDor.Views.Dialog;
 using SyvoMex.Log;
 using SyvoMex.Model.Users;
-using SyvoMex.Tools.Files.Configuration;
 using SyvoMex.Tools.Files.Ini;
 using System;
 using System.Collections.Generic;
@@ -70,6 +69,9 @@ namespace LanlaDor.Configuration
         public static readonly string SECTION_HARDWARE_PRODUCTION = "hardware production";
         public static readonly string KEY_HARDWARE_MS_BROKER_IP = "MicroserviceBrokerIp";
         public static readonly string KEY_HARDWARE_MS_BROKER_PORT = "MicroserviceBrokerPort";
+        // Production web server the records are sent to
+        public static readonly string KEY_PRODUCTION_SERVER_IP = "ProductionServerIp";
+        public static readonly string KEY_PRODUCTION_SERVER_PORT = "ProductionServerPort";
 
         /// <summary>
         /// Only an integer value of 1 in the settings file sets this to true.
@@ -122,6 +124,15 @@ namespace LanlaDor.Configuration
         public Dictionary<string, string> DicHardwareConfiguration { get => m_dicHardwareConfiguration;}
 
         /// <summary>
+        /// The hardware production setting under the key, or the default when the file has none.
+        /// </summary>
+        public string getHardwareConfiguration(string key, string defaultValue)
+        {
+            string value;
+            return m_dicHardwareConfiguration.TryGetValue(key, out value) ? value : defaultValue;
+        }
+
+        /// <summary>
         /// Creates the production folder if needed, derives shared and local paths, then fills the
         /// three lists. Returns false if any step failed.
         /// </summary>
@@ -169,7 +180,7 @@ namespace LanlaDor.Configuration
             try
             {
 
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading production configuration file : {0}", configurationFilePath), EnuLogLevel.Debug));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading production configuration file : {0}", configurationFilePath), EnuLogLevel.EnuDEBUG));
 
                 InifileParser inifileParser = new InifileParser(configurationFilePath);
 
@@ -245,6 +256,8 @@ namespace LanlaDor.Configuration
                 lKeyHardwareProductionConfig.Add(AvailableTechnoTranslate.getTranslatedValue(EnuAvailableTechno.Lora));
                 lKeyHardwareProductionConfig.Add(KEY_HARDWARE_MS_BROKER_IP);
                 lKeyHardwareProductionConfig.Add(KEY_HARDWARE_MS_BROKER_PORT);
+                lKeyHardwareProductionConfig.Add(KEY_PRODUCTION_SERVER_IP);
+                lKeyHardwareProductionConfig.Add(KEY_PRODUCTION_SERVER_PORT);
 
                 // Empty or missing values are skipped, so a key dropped from the file keeps its
                 // previously loaded value.
@@ -282,7 +295,7 @@ namespace LanlaDor.Configuration
         {
             try
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading state machine from production folder : {0}", productionFolderPath), EnuLogLevel.Debug));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading state machine from production folder : {0}", productionFolderPath), EnuLogLevel.EnuDEBUG));
 
                 var lFolderStateMachines = Directory.EnumerateFiles(
                 productionFolderPath,
@@ -312,7 +325,7 @@ namespace LanlaDor.Configuration
         {
             try
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading state machine from shared folder : {0}", productionFolderPath), EnuLogLevel.Debug));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading state machine from shared folder : {0}", productionFolderPath), EnuLogLevel.EnuDEBUG));
 
                 var lFolderStateMachines = Directory.EnumerateFiles(
                 productionFolderPath,
@@ -346,7 +359,7 @@ namespace LanlaDor.Configuration
             {
                 try
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading state machine from to validate shared folder : {0}", productionFolderPath), EnuLogLevel.Debug));
+                    LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Loading state machine from to validate shared folder : {0}", productionFolderPath), EnuLogLevel.EnuDEBUG));
 
                     var lFolderStateMachines = Directory.EnumerateFiles(
                     productionFolderPath,
@@ -542,7 +555,7 @@ namespace LanlaDor.Configuration
                         BaseError baseError = new BaseError();
                         baseError.StrErrorMessage = Resources.ConfigurationProduction_SharedVersionError;
 
-                        WizardSheet.WizardFactory.getInstance().getErrorDisplay(baseError, null).ShowDialog();
+                        Views.Dialog.WizardSheet.WizardFactory.getInstance().getErrorDisplay(baseError, null).ShowDialog();
                         return;
                     }
                     File.Delete(strLocalStateMachineSharedPath);

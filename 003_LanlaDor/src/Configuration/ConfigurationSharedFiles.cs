@@ -4,7 +4,6 @@ using System.IO;
 using System;
 using SyvoMex.Log;
 using SyvoMex.Tools.Files.Ini;
-using SyvoMex.Tools.Files.Configuration;
 
 namespace LanlaDor.Configuration
 {

@@ -42,6 +42,7 @@ namespace LanlaDor.Configuration
         public static readonly string KEY_UPDATE_WINDOWS_DISPLAY_STATE = "showUpdateWindows";
         public static readonly string KEY_SOFTWARE_CURRENT_VERSION = "softwareCurrentVersion";
         public static readonly string KEY_ALLOW_USER_LOGIN = "allowUserLogin";
+        public static readonly string KEY_WIREPAS_BROKER_HOST = "wirepasBrokerHost";
 
         public static readonly string KEY_TOP_BAR_PAGE_MIN = "minimum";
         public static readonly string KEY_TOP_BAR_PAGE_MAX = "maximum";
@@ -62,6 +63,15 @@ namespace LanlaDor.Configuration
 
         private bool m_bShortMenuState = false;
         private bool m_bAllowUserLogin = false;
+        private string m_strWirepasBrokerHost = "127.0.0.1";
+
+        /// <summary>
+        /// MQTT broker the Wirepas publisher sends its requests to.
+        /// </summary>
+        public string StrWirepasBrokerHost
+        {
+            get { return m_strWirepasBrokerHost; }
+        }
 
         public bool BAllowUserLogin
         {
@@ -235,6 +245,10 @@ namespace LanlaDor.Configuration
             // from the flags above, which need exactly 1.
             m_bAllowUserLogin = m_iniParser.getInteger(SECTION_USER, KEY_ALLOW_USER_LOGIN, 0) != 0;
 
+            string strWirepasBrokerHost = m_iniParser.get(SECTION_USER, KEY_WIREPAS_BROKER_HOST);
+            if (!string.IsNullOrEmpty(strWirepasBrokerHost))
+                m_strWirepasBrokerHost = strWirepasBrokerHost;
+
             // Update login
             m_currentUser.StrLogin = strLastUserName;
 
@@ -256,7 +270,7 @@ namespace LanlaDor.Configuration
                 // Default user folder not found
                 if (!Directory.Exists(currentUserPath))
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot create user folder : " + currentUserPath, EnuLogLevel.ERROR , EnuLogOrigin.CONFIGURATION));
+                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot create user folder : " + currentUserPath, EnuLogLevel.Error , EnuLogOrigin.CONFIGURATION));
                     return false;
                 }
                 m_iniParser.write(SECTION_USER, KEY_LAST_USER, m_currentUser.StrLogin);
@@ -266,7 +280,7 @@ namespace LanlaDor.Configuration
                 // Load user profile
                 if (!m_currentUser.deserialize(getCurrentUserPath() + "/" + FILE_USER_PROFILE_CONFIG))
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot update current user : " + currentUserPath, EnuLogLevel.ERROR , EnuLogOrigin.CONFIGURATION));
+                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot update current user : " + currentUserPath, EnuLogLevel.Error , EnuLogOrigin.CONFIGURATION));
                     bProfileOk = false;
                 }
 
@@ -292,7 +306,7 @@ namespace LanlaDor.Configuration
             string currentUserPath = getCurrentUserPath();
             if (!Directory.Exists(currentUserPath))
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot found user folder : " + currentUserPath, EnuLogLevel.ERROR , EnuLogOrigin.CONFIGURATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot found user folder : " + currentUserPath, EnuLogLevel.Error , EnuLogOrigin.CONFIGURATION));
                 return false;
             }
             string currentUserConfiguration = currentUserPath + "/" + FILE_USER_SETTINGS_CONFIGURATION;
@@ -315,7 +329,7 @@ namespace LanlaDor.Configuration
             string strUidPath = getCurrentUserPath();
             if (!Directory.Exists(strUidPath))
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot found user folder : " + strUidPath, EnuLogLevel.ERROR , EnuLogOrigin.CONFIGURATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot found user folder : " + strUidPath, EnuLogLevel.Error , EnuLogOrigin.CONFIGURATION));
                 return false;
             }
             // Whether the UI loads is decided by the shared app configuration instance. It runs

@@ -113,7 +113,7 @@ namespace LanlaDor.Configuration
             {
                 // Logged at detail level only, because a disabled or missing section is the normal
                 // case.
-                LoggerHandler.getInstance().Logger.add(new LogItem("White mark is not enable : " + m_strPathInifile, EnuLogLevel.DETAIL, EnuLogOrigin.CONFIGURATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem("White mark is not enable : " + m_strPathInifile, EnuLogLevel.VERBOSE, EnuLogOrigin.CONFIGURATION));
                 return false;
             }
 

@@ -1,4 +1,3 @@
-using LanlaDor.Controller.ConfigurationFile;
 
 namespace LanlaDor.Model
 {

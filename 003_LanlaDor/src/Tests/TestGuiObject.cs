@@ -1,5 +1,4 @@
 using LanlaDor.Configuration;
-using LanlaDor.Controller.Behavior;
 using SyvoMex.Interfaces;
 using SyvoMex.Log;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using LanlaDor.Configuration;
 using LanlaDor.Controller.Mapping;
-using LanlaDor.Views.Tools;
 using SyvoMex.Interfaces;
 using SyvoMex.Log;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DmCommonClassLibrary.Client;
 
-using SyvoMex.DataStructure;
 using SyvoMex.Log;
 using SyvoMex.Network;
 using DmCommonClassLibrary.Model.Bluetooth;
@@ -150,7 +149,7 @@ namespace DeviceManagerService.Core.Controller
                 {
                     LoggerHandler.getInstance().Logger.add(
                         new LogItem(">>>[Client]>>>Xml send : " + sMessage,
-                                    EnuLogLevel.LEVEL_DEBUG,
+                                    EnuLogLevel.EnuDEBUG,
                                     EnuLogOrigin.APPLICATION));
                 }
 
@@ -189,7 +188,7 @@ namespace DeviceManagerService.Core.Controller
 
                         LoggerHandler.getInstance().Logger.add(
                             new LogItem( string.Format("Auto disconnect client {0} because this one is misssing.",clientKey),
-                                EnuLogLevel.LEVEL_DEBUG,
+                                EnuLogLevel.EnuDEBUG,
                                 EnuLogOrigin.APPLICATION));
 
                         // client is not removed completely from list. This part will be done

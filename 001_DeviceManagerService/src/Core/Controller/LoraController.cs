@@ -1,6 +1,5 @@
 using DmCommonClassLibrary.Client;
 using DmCommonClassLibrary.Error;
-using DmCommonClassLibrary.Model.Lora;
 using DmCommonClassLibrary.Model.Mqtt;
 using DmCommonClassLibrary.Service;
 using SyvoMex.Log;
@@ -45,7 +44,7 @@ namespace DeviceManagerService.Core.Controller
             try
             {
                 TcpClientObject tcpClient = new TcpClientObject(host.StrProxyAddress, host.IProxyPort);
-                tcpClient.Tag = EnuServiceOptions.ALL_SERVICES;
+                tcpClient.Tag = EnuServiceOptions.LORA_GATEWAY;
                 tcpClient.ClientId = Guid.NewGuid().ToString();
                 Controller.getInstance().AddClientServer(clientInformation, tcpClient);
                 // This runs only after the controller accepts the client, so a failed registration

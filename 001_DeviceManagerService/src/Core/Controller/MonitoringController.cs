@@ -1,17 +1,9 @@
 using DeviceManagerService.Core.Controller.Mqtt;
-using DeviceManagerService.Core.Controller.Socket;
-using DeviceManagerService.Core.Controller.TableController;
-using DeviceManagerService.Core.Converter.Socket;
-using DeviceManagerService.Core.Versions;
 using DmCommonClassLibrary.Client;
-using DmCommonClassLibrary.Converter.Socket;
 using DmCommonClassLibrary.Error;
 using DmCommonClassLibrary.Model;
 using DmCommonClassLibrary.Model.Mqtt;
 using DmCommonClassLibrary.Service;
-using DmCommonClassLibrary.Socket;
-using SyvoMex.Exceptions;
-using SyvoMex.Logs;
 using SyvoMex.Network;
 using SyvoMex.Tools.Network;
 using System;
@@ -69,7 +61,7 @@ namespace DeviceManagerService.Core.Controller
             {
                 si.StrPublicKey = string.Empty;
                 si.StrServiceComputerName = Environment.MachineName;
-                si.StrServiceVersion = Versions.Versions.getVersion();
+                si.StrServiceVersion = Versions.getVersion();
                 si.StrServiceComputerIpAdress = NetworkTools.GetLocalIPAddress();
                 si.IServiceAllowedCommunicationPort = Configuration.DmServiceConfiguration.getInstance().ServerConfiguration.IPortEnrollementServer;
                 si.StrCommunicationIpAdress = Configuration.DmServiceConfiguration.getInstance().ServerConfiguration.StrIpServer;
@@ -215,7 +207,7 @@ namespace DeviceManagerService.Core.Controller
                     int iError = 0;
                     foreach (var task in m_currentServiceInformation.LRunningOptions)
                     {
-                        if (task.ETaskOption.Equals(EnuServiceOptions.WIREPAS_SERVER))
+                        if (task.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY))
                         {
                             MqttHostConfiguration host = new MqttHostConfiguration();
                                 host.IProxyPort = task.ITaskCommunicationPort;
@@ -236,7 +228,7 @@ namespace DeviceManagerService.Core.Controller
                     int iError = 0;
                     foreach (var task in m_currentServiceInformation.LRunningOptions)
                     {
-                        if (task.ETaskOption.Equals(EnuServiceOptions.LORA_SERVER))
+                        if (task.ETaskOption.Equals(EnuServiceOptions.LORA_GATEWAY))
                         {
                             MqttHostConfiguration host = new MqttHostConfiguration();
                             host.IProxyPort = task.ITaskCommunicationPort;
@@ -300,7 +292,7 @@ namespace DeviceManagerService.Core.Controller
                             m_currentServiceInformation.LAvailableOptions.Remove(EnuServiceOptions.BLUETOOTH_SERVER);
                         }
                         #endregion
-                        Controller.getInstance().removeClient(request.ClientInformation, EnuServiceOptions.BLUETOOTH_SERVER);
+                        Controller.getInstance().removeClient(request.ClientInformation, EnuServiceOptions.BLUETOOTH_NOTIFY);
                         oResponse.ServiceInformation = getCurrentServiceInformations();
                         break;
                     case EnuServiceApplications.MQTT_PROXY:
@@ -316,20 +308,20 @@ namespace DeviceManagerService.Core.Controller
                     case EnuServiceApplications.WIREPAS_PROXY:
                         foreach (ServiceTaskInformation serviceTask in m_currentServiceInformation.LRunningOptions)
                         {
-                            if (serviceTask.ETaskOption.Equals(EnuServiceOptions.WIREPAS_SERVER))
+                            if (serviceTask.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY))
                             {
                                 serviceTask.ETaskStatus = EnuServiceTaskState.STOPPED;
-                                Controller.getInstance().removeClient(request.ClientInformation, EnuServiceOptions.WIREPAS_SERVER);
+                                Controller.getInstance().removeClient(request.ClientInformation, EnuServiceOptions.WIREPAS_GATEWAY);
                             }
                         }
                         break;
                     case EnuServiceApplications.LORA_PROXY:
                         foreach (ServiceTaskInformation serviceTask in m_currentServiceInformation.LRunningOptions)
                         {
-                            if (serviceTask.ETaskOption.Equals(EnuServiceOptions.LORA_SERVER))
+                            if (serviceTask.ETaskOption.Equals(EnuServiceOptions.LORA_GATEWAY))
                             {
                                 serviceTask.ETaskStatus = EnuServiceTaskState.STOPPED;
-                                Controller.getInstance().removeClient(request.ClientInformation, EnuServiceOptions.LORA_SERVER);
+                                Controller.getInstance().removeClient(request.ClientInformation, EnuServiceOptions.LORA_GATEWAY);
                             }
                         }
                         break;
@@ -374,9 +366,9 @@ namespace DeviceManagerService.Core.Controller
                 if(canDiscover)
                 {
                     MqttDiscover discover = new MqttDiscover();
-                    discover.discoverMqttBrokerOptions(host);
                     discover.evNewTechnoDetected += MonitoringController_evNewTechnoDetected;
                     discover.evDiscoverFinished += Discover_evDiscoverFinished;
+                    discover.discoverMqttBrokerOptions(host);
                     m_oDiscover.Add(discover);
                 }
             }
@@ -397,7 +389,7 @@ namespace DeviceManagerService.Core.Controller
                 task.ITaskCommunicationPort = Configuration.ConnexionManager.getInstance().getNextPortAllowed();
                 task.StrTaskIpAdress = host.StrProxyAddress;
                 task.StrTaskIpRealAddress = host.StrBrokerHost;
-                if(option.Equals(EnuServiceOptions.MQTT_HOST))
+                if(option.Equals(EnuServiceOptions.MQTT_SERVER))
                 {
                     task.StrTaskName = string.Format("{0}:{1}", EnuServiceOptions.MQTT_HOST.ToString(), host.StrUserName);
                 }
@@ -526,7 +518,7 @@ namespace DeviceManagerService.Core.Controller
                     oResponse = disconnectClient(request);
                     oResponse.ServiceInformation = getCurrentServiceInformations();
                 }
-                else if(request.EServiceFunction.Equals(EnuServiceFunction.STATUS))
+                else if(request.EServiceFunction.Equals(EnuServiceFunction.STATUS) || request.EServiceFunction.Equals(EnuServiceFunction.LIST_CLIENTS) || request.EServiceFunction.Equals(EnuServiceFunction.LEAVE_SERVICE))
                 {
                     oResponse.ServiceInformation = getCurrentServiceInformations();
                 }

@@ -5,7 +5,6 @@ using DmCommonClassLibrary.Configuration;
 using DmCommonClassLibrary.Error;
 using DmCommonClassLibrary.Service;
 
-using SyvoMex.DataStructure;
 using SyvoMex.Error;
 using SyvoMex.Log;
 using SyvoMex.Network;

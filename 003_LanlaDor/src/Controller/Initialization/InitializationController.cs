@@ -4,36 +4,21 @@ using System.Threading;
 using DmCommonClassLibrary.Client;
 using DmCommonClassLibrary.Service;
 using LanlaDor.Configuration;
-using LanlaDor.Controller.Application;
 using LanlaDor.Controller.Communication;
 using LanlaDor.Controller.Communication.Bluetooth;
 using LanlaDor.Controller.Communication.Lora;
 using LanlaDor.Controller.Communication.Mqtt;
-using LanlaDor.Controller.Communication.Tag;
 using LanlaDor.Controller.Communication.Wirepas;
 using LanlaDor.Controller.Mapping;
-using LanlaDor.Controller.MicroService;
-using LanlaDor.Controller.ProdTools;
-using LanlaDor.Controller.ProdTools.Mapping;
-using LanlaDor.Controller.Tags.Manager;
 using LanlaDor.Error;
-using LanlaDor.Gui.InoBuilder;
 using LanlaDor.Model;
 using LanlaDor.Model.Settings;
 using LanlaDor.Properties;
-using SyvoMex.Communication.Http;
-using SyvoMex.File.Configuration;
 using SyvoMex.Log;
 using SyvoMex.Model.Versionning;
 using SyvoMex.Network.Web;
-using JalnotorTagClassLibrary.Loader;
-using JalnotorTagClassLibrary.Software;
 using System.Runtime.CompilerServices;
 using JalnotorCommunicationLibrary.Microservices.Communication;
-using ProdFileLib.File;
-using ProdFileLib.Model;
-using ProdFileLib.Model.Enu;
-using JalnotorBluetooth.Hardware.Adapter;
 
 namespace LanlaDor.Controller.Initialization
 {
@@ -78,11 +63,11 @@ namespace LanlaDor.Controller.Initialization
 
             // The dashed line separates this run from earlier runs in a log that keeps growing
             // across starts.
-            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("------------------------------------------------", SyvoMex.Log.EnuLogLevel.INFORM, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
-            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLogStart, SyvoMex.Log.EnuLogLevel.INFORM, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
-            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLogVersion, SyvoMex.Log.EnuLogLevel.INFORM, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
-            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLibFCsVersion, SyvoMex.Log.EnuLogLevel.INFORM, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
-            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLibFEcuVersion, SyvoMex.Log.EnuLogLevel.INFORM, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
+            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("------------------------------------------------", SyvoMex.Log.EnuLogLevel.LEVEL_INFORMATION, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
+            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLogStart, SyvoMex.Log.EnuLogLevel.LEVEL_INFORMATION, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
+            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLogVersion, SyvoMex.Log.EnuLogLevel.LEVEL_INFORMATION, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
+            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLibFCsVersion, SyvoMex.Log.EnuLogLevel.LEVEL_INFORMATION, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
+            LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(strLibFEcuVersion, SyvoMex.Log.EnuLogLevel.LEVEL_INFORMATION, SyvoMex.Log.EnuLogOrigin.FROM_SYSTEM));
 
             return true;
         }
@@ -384,7 +369,7 @@ namespace LanlaDor.Controller.Initialization
         }
 
         /// <summary>
-        /// Only the first BLUETOOTHLISTENER task is used. Unlike the other listeners, its
+        /// Only the first BLUETOOTH_SERVER task is used. Unlike the other listeners, its
         /// communication name is the enum name rather than the task name, and no host name is set.
         /// </summary>
         private bool startDeviveManagerBluetoothListener(DmCommonClassLibrary.Service.ServiceInformation si)
@@ -392,10 +377,10 @@ namespace LanlaDor.Controller.Initialization
             foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in si.LRunningOptions)
             {
                 // Search the Listener task
-                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTHLISTENER))
+                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER))
                 {
                     BluetoothService server = new BluetoothService();
-                    server.StrCommunicationName = DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTHLISTENER.ToString();
+                    server.StrCommunicationName = DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER.ToString();
                     server.StrIpAdress = task.StrTaskIpAdress;
                     server.ICommunicationPort = task.ITaskCommunicationPort;
                     // The server is opened asynchronously and registered right away, so
@@ -430,7 +415,7 @@ namespace LanlaDor.Controller.Initialization
                     foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in (application.ODestSoftwareObject as DmCommonClassLibrary.Service.ServiceInformation).LRunningOptions)
                     {
                         DmCommonClassLibrary.Service.EnuServiceOptions enuOption = task.ETaskOption;
-                        if (enuOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTHLISTENER))
+                        if (enuOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER))
                         {
                             bListenerExist = true;
                             break;
@@ -444,8 +429,8 @@ namespace LanlaDor.Controller.Initialization
                     else
                     {
                         DmClientRequest request = new DmClientRequest();
-                        request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.INFORM;
-                        request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.BLUETOOTHLISTENER;
+                        request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.START_APPLICATION;
+                        request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER;
                         object infos = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
                         // A response that is neither BaseError nor DmServiceResponse falls through
                         // to the final false.
@@ -499,7 +484,7 @@ namespace LanlaDor.Controller.Initialization
             return Resources.Splashscreen_ConnectionMqttService;
         }
         /// <summary>
-        /// Only the first MQTTLISTENER task is opened. StrTaskIpRealAddress becomes the host name
+        /// Only the first MQTT_HOST task is opened. StrTaskIpRealAddress becomes the host name
         /// alongside the IP address and port.
         /// </summary>
         private bool startDeviveManagerMqttListener(DmCommonClassLibrary.Service.ServiceInformation si)
@@ -507,7 +492,7 @@ namespace LanlaDor.Controller.Initialization
             foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in si.LRunningOptions)
             {
                 // Search the Listener task
-                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.MQTTLISTENER))
+                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT_HOST))
                 {
                     MqttService server = new MqttService();
                     server.StrCommunicationName = task.StrTaskName;
@@ -523,7 +508,7 @@ namespace LanlaDor.Controller.Initialization
         }
 
         /// <summary>
-        /// If no MQTTLISTENER task is known locally, no request is sent and the step returns false.
+        /// If no MQTT_HOST task is known locally, no request is sent and the step returns false.
         /// </summary>
         public bool process(object o)
         {
@@ -538,11 +523,11 @@ namespace LanlaDor.Controller.Initialization
                     foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in (application.ODestSoftwareObject as DmCommonClassLibrary.Service.ServiceInformation).LRunningOptions)
                     {
                         // Search if the Listener exists
-                        if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.MQTTLISTENER))
+                        if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT_HOST))
                         {
                             DmClientRequest request = new DmClientRequest();
-                            request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.INFORM;
-                            request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.MQTTLISTENER;
+                            request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.START_APPLICATION;
+                            request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.MQTT_PROXY;
                             // The loop returns on the first listener task when the response is an
                             // error or a DmServiceResponse, so at most one service request is
                             // acted on.
@@ -569,7 +554,7 @@ namespace LanlaDor.Controller.Initialization
 
     /// <summary>
     /// Startup step for the LoRa listener. It follows the same pattern as MQTT: local presence
-    /// check, then an INFORM request, then opening the first LORALISTENER task.
+    /// check, then a START_APPLICATION request, then opening the first LORA_GATEWAY task.
     /// </summary>
     public class InitLoraService : IInitProcess
     {
@@ -597,7 +582,7 @@ namespace LanlaDor.Controller.Initialization
             foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in si.LRunningOptions)
             {
                 // Search the Listener task
-                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.LORALISTENER))
+                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.LORA_GATEWAY))
                 {
                     LoraService server = new LoraService();
                     server.StrCommunicationName = task.StrTaskName;
@@ -613,7 +598,7 @@ namespace LanlaDor.Controller.Initialization
         }
 
         /// <summary>
-        /// Returns false when no LORALISTENER task is listed locally or the service answers with an
+        /// Returns false when no LORA_GATEWAY task is listed locally or the service answers with an
         /// error.
         /// </summary>
         public bool process(object o)
@@ -629,11 +614,11 @@ namespace LanlaDor.Controller.Initialization
                     foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in (application.ODestSoftwareObject as DmCommonClassLibrary.Service.ServiceInformation).LRunningOptions)
                     {
                         // Search if the Listener exists
-                        if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.LORALISTENER))
+                        if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.LORA_GATEWAY))
                         {
                             DmClientRequest request = new DmClientRequest();
-                            request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.INFORM;
-                            request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.LORALISTENER;
+                            request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.START_APPLICATION;
+                            request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.LORA_PROXY;
                             object infos = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
                             if (infos is BaseError)
                             {
@@ -685,7 +670,7 @@ namespace LanlaDor.Controller.Initialization
             foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in si.LRunningOptions)
             {
                 // Search the Listener task
-                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.WIREPASLISTENER))
+                if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.WIREPAS_GATEWAY))
                 {
                     WirepasService server = new WirepasService();
                     server.StrCommunicationName = task.StrTaskName;
@@ -701,7 +686,7 @@ namespace LanlaDor.Controller.Initialization
         }
 
         /// <summary>
-        /// Returns false when no WIREPASLISTENER task is listed locally or the service answers with
+        /// Returns false when no WIREPAS_GATEWAY task is listed locally or the service answers with
         /// an error.
         /// </summary>
         public bool process(object o)
@@ -717,11 +702,11 @@ namespace LanlaDor.Controller.Initialization
                     foreach (DmCommonClassLibrary.Service.ServiceTaskInformation task in (application.ODestSoftwareObject as DmCommonClassLibrary.Service.ServiceInformation).LRunningOptions)
                     {
                         // Search if the Listener exists
-                        if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.WIREPASLISTENER))
+                        if (task.ETaskOption.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.WIREPAS_GATEWAY))
                         {
                             DmClientRequest request = new DmClientRequest();
-                            request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.INFORM;
-                            request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.WIREPASLISTENER;
+                            request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.START_APPLICATION;
+                            request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.WIREPAS_PROXY;
                             object infos = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
                             if (infos is BaseError)
                             {
@@ -823,11 +808,11 @@ namespace LanlaDor.Controller.Initialization
                                     {
                                         if (m_result is BaseError)
                                         {
-                                            LoggerHandler.getInstance().Logger.add(new LogItem("An known error occurs when initializing service : " + (m_result as BaseError).StrErrorMessage, EnuLogLevel.ERROR, EnuLogOrigin.FROM_SYSTEM));
+                                            LoggerHandler.getInstance().Logger.add(new LogItem("An known error occurs when initializing service : " + (m_result as BaseError).StrErrorMessage, EnuLogLevel.Error, EnuLogOrigin.FROM_SYSTEM));
                                         }
                                         else
                                         {
-                                            LoggerHandler.getInstance().Logger.add(new LogItem("An unhandled error occurs on InitDeviceManagerService (initialization step) : return object is type : " + m_result.GetType().ToString(), EnuLogLevel.ERROR, EnuLogOrigin.FROM_SYSTEM));
+                                            LoggerHandler.getInstance().Logger.add(new LogItem("An unhandled error occurs on InitDeviceManagerService (initialization step) : return object is type : " + m_result.GetType().ToString(), EnuLogLevel.Error, EnuLogOrigin.FROM_SYSTEM));
                                         }
 
                                         bOnGoing = false;

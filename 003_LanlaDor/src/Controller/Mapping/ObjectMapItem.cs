@@ -1,17 +1,8 @@
+using System;
 using LanlaDor.Configuration;
-using LanlaDor.Controller.Application;
-using LanlaDor.Controller.ProdTools;
-using LanlaDor.Controller.ProdTools.Mapping;
 using LanlaDor.Error;
 using LanlaDor.Model.Settings;
-using SyvoMex.File.Configuration;
-using SyvoMex.Network.WakeOnLan;
-using JalnotorTagClassLibrary.Loader;
-using JalnotorTagClassLibrary.Software;
-using JalnotorTagClassLibrary.Software.Event;
 using System.Xml.Serialization;
-using ProdFileLib.File;
-using ProdFileLib.Utilities;
 
 namespace LanlaDor.Controller.Mapping
 {

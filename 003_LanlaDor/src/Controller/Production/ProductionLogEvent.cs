@@ -1,10 +1,7 @@
-using LanlaDor.Controller.Log;
 using LanlaDor.Error;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
-using LanlaDor.Resources;
 using LanlaDor.Views;
-using LanlaTor.Model.Parameters.ModeOptions.Bluetooth;
 using SyvoMex.Log;
 using SyvoMex.Model.Users;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
@@ -12,10 +9,10 @@ using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
 using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration;
 using Microsoft.Win32;
-using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using System.Windows.Controls;
+using Newtonsoft.Json.Linq;
 
 namespace LanlaDor.Controller.Production
 {

@@ -1,13 +1,10 @@
 using LanlaDor.Model;
 using LanlaDor.Model.Production;
-using LanlaTor.Model.Parameters.ModeOptions.Bluetooth;
-using LanlaTor.Model.Production;
 using SyvoMex.Log;
 using SyvoMex.Model.Users;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
 using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
 using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
-using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration.V110;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
 using System;
@@ -15,7 +12,6 @@ using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using LanlaDor.Util;
 
 namespace LanlaDor.Controller.Production
 {

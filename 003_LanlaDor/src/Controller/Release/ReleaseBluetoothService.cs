@@ -2,7 +2,6 @@ using DmCommonClassLibrary.Client;
 using DmCommonClassLibrary.Service;
 using LanlaDor.Configuration;
 using LanlaDor.Error;
-using LanlaDor.Model.Parameters.ModeOptions.Bluetooth;
 using System;
 
 namespace LanlaDor.Controller.Release
@@ -21,8 +20,8 @@ namespace LanlaDor.Controller.Release
         public bool process(object o)
         {
             DmClientRequest request = new DmClientRequest();
-            request.EServiceFunction = EnuServiceFunction.GetActiveAction;
-            request.EServiceApplication = EnuServiceApplications.DmManageBle;
+            request.EServiceFunction = EnuServiceFunction.STOP_APPLICATION;
+            request.EServiceApplication = EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER;
             // Any response other than an error or a service response with information fails the
             // check.
             object response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
@@ -39,7 +38,7 @@ namespace LanlaDor.Controller.Release
                 {
                     foreach (ServiceTaskInformation taskInfo in info.LRunningOptions)
                     {
-                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.DmManageBleDefaultConfig))
+                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.BLUETOOTH_SERVER))
                         {
                             // The default-config option still running blocks the release.
                             return false;

@@ -2,7 +2,6 @@ using DmCommonClassLibrary.Client;
 using DmCommonClassLibrary.Service;
 using LanlaDor.Configuration;
 using LanlaDor.Error;
-using LanlaDor.Model.Parameters.ModeOptions.Bluetooth;
 using System;
 
 namespace LanlaDor.Controller.Release
@@ -21,8 +20,8 @@ namespace LanlaDor.Controller.Release
         public bool process(object o)
         {
             DmClientRequest request = new DmClientRequest();
-            request.EServiceFunction = EnuServiceFunction.GetActiveAction;
-            request.EServiceApplication = EnuServiceApplications.DmService2Mqtt;
+            request.EServiceFunction = EnuServiceFunction.STOP_APPLICATION;
+            request.EServiceApplication = EnuServiceApplications.MQTT_PROXY;
             object response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
 
             if (response is BaseError)
@@ -38,7 +37,7 @@ namespace LanlaDor.Controller.Release
                     foreach (ServiceTaskInformation taskInfo in info.LRunningOptions)
                     {
                         // The send-to-MQTT option still running blocks the release.
-                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.DmSend2Mqtt))
+                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.MQTT_HOST))
                         {
                             return false;
                         }

@@ -2,7 +2,6 @@ using DmCommonClassLibrary.Client;
 using DmCommonClassLibrary.Service;
 using LanlaDor.Configuration;
 using LanlaDor.Error;
-using LanlaDor.Model.Parameters.ModeOptions.Bluetooth;
 using System;
 
 namespace LanlaDor.Controller.Release
@@ -21,8 +20,8 @@ namespace LanlaDor.Controller.Release
         public bool process(object o)
         {
             DmClientRequest request = new DmClientRequest();
-            request.EServiceFunction = EnuServiceFunction.GetActiveAction;
-            request.EServiceApplication = EnuServiceApplications.DmManageWireless;
+            request.EServiceFunction = EnuServiceFunction.STOP_APPLICATION;
+            request.EServiceApplication = EnuServiceApplications.WIREPAS_PROXY;
             object response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
 
             if (response is BaseError)
@@ -38,7 +37,7 @@ namespace LanlaDor.Controller.Release
                     foreach (ServiceTaskInformation taskInfo in info.LRunningOptions)
                     {
                         // The wireless-config option still running blocks the release.
-                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.DmManageWirelessConfig))
+                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY))
                         {
                             return false;
                         }

@@ -23,7 +23,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
         /// <summary>
         /// Null means no hardware is assigned; isHardwareAssociated and setConfig rely on that.
         /// </summary>
-        protected Controller.Mapping.ObjectMapItem m_oMapItem;
+        protected LanlaDor.Controller.Mapping.ObjectMapItem m_oMapItem;
         protected System.Collections.Generic.List<int> m_lstrLastTagsOk = new System.Collections.Generic.List<int>();
         protected BackgroundWorker m_worker = new BackgroundWorker();
 
@@ -62,7 +62,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
         [XmlElement(ElementName = "GuiAdapterFile")]
         public string StrGuiAdapterFile { get => m_strGuiAdapterFile; set => m_strGuiAdapterFile = value; }
 
-        public Controller.Mapping.ObjectMapItem OMapItem { get => m_oMapItem; set => m_oMapItem = value; }
+        public LanlaDor.Controller.Mapping.ObjectMapItem OMapItem { get => m_oMapItem; set => m_oMapItem = value; }
         public string StrStateMachineTranslatedName { get => m_strStateMachineTranslatedName; set => m_strStateMachineTranslatedName = value; }
 
         public bool BRedoTagsAfterRejection { get => m_bRedoTagsAfterRejection; set => m_bRedoTagsAfterRejection = value; }
@@ -90,11 +90,11 @@ namespace LanlaDor.Controller.StateMachineUpdate
                Object oConfig = (o as LanlaDor.Views.Production.StatesConfiguration.UcSmcProdHardwareAssociation).getValues();
 
 
-                if (oConfig is Controller.Mapping.ObjectMapItem)
+                if (oConfig is LanlaDor.Controller.Mapping.ObjectMapItem)
                 {
                     // The map item is cloned so later edits in the control do not change the
                     // configured step.
-                    m_oMapItem = Controller.Mapping.ToolsMapping.clone(oConfig as Controller.Mapping.ObjectMapItem);
+                    m_oMapItem = LanlaDor.Controller.Mapping.ToolsMapping.clone(oConfig as LanlaDor.Controller.Mapping.ObjectMapItem);
                 }
                 else if (oConfig is TransitionConfiguration)
                 {
@@ -181,128 +181,128 @@ namespace LanlaDor.Controller.StateMachineUpdate
         /// </summary>
         protected void intializeInternal()
         {
-             if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckConfigurationNfc))
+             if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckConfigurationNfc))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckConfigurationNfc;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckTagEnable))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckTagEnable))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagEnable;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckTagDisable))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckTagDisable))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagDisable;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckRecordBluetooth))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckRecordBluetooth))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckRecordBluetooth;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckSendCommand))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.BluePuckSendCommand))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckSendCommand;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.WirepasConfigureNfc))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.WirepasConfigureNfc))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckConfigurationNfc;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.WirepasTagWriteConfiguration))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.WirepasTagWriteConfiguration))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagEnable;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.WirepasRecord))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.WirepasRecord))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_WirepasRecord;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.CommonDisplayUserMessage))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.CommonDisplayUserMessage))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_CommonDisplayUserMessage;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.CommonUserAction))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.CommonUserAction))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_CommonUserAction;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.CommonSynchronisation))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.CommonSynchronisation))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_CommonSynchronisation;
             }
 
             // quuppa
 
-                        if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaConfigurationNfc))
+                        if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaConfigurationNfc))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckConfigurationNfc;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagEnable))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagEnable))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagEnable;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagDisableHttp))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagDisableHttp))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagDisable;
             }
 
-             if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagDisableNfc))
+             if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagDisableNfc))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagDisable;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagReadHttp))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaTagReadHttp))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_QuuppaTagReadHttp;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaWriteConfigurationNfc))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.QuuppaWriteConfigurationNfc))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagEnable;
             }
 
            
             // Elason
-              if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonConfigurationNfc))
+              if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonConfigurationNfc))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckConfigurationNfc;
             }
 
-             if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonRecordCustomFrame))
+             if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonRecordCustomFrame))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckRecordBluetooth;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagEnable))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagEnable))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagEnable;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagDisable))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagDisable))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_BluePuckTagDisable;
             }
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagCustomize))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagCustomize))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_ElasonTagCustomize;
             }
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagEnableShortPeriod))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagEnableShortPeriod))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_ElasonTagEnableShortPeriod;
             }
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagResetPeriods))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonTagResetPeriods))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_ElasonTagResetPeriods;
             }
 
-            if (m_eTypeStep.Equals(Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonRandomMacRecord))
+            if (m_eTypeStep.Equals(LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable.ElasonRandomMacRecord))
             {
                 m_strStateMachineTranslatedName = Properties.Resources.StateMachineItem_ElasonRandomMacRecord;
             }

@@ -65,13 +65,13 @@ namespace LanlaDor.Controller.StateMachineUpdate
 
         // new on an enum gives its zero value, so a fresh step starts as that first member.
         protected EnuParallelStateMachine m_eParallelStateMachine = new EnuParallelStateMachine();
-        protected Controller.StateMachine.EnuStateMachineStepsAvailable m_eTypeStep = new StateMachine.EnuStateMachineStepsAvailable();
+        protected LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable m_eTypeStep = new StateMachine.EnuStateMachineStepsAvailable();
 
         protected Views.Production.StatesConfiguration.TransitionConfiguration m_transitionConfig;
 
         protected bool m_bConditionMet = false;
 
-        protected EnuTagTransformation m_eStepAction = EnuTagTransformation.None;
+        protected EnuTagTransformation m_eStepAction = EnuTagTransformation.Unknown;
 
         protected EnuStateRunning m_eStateRunning = EnuStateRunning.state_notStarted;
 
@@ -97,7 +97,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
         [XmlElement(ElementName = "KeyParent")]
         public string StrKeyParent { get => m_strKeyParent; set => m_strKeyParent = value; }
         [XmlElement(ElementName = "ItemType")]
-        public Controller.StateMachine.EnuStateMachineStepsAvailable ETypeStep { get => m_eTypeStep; set => m_eTypeStep = value; }
+        public LanlaDor.Controller.StateMachine.EnuStateMachineStepsAvailable ETypeStep { get => m_eTypeStep; set => m_eTypeStep = value; }
         [XmlElement(ElementName = "Transition")]
         public Views.Production.StatesConfiguration.TransitionConfiguration TransitionConfiguration { get => m_transitionConfig; set => m_transitionConfig = value; }
         [XmlElement(ElementName = "StepAction")]

@@ -1,9 +1,6 @@
-using DmCommonClassLibrary.Controller.Doc;
 using DmCommonClassLibrary.Model.Bluetooth;
-using DmCommonClassLibrary.Model.RawCommunication;
 using Microsoft.Win32;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Dialogs.Controls;
 using System;
 using System.Linq;
 using System.Windows;

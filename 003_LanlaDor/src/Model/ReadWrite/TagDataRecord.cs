@@ -1,9 +1,5 @@
-using DmCommonClassLibrary.Controller.Bluetooth;
 using DmCommonClassLibrary.Model.Bluetooth;
-using DmCommonClassLibrary.Model.Communication;
 using BraviRen;
-using BraviRen.Controller.Ble;
-using LanlaDor.Controller.Ble;
 using System.Collections.Generic;
 
 namespace LanlaDor.Model.ReadWrite

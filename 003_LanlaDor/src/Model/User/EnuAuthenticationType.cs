@@ -1,4 +1,3 @@
-using LanlaDor.Model.GenericController;
 
 namespace LanlaDor.Model.User
 {

@@ -1,4 +1,3 @@
-using DmCommonClassLibrary.Extension;
 using System;
 using System.Collections.ObjectModel;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using LanlaDor.Controller.GuiFactory;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Views.GuiFactory.Wrapper;
 

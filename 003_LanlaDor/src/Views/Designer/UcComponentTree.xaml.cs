@@ -13,7 +13,6 @@ using LanlaDor.Controller.StateMachine.Wirepas;
 using LanlaDor.Controller.StateMachineUpdate;
 using LanlaDor.Controller.StateMachineUpdate.Common;
 using LanlaDor.Views.Production.StatesController;
-using SyvoMex.Utilities;
 
 namespace LanlaDor.Views.Designer
 {

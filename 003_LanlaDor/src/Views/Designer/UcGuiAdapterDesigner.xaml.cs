@@ -13,6 +13,7 @@ namespace LanlaDor.Views.Designer
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
+    using TabItem = System.Windows.Controls.TabItem;
 
     /// <summary>
     /// Interaction logic for Ble Adapter Designer

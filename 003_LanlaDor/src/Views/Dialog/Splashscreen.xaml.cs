@@ -165,7 +165,7 @@ namespace LanlaDor.Views.Dialog
             }
             catch (Exception ex)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("[Splashscreen_Loaded]\t{0}", ex.Message), EnuLogLevel.Error, EnuLogOrigin.Application));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("[Splashscreen_Loaded]\t{0}", ex.Message), EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
             }
         }
 

@@ -259,7 +259,7 @@ namespace LanlaDor.Views.Dialog
                 // An unknown next type shows nothing new; the error page is built but not
                 // displayed, and the failure is only logged.
                 Uc404Page oError = new Uc404Page("Cannot find the next step for wizard type", ex);
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Cannot find the next step for wizard type : {0}", ex.Message), EnuLogLevel.Error, EnuLogOrigin.Application));             
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Cannot find the next step for wizard type : {0}", ex.Message), EnuLogLevel.Error, EnuLogOrigin.APPLICATION));             
             }
         }
         #endregion

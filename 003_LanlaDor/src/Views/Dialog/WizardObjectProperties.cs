@@ -1,5 +1,3 @@
-using LanlaDor.Model.GenericController;
-using LanlaDor.Model.Theme;
 
 namespace LanlaDor.Views.Dialog
 {

@@ -1,6 +1,5 @@
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Model;
-using LanlaDor.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 

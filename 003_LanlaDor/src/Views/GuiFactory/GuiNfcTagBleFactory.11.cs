@@ -64,7 +64,7 @@ namespace LanlaDor.Views.GuiFactory
             version = TagBleFactory.getInstance().getLastFirmwareVersion();
 
             // On crée un nouvel objet conforme à la version choisie
-            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.TECHNO_BLE, version);
+            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, version);
 
             if (newTag is TagBleBase200)
             {
@@ -180,7 +180,7 @@ namespace LanlaDor.Views.GuiFactory
             version = TagQpFactory.getInstance().getLastFirmwareVersion();
 
             // On crée un nouvel objet conforme à la version choisie
-            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.TECHNO_QUUPPA, version);
+            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.Quuppa, version);
 
             if (newTag is TagQp)
             {
@@ -225,7 +225,7 @@ namespace LanlaDor.Views.GuiFactory
             version = versionComponent != null ? versionComponent.getValue() : TagBleFactory.getInstance().getLastFirmwareVersion();
 
             // On crée un nouvel objet conforme à la version choisie
-            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.TECHNO_BLE, version);
+            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, version);
 
             // If the version yields anything other than TagBleBase200, no screen value is copied.
             // The factory instance still goes through the call below and is returned as built.
@@ -357,7 +357,7 @@ namespace LanlaDor.Views.GuiFactory
             version = versionComponent != null ? versionComponent.getValue() : TagQpFactory.getInstance().getLastFirmwareVersion();
 
             // On crée un nouvel objet conforme à la version choisie
-            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.TECHNO_QUUPPA, version);
+            object newTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.Quuppa, version);
 
             if (newTag is TagQp)
             {
@@ -420,15 +420,15 @@ namespace LanlaDor.Views.GuiFactory
         {
             // This dispatches on the radio technology. Any technology other than BLE, LoRa or
             // Wirepas, Quuppa included, gets null.
-            if (techno.Equals(JalnotorTagTechno.TECHNO_BLE))
+            if (techno.Equals(JalnotorTagTechno.Ble))
             {
                 return getTagValuesBluetooth(components);
             }
-            if (techno.Equals(JalnotorTagTechno.TECHNO_LORA))
+            if (techno.Equals(JalnotorTagTechno.LORA))
             {
                 return getTagLoRaValues(components);
             }
-            if (techno.Equals(JalnotorTagTechno.TECHNO_WIREPAS))
+            if (techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 return getTagValuesWirepas(components);
             }

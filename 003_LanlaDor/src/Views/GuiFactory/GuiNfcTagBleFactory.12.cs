@@ -1,6 +1,5 @@
 using BraviRen.Components.Basics;
 using LanlaDor.Tools;
-using LanlaDor.ViewUtil;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Lora;

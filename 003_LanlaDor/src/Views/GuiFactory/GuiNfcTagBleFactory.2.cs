@@ -1,5 +1,4 @@
 using BraviRen.Components.Basics;
-using LanlaDor.Controls.Tags.Configuration.Generic;
 using LanlaDor.Properties;
 using JalnotorTagClassLibrary;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Items;
@@ -7,7 +6,6 @@ using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using static JalnotorTagClassLibrary.Constants.IJalnotorEnumVariables;
 
 namespace LanlaDor.Views.GuiFactory
 {

@@ -1,7 +1,6 @@
 using BraviRen.Components.Hardware.Configuration;
 using BraviRen.Components.Hardware.Configuration.NfcAdapter;
 using BraviRen.Components.Hardware.Configuration.NfcDisplay;
-using BraviRen.Components.Hardware.Configuration.NfcDisplay.Factory;
 using LanlaDor.Properties;
 using JalnotorTagClassLibrary.JalnotorTags.Elason;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;

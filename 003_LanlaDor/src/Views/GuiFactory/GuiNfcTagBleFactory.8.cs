@@ -1,18 +1,14 @@
 using BraviRen.Components.Basics;
 using LanlaDor.Properties;
 using LanlaDor.Tools;
-using LanlaTor.JalnotorProdResults;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V200;
-using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V200.Tools;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
-using JalnotorTagClassLibrary.JalnotorTags.VariantTags;
 using SelsaVio.Views;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using LanlaDor.Tools.ToolsBoxImp.ToolBoxDialog;
 
 namespace LanlaDor.Views.GuiFactory
 {
@@ -28,7 +24,7 @@ namespace LanlaDor.Views.GuiFactory
             else firmwareTitle = TagBleFactory.getInstance().getLastFirmwareVersion();
             // The instance is created from the firmware title alone; every property set below is
             // layered on top of it, so no form value can come from an earlier tag object.
-            object vTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.BLE, firmwareTitle);
+            object vTag = TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, firmwareTitle);
             if (vTag is TagBle)
             {
                 // This line has to be first !

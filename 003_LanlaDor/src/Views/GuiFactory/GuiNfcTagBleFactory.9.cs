@@ -8,7 +8,6 @@ using JalnotorTagClassLibrary.JalnotorTags.Quuppa;
 using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
-using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V200;
 using System.Collections.Generic;
 using System.Windows.Controls;
 
@@ -37,7 +36,7 @@ namespace LanlaDor.Views.GuiFactory
             
             // The returned object is passed back even when it is not a TagWle. In that case no
             // screen values are applied.
-            object tagObj = TagFactory.getInstance().createInstance(JalnotorTagTechno.WIREPAS, firmwareVersion);
+            object tagObj = TagFactory.getInstance().createInstance(JalnotorTagTechno.Wirepas, firmwareVersion);
 
             if (tagObj is TagWle)
             {
@@ -380,7 +379,7 @@ namespace LanlaDor.Views.GuiFactory
                 firmwareVersion = TagQpFactory.getInstance().getLastFirmwareVersion();
             }
 
-            object tagObj = TagFactory.getInstance().createInstance(JalnotorTagTechno.QUUPPA, firmwareVersion);
+            object tagObj = TagFactory.getInstance().createInstance(JalnotorTagTechno.Quuppa, firmwareVersion);
 
             if (tagObj is TagQp)
             {

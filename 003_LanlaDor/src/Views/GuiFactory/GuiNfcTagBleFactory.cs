@@ -54,11 +54,6 @@ namespace LanlaDor.Views.GuiFactory
         #endregion
 
         /// <summary>
-        /// This is static, so one theme is shared by every factory call in the process.
-        /// </summary>
-        private static UITheme CurrentTheme;
-
-        /// <summary>
         /// Updates the User Theme.
         /// </summary>
         public static void updateUserTheme(UITheme theme)

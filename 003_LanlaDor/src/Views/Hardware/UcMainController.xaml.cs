@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using BraviRen.Components.Basics;
 using LanlaDor.Configuration;
 using LanlaDor.Controller.Mapping;
-using LanlaDor.Integration;
 using LanlaDor.Model.Settings;
 using LanlaDor.Properties;
 using SyvoMex.Icons;
@@ -14,13 +13,11 @@ using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using SyvoMex.Model.Users;
 using JalnotorTagClassLibrary.JalnotorTags;
-using SelsaVio.Configurations;
 using DmCommonClassLibrary.Model.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
 using BraviRen.Tools;
 using DmCommonClassLibrary.Service;
 using LanlaDor.Views.Hardware;
-using DmCommonClassLibrary.ApplicationExtractor;
 
 namespace LanlaDor.Views.Hardware
 {

@@ -1,5 +1,4 @@
 using LanlaDor.Controller.Mapping;
-using LanlaDor.Model.GenericController;
 using System.Windows.Controls;
 
 namespace LanlaDor.Views.Production

@@ -1,6 +1,5 @@
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Model.Configurable;
-using LanlaDor.Model.Configuration;
 using LanlaDor.Model.Production;
 
 namespace LanlaDor.Views.Production

@@ -154,16 +154,16 @@ namespace LanlaDor.Views.Production
 
             #region control configuration
             // open files
-            btnOpenFile.updateUserTheme(theme: uitheme);
+            btnOpenFile.updateUserTheme(uitheme);
 
             // select all
-            btnSelectAll.updateUserTheme(theme: uitheme);
+            btnSelectAll.updateUserTheme(uitheme);
 
             // merge files
-            btnMergeFile.updateUserTheme(theme: uitheme);
+            btnMergeFile.updateUserTheme(uitheme);
 
             // search bar
-            tbSearch.updateUserTheme(theme: uitheme);
+            tbSearch.updateUserTheme(uitheme);
             #endregion
         }
         #endregion

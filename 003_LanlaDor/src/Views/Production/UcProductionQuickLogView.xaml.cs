@@ -114,9 +114,9 @@ namespace LanlaDor.Views.Production
                 bool found_tabitem = false;
                 foreach (var item in this.tabDisplayAnalyse.Items)
                 {
-                    if (item is TabItem)
+                    if (item is System.Windows.Controls.TabItem)
                     {
-                        TabItem tabitem = (item as TabItem);
+                        System.Windows.Controls.TabItem tabitem = (item as System.Windows.Controls.TabItem);
                         // Headers are compared with KEY_LOG_SUMMARY, so the "Log" tab never
                         // matches. When the summary tab already exists, each finished parse gives
                         // it a fresh UcQuickLogSummary instead of adding a second tab.
@@ -131,7 +131,7 @@ namespace LanlaDor.Views.Production
                 if (!found_tabitem)
                 {
 
-                    TabItem newTabItem = new TabItem();
+                    System.Windows.Controls.TabItem newTabItem = new System.Windows.Controls.TabItem();
                     newTabItem.Header = KEY_LOG_SUMMARY;
                     newTabItem.Content = new UcQuickLogSummary();
                     (newTabItem.Content as UcQuickLogSummary).update(e.Result as QuickLogProduction);

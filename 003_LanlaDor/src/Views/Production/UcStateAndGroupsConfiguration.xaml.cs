@@ -1,17 +1,12 @@
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
-using LanlaDor.Model.Production.Definition;
 using LanlaDor.Model.Production.Groups;
-using LanlaDor.Model.Production.States;
-using LanlaDor.Model.Production.Validation;
 using LanlaDor.Properties;
 using LanlaDor.Views.Dialog.DialogSheet;
 using LanlaDor.Views.Production.Definition;
-using LanlaDor.Views.Production.StateMachine;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
-using SyvoMex.UserControls;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
-using LanlaDor.Components.Assistants.Notify;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.StateMachine;
@@ -31,8 +30,6 @@ using System.IO;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
-using LanlaDor.Views.Production.StatesConfiguration.FwdTag;
-using JalnotorTagClassLibrary.JalnotorTags.Common.Configuration.Wirepas.Items.Properties;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Items;
 
@@ -603,7 +600,7 @@ namespace LanlaDor.Views.Production
                     if (target is TagBleBase300)
                     {
                         sFirmware = (target as TagBle).title;
-                        techno = JalnotorTagTechno.Bluetooth;
+                        techno = JalnotorTagTechno.Ble;
                     }
                     else if (target is TagQp)
                     {

@@ -1,7 +1,5 @@
 using DmCommonClassLibrary.Model.Bluetooth;
 using DmCommonClassLibrary.Service;
-using SyvoMex.Tools.Files.Logger;
-using SyvoMex.Tools.Net.Socket.Structure.Interface;
 using Windows.Devices.Bluetooth;
 using Windows.Devices.Bluetooth.Advertisement;
 

@@ -7,9 +7,8 @@ using Windows.Devices.Bluetooth.Advertisement;
 using Windows.Storage.Streams;
 
 using SyvoMex.Tools;
-using SyvoMex.Tools.Parsers.Json;
-using ElaTagClassLibrary.ElaTags.Interoperability;
-using ElaTagClassLibrary.ElaTags.Interoperability.Model;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model;
 using DmCommonClassLibrary.Model.Bluetooth;
 using DeviceManagerService.Core.Configuration;
 
@@ -73,6 +72,17 @@ namespace DeviceManagerService.Core.Controller.Bluetooth
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Stops the watcher (raising evNotifyStopped) and detaches the handlers startListening attached.
+        /// </summary>
+        public void stopListening()
+        {
+            watcher.Stop();
+            watcher.Received -= Watcher_Received;
+            watcher.Stopped -= Watcher_Stopped;
+            m_isRunning = false;
         }
 
         public void filterByBluetoothAdress(string localname)
@@ -154,18 +164,18 @@ namespace DeviceManagerService.Core.Controller.Bluetooth
                 // An advertisement with no data sections produces no record.
                 if (string.IsNullOrEmpty(payload)) { return; }
 
-                ElaBaseData ela_object = InteroperableDeviceFactory.getInstance().get(ElaTagClassLibrary.ElaTags.ElaTagTechno.BLE, payload);
+                JalnotorBaseData ela_object = InteroperableDeviceFactory.getInstance().get(JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.Ble, payload);
 
                 // The factory result may have no identification, so one is created before the
                 // address is set.
                 if (ela_object.identification == null)
-                { ela_object.identification = new ElaIdenficationObject(); }
+                { ela_object.identification = new JalnotorIdenficationObject(); }
                 ela_object.identification.macaddress = getHexBleAdress(args.BluetoothAddress);
                 ela_object.rssi = args.RawSignalStrengthInDBm;
                 ela_object.timestamp = args.Timestamp.DateTime.ToString(BleDevice.FORMAT_TIMESTAMP);
-                ela_object.techno = ElaTagClassLibrary.ElaTags.ElaTagTechno.BLE;
-                ela_object.version = ElaModelVersion.get();
-                ela_object.provider = new ElaProvider();
+                ela_object.techno = JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.Ble;
+                ela_object.version = JalnotorModelVersion.get();
+                ela_object.provider = new JalnotorProvider();
                 ela_object.provider.baseServiceInfos = new MicroserviceInfos();
                 ela_object.provider.baseServiceInfos.hostname = m_strServiceHostName;
                 ela_object.provider.baseServiceInfos.microserviceGuid = m_strMicroserviceId;

@@ -1,11 +1,7 @@
 using System.Collections.Concurrent;
-using DeviceManagerService.Core.Controller.DataProcessing;
-using DmCommonClassLibrary.Messaging.DeviceManager;
 using DmCommonClassLibrary.Model.Mqtt;
 using DmCommonClassLibrary.Service;
-using SyvoMex.Tools.Files.Logger;
 using uPLibrary.Networking.M2Mqtt;
-using Windows.UI.Notifications;
 
 namespace DeviceManagerService.Core.Controller.Mqtt
 {

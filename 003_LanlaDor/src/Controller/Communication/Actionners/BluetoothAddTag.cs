@@ -3,7 +3,6 @@ using DmCommonClassLibrary;
 using DmCommonClassLibrary.Model.Bluetooth;
 using BraviRen.Components.Basics;
 using LanlaDor.Views;
-using LanlaDor.Views.Actionners.Ble;
 using LanlaDor.Views.Dialog.DialogSheet;
 using LanlaDor.Views.Dialog.WizardSheet;
 using SyvoMex.Interfaces;

@@ -12,7 +12,6 @@ using System.Windows;
 
 namespace LanlaDor.Controller.Communication.Actionners
 {
-    public delegate void ReportProgressEventhandler(object sender, DmCommonClassLibrary.Model.Bluetooth.BleDevice AdditionnalDevice);
 
 
     /// <summary>
@@ -122,7 +121,7 @@ namespace LanlaDor.Controller.Communication.Actionners
             //Stop subscribing to connection
             unsubscribeConnection();
             //Try to stop service
-            int iResult = ServiceManager.getInstance().reloadServiceApplication(DmCommonClassLibrary.Service.EnuServiceOptions.ble_connection);
+            int iResult = ServiceManager.getInstance().reloadServiceApplication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
             e.Result = iResult;
         }
 
@@ -132,7 +131,7 @@ namespace LanlaDor.Controller.Communication.Actionners
         /// </summary>
         public void subscribeConnection(string hardwareName)
         {
-            BluetoothService bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.ble_connection);
+            BluetoothService bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
 
             if (bluetooth != null)
             {
@@ -170,7 +169,7 @@ namespace LanlaDor.Controller.Communication.Actionners
         /// </summary>
         public void unsubscribeConnection()
         {
-            BluetoothService bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.ble_connection);
+            BluetoothService bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
 
             if (bluetooth != null)
             {   
@@ -197,7 +196,7 @@ namespace LanlaDor.Controller.Communication.Actionners
         {
             do
             {
-                BluetoothService bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.ble_connection);
+                BluetoothService bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
 
                 // The loop has no sleep, and cancellation is only checked when the service exists
                 // and the mutex was taken.

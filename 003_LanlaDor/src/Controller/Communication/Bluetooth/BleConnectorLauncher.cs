@@ -88,7 +88,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
             }
             catch (Exception e)
             {
-                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(e);
+                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(e));
             }
 }
 

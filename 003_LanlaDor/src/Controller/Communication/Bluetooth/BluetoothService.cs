@@ -223,7 +223,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
                     }
                     catch (Exception ex)
                     {
-                        LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs when trying to close BluetoothService : " + ex.Message, EnuLogLevel.ERROR, EnuLogOrigin.MICROSERVICE));
+                        LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs when trying to close BluetoothService : " + ex.Message, EnuLogLevel.Error, EnuLogOrigin.MICROSERVICE));
                     }
                    
                 }
@@ -240,7 +240,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
 
         void WorkerBluetooth_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            LoggerHandler.getInstance().Logger.add(new LogItem("Bluetooth worker stop", EnuLogLevel.INFORMATION, EnuLogOrigin.MICROSERVICE));
+            LoggerHandler.getInstance().Logger.add(new LogItem("Bluetooth worker stop", EnuLogLevel.LEVEL_INFORMATION, EnuLogOrigin.MICROSERVICE));
             //Finalize all worker
             workerBluetooth.DoWork               -= WorkerBluetooth_DoWork;
             workerBluetooth.ProgressChanged      -= WorkerBluetooth_ProgressChanged;
@@ -288,7 +288,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
                     }
                     catch(Exception e)
                     {
-                        LoggerHandler.getInstance().Logger.add(new LogItem("An exception occurs in get async results bluetooth : " + e.Message, EnuLogLevel.ERROR, EnuLogOrigin.MICROSERVICE));
+                        LoggerHandler.getInstance().Logger.add(new LogItem("An exception occurs in get async results bluetooth : " + e.Message, EnuLogLevel.Error, EnuLogOrigin.MICROSERVICE));
                     }
 
                 }

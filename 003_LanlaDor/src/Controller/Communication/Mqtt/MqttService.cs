@@ -286,7 +286,7 @@ namespace LanlaDor.Controller.Communication.Mqtt
                 // Releases the mutex here because an exception inside the locked block skips the
                 // release above.
                 m_mutex.ReleaseMutex();
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Exception during event TcpWirepasSubscriber_evMqttReceived {0} : {1}", typeof(MqttService).ToString(), exception.Message), EnuLogLevel.Error, EnuLogOrigin.Core));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Exception during event TcpWirepasSubscriber_evMqttReceived {0} : {1}", typeof(MqttService).ToString(), exception.Message), EnuLogLevel.Error, EnuLogOrigin.CORE_MANAGER));
             }
         }
 

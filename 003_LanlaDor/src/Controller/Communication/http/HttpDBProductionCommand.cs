@@ -1,3 +1,4 @@
+using LanlaDor.Configuration;
 using LanlaDor.Controller.Communication.url;
 using System;
 using System.Text.RegularExpressions;
@@ -10,8 +11,9 @@ namespace LanlaDor.Controller.Communication.http
     /// </summary>
     internal class HttpDBProductionCommand : HttpCommunication
     {
-        private string KEY_IP = "192.168.0.240";
-        private int KEY_PORT = 80;
+        // Address of the production web server: settings of production.ini (section "hardware production")
+        private string KEY_IP = DmConfiguration.getInstance().CfgProduction.getHardwareConfiguration(ConfigurationProduction.KEY_PRODUCTION_SERVER_IP, "127.0.0.1");
+        private int KEY_PORT = int.Parse(DmConfiguration.getInstance().CfgProduction.getHardwareConfiguration(ConfigurationProduction.KEY_PRODUCTION_SERVER_PORT, "80"));
         private const string KEY_STR_OK = "OK";
         public HttpDBProductionCommand() : base() 
         {

@@ -3,7 +3,7 @@ using LanlaDor.Controller.Communication.Actionners;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.ProdResult;
+using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
 using LanlaDor.Model.JalnotorTags.Bluetooth;
 using LanlaDor.Model.Production;
 using LanlaDor.Views.Production.StatesConfiguration;

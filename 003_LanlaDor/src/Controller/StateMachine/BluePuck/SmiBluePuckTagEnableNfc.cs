@@ -1,19 +1,11 @@
-using ElaCommunicationLibrary.BLE.GenericBleInterface;
-using ElaCommunicationLibrary.Nfc.NfcReader;
-using LanlaDor.Controller.BLE;
+using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachine.Common;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Model.Mapping;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
-using LanlaDor.Views.Alarms;
-using LanlaDor.Views.Production.ActionPanel;
-using LanlaDor.Views.Production.Result;
-using ElaTagClassLibrary.ElaTags.Bluetooth.Configuration.V300;
-using ElaTagClassLibrary.ElaTags.ElaTagPropertiesDefines;
-using ProdPropertySet = ElaTagClassLibrary.ElaTags.ElaTagPropertiesDefines.ProdPropertySet;
+using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
 using System;
 
 namespace LanlaDor.Controller.StateMachine.BluePuck

@@ -9,7 +9,7 @@ using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachine;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.ProdResult;
+using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
 using LanlaDor.Model.Production;
 using LanlaDor.Views.Production.StatesConfiguration;
 

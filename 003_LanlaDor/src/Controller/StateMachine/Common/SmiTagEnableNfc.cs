@@ -1,7 +1,7 @@
 using System;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.ProdResult;
+using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
 using System.ComponentModel;
@@ -117,7 +117,7 @@ public abstract class SmiTagEnableNfc : StateMachineItem
                                         }
                                     }
 
-                                    onStartedProgress();
+                                    onStartedProgress(null);
                                     // When a previous run is still busy, it is cancelled and
                                     // marked for restart; the completion handler then starts the
                                     // worker again.
@@ -134,7 +134,7 @@ public abstract class SmiTagEnableNfc : StateMachineItem
                                 catch
                                 {
                                     m_eStateRunning = EnuStateRunning.state_activeWithError;
-                                    updateRunningState();
+                                    updateRunningState(false);
                                     return StateMachineErrors.I_ERROR_KO;
                                 }
                             }
@@ -144,13 +144,13 @@ public abstract class SmiTagEnableNfc : StateMachineItem
             }
 
             m_eStateRunning = EnuStateRunning.state_activeWithError;
-            updateRunningState();
+            updateRunningState(false);
             return StateMachineErrors.I_ERROR_KO;
         }
         catch (Exception l_exception)
         {
             m_eStateRunning = EnuStateRunning.state_activeWithError;
-            updateRunningState();
+            updateRunningState(false);
             return StateMachineErrors.I_ERROR_KO;
         }
     }
@@ -289,7 +289,7 @@ public abstract class SmiTagEnableNfc : StateMachineItem
             m_eStateRunning = EnuStateRunning.state_activeWithError;
         }
 
-        updateRunningState();
+        updateRunningState(false);
 
         // When StartProcess found the worker busy, it set m_bRestartProcess, so the step is
         // started again here instead of reporting completion.
@@ -346,7 +346,7 @@ public abstract class SmiTagEnableNfc : StateMachineItem
 
                         if (null == (m_tagConfig as TagBleBase300).production)
                         {
-                            (m_tagConfig as TagBleBase300).production = new Production();
+                            (m_tagConfig as TagBleBase300).production = new JalnotorTagClassLibrary.JalnotorTags.Common.Configuration.Production();
                         }
                     
                         (m_tagConfig as TagBleBase300).production.PWD = 14101990;

@@ -321,7 +321,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
 
                                         //Association make with the steap save iid
                                         JalnotorTagTechno v_eTechno = ProductionController.getInstance().ETechno;
-                                        if (v_eTechno.Equals(JalnotorTagTechno.ELASON))
+                                        if (v_eTechno.Equals(JalnotorTagTechno.Elason))
                                         {
                                             // The identifier is only associated for ELASON
                                             // production when the configured tag has a non-blank

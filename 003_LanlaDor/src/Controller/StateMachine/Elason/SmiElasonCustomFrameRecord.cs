@@ -4,7 +4,6 @@ using LanlaDor.Controller.Communication.Actionners;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Model.Elason;
 using LanlaDor.Model.Production;
 using LanlaDor.Views.Production.StatesConfiguration;
 using JalnotorTagClassLibrary.JalnotorTags;
@@ -336,7 +335,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 if (MainExpectation.DMinRssi < data.rssi && MainExpectation.DMaxRssi > data.rssi)
                 {
                     #region decode with custom frame
-                    JalnotorDeviceInformation deviceInfo = null;
+                    JalnotorBaseData deviceInfo = null;
                     // A custom frame definition is used only when the tag has one and its
                     // ble_frame_type parses to the custom value; otherwise the cold-chain default
                     // definition is tried.

@@ -1,21 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
 using System.ComponentModel;
 using System.Diagnostics;
 using DmCommonClassLibrary.Model.Bluetooth;
-using ElaCommunicationLibrary.Microservices.Communication;
+using JalnotorCommunicationLibrary.Microservices.Communication;
 using LanlaDor.Controller.Communication.Actionners;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Model.Generic;
 using LanlaDor.Model.Production;
 using LanlaDor.Views.Production.StatesConfiguration;
-using ElaTagClassLibrary.ElaTags;
-using ElaTagClassLibrary.ElaTags.CustomFrames.Syntax;
-using ElaTagClassLibrary.ElaTags.CustomFrames.Wrapper;
-using ElaTagClassLibrary.ElaTags.Elason.Configuration;
-using ElaTagClassLibrary.ElaTags.Interoperability;
-using ElaTagClassLibrary.ElaTags.Interoperability.Model;
-using ElaTagClassLibrary.ElaTags.Interoperability.ParseCustomFrame;
+using JalnotorTagClassLibrary.JalnotorTags;
+using JalnotorTagClassLibrary.JalnotorTags.CustomFrames.Wrapper;
+using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model;
+using JalnotorTagClassLibrary.JalnotorTags.Interoperability.ParseCustomFrame;
 using static LanlaDor.Controller.StateMachineUpdate.ProdResult.EnuProdResultState;
 
 namespace LanlaDor.Controller.StateMachine.Elason
@@ -35,8 +37,8 @@ namespace LanlaDor.Controller.StateMachine.Elason
         private int m_iMaxrecordsExpected = I_MAX_ADVERTISING_EXPECTED;
         private int m_iTagKey = -1;
         private bool m_bReleaseTag = false;
-        List<ElaBaseData> lDevicesUpdate = new List<ElaBaseData>();
-        ElaBaseData lastData = new ElaBaseData();
+        List<JalnotorBaseData> lDevicesUpdate = new List<JalnotorBaseData>();
+        JalnotorBaseData lastData = new JalnotorBaseData();
         List<Tuple<int, string>> lLength = new List<Tuple<int, string>>();
         BluetoothMicroservice m_bleMs = null;
         BluetoothAdvertisingFlow m_bleFlow = new BluetoothAdvertisingFlow();
@@ -243,7 +245,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
         /// identifier counts only when both sides are non-empty. Any mismatch fails the check, and
         /// at least one must match.
         /// </summary>
-        private bool CheckIdentification(ElaIdenficationObject data, TagElasonBase tag)
+        private bool CheckIdentification(JalnotorIdenficationObject data, TagElasonBase tag)
         {
             bool ok = true;
             bool tagUsesOne = false;
@@ -359,7 +361,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
         /// Each reading that is present must lie strictly inside its configured range. Missing
         /// sensors are not checked, so a frame with no sensor data passes.
         /// </summary>
-        private bool CheckSensorDataValidity(ElaBaseData elaObject)
+        private bool CheckSensorDataValidity(JalnotorBaseData elaObject)
         {
             bool bOk = true;
             if (elaObject != null)
@@ -408,7 +410,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
             bool msUsed = false;
             string strFlasherName = m_oMapItem.StrObjectName;
 
-            MsCommunication item = ElaCommunicationLibrary.Microservices.Communication.MsCommunicationController.getinstance().get(strFlasherName);
+            MsCommunication item = JalnotorCommunicationLibrary.Microservices.Communication.MsCommunicationController.getinstance().get(strFlasherName);
             if (item is BluetoothMicroservice)
             {
                 m_bleMs = item as BluetoothMicroservice;
@@ -475,7 +477,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 {
                     try
                     {
-                        ElaBaseData tagInfo = new ElaBaseData();
+                        JalnotorBaseData tagInfo = new JalnotorBaseData();
                         tagInfo.fromJson(device.ela_base_object_json);
                         // Only payloads whose length and leading text match one of the
                         // custom-frame entries in lLength are decoded. lLength is filled in
@@ -483,7 +485,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         // other case it stays empty and every advertisement is ignored.
                         if(lLength.Any(x => x.Item1.Equals(tagInfo.payload.Length) && tagInfo.payload.ToLower().StartsWith(x.Item2.ToLower())))
                         {
-                            ElaBaseData deviceData = null;
+                            JalnotorBaseData deviceData = null;
                             TagElasonBase tagElason = TagProductionController.getInstance().getTagFromKey(m_iTagKey).config as TagElasonBase;
                             if ((null != tagElason.custom_frame?.value) && (null != tagElason.properties?.ble_frame_type?.value) &&
                                     int.TryParse(tagElason.properties.ble_frame_type.value.ToString(), out int ble_frame_type) && 1 == ble_frame_type)
@@ -491,7 +493,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                 // The payload is decoded with the tag's own custom frame
                                 // definition. For any other frame type deviceData stays null and
                                 // nothing is queued.
-                                deviceData = InteroperableDeviceFactory.getInstance().get(ElaTagTechno.BLE_TCSAG, tagInfo.payload, tagElason.custom_frame.value.ToString());
+                                deviceData = InteroperableDeviceFactory.getInstance().get(JalnotorTagTechno.Ble, tagInfo.payload, tagElason.custom_frame.value.ToString());
                             }
                             // A device is queued only if it decodes and its identification matches
                             // the expected tag, because a random MAC cannot identify the tag on
@@ -662,7 +664,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                             try
                             {
                                 t1.Stop();
-                                ElaBaseData tagInfo = lDevicesUpdate[0];
+                                JalnotorBaseData tagInfo = lDevicesUpdate[0];
                                 // Items are consumed first-in first-out and removed even if
                                 // processing then throws, so a bad frame is not retried.
                                 lDevicesUpdate.RemoveAt(0);
@@ -704,7 +706,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                 // 100 means the readings are in range and 50 means out of range.
                                 // The tuple also tells listeners whether the tag was validated.
                                 int progress = bMtaOk ? 100 : 50;
-                                m_worker.ReportProgress(progress, new Tuple<ElaBaseData, int, bool>(tagInfo, m_iTagKey, bConditionMet));
+                                m_worker.ReportProgress(progress, new Tuple<JalnotorBaseData, int, bool>(tagInfo, m_iTagKey, bConditionMet));
                             }
                             catch { }
                         }

@@ -5,22 +5,18 @@ using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Modbus.SDK.Configuration;
 using LanlaDor.Model.Production;
-using LanlaDor.Model.Tag;
 using LanlaDor.Properties;
 using LanlaDor.Views.Production.StatesConfiguration;
 
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Wrapper;
-using JalnotorTagClassLibrary.JalnotorTags.Modbus.Addresses;
 
 using System;
 using System.Security;
 using System.Threading;
 using System.Xml.Schema;
-using JalnotorTagClassLibrary.JalnotorTags.Common.Config;
 
 namespace LanlaDor.Controller.StateMachine.Elason
 {

@@ -2,7 +2,7 @@ using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.ProdResult;
+using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
 using LanlaDor.Views.Production.StatesConfiguration;
@@ -319,7 +319,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         // The BLE overrides apply only when the production technology is
                         // BleElason. mac_address_type and production_cold_chain_mode are changed
                         // only if they already exist; they are never created.
-                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.BleElason))
+                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Elason))
                         {
                             if (null == newTagConfig.properties.ble_frame_type)
                             {

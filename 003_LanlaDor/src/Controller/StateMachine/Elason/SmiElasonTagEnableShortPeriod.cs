@@ -13,7 +13,6 @@ using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration.Common;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Wrapper;
 using System;
 using System.ComponentModel;
-using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration.Databody.Announce.Common;
 namespace LanlaDor.Controller.StateMachine.Elason
 {
     [Serializable()]
@@ -340,7 +339,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         // The Bluetooth period values apply only to Elacard. Any technology other
                         // than Elacard or Wirepass keeps the periods read from the stored
                         // configuration.
-                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Elacard))
+                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Elason))
                         {
                             tag.properties.tx_emit_period_1_ms.value = I_TX_EMIT_PERIOD_01_BLUETOOTH;
                             tag.properties.tx_emit_period_2_ms.value = I_TX_EMIT_PERIOD_02_BLUETOOTH;
@@ -363,7 +362,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                             }
                                   
                         }
-                        else if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Wirepass))
+                        else if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Wirepas))
                         {
                             // The Wirepas periods are read back with int.Parse on the string form
                             // of each value. A missing or non-numeric value throws, the catch

@@ -1,33 +1,23 @@
-using DmCommonClassLibrary.General.Json;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.ProdResult;
-using LanlaDor.Model.Product;
-using LanlaDor.Model.Product.Group;
+using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
 using LanlaDor.Model.Production;
 using LanlaDor.Views.Production.StatesConfiguration;
-using LanlaDor.Views.Production.StatesConfiguration.OpConfig;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Wrapper;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
-using JalnotorTagClassLibrary.Tag;
-using LanlaDor.Controller.Adapter;
-using LanlaDor.Controller.StateMachineUpdate.Controls.Result;
 using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Xml.Serialization;
-using Wirepas.Exceptions;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using LanlaDor.Properties;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration.Common;
-using JalnotorCommunicationLibrary.Bluetooth;
 using Newtonsoft.Json.Linq;
-using DmCommonClassLibrary.General.String;
 
 namespace LanlaDor.Controller.StateMachine.Elason
 {

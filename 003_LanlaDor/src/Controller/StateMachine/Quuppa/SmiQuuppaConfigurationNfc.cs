@@ -2,7 +2,6 @@ using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.StateMachineProd;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
 using LanlaDor.Views.Production.StatesConfiguration;

@@ -6,7 +6,7 @@ using LanlaDor.Controller.StateMachineUpdate;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
 using LanlaDor.Views.Production.StatesConfiguration;
-using BrareTorClassLibrary.ElaTags.Quuppa.Configuration;
+using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

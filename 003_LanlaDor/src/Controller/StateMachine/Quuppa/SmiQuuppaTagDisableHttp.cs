@@ -2,7 +2,7 @@ using LanlaDor.Controller.Communication.http;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.ProdResult;
+using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
 using LanlaDor.Views.Production.StatesConfiguration;

@@ -1,13 +1,13 @@
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;
-using LanlaDor.Controller.StateMachineUpdate.ProdResult;
+using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
 using LanlaDor.Model.Production;
 using LanlaDor.Properties;
 using LanlaDor.Tools;
 using LanlaDor.Views.Production.StatesConfiguration;
-using ElaCommunicationLibrary.Nfc.NfcReader;
-using ElaTagClassLibrary.ElaTags.Quuppa.Configuration;
+using JalnotorCommunicationLibrary.Nfc.NfcReader;
+using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
 using System;
 using System.ComponentModel;
 
@@ -27,7 +27,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
     {
         #region Private
 
-        ElaTagClassLibrary.ElaTags.Quuppa.Configuration.TagQp m_tagQp = null;
+        JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration.TagQp m_tagQp = null;
         int m_iTagKey = -1;
         bool m_bReleaseTag = false;
 
@@ -43,7 +43,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
         public SmiQuuppaTagDisableNfc(SmiQuuppaTagDisableNfc smi)
         {
             initializeComponents();
-            m_oMapItem = smi.m_oMapItem.clone();
+            m_oMapItem = LanlaDor.Controller.Mapping.ToolsMapping.clone(smi.m_oMapItem);
             if (smi.TransitionConfiguration != null) m_transitionConfig = new TransitionConfiguration(smi.TransitionConfiguration);
             m_strGuiAdapterFile = smi.StrGuiAdapterFile;
         }

@@ -32,7 +32,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
         public SmiQuuppaTagEnableNfc(SmiQuuppaTagEnableNfc smi)
         {
             initializeComponents();
-            m_oMapItem = smi.m_oMapItem.clone();
+            m_oMapItem = LanlaDor.Controller.Mapping.ToolsMapping.clone(smi.m_oMapItem);
             if (smi.TransitionConfiguration != null) m_transitionConfig = new TransitionConfiguration(smi.TransitionConfiguration);
             m_strGuiAdapterFile = smi.StrGuiAdapterFile;
         }

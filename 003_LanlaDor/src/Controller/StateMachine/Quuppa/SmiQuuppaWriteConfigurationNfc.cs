@@ -1,6 +1,4 @@
-using DmCommonClassLibrary.DmCollection.Generic;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
-using LanlaDor.Common.Interface.Views;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachineUpdate;

@@ -12,26 +12,22 @@ using LanlaDor.Configuration;
 using LanlaDor.Controller.Communication;
 using LanlaDor.Controller.Communication.Wirepas;
 using LanlaDor.Controller.Production;
-using LanlaDor.Controller.StateMachine.Taggy;
-using LanlaDor.Model.ElaTag;
 using LanlaDor.Model.Production;
 using LanlaDor.Views.Production.StatesConfiguration;
-using LanlaDor.Views.Production.StatesConfiguration.Taggy;
 using DmCommonClassLibrary.Client;
 using DmCommonClassLibrary.Model.Mqtt;
 using DmCommonClassLibrary.Service;
 using SyvoMex.Log;
 using SyvoMex.Tools.Network;
-using ElaTagClassLibrary.ElaTags.Elason.Configuration;
-using ElaTagClassLibrary.ElaTags.Elason.Identifiants;
-using ElaTagClassLibrary.ElaTags.Wirepas.Configuration.V110;
+using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
+using JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
 using IxsaZa.Model.Wirepas;
 using IxsaZa.Model.Wirepas.Payload;
-using ElaTagClassLibrary.ElaTags;
+using JalnotorTagClassLibrary.JalnotorTags;
 using LanlaDor.Views.Dialog.WizardSheet;
-using ElaCommunicationLibrary.Microservices.Communication;
-using elaMicroservicesGrpc.ElaRpc;
-using elaMicroservicesGrpc.Constant;
+using JalnotorCommunicationLibrary.Microservices.Communication;
+using jalnotorMicroservicesGrpc.Constant;
 
 namespace LanlaDor.Controller.StateMachine.Wirepas
 {
@@ -98,8 +94,8 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             get { return m_expectation; }
             set { m_expectation = value; }
         }
-        private int m_iPort = ElaGrpcConstants.PORT_WIREPAS_REMOTE_API;
-        private string m_strHostname = ElaGrpcConstants.DEFAULT_LOCALHOST;
+        private int m_iPort = JalnotorGrpcConstants.PORT_WIREPAS_REMOTE_API;
+        private string m_strHostname = JalnotorGrpcConstants.DEFAULT_LOCALHOST;
         private bool m_bIsSubscription = false;
         private WirepasMicroservice m_msWle; // needs for working in direct mode
         private bool bIsHexa = true;
@@ -130,7 +126,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         {
             updateType(EnuStateMachineStepsAvailable.WirepasRecord);
             m_eStepAction = EnuTagTransformation.TagTransformation;
-            m_strCommunicationName = string.Format("{0}:{1}", EnuServiceOptions.DEVICE_MANAGER_SERVICE.ToString(), EnuServiceOptions.DEVICE_MANAGER_HARDWARE_INTERFACE.ToString());
+            m_strCommunicationName = string.Format("{0}:{1}", EnuServiceOptions.MQTT_HOST.ToString(), EnuServiceOptions.WIREPAS_GATEWAY.ToString());
         }
 
         public void setMicroserviceBroker(string strHostname, int iPort)
@@ -741,13 +737,13 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         {
             MqttConfigurationObject objConfig = new MqttConfigurationObject();
             objConfig.HostConfiguration = new MqttHostConfiguration(m_targetHost);
-            objConfig.EMqttFunction = EnuMqttFunction.AddTopics;
+            objConfig.EMqttFunction = EnuMqttFunction.TOPIC_ADD;
             objConfig.HostConfiguration.StrBrokerHost = m_currentTopic.StrBrokerAdress;
             objConfig.HostConfiguration.MqttTopics.Add(m_currentTopic);
 
             DmClientRequest request = new DmClientRequest();
-            request.EServiceFunction = EnuServiceFunction.ExecuteServiceFunction;
-            request.EServiceApplication = EnuServiceApplications.DeviceInterface;
+            request.EServiceFunction = EnuServiceFunction.TARGET;
+            request.EServiceApplication = EnuServiceApplications.WIREPAS_PROXY;
             request.StrConfigurationObject = objConfig.serialize();
 
             object response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
@@ -762,13 +758,13 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         {
             MqttConfigurationObject objConfig = new MqttConfigurationObject();
             objConfig.HostConfiguration = new MqttHostConfiguration(m_targetHost);
-            objConfig.EMqttFunction = EnuMqttFunction.RemoveTopics;
+            objConfig.EMqttFunction = EnuMqttFunction.TOPIC_REMOVE;
             objConfig.HostConfiguration.StrBrokerHost = m_currentTopic.StrBrokerAdress;
             objConfig.HostConfiguration.MqttTopics.Add(m_currentTopic);
 
             DmClientRequest request = new DmClientRequest();
-            request.EServiceFunction = EnuServiceFunction.ExecuteServiceFunction;
-            request.EServiceApplication = EnuServiceApplications.DeviceInterface;
+            request.EServiceFunction = EnuServiceFunction.TARGET;
+            request.EServiceApplication = EnuServiceApplications.WIREPAS_PROXY;
             request.StrConfigurationObject = objConfig.serialize();
 
             object response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
@@ -868,7 +864,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
 
         // evenement send when microserveur wirepas received a data 
         // from the real wirepas connection microservice to here directly in Gom
-        private void Wle_evReportdata(object sender, ElaWirepas.ElaWirepasDataPacket data)
+        private void Wle_evReportdata(object sender, IxsaZa.DataPacket data)
         {
             try
             {

@@ -4,7 +4,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
     using LanlaDor.Controller.Production;
     using LanlaDor.Controller.StateMachine;
     using LanlaDor.Controller.StateMachineUpdate;
-    using LanlaDor.Controller.StateMachineUpdate.ProdResult;
+    using static LanlaDor.Controller.StateMachineUpdate.ProdResult;
     using LanlaDor.Error;
     using LanlaDor.Model.Production;
     using LanlaDor.Properties;

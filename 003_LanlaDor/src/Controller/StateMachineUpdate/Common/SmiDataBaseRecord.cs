@@ -1,6 +1,5 @@
 using LanlaDor.Controller.Communication.http;
 using LanlaDor.Controller.StateMachine;
-using LanlaDor.Controller.Production.Hip;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.Production.Quuppa;
 using JalnotorTagClassLibrary.JalnotorTags;
@@ -16,12 +15,9 @@ using System.IO;
 using System.Threading;
 using LanlaDor.Model.Production;
 using SyvoMex.Log;
-using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Identifiants;
 using LanlaDor.Views.Dialog.WizardSheet;
 using LanlaDor.Properties;
 using LanlaDor.Error;
-using JalnotorMicroservicesGrpc.Enu;
-using LanlaTor.JalnotorFile;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
@@ -29,7 +25,6 @@ using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants;
 using Microsoft.Win32;
-using static LanlaTor.JalnotorFile.JalnotorFileOut;
 
 namespace LanlaDor.Controller.StateMachineUpdate.Common;
 
@@ -161,7 +156,7 @@ public class SmiDataBaseRecord : StateMachineItem
         {
             data.AddRange(getElasonFields(key, elasonConfig));
         }
-        else if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Bluetooth) && config is TagBleBase300 bleConfig)
+        else if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Ble) && config is TagBleBase300 bleConfig)
         {
             data.AddRange(getBluetoothFields(key, bleConfig));
         }
@@ -814,7 +809,7 @@ public class SmiDataBaseRecord : StateMachineItem
     /// </summary>
     string GetVirtualMacAddress(int key)
     {
-        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Bluetooth))
+        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Ble))
         {
             if (TagProductionController.getInstance().getTagFromKey(key).config is TagElasonBase elasonConfig)
             {
@@ -836,7 +831,7 @@ public class SmiDataBaseRecord : StateMachineItem
     /// </summary>
     List<string> getSaveTagParameter(int key)
     {
-        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Bluetooth))
+        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Ble))
         {
             return getSaveTagBle(key);
         }
@@ -1181,7 +1176,7 @@ public class SmiDataBaseRecord : StateMachineItem
             WizardFactory.getInstance().getErrorDisplay(error, null).ShowDialog();
         }
 
-        m_eStateRunning = bResult ? EnuStateRunning.state_completedSuccessful : EnuStateRunning.state_completedUnsuccessful;
+        m_eStateRunning = bResult ? EnuStateRunning.state_finish : EnuStateRunning.state_finishWithError;
         updateRunningState(false);
         // The condition is reported as met on every completion, whether or not the run succeeded.
         // Success or failure is given to onCompleted separately, together with the (recorded,

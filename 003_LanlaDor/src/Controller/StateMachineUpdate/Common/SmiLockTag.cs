@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Reflection.Metadata;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -9,11 +8,7 @@ using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using BraviRen.Components.Hardware.Configuration;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachine;
-using LanlaDor.Model.Project;
-using LanlaDor.Model.Tags;
 using LanlaDor.Properties;
-using LanlaDor.Services;
-using LanlaDor.Views.Production.ProductionParameter;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
@@ -372,7 +367,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
             bool bSuccessfullyRead = false;
             try
             {
-                m_worker.ReportProgress(0, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.UnLocked);
+                m_worker.ReportProgress(0, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.unlocked);
 
                 LanlaDor.Controller.Production.ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.openType(GetType()));
 
@@ -412,7 +407,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                         // below.
                         if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.RejectedByCode) && !TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.RejectedByUser) && (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.ProcessedUnvalid) || TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi == m_strKey))
                         {
-                            m_worker.ReportProgress(33, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.UnLocked);
+                            m_worker.ReportProgress(33, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.unlocked);
 
 
                             NfcSecurityInfos sNfcSecurityInfos = new NfcSecurityInfos();
@@ -427,7 +422,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                             Thread.Sleep(I_MAX_SLEEP);
                             JalnotorCommunicationLibrary.Nfc.NfcReader.NFCReaderController.getInstance().enablePassword(sNfcSecurityInfos.bEnableAuthenticationLastState, sNfcSecurityInfos.sPassword, sNfcSecurityInfos.sPack);
 
-                            m_worker.ReportProgress(66, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.UnLocked);
+                            m_worker.ReportProgress(66, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.unlocked);
 
                             Thread.Sleep(I_MAX_SLEEP);
 
@@ -453,7 +448,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).transformation = TagProductionController.getInstance().getTagFromKey(m_iTagKey).transformation + 1;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState = ProdResult.EnuProdResultState.ProcessedValid;
 
-                                m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.Success);
+                                m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.locked);
 
                                 // Also set on the not-locked path, so the Fail report after the
                                 // block is not sent twice; the flag means a report was already
@@ -462,7 +457,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                             }
                             else
                             {
-                                m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.Fail);
+                                m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.error);
 
                                 bSuccessfullyRead = true;
                             }
@@ -479,7 +474,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                 // and a tag skipped by state: each ends with one Fail report at 100.
                 if (!bSuccessfullyRead)
                 {
-                    m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.Fail);
+                    m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.error);
                 }
 
                 LanlaDor.Controller.Production.ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(GetType()));
@@ -490,7 +485,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
 
                 LanlaDor.Controller.Production.ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(GetType()));
 
-                m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.Fail);
+                m_worker.ReportProgress(100, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.error);
             }
         }
     }

@@ -183,10 +183,10 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
 
             try
             {
-                onStartedProgress();
+                onStartedProgress(null);
                 // Throws if the parent step is not a StateMachineContainer; the catch then reports
                 // the KO code.
-                TagBatch batch = ((ProductionController.getInstance().getStepFromKey(m_strKeyParent)) as StateMachineContainer).TagBatch;
+                ContainerTagBatch batch = ((ProductionController.getInstance().getStepFromKey(m_strKeyParent)) as StateMachineContainer).TagBatch;
                 foreach (int iTagKey in batch.liTagKeys)
                 {
                     if (!TagProductionController.getInstance().getTagFromKey(iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.RejectedByUser) &&
@@ -273,7 +273,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
             m_eStateRunning = bSuccess ? EnuStateRunning.state_finish : EnuStateRunning.state_finishWithError;
 
             updateRunningState(false);
-            onCompleted(bSuccess);
+            onCompleted(bSuccess, null);
 
             // Step time is written only when the current statistics record belongs to this step,
             // so parallel runs do not overwrite another step's timing.

@@ -1,7 +1,8 @@
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using SyvoMex.Log;
+using SyvoMex.Interfaces;
+using Newtonsoft.Json;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 
 namespace LanlaDor.Model.Communication.Quuppa

@@ -1,6 +1,4 @@
 using LanlaDor.Model;
-using LanlaDor.Model.GenericController;
-using LanlaDor.Model.Theme;
 
 namespace LanlaDor.Views.Component.Navigation
 {

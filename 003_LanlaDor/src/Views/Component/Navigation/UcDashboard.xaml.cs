@@ -438,7 +438,7 @@ namespace LanlaDor.Views.Component.Navigation
                             if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Administrator) == true ||
                                  DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Developer) == true ||
                                  DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Engineer) == true ||
-                                 DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Basic) == true)
+                                 DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.User) == true)
                             {
                                 bStatus = true;
                             }

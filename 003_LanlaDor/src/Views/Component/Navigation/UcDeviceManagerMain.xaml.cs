@@ -4,6 +4,7 @@ using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Model;
 using LanlaDor.Model.Communication;
+using LanlaDor.Model.User;
 using LanlaDor.Views.Component.Navigation;
 using LanlaDor.Views.Dialog;
 using LanlaDor.Views.Dialog.DialogSheet;
@@ -11,8 +12,6 @@ using LanlaDor.Views.Dialog.WizardSheet;
 using LanlaDor.Views.Navigation.Pages;
 using LanlaDor.Views.Navigation.Wiki;
 using LanlaDor.Views.Production;
-using LanlaTor.Interface;
-using LanlaTor.Model.Instructions.ObjectReturnType;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Log;
@@ -142,7 +141,7 @@ namespace LanlaDor.Views.Component.Navigation
             catch (Exception e)
             {
                 LoggerHandler.getInstance()
-                            .Logger.add(new LogItem($"Exception occurs when starting UcDeviceManagerMain : {e.Message}", Log.EnuLogLevel.ERROR));
+                            .Logger.add(new LogItem($"Exception occurs when starting UcDeviceManagerMain : {e.Message}", EnuLogLevel.Error));
             }
         }
 
@@ -339,7 +338,7 @@ namespace LanlaDor.Views.Component.Navigation
             catch (Exception e)
             {
                 LoggerHandler.getInstance()
-                             .Logger.add(new LogItem($"Exception occurs when starting UcDeviceManagerMain : initializeController() = {e.Message}", Log.EnuLogLevel.ERROR));
+                             .Logger.add(new LogItem($"Exception occurs when starting UcDeviceManagerMain : initializeController() = {e.Message}", EnuLogLevel.Error));
             }
             // This runs whether or not the try block failed, so the leaving message can appear
             // twice on success.
@@ -392,7 +391,7 @@ namespace LanlaDor.Views.Component.Navigation
             // services and profile. DEVELOPPER and OPERATOR_R_D also see production. Any other
             // role sees none of these five items. Home, Settings, Readers, Programmers, Tags and
             // About are not touched here.
-            if (user.ERole.Equals(EnuUserType.ADMIN))
+            if (user.ERole.Equals(EnuUserType.Administrator))
             {
                 updateMenuVisibility(Properties.Resources.MenuLeft_Button_Admin, Visibility.Visible);
                 updateMenuVisibility(Properties.Resources.MenuLeft_Button_Production, Visibility.Visible);
@@ -408,7 +407,7 @@ namespace LanlaDor.Views.Component.Navigation
                 updateMenuVisibility(Properties.Resources.MenuLeft_Button_Production, Visibility.Collapsed);
                 updateMenuVisibility(Properties.Resources.MenuLeft_Button_Profile, Visibility.Visible);
             }
-            else if (user.ERole.Equals(EnuUserType.DEVELOPPER) ||
+            else if (user.ERole.Equals(EnuUserType.Developer) ||
                      user.ERole.Equals(EnuUserType.OPERATOR_R_D))
             {
                 updateMenuVisibility(Properties.Resources.MenuLeft_Button_ConnectedApp, Visibility.Collapsed);
@@ -438,7 +437,7 @@ namespace LanlaDor.Views.Component.Navigation
 
             ucLeftMenu.setUserName(user);
             LoggerHandler.getInstance()
-                         .Logger.add(new LogItem($"Updated from user role successfully", Log.EnuLogLevel.VERBOSE));
+                         .Logger.add(new LogItem($"Updated from user role successfully", EnuLogLevel.VERBOSE));
         }
 
         /// <summary>

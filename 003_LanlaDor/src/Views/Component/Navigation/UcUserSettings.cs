@@ -21,6 +21,7 @@ using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Log;
 using SyvoMex.Model.Themes;
+using SyvoMex.Model.Users;
 
 using Microsoft.WindowsAPICodePack.Dialogs;
 
@@ -397,13 +398,13 @@ namespace LanlaDor.Views.Component.Navigation
                 cfg.HostConfiguration = new MqttHostConfiguration();
 
                 DmClientRequest request = new DmClientRequest();
-                request.EServiceFunction = EnuServiceFunction.UPDATE;
-                request.EServiceApplication = EnuServiceApplications.MQTT_BROKER;
+                request.EServiceFunction = EnuServiceFunction.SUBMIT;
+                request.EServiceApplication = EnuServiceApplications.MQTT_PROXY;
                 request.StrConfigurationObject = cfg.serialize();
                 var res=ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
                 if(res is BaseError)
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot clear broker to the service. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.ERROR, EnuLogOrigin.APPLICATION));
+                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot clear broker to the service. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
                 }
                 if(res is DmServiceResponse)
                 {
@@ -475,13 +476,13 @@ namespace LanlaDor.Views.Component.Navigation
             if (target is MqttConfigurationObject)
             {                
                 DmClientRequest request = new DmClientRequest();
-                request.EServiceFunction = EnuServiceFunction.UPDATE;
-                request.EServiceApplication = EnuServiceApplications.MQTT_BROKER;
+                request.EServiceFunction = EnuServiceFunction.SUBMIT;
+                request.EServiceApplication = EnuServiceApplications.MQTT_PROXY;
                 request.StrConfigurationObject = (target as MqttConfigurationObject).serialize();
                 var res = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
                 if (res is BaseError)
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot add broker to the service. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.ERROR, EnuLogOrigin.APPLICATION));
+                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot add broker to the service. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
                 }
                 if (res is DmServiceResponse)
                 {
@@ -504,21 +505,21 @@ namespace LanlaDor.Views.Component.Navigation
         private void startService(EnuServiceApplications app)
         {
             DmClientRequest request = new DmClientRequest();
-            request.EServiceFunction = EnuServiceFunction.START_APP;
+            request.EServiceFunction = EnuServiceFunction.START_APPLICATION;
             request.EServiceApplication = app;
             var res = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
             if (res is BaseError)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot add broker to the service. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.ERROR, EnuLogOrigin.APPLICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot add broker to the service. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
             }
             if (res is DmServiceResponse)
             {
                 // if the service is running connect...
                 foreach (var item in (res as DmServiceResponse).ServiceInformation.LRunningOptions)
                 {
-                    if (app.Equals(EnuServiceApplications.REMOTE_DEVICES))
+                    if (app.Equals(EnuServiceApplications.WIREPAS_PROXY))
                     {
-                        if (item.ETaskOption.Equals(EnuServiceOptions.MQTT_WIREPAS_BROKER))
+                        if (item.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY))
                         {
                             WirepasService wirepasInterface = new WirepasService();
                             wirepasInterface.StrCommunicationName = item.StrTaskName;
@@ -529,9 +530,9 @@ namespace LanlaDor.Views.Component.Navigation
                             DeviceController.getInstance().addExternalCommunicationItem(wirepasInterface);
                         }
                     }
-                    if (app.Equals(EnuServiceApplications.LORA_RFQUICK))
+                    if (app.Equals(EnuServiceApplications.LORA_PROXY))
                     {
-                        if (item.ETaskOption.Equals(EnuServiceOptions.MQTT_LORA_BROKER))
+                        if (item.ETaskOption.Equals(EnuServiceOptions.LORA_GATEWAY))
                         {
                             LoraService loraInterface = new LoraService();
                             loraInterface.StrCommunicationName = item.StrTaskName;
@@ -543,9 +544,9 @@ namespace LanlaDor.Views.Component.Navigation
                         }
                     }
 
-                    if (app.Equals(EnuServiceApplications.MQTT_BROKER))
+                    if (app.Equals(EnuServiceApplications.MQTT_PROXY))
                     {
-                        if (item.ETaskOption.Equals(EnuServiceOptions.MQTT_BROKER))
+                        if (item.ETaskOption.Equals(EnuServiceOptions.MQTT_HOST))
                         {
                             MqttService mqttInterface = new MqttService();
                             mqttInterface.StrCommunicationName = item.StrTaskName;
@@ -580,19 +581,19 @@ namespace LanlaDor.Views.Component.Navigation
                 compo.disableAnimation();
                 m_stackedBroker.Children.Add(compo);
                 // Only running tasks with an option other than DISABLE can trigger a local
-                // connection. Wirepas maps to REMOTE_DEVICES and a plain MQTT broker maps to
-                // MQTT_BROKER. Any other option stays NONE and starts nothing.
+                // connection. Wirepas maps to WIREPAS_PROXY and a plain MQTT broker maps to
+                // MQTT_PROXY. Any other option stays NONE and starts nothing.
                 if (item.ETaskStatus.Equals(EnuServiceTaskState.RUNNING)){
                     if (!item.ETaskOption.Equals(EnuServiceOptions.DISABLE)){
                         // check if the local conf is initalized, if not restart those services
                         EnuServiceApplications app = EnuServiceApplications.NONE;
-                        if (item.ETaskOption.Equals(EnuServiceOptions.MQTT_WIREPAS_BROKER))
+                        if (item.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY))
                         {
-                            app = EnuServiceApplications.REMOTE_DEVICES;
+                            app = EnuServiceApplications.WIREPAS_PROXY;
                         }
-                        else if (item.ETaskOption.Equals(EnuServiceOptions.MQTT_BROKER))
+                        else if (item.ETaskOption.Equals(EnuServiceOptions.MQTT_HOST))
                         {
-                            app = EnuServiceApplications.MQTT_BROKER;
+                            app = EnuServiceApplications.MQTT_PROXY;
                         }
 
                         if(!app.Equals(EnuServiceApplications.NONE)){
@@ -611,12 +612,12 @@ namespace LanlaDor.Views.Component.Navigation
         private void updateDmServiceMqttBroker()
         {
             DmClientRequest request = new DmClientRequest();
-            request.EServiceFunction = EnuServiceFunction.RETRIEVE;
-            request.EServiceApplication = EnuServiceApplications.GLOBAL;
+            request.EServiceFunction = EnuServiceFunction.STATUS;
+            request.EServiceApplication = EnuServiceApplications.APP_HOST;
             var res = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
             if (res is BaseError)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.ERROR, EnuLogOrigin.APPLICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (res as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
             }
             if (res is DmServiceResponse)
             {
@@ -710,7 +711,7 @@ namespace LanlaDor.Views.Component.Navigation
 
             // Theme, shared folder and HTTP sections are shown only to ROOT, ADMIN, OPERATOR and
             // VIEWER users. Any other role has them collapsed.
-            if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.ROOT) || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.ADMIN)
+            if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.Superuser) || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.Administrator)
                 || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.OPERATOR) || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.VIEWER)
                 )
             {
@@ -818,7 +819,7 @@ namespace LanlaDor.Views.Component.Navigation
             }
             catch (Exception ex)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem(ex.Message, EnuLogLevel.EXCEPTION, EnuLogOrigin.APPLICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem(ex.Message, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
                 return false;
             }
         }
@@ -842,7 +843,7 @@ namespace LanlaDor.Views.Component.Navigation
             }
             catch (Exception ex)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem(ex.Message, EnuLogLevel.EXCEPTION, EnuLogOrigin.APPLICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem(ex.Message, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
                 return false;
             }
         }

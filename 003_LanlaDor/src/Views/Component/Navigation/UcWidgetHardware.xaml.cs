@@ -1,9 +1,7 @@
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
-using LanlaDor.Commander.Navigator;
 using SyvoMex.Interfaces;
 using SyvoMex.Log;
-using SyvoMex.Model.Configuration;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -13,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using LanlaDor.Views.Component.UserFunction.Users;
 using LanlaDor.Properties;
 using LanlaDor.Configuration;
 using SyvoMex.Model.Themes;

@@ -304,14 +304,14 @@ namespace LanlaDor.Views.Component.Navigation
         {
             if (!(sender is CircleButton))
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("[UcQuickStart_evCircleButtonClick]\tQuick strat function launched by component with type which is not : CircleButton", EnuLogLevel.EMERGENCY, EnuLogOrigin.GUI));
+                LoggerHandler.getInstance().Logger.add(new LogItem("[UcQuickStart_evCircleButtonClick]\tQuick strat function launched by component with type which is not : CircleButton", EnuLogLevel.Critical, EnuLogOrigin.GUI));
                 return false;
             }
 
             //check tag
             if (!((sender as CircleButton).Tag is Tuple<EnuGuiAllowedFunction, string>))
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("[UcQuickStart_evCircleButtonClick]\tQuick strat function launched by component with wrong type which is not : Tuple<EnuGuiAllowedFunction, String>", EnuLogLevel.EMERGENCY, EnuLogOrigin.GUI));
+                LoggerHandler.getInstance().Logger.add(new LogItem("[UcQuickStart_evCircleButtonClick]\tQuick strat function launched by component with wrong type which is not : Tuple<EnuGuiAllowedFunction, String>", EnuLogLevel.Critical, EnuLogOrigin.GUI));
                 return false;
             }
 

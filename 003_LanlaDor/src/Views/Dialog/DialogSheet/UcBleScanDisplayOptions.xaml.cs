@@ -1,11 +1,10 @@
 using BraviRen.Components.Basics;
+using BraviRen.Tools;
 using LanlaDor.Configuration;
-using LanlaDor.Helpful;
 using LanlaDor.Model.ReadWrite;
 using LanlaDor.Properties;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
-using ElaTagClassLibrary.ElaTags.Bluetooth.Advertising;
 using System;
 using System.CodeDom;
 using System.Collections.Generic;

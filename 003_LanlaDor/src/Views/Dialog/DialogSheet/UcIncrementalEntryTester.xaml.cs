@@ -1,5 +1,4 @@
 using BraviRen.Components.Basics;
-using BraviRen.Components.Basics.Interface;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
 using LanlaDor.Model.Production;

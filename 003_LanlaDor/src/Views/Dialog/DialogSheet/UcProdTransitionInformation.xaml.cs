@@ -45,7 +45,7 @@ public partial class UcProdTransitionInformation : UserControl, SyvoMex.Interfac
       catch (Exception e)
       {
          // Load failures are only logged; the dialog keeps showing.
-         LoggerHandler.getInstance().Logger.add(new LogItem(e.Message, EnuLogLevel.ERROR));
+         LoggerHandler.getInstance().Logger.add(new LogItem(e.Message, EnuLogLevel.Error));
       }
    }
 

@@ -9,7 +9,6 @@ using LanlaDor.Configuration;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using BraviRen.Tools;
-using SyvoMex.View.Components;
 
 namespace LanlaDor.Views.Dialog.DialogSheet
 {

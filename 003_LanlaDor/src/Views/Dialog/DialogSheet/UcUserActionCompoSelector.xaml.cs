@@ -120,7 +120,7 @@ namespace LanlaDor.Views.Dialog.DialogSheet
         /// Reached only through panels wired in updateComponentDisplay, so index 0 holds an
         /// IUserAction whenever this runs.
         /// </summary>
-        private void PnlConfigurable_evApply(List<ConfigurableObject> configurables, Model.Theme.ComponentTheme theme)
+        private void PnlConfigurable_evApply(List<ConfigurableObject> configurables, ComponentTheme theme)
         {
             if (this.gridDisplayComponent.Children[0] is IUserAction)
             {

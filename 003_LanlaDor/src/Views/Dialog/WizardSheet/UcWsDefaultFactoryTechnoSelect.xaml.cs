@@ -3,7 +3,6 @@ using BraviRen.Components.Hardware;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Error;
-using LanlaDor.Interface;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
@@ -50,10 +49,10 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             // translation the default technology.
             System.Collections.Generic.List<string> technos =
                 [
-                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.ble),
-                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.wirepas),
-                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.lora),
-                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.quuppa)
+                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.Ble),
+                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.Wirepas),
+                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.LORA),
+                    AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.Quuppa)
                 ];
 
             cbbTechno.addValues(technos);
@@ -112,22 +111,22 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             cbbTagVersion.clearValues();
             JalnotorTagTechno techno = AvailableTechnoTagsTranslator.getEnumeration(cbbTechno.getSelectedValue());
 
-            if (techno.Equals(JalnotorTagTechno.ble))
+            if (techno.Equals(JalnotorTagTechno.Ble))
             {
                 System.Collections.Generic.List<string> versions = TagBleFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
             }
-            else if (techno.Equals(JalnotorTagTechno.wirepas))
+            else if (techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 System.Collections.Generic.List<string> versions = TagWleFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
             }
-            else if (techno.Equals(JalnotorTagTechno.lora))
+            else if (techno.Equals(JalnotorTagTechno.LORA))
             {
                 System.Collections.Generic.List<string> versions = TagLoraFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
             }
-            else if (techno.Equals(JalnotorTagTechno.quuppa))
+            else if (techno.Equals(JalnotorTagTechno.Quuppa))
             {
                 System.Collections.Generic.List<string> versions = TagQpFactory.getInstance().getVersions();
                 cbbTagVersion.addValues(versions);
@@ -146,22 +145,22 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             JalnotorTagTechno techno = AvailableTechnoTagsTranslator.getEnumeration(cbbTechno.getSelectedValue());
             string version = cbbTagVersion.getSelectedValue();
 
-            if (techno.Equals(JalnotorTagTechno.ble))
+            if (techno.Equals(JalnotorTagTechno.Ble))
             {
                 System.Collections.Generic.List<string> types = TagBleFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(types);
             }
-            else if (techno.Equals(JalnotorTagTechno.wirepas))
+            else if (techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 System.Collections.Generic.List<string> types = TagWleFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(types);
             }
-            else if (techno.Equals(JalnotorTagTechno.lora))
+            else if (techno.Equals(JalnotorTagTechno.LORA))
             {
                 System.Collections.Generic.List<string> types = TagLoraFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(types);
             }
-            else if (techno.Equals(JalnotorTagTechno.quuppa))
+            else if (techno.Equals(JalnotorTagTechno.Quuppa))
             {
                 System.Collections.Generic.List<string> types = TagQpFactory.getInstance().getVersionsNames(version);
                 cbbType.addValues(types);
@@ -205,28 +204,28 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         public object getResult()
         {
 
-            if (m_techno.Equals(JalnotorTagTechno.ble))
+            if (m_techno.Equals(JalnotorTagTechno.Ble))
             {
                 string config = TagBleFactory.getInstance().getDefaultJsonConfig(cbbType.getSelectedValue());
                 string values = TagBleFactory.getInstance().getDefaultJsonValues(cbbType.getSelectedValue());
 
                 return new Tuple<JalnotorTagTechno, string, string>(m_techno, config, values);
             }
-            else if (m_techno.Equals(JalnotorTagTechno.wirepas))
+            else if (m_techno.Equals(JalnotorTagTechno.Wirepas))
             {
                 string config = TagWleFactory.getInstance().getDefaultJsonConfig(cbbType.getSelectedValue());
                 string values = TagWleFactory.getInstance().getDefaultJsonValues(cbbType.getSelectedValue());
 
                 return new Tuple<JalnotorTagTechno, string, string>(m_techno, config, values);
             }
-            else if (m_techno.Equals(JalnotorTagTechno.lora))
+            else if (m_techno.Equals(JalnotorTagTechno.LORA))
             {
                 string config = TagLoraFactory.getInstance().getDefaultJsonConfig(cbbType.getSelectedValue());
                 string values = TagLoraFactory.getInstance().getDefaultJsonValues(cbbType.getSelectedValue());
 
                 return new Tuple<JalnotorTagTechno, string, string>(m_techno, config, values);
             }
-            else if (m_techno.Equals(JalnotorTagTechno.quuppa))
+            else if (m_techno.Equals(JalnotorTagTechno.Quuppa))
             {
                 string config = TagQpFactory.getInstance().getDefaultJsonConfig(cbbType.getSelectedValue());
                 string values = TagQpFactory.getInstance().getDefaultJsonValues(cbbType.getSelectedValue());

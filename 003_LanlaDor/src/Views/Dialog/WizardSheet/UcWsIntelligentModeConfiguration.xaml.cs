@@ -4,7 +4,6 @@ using BraviRen.Components.Hardware.Configuration;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Error;
-using LanlaDor.Interface;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
@@ -181,11 +180,11 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             {
                 return ID2s.Formats.FORMAT_ID;
             }
-            else if (format.Equals(EnuTagBleFormat.temperature))
+            else if (format.Equals(EnuTagBleFormat.THERMO))
             {
                 return ID2s.Formats.FORMAT_T;
             }
-            else if (format.Equals(EnuTagBleFormat.rht))
+            else if (format.Equals(EnuTagBleFormat.HUMIDITY))
             {
                 return ID2s.Formats.FORMAT_RHT;
             }
@@ -193,19 +192,19 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             {
                 return ID2s.Formats.FORMAT_MAG;
             }
-            else if (format.Equals(EnuTagBleFormat.movement))
+            else if (format.Equals(EnuTagBleFormat.MOTION))
             {
                 return ID2s.Formats.FORMAT_MOV;
             }
-            else if (format.Equals(EnuTagBleFormat.angle))
+            else if (format.Equals(EnuTagBleFormat.ANGLE))
             {
                 return ID2s.Formats.FORMAT_ANG;
             }
-            else if (format.Equals(EnuTagBleFormat.ibeacon))
+            else if (format.Equals(EnuTagBleFormat.i_BEACON_FRAME))
             {
                 return ID2s.Formats.FORMAT_IBEACON;
             }
-            else if (format.Equals(EnuTagBleFormat.eddystone))
+            else if (format.Equals(EnuTagBleFormat.EDDYSTONE_EUID))
             {
                 return ID2s.Formats.FORMAT_EDDYSTONE;
             }
@@ -225,7 +224,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             {
                 return ID2s.Formats.FORMAT_PIR;
             }
-            else if (format.Equals(EnuTagBleFormat.enviro))
+            else if (format.Equals(EnuTagBleFormat.ENVIRONMENTAL))
             {
                 return ID2s.Formats.FORMAT_T_EN;
             }

@@ -185,6 +185,25 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         }
 
         /// <summary>
+        /// Connects the selected application; the connected map item replaces the selected one. On
+        /// failure the error is shown in place of the spinner and the selected item is kept.
+        /// </summary>
+        private object manageApplicationMapItem(WizardStepByStepMapping mapping)
+        {
+            ApplicationMapItem item = mapping.MappingObject as ApplicationMapItem;
+            object result = Controller.ConnectionController.getInstance().connectApplication(item.StrObjectName);
+            if (result is ApplicationMapItem)
+            {
+                return result;
+            }
+
+            string strError = (result is Error.BaseError) ? (result as Error.BaseError).StrDisplayErrorMessage : string.Empty;
+            backgroundConfiguration.WorkerReportsProgress = true;
+            backgroundConfiguration.ReportProgress(0, string.Format("{0} {1}", Properties.Resources.UcWsPreConfigureHardware_ReportCoreConfigurationError, strError));
+            return item;
+        }
+
+        /// <summary>
         /// Runs on the UI thread and shows the reported text as an error message in place of the
         /// spinner.
         /// </summary>

@@ -189,7 +189,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 // Wirepas shows no temperature-standard switch and no Elason options. The hardware
                 // combobox stays disabled here, because updateHardwareConfiguration is only called
                 // in the other branch.
-                if (this.production.Informations.ETargetTechno == JalnotorTagTechno.eWirepas)
+                if (this.production.Informations.ETargetTechno == JalnotorTagTechno.Wirepas)
                 {
                     this.swTagEN12830.Visibility = Visibility.Collapsed;
 
@@ -205,11 +205,11 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 else
                 {
                     // For a technology that is neither Wirepas nor Bluetooth, the hardware key
-                    // stays empty and the format stays eUnknown. The empty key is still a
+                    // stays empty and the format stays UNDEFINED. The empty key is still a
                     // constraint, and every string contains it.
-                    EnuTagBleFormat typeTarget = EnuTagBleFormat.eUnknown;
+                    EnuTagBleFormat typeTarget = EnuTagBleFormat.UNDEFINED;
 
-                    if (this.production.Informations.ETargetTechno == JalnotorTagTechno.Bluetooth)
+                    if (this.production.Informations.ETargetTechno == JalnotorTagTechno.Ble)
                     {
                         strHardwareVersion = TagHardwareAllowedTypeTranslate.getHardwareKey(ProductionController.getInstance().CurrentInfo.Informations.TagBluetoothEntry!.EHardwareType);
 
@@ -350,7 +350,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
             // Bluetooth tags on this firmware version must also match descriptors carrying the
             // KEY_NRG key.
-            if (techno.Equals(JalnotorTagTechno.Bluetooth) &&
+            if (techno.Equals(JalnotorTagTechno.Ble) &&
                 ProductionController.getInstance().StrVersionFirmware.Equals(KEY_VERSION_3_0_3))
             {
                 lConstraints.Add(KEY_NRG);
@@ -413,7 +413,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             HardwareInformations hardwareInfos = new HardwareInformations();
 
             /** get info from hardware version **/
-            hardwareInfos.EProductRange = this.m_lDescriptors.Count > 0 ? this.m_lDescriptors.FirstOrDefault(x => x.getFormatted() == this.cbbHardwareSelect.getSelectedValue())!.type : EnuTagHardwareType.eReserved;
+            hardwareInfos.EProductRange = this.m_lDescriptors.Count > 0 ? this.m_lDescriptors.FirstOrDefault(x => x.getFormatted() == this.cbbHardwareSelect.getSelectedValue())!.type : JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model.EnuTagHardwareType.eReserved;
             hardwareInfos.StrHardwareVersion = this.m_lDescriptors.Count > 0 ? this.m_lDescriptors.FirstOrDefault(x => x.getFormatted() == this.cbbHardwareSelect.getSelectedValue())!.version : string.Empty;
 
             /** get all switches state **/
@@ -426,7 +426,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             {
                 if (o is string)
                 {
-                    if (this.production.Informations.ETargetTechno.Equals(JalnotorTagTechno.eWirepas))
+                    if (this.production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Wirepas))
                     {
                         EnuTagWleFormat format = TagWleFormatTranslate.getEnuFromKey((o as string)!);
                         hardwareInfos.LAllowedWirepasTagsType.Add(format);
@@ -542,7 +542,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
         private void BtnCustomFrame_evClick(object sender)
         {
-            ((Window)BraviRen.Dialog.DialogFactory.getFrameCustomSelect(CustomFrame_evObjectUpdated, this.m_uitheme, this.m_owner, EnuUserType.eDeveloper)).ShowDialog();
+            ((Window)BraviRen.Dialog.DialogFactory.getFrameCustomSelect(CustomFrame_evObjectUpdated, this.m_uitheme, this.m_owner, EnuUserType.Developer)).ShowDialog();
         }
 
         private void BtnStartProduction_evClick(object sender)

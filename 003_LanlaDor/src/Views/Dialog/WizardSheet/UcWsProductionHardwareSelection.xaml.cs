@@ -1,12 +1,10 @@
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
-using LanlaDor.Controller.Log;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ciaToolboxManagerWinDesktop.Model;
 using LanlaDor.Configuration;
 using LanlaDor.Model;
 

@@ -11,17 +11,17 @@ using LanlaDor.Controller;
 using LanlaDor.Controller.StateMachine;
 using LanlaDor.Controller.StateMachineUpdate;
 using LanlaDor.Model.Production;
-using ElaTagClassLibrary.ElaTags;
-using ElaTagClassLibrary.ElaTags.Bluetooth;
-using ElaTagClassLibrary.ElaTags.Bluetooth.Configuration.V300;
-using ElaTagClassLibrary.ElaTags.Common;
-using ElaTagClassLibrary.ElaTags.Quuppa;
-using ElaTagClassLibrary.ElaTags.Quuppa.Configuration;
-using ElaTagClassLibrary.ElaTags.Wirepas;
-using ElaTagClassLibrary.ElaTags.Wirepas.Configuration.V110;
+using JalnotorTagClassLibrary.JalnotorTags;
+using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
+using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
+using JalnotorTagClassLibrary.JalnotorTags.Common;
+using JalnotorTagClassLibrary.JalnotorTags.Quuppa;
+using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
-using TagWleConfig = ElaTagClassLibrary.ElaTags.Wirepas.Configuration.TagWleConfig;
+using TagWleConfig = JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.TagWleConfig;
 
 namespace LanlaDor.Views.Dialog.WizardSheet
 {
@@ -267,7 +267,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 		/// Update the output list with the tag configuration retrieved from the production controller
 		/// </summary>
 		/// <param name="techno"></param>
-		private void updateOutputList(ElaTagTechno techno)
+		private void updateOutputList(JalnotorTagTechno techno)
         {
 
             // A new collection is assigned instead of clearing the old one. The setter notifies
@@ -279,15 +279,15 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             // This test comes first and does not depend on the target technology. An Elason
             // configuration is always listed by updateElasonList, even when the target is Wirepas,
             // Quuppa or Bluetooth.
-            if (tagConfiguration.Item1 is ElaTagClassLibrary.ElaTags.Elason.Configuration.TagElasonBase tagElasonBase)
+            if (tagConfiguration.Item1 is JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration.TagElasonBase tagElasonBase)
             {
                 updateElasonList(tagElasonBase);
             }
-            else if (production.Informations.ETargetTechno.Equals(ElaTagTechno.QUUPPA) &&  tagConfiguration.Item1 is TagQp)
+            else if (production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Quuppa) &&  tagConfiguration.Item1 is TagQp)
             {
                 updateQuuppaList ((TagQp)tagConfiguration.Item1);
             }
-            else if (production.Informations.ETargetTechno.Equals(ElaTagTechno.WIREPAS) )
+            else if (production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Wirepas) )
             {
                 // TagWleConfig is the using alias for the Wirepas.Configuration type, which
                 // selects the first overload.
@@ -295,14 +295,14 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 {
                     updateWirepasList((TagWleConfig)tagConfiguration.Item1);    
                 }
-                else if (tagConfiguration.Item1 is ElaTagClassLibrary.ElaTags.Wirepas.Configuration.V110.TagWle)
+                else if (tagConfiguration.Item1 is JalnotorTagClassLibrary.JalnotorTags.Wirepas.Configuration.V110.TagWle)
                 {
                     updateWirepasList((TagWle)tagConfiguration.Item1);
                 }
                
 
                 }
-            else if (production.Informations.ETargetTechno.Equals(ElaTagTechno.BLUETOOTH) &&  tagConfiguration.Item1 is TagBleBase300)
+            else if (production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Ble) &&  tagConfiguration.Item1 is TagBleBase300)
             {
                 updateBluetoothList((TagBleBase300)tagConfiguration.Item1);
             }
@@ -1182,12 +1182,12 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         /// Update The output list with Elason information
         /// </summary>
         /// <param name="config"></param>
-        private void updateElasonList (ElaTagClassLibrary.ElaTags.Elason.Configuration.TagElasonBase config)
+        private void updateElasonList (JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration.TagElasonBase config)
         {
 
             // The MAC row is added only for a Bluetooth target. For any other target the Elason
             // list starts with the name.
-            if (production.Informations.ETargetTechno.Equals(ElaTagTechno.BLUETOOTH))
+            if (production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Ble))
             {
                 ProductionOutputField pofMac = new ProductionOutputField();
                 pofMac.StrName = TagBleConstants.getLocalizedParameterName(TagBleConstants.KEY_TAG_BLE_MAC_ADD);
@@ -1200,13 +1200,13 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.name != null)
             {
                 ProductionOutputField pofName = new ProductionOutputField();
-                pofName.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_NAME);
-                pofName.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_NAME;
+                pofName.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_NAME);
+                pofName.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_NAME;
                 // Worked example: for a Wirepas target, BChecked is false and BEnabled is true, so
                 // the name is optional and unticked. For any other target they are true and false,
                 // so the name is ticked and locked.
-                pofName.BChecked = !production.Informations.ETargetTechno.Equals(ElaTagTechno.WIREPAS);
-                pofName.BEnabled = production.Informations.ETargetTechno.Equals(ElaTagTechno.WIREPAS);
+                pofName.BChecked = !production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Wirepas);
+                pofName.BEnabled = production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Wirepas);
                 this.outputList.Add(pofName);
             }
             // When present, the Wirepas identifier, network address, channel and class, and the
@@ -1214,8 +1214,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.indentifiant_wp != null)
             {
                 ProductionOutputField pofWP = new ProductionOutputField();
-                pofWP.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_ID_WIREPAS);
-                pofWP.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_ID_WIREPAS;
+                pofWP.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_ID_WIREPAS);
+                pofWP.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_ID_WIREPAS;
                 pofWP.BChecked = true;
                 pofWP.BEnabled = false;
                 this.outputList.Add(pofWP);
@@ -1224,16 +1224,16 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.manufacturer_data_number != null)
             {
                 ProductionOutputField pofManNum = new ProductionOutputField();
-                pofManNum.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_NUM);
-                pofManNum.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_NUM;
+                pofManNum.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_NUM);
+                pofManNum.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_NUM;
                 pofManNum.BChecked = false;
                 this.outputList.Add(pofManNum);
             }
             if (config.properties.network_address != null)
             {
                 ProductionOutputField pofNetAdd = new ProductionOutputField();
-                pofNetAdd.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_ADDR);
-                pofNetAdd.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_ADDR;
+                pofNetAdd.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_ADDR);
+                pofNetAdd.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_ADDR;
                 pofNetAdd.BChecked = true;
                 pofNetAdd.BEnabled = false;
                 this.outputList.Add(pofNetAdd);
@@ -1241,8 +1241,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.network_channel != null)
             {
                 ProductionOutputField pofnwChan = new ProductionOutputField();
-                pofnwChan.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CHANNEL);
-                pofnwChan.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CHANNEL;
+                pofnwChan.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CHANNEL);
+                pofnwChan.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CHANNEL;
                 pofnwChan.BChecked = true;
                 pofnwChan.BEnabled = false;
                 this.outputList.Add(pofnwChan);
@@ -1250,8 +1250,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.network_class != null)
             {
                 ProductionOutputField pofnwClass = new ProductionOutputField();
-                pofnwClass.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CLASS);
-                pofnwClass.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CLASS;
+                pofnwClass.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CLASS);
+                pofnwClass.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_NETWORK_CLASS;
                 pofnwClass.BChecked = true;
                 pofnwClass.BEnabled = false;
                 this.outputList.Add(pofnwClass);
@@ -1259,8 +1259,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.lora_deveui != null)
             {
                 ProductionOutputField pofDevEUI = new ProductionOutputField();
-                pofDevEUI.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_DEVEUI);
-                pofDevEUI.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_DEVEUI;
+                pofDevEUI.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_DEVEUI);
+                pofDevEUI.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_DEVEUI;
                 pofDevEUI.BChecked = true;
                 pofDevEUI.BEnabled = false;
                 this.outputList.Add(pofDevEUI);
@@ -1268,8 +1268,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.lora_appeui != null)
             {
                 ProductionOutputField pofAppEUI = new ProductionOutputField();
-                pofAppEUI.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPEUI);
-                pofAppEUI.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPEUI;
+                pofAppEUI.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPEUI);
+                pofAppEUI.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPEUI;
                 pofAppEUI.BChecked = true;
                 pofAppEUI.BEnabled = false;
                 this.outputList.Add(pofAppEUI);
@@ -1277,8 +1277,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.lora_appkey != null)
             {
                 ProductionOutputField pofAppKey = new ProductionOutputField();
-                pofAppKey.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPKEY);
-                pofAppKey.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPKEY;
+                pofAppKey.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPKEY);
+                pofAppKey.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_APPKEY;
                 pofAppKey.BChecked = true;
                 pofAppKey.BEnabled = false;
                 this.outputList.Add(pofAppKey);
@@ -1286,7 +1286,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             // This is the same frame format rule as in updateBluetoothList, but it is also gated
             // on the Bluetooth target. An Elason tag produced for another technology never gets
             // beacon rows.
-            if (production.Informations.ETargetTechno.Equals(ElaTagTechno.BLUETOOTH)
+            if (production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Ble)
                 && this.production.Informations.TagBluetoothEntry.ETagTargetType.Equals(EnuTagBleFormat.i_BEACON_FRAME))
             {
 
@@ -1295,8 +1295,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                         if (config.properties.ibeacon_uuid != null)
                         {
                             ProductionOutputField pofUuid = new ProductionOutputField();
-                            pofUuid.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_UUID);
-                            pofUuid.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_UUID;
+                            pofUuid.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_UUID);
+                            pofUuid.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_UUID;
                             pofUuid.BChecked = true;
                             pofUuid.BEnabled = false;
                             this.outputList.Add(pofUuid);
@@ -1304,8 +1304,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                         if (config.properties.ibeacon_major != null)
                         {
                             ProductionOutputField pofMajor = new ProductionOutputField();
-                            pofMajor.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MAJOR);
-                            pofMajor.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MAJOR;
+                            pofMajor.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MAJOR);
+                            pofMajor.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MAJOR;
                             pofMajor.BChecked = true;
                             pofMajor.BEnabled = false;
                             this.outputList.Add(pofMajor);
@@ -1313,14 +1313,14 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                         if (config.properties.ibeacon_minor != null)
                         {
                             ProductionOutputField pofMinor = new ProductionOutputField();
-                            pofMinor.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MINOR);
-                            pofMinor.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MINOR;
+                            pofMinor.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MINOR);
+                            pofMinor.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_IBEACON_MINOR;
                             pofMinor.BChecked = true;
                             pofMinor.BEnabled = false;
                             this.outputList.Add(pofMinor);
                         }
                 
-             }else if (production.Informations.ETargetTechno.Equals(ElaTagTechno.BLUETOOTH)
+             }else if (production.Informations.ETargetTechno.Equals(JalnotorTagTechno.Ble)
                 && this.production.Informations.TagBluetoothEntry.ETagTargetType.Equals(EnuTagBleFormat.EDDYSTONE_EUID))
             {
 
@@ -1329,8 +1329,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                             if (config.properties.eddystone_nid != null)
                             {
                                 ProductionOutputField pofNid = new ProductionOutputField();
-                                pofNid.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_NID);
-                                pofNid.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_NID;
+                                pofNid.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_NID);
+                                pofNid.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_NID;
                                 pofNid.BChecked = true;
                                 pofNid.BEnabled = false;
                                 this.outputList.Add(pofNid);
@@ -1338,8 +1338,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                             if (config.properties.eddystone_bid != null)
                             {
                                 ProductionOutputField pofBid = new ProductionOutputField();
-                                pofBid.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_BID);
-                                pofBid.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_BID;
+                                pofBid.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_BID);
+                                pofBid.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EDDYSTONE_BID;
                                 pofBid.BChecked = true;
                                 pofBid.BEnabled = false;
                                 this.outputList.Add(pofBid);
@@ -1350,24 +1350,24 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.enable != null)
             {
                 ProductionOutputField pofEnable = new ProductionOutputField();
-                pofEnable.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_ENABLE_TAG);
-                pofEnable.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_ENABLE_TAG;
+                pofEnable.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_ENABLE_TAG);
+                pofEnable.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_ENABLE_TAG;
                 pofEnable.BChecked = false;
                 this.outputList.Add(pofEnable);
             }
             if (config.properties.main_tx_power != null)
             {
                 ProductionOutputField pofTxPwr = new ProductionOutputField();
-                pofTxPwr.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MAIN_TX_POWER);
-                pofTxPwr.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MAIN_TX_POWER;
+                pofTxPwr.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MAIN_TX_POWER);
+                pofTxPwr.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MAIN_TX_POWER;
                 pofTxPwr.BChecked = false;
                 this.outputList.Add(pofTxPwr);
             }
             if (config.properties.lora_class != null)
             {
                 ProductionOutputField pofLoraClass = new ProductionOutputField();
-                pofLoraClass.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORACLASS);
-                pofLoraClass.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORACLASS;
+                pofLoraClass.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORACLASS);
+                pofLoraClass.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORACLASS;
                 // This is the only mandatory row in this tail of the list.
                 pofLoraClass.BChecked = true;
                 pofLoraClass.BEnabled = false;
@@ -1376,32 +1376,32 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.lora_dr_mode != null)
             {
                 ProductionOutputField pofLoraDrMode = new ProductionOutputField();
-                pofLoraDrMode.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_DR_MODE);
-                pofLoraDrMode.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_DR_MODE;
+                pofLoraDrMode.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_DR_MODE);
+                pofLoraDrMode.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_DR_MODE;
                 pofLoraDrMode.BChecked = false;
                 this.outputList.Add(pofLoraDrMode);
             }
             if (config.properties.lora_tx_ack != null)
             {
                 ProductionOutputField pofLoraTx = new ProductionOutputField();
-                pofLoraTx.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_TX_ACQ);
-                pofLoraTx.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LORA_TX_ACQ;
+                pofLoraTx.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_TX_ACQ);
+                pofLoraTx.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LORA_TX_ACQ;
                 pofLoraTx.BChecked = false;
                 this.outputList.Add(pofLoraTx);
             }
             if (config.properties.tag_wp_role != null)
             {
                 ProductionOutputField pofRole = new ProductionOutputField();
-                pofRole.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_ROLE);
-                pofRole.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_ROLE;
+                pofRole.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_ROLE);
+                pofRole.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_ROLE;
                 pofRole.BChecked = false;
                 this.outputList.Add(pofRole);
             }
             if (config.properties.qp_storage_longsleep!= null)
             {
                 ProductionOutputField pofStrQp = new ProductionOutputField();
-                pofStrQp.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_QP_STORAGE_LONGSLEEP);
-                pofStrQp.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_QP_STORAGE_LONGSLEEP;
+                pofStrQp.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_QP_STORAGE_LONGSLEEP);
+                pofStrQp.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_QP_STORAGE_LONGSLEEP;
                 pofStrQp.BChecked = false;
                 this.outputList.Add(pofStrQp);
             }
@@ -1409,272 +1409,272 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (config.properties.tx_emit_period_1_ms!= null)
             {
                 ProductionOutputField pofPeriod1 = new ProductionOutputField();
-                pofPeriod1.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_1);
-                pofPeriod1.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_1;
+                pofPeriod1.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_1);
+                pofPeriod1.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_1;
                 pofPeriod1.BChecked = false;
                 this.outputList.Add(pofPeriod1);
             }
             if (config.properties.tx_emit_period_2_ms!= null)
             {
                 ProductionOutputField pofPeriod2 = new ProductionOutputField();
-                pofPeriod2.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_2);
-                pofPeriod2.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_2;
+                pofPeriod2.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_2);
+                pofPeriod2.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_TX_EMIT_PERIOD_2;
                 pofPeriod2.BChecked = false;
                 this.outputList.Add(pofPeriod2);
             }
             if (config.properties.ble_frame_type!= null)
             {
                 ProductionOutputField pofBleFormat = new ProductionOutputField();
-                pofBleFormat.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_BLE_FRAME_TYPE);
-                pofBleFormat.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_BLE_FRAME_TYPE;
+                pofBleFormat.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_BLE_FRAME_TYPE);
+                pofBleFormat.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_BLE_FRAME_TYPE;
                 pofBleFormat.BChecked = false;
                 this.outputList.Add(pofBleFormat);
             }
             if (config.properties.ble_tx_channels!= null)
             {
                 ProductionOutputField pofBleChannel = new ProductionOutputField();
-                pofBleChannel.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_BLE_TX_CHANNELS);
-                pofBleChannel.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_BLE_TX_CHANNELS;
+                pofBleChannel.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_BLE_TX_CHANNELS);
+                pofBleChannel.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_BLE_TX_CHANNELS;
                 pofBleChannel.BChecked = false;
                 this.outputList.Add(pofBleChannel);
             }
             if (config.properties.emulated_ble_enable!= null)
             {
                 ProductionOutputField pofEenable = new ProductionOutputField();
-                pofEenable.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_ENABLE);
-                pofEenable.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_ENABLE;
+                pofEenable.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_ENABLE);
+                pofEenable.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_ENABLE;
                 pofEenable.BChecked = false;
                 this.outputList.Add(pofEenable);
             }
             if (config.properties.emulated_ble_period!= null)
             {
                 ProductionOutputField pofEblePer = new ProductionOutputField();
-                pofEblePer.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_PERIOD);
-                pofEblePer.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_PERIOD;
+                pofEblePer.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_PERIOD);
+                pofEblePer.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EMULATED_BLE_PERIOD;
                 pofEblePer.BChecked = false;
                 this.outputList.Add(pofEblePer);
             }
             if (config.properties.wp_battvoltage_period!= null)
             {
                 ProductionOutputField pofBatterVoltage = new ProductionOutputField();
-                pofBatterVoltage.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_SEND_BATT_VOLTAGE_PERIOD);
-                pofBatterVoltage.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_WP_SEND_BATT_VOLTAGE_PERIOD;
+                pofBatterVoltage.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_SEND_BATT_VOLTAGE_PERIOD);
+                pofBatterVoltage.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_WP_SEND_BATT_VOLTAGE_PERIOD;
                 pofBatterVoltage.BChecked = false;
                 this.outputList.Add(pofBatterVoltage);
             }
             if (config.properties.battvoltage_in_sr!= null)
             {
                 ProductionOutputField pofScanresp = new ProductionOutputField();
-                pofScanresp.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_BATT_VOLTAGE_IN_SCANRESP);
-                pofScanresp.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_BATT_VOLTAGE_IN_SCANRESP;
+                pofScanresp.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_BATT_VOLTAGE_IN_SCANRESP);
+                pofScanresp.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_BATT_VOLTAGE_IN_SCANRESP;
                 pofScanresp.BChecked = false;
                 this.outputList.Add(pofScanresp);
             }
             if (config.properties.manufacturer_data_enable!= null)
             {
                 ProductionOutputField pofManEnable = new ProductionOutputField();
-                pofManEnable.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_ENABLE);
-                pofManEnable.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_ENABLE;
+                pofManEnable.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_ENABLE);
+                pofManEnable.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MANUFACTURER_DATA_ENABLE;
                 pofManEnable.BChecked = false;
                 this.outputList.Add(pofManEnable);
             }
             if (config.properties.data_transmit_mode!= null)
             {
                 ProductionOutputField pofDataMode = new ProductionOutputField();
-                pofDataMode.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DATA_TRANSMIT_MODE);
-                pofDataMode.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DATA_TRANSMIT_MODE;
+                pofDataMode.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DATA_TRANSMIT_MODE);
+                pofDataMode.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DATA_TRANSMIT_MODE;
                 pofDataMode.BChecked = false;
                 this.outputList.Add(pofDataMode);
             }
             if (config.properties.event_tx_ms!= null)
             {
                 ProductionOutputField pofEvtTx = new ProductionOutputField();
-                pofEvtTx.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EVENT_TX);
-                pofEvtTx.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_EVENT_TX;
+                pofEvtTx.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EVENT_TX);
+                pofEvtTx.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_EVENT_TX;
                 pofEvtTx.BChecked = false;
                 this.outputList.Add(pofEvtTx);
             }
             if (config.properties.sensor_edge_detect_01!= null)
             {
                 ProductionOutputField pofEdge01 = new ProductionOutputField();
-                pofEdge01.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSEOR_EDGE_DETECT_01);
-                pofEdge01.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSEOR_EDGE_DETECT_01;
+                pofEdge01.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSEOR_EDGE_DETECT_01);
+                pofEdge01.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSEOR_EDGE_DETECT_01;
                 pofEdge01.BChecked = false;
                 this.outputList.Add(pofEdge01);
             }
             if (config.properties.sensor_edge_detect_02!= null)
             {
                 ProductionOutputField pofEdge02 = new ProductionOutputField();
-                pofEdge02.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_EDGE_DETECT_02);
-                pofEdge02.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_EDGE_DETECT_02;
+                pofEdge02.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_EDGE_DETECT_02);
+                pofEdge02.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_EDGE_DETECT_02;
                 pofEdge02.BChecked = false;
                 this.outputList.Add(pofEdge02);
             }
             if (config.properties.null_payload_frames!= null)
             {
                 ProductionOutputField pofNullPayload = new ProductionOutputField();
-                pofNullPayload.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_NULL_PAYLOAD_FRAME_NUMBER);
-                pofNullPayload.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_NULL_PAYLOAD_FRAME_NUMBER;
+                pofNullPayload.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_NULL_PAYLOAD_FRAME_NUMBER);
+                pofNullPayload.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_NULL_PAYLOAD_FRAME_NUMBER;
                 pofNullPayload.BChecked = false;
                 this.outputList.Add(pofNullPayload);
             }
             if (config.properties.sensor_format!= null)
             {
                 ProductionOutputField pofSensorFormat = new ProductionOutputField();
-                pofSensorFormat.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_FORMAT);
-                pofSensorFormat.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_FORMAT;
+                pofSensorFormat.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_FORMAT);
+                pofSensorFormat.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_FORMAT;
                 pofSensorFormat.BChecked = false;
                 this.outputList.Add(pofSensorFormat);
             }
             if (config.properties.number_used_sensor!= null)
             {
                 ProductionOutputField pofSensorNum = new ProductionOutputField();
-                pofSensorNum.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_NUM_USED_SENSOR);
-                pofSensorNum.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_NUM_USED_SENSOR;
+                pofSensorNum.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_NUM_USED_SENSOR);
+                pofSensorNum.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_NUM_USED_SENSOR;
                 pofSensorNum.BChecked = false;
                 this.outputList.Add(pofSensorNum);
             }
             if (config.properties.simultaneous_sensor_config!= null)
             {
                 ProductionOutputField pofSimConfig = new ProductionOutputField();
-                pofSimConfig.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SIMULTANEOUS_SENSOR_CFG);
-                pofSimConfig.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SIMULTANEOUS_SENSOR_CFG;
+                pofSimConfig.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SIMULTANEOUS_SENSOR_CFG);
+                pofSimConfig.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SIMULTANEOUS_SENSOR_CFG;
                 pofSimConfig.BChecked = false;
                 this.outputList.Add(pofSimConfig);
             }
             if (config.properties.sensor_measurement_period!= null)
             {
                 ProductionOutputField pofSenseMesure = new ProductionOutputField();
-                pofSenseMesure.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_MEASUREMENT_PERIOD_MS);
-                pofSenseMesure.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_MEASUREMENT_PERIOD_MS;
+                pofSenseMesure.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_MEASUREMENT_PERIOD_MS);
+                pofSenseMesure.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_MEASUREMENT_PERIOD_MS;
                 pofSenseMesure.BChecked = false;
                 this.outputList.Add(pofSenseMesure);
             }
             if (config.properties.sensor_threshold_01!= null)
             {
                 ProductionOutputField pofSenseTh1 = new ProductionOutputField();
-                pofSenseTh1.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_01);
-                pofSenseTh1.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_01;
+                pofSenseTh1.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_01);
+                pofSenseTh1.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_01;
                 pofSenseTh1.BChecked = false;
                 this.outputList.Add(pofSenseTh1);
             }
             if (config.properties.sensor_threshold_02 != null)
             {
                 ProductionOutputField pofSenseTh2 = new ProductionOutputField();
-                pofSenseTh2.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_02);
-                pofSenseTh2.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_02;
+                pofSenseTh2.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_02);
+                pofSenseTh2.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_THRESHOLD_02;
                 pofSenseTh2.BChecked = false;
                 this.outputList.Add(pofSenseTh2);
             }
             if (config.properties.sensor_datalog_enable!= null)
             {
                 ProductionOutputField pofSenseLogEnable = new ProductionOutputField();
-                pofSenseLogEnable.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_ENABLE);
-                pofSenseLogEnable.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_ENABLE;
+                pofSenseLogEnable.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_ENABLE);
+                pofSenseLogEnable.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_ENABLE;
                 pofSenseLogEnable.BChecked = false;
                 this.outputList.Add(pofSenseLogEnable);
             }
             if (config.properties.sensor_datalog_period!= null)
             {
                 ProductionOutputField pofSenseLogPeriod = new ProductionOutputField();
-                pofSenseLogPeriod.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_PERIOD_MS);
-                pofSenseLogPeriod.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_PERIOD_MS;
+                pofSenseLogPeriod.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_PERIOD_MS);
+                pofSenseLogPeriod.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_SENSOR_DATALOG_PERIOD_MS;
                 pofSenseLogPeriod.BChecked = false;
                 this.outputList.Add(pofSenseLogPeriod);
             }
             if (config.properties.qp_enable_acc!= null)
             {
                 ProductionOutputField pofQpAccEnable = new ProductionOutputField();
-                pofQpAccEnable.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_QP_ENABLE_ACC);
-                pofQpAccEnable.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_QP_ENABLE_ACC;
+                pofQpAccEnable.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_QP_ENABLE_ACC);
+                pofQpAccEnable.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_QP_ENABLE_ACC;
                 pofQpAccEnable.BChecked = false;
                 this.outputList.Add(pofQpAccEnable);
             }
             if (config.properties.acc_latency!= null)
             {
                 ProductionOutputField pofAccLatency = new ProductionOutputField();
-                pofAccLatency.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_ACC_LATENCY);
-                pofAccLatency.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_ACC_LATENCY;
+                pofAccLatency.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_ACC_LATENCY);
+                pofAccLatency.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_ACC_LATENCY;
                 pofAccLatency.BChecked = false;
                 this.outputList.Add(pofAccLatency);
             }
             if (config.properties.mag_latency!= null)
             {
                 ProductionOutputField pofMagLatency = new ProductionOutputField();
-                pofMagLatency.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MAG_LATENCY);
-                pofMagLatency.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_MAG_LATENCY;
+                pofMagLatency.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MAG_LATENCY);
+                pofMagLatency.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_MAG_LATENCY;
                 pofMagLatency.BChecked = false;
                 this.outputList.Add(pofMagLatency);
             }
             if (config.properties.pir_sensivity_level!= null)
             {
                 ProductionOutputField pofPirSense = new ProductionOutputField();
-                pofPirSense.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_PIR_SENSITIVITY_LEVEL);
-                pofPirSense.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_PIR_SENSITIVITY_LEVEL;
+                pofPirSense.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_PIR_SENSITIVITY_LEVEL);
+                pofPirSense.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_PIR_SENSITIVITY_LEVEL;
                 pofPirSense.BChecked = false;
                 this.outputList.Add(pofPirSense);
             }
             if (config.properties.td_range_mode!= null)
             {
                 ProductionOutputField pofTdRange = new ProductionOutputField();
-                pofTdRange.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_TD_RANGE_MODE);
-                pofTdRange.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_TD_RANGE_MODE;
+                pofTdRange.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_TD_RANGE_MODE);
+                pofTdRange.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_TD_RANGE_MODE;
                 pofTdRange.BChecked = false;
                 this.outputList.Add(pofTdRange);
             }
             if (config.properties.dot_rssi_level!= null)
             {
                 ProductionOutputField pofDotRssi = new ProductionOutputField();
-                pofDotRssi.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_RSSI_LEVEL);
-                pofDotRssi.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_RSSI_LEVEL;
+                pofDotRssi.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_RSSI_LEVEL);
+                pofDotRssi.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_RSSI_LEVEL;
                 pofDotRssi.BChecked = false;
                 this.outputList.Add(pofDotRssi);
             }
             if (config.properties.dot_activation_delay!= null)
             {
                 ProductionOutputField pofDotActivation = new ProductionOutputField();
-                pofDotActivation.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_ACTIVATION_DELAY);
-                pofDotActivation.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_ACTIVATION_DELAY;
+                pofDotActivation.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_ACTIVATION_DELAY);
+                pofDotActivation.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_ACTIVATION_DELAY;
                 pofDotActivation.BChecked = false;
                 this.outputList.Add(pofDotActivation);
             }
             if (config.properties.dot_disable_delay!= null)
             {
                 ProductionOutputField pofDisable = new ProductionOutputField();
-                pofDisable.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_DISABLE_DELAY);
-                pofDisable.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_DISABLE_DELAY;
+                pofDisable.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_DISABLE_DELAY);
+                pofDisable.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_DISABLE_DELAY;
                 pofDisable.BChecked = false;
                 this.outputList.Add(pofDisable);
             }
             if (config.properties.dot_reset_time!= null)
             {
                 ProductionOutputField pofRestTime = new ProductionOutputField();
-                pofRestTime.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_RESET_TIME);
-                pofRestTime.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_DOT_RESET_TIME;
+                pofRestTime.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_RESET_TIME);
+                pofRestTime.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_DOT_RESET_TIME;
                 pofRestTime.BChecked = false;
                 this.outputList.Add(pofRestTime);
             }
             if (config.properties.led_alarm_blink_period!= null)
             {
                 ProductionOutputField pofLedPeriod= new ProductionOutputField();
-                pofLedPeriod.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_BLINK_PERIOD);
-                pofLedPeriod.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_BLINK_PERIOD;
+                pofLedPeriod.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_BLINK_PERIOD);
+                pofLedPeriod.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_BLINK_PERIOD;
                 pofLedPeriod.BChecked = false;
                 this.outputList.Add(pofLedPeriod);
             }
             if (config.properties.led_alarm_timeout!= null)
             {
                 ProductionOutputField pofLedTimeout = new ProductionOutputField();
-                pofLedTimeout.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TIMEOUT);
-                pofLedTimeout.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TIMEOUT;
+                pofLedTimeout.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TIMEOUT);
+                pofLedTimeout.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TIMEOUT;
                 pofLedTimeout.BChecked = false;
                 this.outputList.Add(pofLedTimeout);
             }
             if (config.properties.led_alarm_total_time!= null)
             {
                 ProductionOutputField pofLedTotalTime = new ProductionOutputField();
-                pofLedTotalTime.StrName = TagBleConstants.getLocalizedParameterName(ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TOTAL_TIME);
-                pofLedTotalTime.StrField = ElaTagClassLibrary.ElaTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TOTAL_TIME;
+                pofLedTotalTime.StrName = TagBleConstants.getLocalizedParameterName(JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TOTAL_TIME);
+                pofLedTotalTime.StrField = JalnotorTagClassLibrary.JalnotorTags.Elason.TagElasonConstants.KEY_TAG_LED_ALARM_TOTAL_TIME;
                 pofLedTotalTime.BChecked = false;
                 this.outputList.Add(pofLedTotalTime);
             }

@@ -206,7 +206,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 stackedTechnoComponents.Children.Add(ltbQuuppaQspEntryFile);
                 stackedTechnoComponents.Children.Add(ltbQuuppaQspOutputFile);
             }
-            else if (targetTechno.Equals(JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.Lora))
+            else if (targetTechno.Equals(JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.LORA))
             {
                 // The grid is cleared before its two children are added again. A WPF element can
                 // have only one parent, so adding it twice would throw.
@@ -253,7 +253,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         {
             try
             {
-                foreach (Model.TagIncrementalEntryBase entry in internalValues.Entries)
+                foreach (Model.Production.TagIncrementalEntryBase entry in internalValues.Entries)
                 {
                     if ((cbbExistingConfigurationEntries.getSelectedValue()).Equals(entry.StrUserDisplayName))
                     {
@@ -279,11 +279,11 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         /// </summary>
         private void EditIncrementalEntry_NotifyObjectUpdated(object sender, object target)
         {
-            if (target is Model.TagIncrementalEntryBase)
+            if (target is Model.Production.TagIncrementalEntryBase)
             {
                 // Find the matching item in the target list.
                 int index = internalValues.Entries.FindIndex(a => (a.StrUserDisplayName == (cbbExistingConfigurationEntries.getSelectedValue())));
-                internalValues.Entries[index] = (target as Model.TagIncrementalEntryBase);
+                internalValues.Entries[index] = (target as Model.Production.TagIncrementalEntryBase);
             }
         }
         private void updateProductionFileInputComponents()
@@ -330,7 +330,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
                 List<string> entriesName = new List<string>();
                 cbbExistingConfigurationEntries.clearValues();
-                foreach (Model.TagIncrementalEntryBase entry in smMachine.TagIncrementalEntries.Entries)
+                foreach (Model.Production.TagIncrementalEntryBase entry in smMachine.TagIncrementalEntries.Entries)
                 {
                     entriesName.Add(entry.StrUserDisplayName);
                     enableStates = true;
@@ -392,7 +392,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
            
             List<string> lstrFilePathToConfig = machine.LstrRecord;
             string strTagVersion = string.Empty;
-            JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno techno = JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.None;
+            JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno techno = JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.UNKNOW;
             if (lstrFilePathToConfig != null && lstrFilePathToConfig.Count>0)
             {
                 string strHardwareConfigurationJson = System.IO.File.Exists(lstrFilePathToConfig[0]) ? System.IO.File.ReadAllText(lstrFilePathToConfig[0]) : string.Empty;
@@ -421,7 +421,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 stackedTagsInformationsComponents.Children.Add(tiFirmwareVersion);
                 isFirmwareVisible = true;
             }
-            if(!techno.Equals(JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.None))
+            if(!techno.Equals(JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.UNKNOW))
             {
                 BraviRen.Components.Basics.LabelizedLabel tiFirmwareTechno = new BraviRen.Components.Basics.LabelizedLabel(LanlaDor.Properties.Resources.UcWsProductionSerialInformations_TagsInformationsFirmwareTechno);
                 tiFirmwareTechno.HorizontalAlignment = HorizontalAlignment.Left;
@@ -458,7 +458,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             foreach (string strKey in Controller.ProductionController.getInstance().getStepsKey()){
                 if (Controller.ProductionController.getInstance().getStepFromKey(strKey) is Controller.StateMachineUpdate.StateMachineItem &&
                     (Controller.ProductionController.getInstance().getStepFromKey(strKey) as Controller.StateMachineUpdate.StateMachineItem).OMapItem != null &&
-                    Model.EnuAvailableTechno.None != (Controller.ProductionController.getInstance().getStepFromKey(strKey) as Controller.StateMachineUpdate.StateMachineItem).OMapItem.EAssociatedtechno)
+                    Model.EnuAvailableTechno.Unknown != (Controller.ProductionController.getInstance().getStepFromKey(strKey) as Controller.StateMachineUpdate.StateMachineItem).OMapItem.EAssociatedtechno)
                 {
                     Model.EnuAvailableTechno targetTechno = (Controller.ProductionController.getInstance().getStepFromKey(strKey) as Controller.StateMachineUpdate.StateMachineItem).OMapItem.EAssociatedtechno;
                     string strDefaultHardwareName = string.Empty;
@@ -526,7 +526,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         /// </summary>
         private void updateCustomEntries()
         {
-            foreach (Model.TagIncrementalEntryBase entry in internalValues.Entries)
+            foreach (Model.Production.TagIncrementalEntryBase entry in internalValues.Entries)
             {
                 if (entry.StrUserDisplayName.Equals(cbbExistingConfigurationEntries.getSelectedValue()))
                 {
@@ -590,7 +590,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 return new LanlaDor.Model.Production.TagIncrementalEntry();
             }
 
-            foreach (Model.TagIncrementalEntryBase entry in internalValues.Entries)
+            foreach (Model.Production.TagIncrementalEntryBase entry in internalValues.Entries)
             {
                 if (entry.StrUserDisplayName.Equals(targetName))
                 {
@@ -641,7 +641,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 return new LanlaDor.Model.Production.TagWirepasEntry();
             }
 
-            foreach (Model.TagIncrementalEntryBase entry in internalValues.Entries)
+            foreach (Model.Production.TagIncrementalEntryBase entry in internalValues.Entries)
             {
                 if (entry.StrUserDisplayName.Equals(targetName))
                 {
@@ -703,7 +703,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 return new LanlaDor.Model.Production.TagQuuppaEntry();
             }
 
-            foreach (Model.TagIncrementalEntryBase entry in internalValues.Entries)
+            foreach (Model.Production.TagIncrementalEntryBase entry in internalValues.Entries)
             {
                 if (entry.StrUserDisplayName.Equals(targetName))
                 {
@@ -1172,7 +1172,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             if (m_currentTechnoDisplayed.Equals(JalnotorTagClassLibrary.JalnotorTags.JalnotorTagTechno.Wirepas))
             {
 
-                foreach (Model.TagIncrementalEntryBase entry in internalValues.Entries)
+                foreach (Model.Production.TagIncrementalEntryBase entry in internalValues.Entries)
                 {
                     if (entry.StrUserDisplayName.Equals(cbbExistingConfigurationEntries.getSelectedValue()) && entry.LVariableSpecific.Count > 0)
                     {
@@ -1327,7 +1327,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
             // increment variables
             bool isDefaultHexa = true;
-            foreach (Model.TagIncrementalEntryBase entry in internalValues.Entries)
+            foreach (Model.Production.TagIncrementalEntryBase entry in internalValues.Entries)
                 {
                 if (entry.StrUserDisplayName.Equals(cbbExistingConfigurationEntries.getSelectedValue()))
                 {

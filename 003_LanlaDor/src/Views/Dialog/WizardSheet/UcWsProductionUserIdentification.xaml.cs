@@ -89,7 +89,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 oUser = new ExtendedUser();
                 oUser.StrLogin = phLogin.getValue();
                 oUser.StrUserPassword = phPassword.getPassword();
-                oUser.ERole = SyvoMex.Model.Users.EnuUserType.Admin;
+                oUser.ERole = SyvoMex.Model.Users.EnuUserType.Administrator;
             }
 
             return oUser;
@@ -129,7 +129,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                     lblError.Visibility = Visibility.Visible;
                     lblError.Content = LanlaDor.Properties.Resources.UcWsProductionUserIdentification_BtnSignIn_InvalidLogin;
                 }
-                else if (oExtUser.ERole.Equals(EnuUserType.Administrator) || (oExtUser.ERole.Equals(EnuUserType.ProductionSupervisor)))
+                else if (oExtUser.ERole.Equals(EnuUserType.Administrator) || (oExtUser.ERole.Equals(EnuUserType.Supervisor)))
                 {
                     evNextStep?.Invoke(this, typeof(UcWsProductionTagInformations));
                 }

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using BraviRen.Tools;
 using SyvoMex.Model.Themes;
 using BraviRen.Components;
-using SyvoMex.Interfaces.Components;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Model;
 using SyvoMex.Tools;

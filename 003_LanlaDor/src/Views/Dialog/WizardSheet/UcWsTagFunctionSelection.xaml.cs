@@ -259,7 +259,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
             // macaddress
             toReturn.StrTagMacAdress = bluetoothAdress;
-            toReturn.ETechnoEmission = JalnotorTagTechno.BLUETOOTH;
+            toReturn.ETechnoEmission = JalnotorTagTechno.Ble;
 
             // associated reader
             if (this.bleMs != null)
@@ -270,7 +270,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             {
                 // With no microservice, the techno name itself stands as the reader name, matching
                 // the generic source.
-                toReturn.StrAssociatedReaderName = JalnotorTagTechno.BLUETOOTH.ToString();
+                toReturn.StrAssociatedReaderName = JalnotorTagTechno.Ble.ToString();
             }
 
             // set name

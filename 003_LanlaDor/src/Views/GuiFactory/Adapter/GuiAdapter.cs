@@ -1,7 +1,7 @@
 using SyvoMex.Log;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace LanlaDor.Views.GuiFactory.Adapter
 {

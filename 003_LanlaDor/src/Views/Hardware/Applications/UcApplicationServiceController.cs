@@ -73,7 +73,7 @@ namespace LanlaDor.Views.Hardware.Applications
             if (o != null)
             {
                 foreach (KeyValuePair<string, string> item in
-                    LanlaDor.Views.Hardware.Applications.InformationExtractor.getInformationFromObject(o, m_eTargetTechno))
+                    LanlaDor.Views.Hardware.InformationExtractor.getInformationFromObject(o, m_eTargetTechno))
                 {
                     addAdditionnalIndormations(item.Key, item.Value);
                 }
@@ -91,7 +91,7 @@ namespace LanlaDor.Views.Hardware.Applications
         protected override void manageUser(SyvoMex.Model.Users.EnuUserType user)
         {
             // Admin and Superuser get the debug section; every other user type does not.
-            if (user.Equals(SyvoMex.Model.Users.EnuUserType.Admin)
+            if (user.Equals(SyvoMex.Model.Users.EnuUserType.Administrator)
                 || user.Equals(SyvoMex.Model.Users.EnuUserType.Superuser))
             {
                 manageDebugSection(true);
@@ -116,11 +116,11 @@ namespace LanlaDor.Views.Hardware.Applications
         {
             DmCommonClassLibrary.Client.DmClientRequest oRequest = new DmCommonClassLibrary.Client.DmClientRequest();
             oRequest.EServiceApplication = ServiceTools.getServiceApplication(m_eTargetTechno);
-            oRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.StartService;
+            oRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.START_APPLICATION;
             object objResponse = LanlaDor.Controller.ConnectionController.getInstance().
                 sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, oRequest);
             if (objResponse is LanlaDor.Error.BaseError)
-                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (objResponse as LanlaDor.Error.BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (objResponse as LanlaDor.Error.BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
             if (objResponse is DmCommonClassLibrary.Client.DmServiceResponse)
             {
                 //Display Service informations
@@ -143,17 +143,17 @@ namespace LanlaDor.Views.Hardware.Applications
                         {
                             foreach (BaseCommunication com in DeviceController.getInstance().getExternalCommunications())
                             {
-                                if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.Wirepas) && com is WirepasService)
+                                if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.WIREPAS_GATEWAY) && com is WirepasService)
                                 {
                                     oExternalCommunication = com;
                                     break;
                                 }
-                                else if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.Lora) && com is LoraService)
+                                else if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.LORA_GATEWAY) && com is LoraService)
                                 {
                                     oExternalCommunication = com;
                                     break;
                                 }
-                                else if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT) && com is MqttService)
+                                else if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT_HOST) && com is MqttService)
                                 {
                                     oExternalCommunication = com;
                                     break;
@@ -182,11 +182,11 @@ namespace LanlaDor.Views.Hardware.Applications
         {
             DmCommonClassLibrary.Client.DmClientRequest oRequest = new DmCommonClassLibrary.Client.DmClientRequest();
             oRequest.EServiceApplication = ServiceTools.getServiceApplication(m_eTargetTechno);
-            oRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.StopService;
+            oRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.STOP_APPLICATION;
             object objResponse = LanlaDor.Controller.ConnectionController.getInstance().
                 sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, oRequest);
             if (objResponse is LanlaDor.Error.BaseError)
-                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (objResponse as LanlaDor.Error.BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (objResponse as LanlaDor.Error.BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
             // The panel and connection are only updated when the service answers with a
             // DmServiceResponse; an error leaves them as they were.
             if (objResponse is DmCommonClassLibrary.Client.DmServiceResponse)
@@ -194,7 +194,7 @@ namespace LanlaDor.Views.Hardware.Applications
                 DmCommonClassLibrary.Service.ServiceTaskInformation over =
                     new DmCommonClassLibrary.Service.ServiceTaskInformation();
                 over.ETaskOption = m_eTargetTechno;
-                over.ETaskStatus = DmCommonClassLibrary.Service.EnuServiceTaskState.Stopped;
+                over.ETaskStatus = DmCommonClassLibrary.Service.EnuServiceTaskState.STOPPED;
                 over.StrTaskIpAdress = string.Empty;
                 over.StrTaskIpRealAddress = string.Empty;
                 over.StrTaskName = string.Empty;

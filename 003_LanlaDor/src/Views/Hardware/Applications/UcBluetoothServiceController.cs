@@ -11,7 +11,6 @@ using SyvoMex.Icons;
 using SyvoMex.Log;
 using SyvoMex.Model.Themes;
 using SyvoMex.Model.Users;
-using XmlConfiguration.Configuration;
 
 namespace LanlaDor.Views.Hardware.Applications
 {
@@ -22,7 +21,7 @@ namespace LanlaDor.Views.Hardware.Applications
     public class UcBluetoothServiceController : UcApplicationServiceController
     {
         public UcBluetoothServiceController() : 
-            base(DmCommonClassLibrary.Service.EnuServiceOptions.Bluetooth)
+            base(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER)
         {
         }
     }

@@ -102,7 +102,7 @@ namespace LanlaDor.Views.Hardware.Applications
 
         protected override void manageUser(EnuUserType user)
         {
-            if (user.Equals(EnuUserType.Admin)
+            if (user.Equals(EnuUserType.Administrator)
                 || user.Equals(EnuUserType.Superuser))
             {
                 manageDebugSection(true);

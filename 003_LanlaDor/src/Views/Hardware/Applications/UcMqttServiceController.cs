@@ -11,7 +11,6 @@ using SyvoMex.Icons;
 using SyvoMex.Log;
 using SyvoMex.Model.Themes;
 using SyvoMex.Model.Users;
-using XmlConfiguration.Configuration;
 
 namespace LanlaDor.Views.Hardware.Applications
 {
@@ -22,7 +21,7 @@ namespace LanlaDor.Views.Hardware.Applications
     public class UcMqttServiceController : UcApplicationServiceController
     {
         public UcMqttServiceController() : 
-            base(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT)
+            base(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT_HOST)
         {
         }
     }

@@ -7,9 +7,7 @@ using LanlaDor.Controller.Communication.Lora;
 using LanlaDor.Controller.Communication.Mqtt;
 using LanlaDor.Controller.Communication.Wirepas;
 using LanlaDor.Controller.Mapping;
-using LanlaDor.Controller.Websocket;
 using LanlaDor.Properties;
-using LanlaDor.Utils;
 using LanlaDor.Views.Navigation.Components;
 using SyvoMex.Icons;
 using SyvoMex.Model.Themes;
@@ -121,8 +119,8 @@ namespace LanlaDor.Views.Hardware.Applications
 
             m_btnConnectService = new CircleButton();
             m_btnConnectService.setPictogram(SegeoPictogram.Link);
-            m_btnConnectService.setTooltipTitle(Resources.ButtonConnectService_TooltipTitle);
-            m_btnConnectService.setTooltipExplanation(Resources.ButtonConnectService_TooltipExplanation);
+            m_btnConnectService.setTooltipTitle(Properties.Resources.ButtonConnectService_TooltipTitle);
+            m_btnConnectService.setTooltipExplanation(Properties.Resources.ButtonConnectService_TooltipExplanation);
             m_btnConnectService.Margin = new Thickness(2);
             m_btnConnectService.evCircleButtonClick += BtnConnectService_evCircleButtonClick;
             this.addFeature(m_btnConnectService);
@@ -145,7 +143,7 @@ namespace LanlaDor.Views.Hardware.Applications
          */
         protected override void localizeSpecificComponent()
         {
-            lblDeviceName.setDisplayLabel(Resources.UcMainController_applicationName); 
+            lblDeviceName.setDisplayLabel(Properties.Resources.UcMainController_applicationName); 
         }
 
         /**
@@ -208,7 +206,7 @@ namespace LanlaDor.Views.Hardware.Applications
             {
                 // Each link may not be registered, so a null result shows "0". A direct cast still
                 // throws if the registered object has a different type.
-                BluetoothService bleCommunication = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH);
+                BluetoothService bleCommunication = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER);
                 if (bleCommunication != null)
                 {
                     llNumberCommunication.setValue(bleCommunication.UiCounterCommunicationSubscribed.ToString());
@@ -217,7 +215,7 @@ namespace LanlaDor.Views.Hardware.Applications
                 {
                     llNumberCommunication.setValue("0");
                 }
-                WirepasService wirepasCommunication = (WirepasService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.WIREPAS);
+                WirepasService wirepasCommunication = (WirepasService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.WIREPAS_GATEWAY);
                 if (wirepasCommunication != null)
                 {
                     llNumberWirepasCommunication.setValue(wirepasCommunication.UiCounterCommunicationSubscribed.ToString());
@@ -226,7 +224,7 @@ namespace LanlaDor.Views.Hardware.Applications
                 {
                     llNumberWirepasCommunication.setValue("0");
                 }
-                LoraService loraService = (LoraService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.LORA);
+                LoraService loraService = (LoraService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.LORA_GATEWAY);
                 if (loraService != null)
                 {
                     // The Lora row is updated here but is not one of the rows added above.
@@ -236,7 +234,7 @@ namespace LanlaDor.Views.Hardware.Applications
                 {
                     llNumberLoraCommunication.setValue("0");
                 }
-                MqttService mqttCommunication = (MqttService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.MQTT);
+                MqttService mqttCommunication = (MqttService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.MQTT_HOST);
                 if (mqttCommunication != null)
                 {
                     llNumberMqttCommunication.setValue(mqttCommunication.UiCounterCommunicationSubscribed.ToString());
@@ -254,7 +252,7 @@ namespace LanlaDor.Views.Hardware.Applications
         protected override void manageUser(EnuUserType user)
         {
             // Only administrators and operators get the debug section with subscriber counts.
-            if (user.Equals(EnuUserType.Administrator) || user.Equals(EnuUserType.Operator))
+            if (user.Equals(EnuUserType.Administrator) || user.Equals(EnuUserType.OPERATOR))
             {
                 manageDebugSection(true);
             }
@@ -317,8 +315,8 @@ namespace LanlaDor.Views.Hardware.Applications
                         SegeoPictogram featurePictogram = ServiceTools.getPictogram(ServiceTools.getTechno(feature.StrTaskName));
                         CircleButton buttonFeatures = new CircleButton();
                         buttonFeatures.setPictogram(featurePictogram);
-                        buttonFeatures.setTooltipTitle(Resources.ButtonConnectService_TooltipTitle);
-                        buttonFeatures.setTooltipExplanation(Resources.ButtonConnectService_TooltipExplanation);
+                        buttonFeatures.setTooltipTitle(Properties.Resources.ButtonConnectService_TooltipTitle);
+                        buttonFeatures.setTooltipExplanation(Properties.Resources.ButtonConnectService_TooltipExplanation);
                         buttonFeatures.evCircleButtonClick += BtnFeatures_evCircleButtonClick;
                         buttonFeatures.Margin = new Thickness(2);
                         // The key is the option's enum name; requestPinFeature compares it with
@@ -335,8 +333,8 @@ namespace LanlaDor.Views.Hardware.Applications
         private void requestPinFeature(string keyFeature)
         {
             DmClientRequest request = new DmClientRequest();
-            request.EServiceApplication = EnuServiceApplications.ViewerService;
-            request.EServiceFunction = EnuServiceFunction.Configuration;
+            request.EServiceApplication = EnuServiceApplications.APP_HOST;
+            request.EServiceFunction = EnuServiceFunction.STATUS;
             // The running options are fetched fresh from the service rather than taken from the
             // cached map item, so a feature that has stopped is not pinned.
             object o = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
@@ -344,7 +342,7 @@ namespace LanlaDor.Views.Hardware.Applications
             // nothing.
             if (o is BaseError)
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (o as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.UI));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Cannot load configuration from Device Manager Service in user settings. Error : " + (o as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.GUI));
             }
             if (o is DmServiceResponse response)
             {

@@ -8,7 +8,7 @@ namespace LanlaDor.Views.Hardware.Applications
     /// </summary>
     public class UcWirepasServiceController : UcApplicationServiceController
     {
-        public UcWirepasServiceController() : base(EnuServiceOptions.WIREPAS)
+        public UcWirepasServiceController() : base(EnuServiceOptions.WIREPAS_GATEWAY)
         {
 
         }

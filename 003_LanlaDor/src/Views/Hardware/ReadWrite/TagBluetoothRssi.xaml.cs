@@ -19,8 +19,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using ScottPlot;
-using SyvoMex.Model.Devices;
-using SyvoMex.Model.Connection;
 using SyvoMex.Icons;
 using System.IO;
 using System.Collections.ObjectModel;

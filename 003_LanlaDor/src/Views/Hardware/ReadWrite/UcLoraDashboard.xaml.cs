@@ -16,7 +16,6 @@ using SyvoMex.Interfaces;
 using SyvoMex.Log;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags.Interoperability;
-using JalnotorTagClassLibrary.JalnotorTags.Lora.Commands.Gateway.Result;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -24,6 +23,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using JalnotorTagClassLibrary.JalnotorTags.Lora.Commands.Gateway.Result;
 
 namespace LanlaDor.Views.Hardware.ReadWrite
 {
@@ -130,14 +130,14 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 							m_currentTopic.BQos = B_QOS_LORA_MAIN;
 							m_currentTopic.Role = EnuMqttTopicRole.Publisher;
 
-							LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("Broker found for LORA dashboard : {0}", (host as LoraService).StrHostName), SyvoMex.Log.EnuLogLevel.Information, SyvoMex.Log.EnuLogOrigin.Application));
+							LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("Broker found for LORA dashboard : {0}", (host as LoraService).StrHostName), SyvoMex.Log.EnuLogLevel.LEVEL_INFORMATION, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 						}
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to find broker : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to find broker : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 			}
 		}
 
@@ -191,7 +191,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 			}
 			catch (Exception ex)
 			{
-				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to initialize internal components : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to initialize internal components : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 			}
 		}
 
@@ -204,7 +204,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 			}
 			catch (Exception ex)
 			{
-				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to initialize internal components : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to initialize internal components : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 			}
 		}
 		#endregion
@@ -292,15 +292,15 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 					{
 						MqttConfigurationObject cfgObject = new MqttConfigurationObject();
 						cfgObject.HostConfiguration = new MqttHostConfiguration(m_targetHost);
-						cfgObject.EMqttFunction = EnuMqttFunction.AddTopic;
+						cfgObject.EMqttFunction = EnuMqttFunction.TOPIC_ADD;
 						// The broker host is taken from the topic, which findTargetBroker filled
 						// from the same service host name as m_targetHost.
 						cfgObject.HostConfiguration.StrBrokerHost = m_currentTopic.StrBrokerAdress;
 						cfgObject.HostConfiguration.MqttTopics.Add(m_currentTopic);
 
 						DmClientRequest request = new DmClientRequest();
-						request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.UpdateConfiguration;
-						request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.MqttService;
+						request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.TARGET;
+						request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.LORA_PROXY;
 						request.StrConfigurationObject = cfgObject.serialize();
 
 						Object reply = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
@@ -309,7 +309,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 						// e.Result null and shows nothing.
 						if (reply is BaseError)
 						{
-							LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot add topic to broker. Error : " + (reply as BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Warning, SyvoMex.Log.EnuLogOrigin.Application));
+							LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot add topic to broker. Error : " + (reply as BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.LOG_LEVEL_WARN, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 							// BaseError carries the result either way. IErrorCode is I_ERROR on
 							// failure and I_NO_ERROR on success, and RunWorkerCompleted picks the
 							// notification level from it.
@@ -332,20 +332,20 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 					{
 						MqttConfigurationObject cfgObject = new MqttConfigurationObject();
 						cfgObject.HostConfiguration = new MqttHostConfiguration(m_targetHost);
-						cfgObject.EMqttFunction = EnuMqttFunction.RemoveTopic;
+						cfgObject.EMqttFunction = EnuMqttFunction.TOPIC_REMOVE;
 						cfgObject.HostConfiguration.StrBrokerHost = m_currentTopic.StrBrokerAdress;
 						cfgObject.HostConfiguration.MqttTopics.Add(m_currentTopic);
 
 						DmClientRequest request = new DmClientRequest();
-						request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.UpdateConfiguration;
-						request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.MqttService;
+						request.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.TARGET;
+						request.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.LORA_PROXY;
 						request.StrConfigurationObject = cfgObject.serialize();
 
 						Object reply = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
 
 						if (reply is BaseError)
 						{
-							LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot remove topic to broker. Error : " + (reply as BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Warning, SyvoMex.Log.EnuLogOrigin.Application));
+							LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot remove topic to broker. Error : " + (reply as BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.LOG_LEVEL_WARN, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 							BaseError error = new BaseError();
 							error.StrErrorMessage = LanlaDor.Properties.Resources.UcLoraDashboard_Cannot_remove_topic;
 							error.IErrorCode = UcLoraDashboard.I_ERROR;
@@ -364,7 +364,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 			}
 			catch (Exception ex)
 			{
-				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to run worker command : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(String.Format("An exception occurs while trying to run worker command : {0}", ex.Message), SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 			}
 		}
 		private void WorkerCommandProcess_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -441,7 +441,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 			}
 			catch (Exception ex)
 			{
-				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Exception occurs in LORA thread : " + ex.Message, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Exception occurs in LORA thread : " + ex.Message, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 			}
 		}
 		private void WorkerAsyncLoraUpdate_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -498,7 +498,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 			}
 			catch (Exception ex)
 			{
-				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Exception occurs in LORA progress changed : " + ex.Message, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+				LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Exception occurs in LORA progress changed : " + ex.Message, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
 			}
 		}
 		private void WorkerAsyncLoraUpdate_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

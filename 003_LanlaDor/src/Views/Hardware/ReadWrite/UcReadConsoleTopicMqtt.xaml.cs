@@ -18,6 +18,7 @@ using SyvoMex.Icons;
 using BraviRen.Components.Basics;
 
 using BraviRen.Tools;
+using DialogOkCancel = BraviRen.Dialog.DialogOkCancel;
 
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
@@ -179,14 +180,14 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                 objectMqtt.HostConfiguration.MqttTopics.Add(target as MqttTopic);
 
                 DmClientRequest clientRequest = new DmClientRequest();
-                clientRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.SERVICE_FUNCTION_REQUEST_ICD;
-                clientRequest.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.SERVICE_APP_MQTT_SERVICE;
+                clientRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.TARGET;
+                clientRequest.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.MQTT_PROXY;
                 clientRequest.StrConfigurationObject = objectMqtt.serialize();
 
                 var response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, clientRequest);
                 if (response is BaseError)
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot add topic to broker. Error : " + (response as BaseError).StrDisplayErrorMessage, EnuLogLevel.LOG_LEVEL_ERROR, EnuLogOrigin.LOG_ORIGIN_APP_LIVEDATA));
+                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot add topic to broker. Error : " + (response as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.LOG_ORIGIN_APP_LIVEDATA));
 
                 }
 
@@ -305,14 +306,14 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                 objectMqtt.HostConfiguration.MqttTopics.Add(this.m_currentTopic);
 
                 DmClientRequest clientRequest = new DmClientRequest();
-                clientRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.SERVICE_FUNCTION_REQUEST_ICD;
-                clientRequest.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.SERVICE_APP_MQTT_SERVICE;
+                clientRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.TARGET;
+                clientRequest.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.MQTT_PROXY;
                 clientRequest.StrConfigurationObject = objectMqtt.serialize();
 
                 var response = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, clientRequest);
                 if (response is BaseError)
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot remove topoc from broker. Error : " + (response as BaseError).StrDisplayErrorMessage, EnuLogLevel.LOG_LEVEL_ERROR, EnuLogOrigin.LOG_ORIGIN_APP_LIVEDATA));
+                    LoggerHandler.getInstance().Logger.add(new LogItem("Cannot remove topoc from broker. Error : " + (response as BaseError).StrDisplayErrorMessage, EnuLogLevel.Error, EnuLogOrigin.LOG_ORIGIN_APP_LIVEDATA));
 
                 }
 
@@ -441,7 +442,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             catch (Exception ex)
             {
                 // Any exception ends polling for good, and it is logged only at debug level.
-                LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs in BLE thread : " + ex.Message, EnuLogLevel.LOG_LEVEL_DEBUG, EnuLogOrigin.LOG_ORIGIN_APP_LIVEDATA));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs in BLE thread : " + ex.Message, EnuLogLevel.EnuDEBUG, EnuLogOrigin.LOG_ORIGIN_APP_LIVEDATA));
             }
         }
 

@@ -17,13 +17,10 @@ namespace LanlaDor.Views.Hardware.ReadWrite
     using LanlaDor.Controller.Communication.Mqtt;
     using LanlaDor.Controller.Communication.Wirepas;
     using LanlaDor.Controller.Factory;
-    using LanlaDor.Controller.Hardware.Sercom;
-    using LanlaDor.Controller.Services;
     using LanlaDor.Model;
     using LanlaDor.Properties;
     using LanlaDor.Views.Dialog;
     using LanlaDor.Views.Dialog.DialogSheet;
-    using LanlaDor.Views.TagEnrollment;
 
     using SyvoMex.Interfaces;
     using SyvoMex.Log;
@@ -117,7 +114,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             {
                 
                 setPictogram(SyvoMex.Icons.SegeoPictogram.StatusCircleQuestionMark);
-                setTitle(Resources.UcReadWriteController_UnavailableReader);
+                setTitle(Properties.Resources.UcReadWriteController_UnavailableReader);
             }
             else
             {
@@ -185,9 +182,9 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                 Dispatcher.BeginInvoke(new Action(delegate
                 {
                     List<string> lstText = new List<string>();
-                    lstText.Add(Resources.UcReadWriteController_NoBrokerConfiguration);
+                    lstText.Add(Properties.Resources.UcReadWriteController_NoBrokerConfiguration);
                     lstText.Add("\r\n");
-                    lstText.Add(Resources.UcReadWriteController_NoBrokerConfiguration_Report);
+                    lstText.Add(Properties.Resources.UcReadWriteController_NoBrokerConfiguration_Report);
 
                     DialogFactory.getInstance().getDisplayTextLines(lstText, null).ShowDialog();
                 }));
@@ -230,7 +227,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             // Update informations
             if (bRequestDisplay)
             {
-                BluetoothService Bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.Bluetooth);
+                BluetoothService Bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER);
 
                 if (Bluetooth != null)
                 {
@@ -241,7 +238,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                     llNumberCommunication.setValue("0");
                 }
 
-                WirepasService Wirepas = (WirepasService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.Wirepas);
+                WirepasService Wirepas = (WirepasService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.WIREPAS_GATEWAY);
 
                 if (Wirepas != null)
                 {
@@ -252,7 +249,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                     llNumberWirepasCommunication.setValue("0");
                 }
 
-                LoraService Lora = (LoraService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.Lora);
+                LoraService Lora = (LoraService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.LORA_GATEWAY);
 
                 if (Lora != null)
                 {
@@ -263,7 +260,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                     llNumberLoraCommunication.setValue("0");
                 }
 
-                MqttService Mqtt = (MqttService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.Mqtt);
+                MqttService Mqtt = (MqttService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.MQTT_HOST);
 
                 if (Mqtt != null)
                 {
@@ -418,8 +415,8 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                 {
                     NotifWin.Owner = System.Windows.Application.Current.MainWindow;
 
-                    NotifWin.setTitle(Resources.UcProgrammerDisplay_alreadyPinnded);
-                    NotifWin.setMessage(Resources.UcProgrammerDisplay_alreadyPinnded_message);
+                    NotifWin.setTitle(Properties.Resources.UcProgrammerDisplay_alreadyPinnded);
+                    NotifWin.setMessage(Properties.Resources.UcProgrammerDisplay_alreadyPinnded_message);
 
                     // Show user
                     NotifWin.notifyUser();

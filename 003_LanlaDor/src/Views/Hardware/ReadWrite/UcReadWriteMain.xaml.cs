@@ -203,7 +203,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             // Only Support and Factory users get the raw-data and raw-mapping buttons; every other
             // role, including the fallback ExtendedUser, sees just the custom-frame and
             // intelligent-mode buttons on the second row.
-            if (user.ERole.Equals(EnuUserType.Support) || user.ERole.Equals(EnuUserType.Factory))
+            if (user.ERole.Equals(EnuUserType.Support) || user.ERole.Equals(EnuUserType.Manufacturer))
             {
                 stackedAdditionnalOptions.Children.Add(btnFeatureRawData);
                 stackedAdditionnalOptions.Children.Add(btnFeatureRawMappingData);

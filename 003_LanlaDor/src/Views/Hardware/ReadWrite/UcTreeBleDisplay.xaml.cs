@@ -9,8 +9,8 @@ using LanlaDor.Controller.Communication.Actionners;
 using LanlaDor.Controller.Communication.Bluetooth;
 using LanlaDor.Controller.Factory;
 using LanlaDor.Controller.Mapping;
-using LanlaDor.Model.DM;
 using LanlaDor.Model.JalnotorTag;
+using LanlaDor.Model;
 using LanlaDor.Model.ReadWrite;
 using LanlaDor.Properties;
 using LanlaDor.Views.Dialog.DialogSheet;
@@ -143,7 +143,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         {
             TagBase outTag = new TagBase();
             outTag.StrTagMacAdress = bluetoothAdress;
-            outTag.ETechnoEmission = JalnotorTagTechno.Bluetooth;
+            outTag.ETechnoEmission = JalnotorTagTechno.Ble;
             if (bleMs != null)
             {
                 // When no microservice is attached, the technology name stands in as the reader
@@ -152,7 +152,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             }
             else
             {
-                outTag.StrAssociatedReaderName = JalnotorTagTechno.Bluetooth.ToString();
+                outTag.StrAssociatedReaderName = JalnotorTagTechno.Ble.ToString();
             }
             // Only the displayed rows are searched, so a tag hidden by the filter gets no name. If
             // several rows share the address, the last one wins.

@@ -4,12 +4,11 @@ using System.Windows;
 using System.Windows.Controls;
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
+using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Commands;
 using LanlaDor.Configuration;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
-using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Commands;
-using JalnotorTagClassLibrary.JalnotorTags.Wirepas.Models;
 
 namespace LanlaDor.Views.Hardware.ReadWrite
 {
@@ -148,33 +147,33 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
             DmCommonClassLibrary.Model.Mqtt.MqttTopic oTopic =
                    new DmCommonClassLibrary.Model.Mqtt.MqttTopic();
-            oTopic.StrBrokerAdress = "192.168.0.62";
+            oTopic.StrBrokerAdress = DmConfiguration.getInstance().CfgUser.StrWirepasBrokerHost;
             // Topic shape is gw-request/send_data/{gateway}/{sink}; with gateway "gw1" and sink
             // "sink0" it reads gw-request/send_data/gw1/sink0. Empty boxes leave empty path
             // segments.
             oTopic.StrTopic = string.Format("gw-request/send_data/{0}/{1}", this.tbGatewayIdValue.Text, this.tbSinkIdValue.Text);
-            oTopic.Role = DmCommonClassLibrary.Model.Mqtt.EnuMqttTopicRole.Publish;
+            oTopic.Role = DmCommonClassLibrary.Model.Mqtt.EnuMqttTopicRole.Publisher;
             oTopic.StrPayload = oMessage.toJson();
 
             DmCommonClassLibrary.Model.Mqtt.MqttConfigurationObject oConfiguration =
                 new DmCommonClassLibrary.Model.Mqtt.MqttConfigurationObject();
             oConfiguration.HostConfiguration = new DmCommonClassLibrary.Model.Mqtt.MqttHostConfiguration();
             oConfiguration.EMqttFunction = DmCommonClassLibrary.Model.Mqtt.EnuMqttFunction.PublishTopic;
-            oConfiguration.HostConfiguration.StrBrokerHost = "192.168.0.62";
+            oConfiguration.HostConfiguration.StrBrokerHost = DmConfiguration.getInstance().CfgUser.StrWirepasBrokerHost;
             // The hardware name given at construction is used as the broker user name.
             oConfiguration.HostConfiguration.StrUserName = m_strHardwareName;
             oConfiguration.HostConfiguration.MqttTopics.Add(oTopic);
 
             DmCommonClassLibrary.Client.DmClientRequest oRequest =
                 new DmCommonClassLibrary.Client.DmClientRequest();
-            oRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.MqttConfiguration;
-            oRequest.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.MqttService;
+            oRequest.EServiceFunction = DmCommonClassLibrary.Service.EnuServiceFunction.TARGET;
+            oRequest.EServiceApplication = DmCommonClassLibrary.Service.EnuServiceApplications.WIREPAS_PROXY;
             oRequest.StrConfigurationObject = oConfiguration.serialize();
 
             object oResponse = Controller.ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, oRequest);
             // Only a BaseError response is logged; any other response, including null, is ignored.
             if (oResponse is LanlaDor.Error.BaseError)
-                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot remove topoc from broker. Error : " + (oResponse as LanlaDor.Error.BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.Application));
+                SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Cannot remove topoc from broker. Error : " + (oResponse as LanlaDor.Error.BaseError).StrDisplayErrorMessage, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.APPLICATION));
         }
 
 

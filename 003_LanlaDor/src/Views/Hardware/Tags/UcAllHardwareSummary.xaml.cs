@@ -104,7 +104,7 @@ namespace LanlaDor.Views.Hardware.Tags
                 return;
             #endregion
 
-            BluetoothService externComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BluetoothLowEnergy);
+            BluetoothService externComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
             if (externComm != null)
             {
                 try
@@ -144,7 +144,7 @@ namespace LanlaDor.Views.Hardware.Tags
                 return;
             #endregion
 
-            BluetoothService externComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BluetoothLowEnergy);
+            BluetoothService externComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
             if (externComm != null)
             {
                 externComm.asyncUnsubscribe(m_uiBleConnectId);
@@ -182,7 +182,7 @@ namespace LanlaDor.Views.Hardware.Tags
             }
             catch
             {
-                LoggerHandler.getInstance().Logger.add(new LogItem("Mac adress is always instancied in UcAllHardwareSummary : " + keyMacAdress, SyvoMex.Log.EnuLogLevel.ERROR, SyvoMex.Log.EnuLogOrigin.COMMUNICATION));
+                LoggerHandler.getInstance().Logger.add(new LogItem("Mac adress is always instancied in UcAllHardwareSummary : " + keyMacAdress, SyvoMex.Log.EnuLogLevel.Error, SyvoMex.Log.EnuLogOrigin.COMMUNICATION));
             }
 
 
@@ -310,7 +310,7 @@ namespace LanlaDor.Views.Hardware.Tags
         {
             do
             {
-                BluetoothService externComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BluetoothLowEnergy);
+                BluetoothService externComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
                 if (externComm != null)
                 {
                     if (additionnalDevicesSynchro.WaitOne())

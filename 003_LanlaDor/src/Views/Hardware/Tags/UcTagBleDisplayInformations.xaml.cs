@@ -108,7 +108,7 @@ namespace LanlaDor.Views.Hardware.Tags
         /// <param name="_strTagName"></param>
         public void subscribeConnection(string _strTagName)
         {
-            BluetoothService btService = DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.bluetoothserver) as BluetoothService;
+            BluetoothService btService = DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER) as BluetoothService;
             if (btService != null)
             {
                 try
@@ -144,7 +144,7 @@ namespace LanlaDor.Views.Hardware.Tags
         /// </summary>
         public void unsubscribeConnection()
         {
-            BluetoothService btService = DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.bluetoothserver) as BluetoothService;
+            BluetoothService btService = DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER) as BluetoothService;
             if (btService != null)
             {
                 // Release the service subscription first, so the service stops keeping results for
@@ -365,7 +365,7 @@ namespace LanlaDor.Views.Hardware.Tags
             // sees it.
             do
             {
-                BluetoothService bleService = DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.bluetoothserver) as BluetoothService;
+                BluetoothService bleService = DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER) as BluetoothService;
                 if (bleService != null)
                 {
                     // The mutex is held while fetching and scanning results, so this scan and

@@ -1,5 +1,4 @@
 using DmCommonClassLibrary.Model.Bluetooth;
-using DmCommonClassLibrary.Model.Command;
 using DmCommonClassLibrary.Service;
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
@@ -14,7 +13,6 @@ using LanlaDor.Properties;
 using LanlaDor.Views.Dialog.WizardSheet;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
-using SyvoMex.Model.Extension;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Data;
 using ScottPlot;
@@ -82,7 +80,7 @@ namespace LanlaDor.Views.Hardware.Tags
         public void subscribeConnection(string _strTagName)
         {
             /* Get the communication service to ask for device update */
-            BluetoothService cExternalComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVICE);
+            BluetoothService cExternalComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER);
             if (cExternalComm != null)
             {
                 try
@@ -114,7 +112,7 @@ namespace LanlaDor.Views.Hardware.Tags
         public void unsubscribeConnection()
         {
             /* Get the communication service to ask for device update */
-            BluetoothService cExternalComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVICE);
+            BluetoothService cExternalComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER);
             if (cExternalComm != null)
             {
                 cExternalComm.asyncUnsubscribe(m_uiBleConnectId);
@@ -286,7 +284,7 @@ namespace LanlaDor.Views.Hardware.Tags
             do
             {
                 /* Récupération du socket de connection permettant de récupérer des informations */
-                BluetoothService cExternalComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVICE);
+                BluetoothService cExternalComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER);
                 if (cExternalComm != null)
                 {
                     // The mutex is shared with ExternComm_evBleDevice, so the poll and the event

@@ -1,6 +1,4 @@
-using JalnotorCommunicationLibrary.Components.Communication.DataLogger;
 using JalnotorCommunicationLibrary.Microservices.Communication;
-using JalnotorCommunicationLibrary.Microservices.Communication.DataModel;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Communication.Bluetooth;
 using LanlaDor.Controller.Communication.Lora;
@@ -18,22 +16,12 @@ using BraviRen.Components.Basics;
 using DmCommonClassLibrary.Service;
 using SyvoMex.Model.Themes;
 using System.Windows.Controls.Primitives;
-using JalnotorCommunicationLibrary.Components.Protocoles;
 using LanlaTor;
-using SyvoMex.Model.Logs;
 using SelsaVio;
 using LanlaDor.Configuration;
-using JalnotorCommunicationLibrary.Components.Communication;
 using DmCommonClassLibrary.Model.Bluetooth;
-using JalnotorTagClassLibrary.Tag.Sigfox;
-using JalnotorTagClassLibrary.Tag;
-using JalnotorCommunicationLibrary.Components.Protocoles.Services.Firmware;
 using SyvoMex.Icons;
 using SyvoMex.Model.Users;
-using SyvoMex.Controller.Mail;
-using LanlaDor.Views.Hardware.Tools;
-using JalnotorTagClassLibrary.Data.Response.Binary;
-using JalnotorTagClassLibrary.Data.Response.Sigfox.SigfoxServices;
 using SyvoMex.Interfaces;
 
 namespace LanlaDor.Views.Hardware.Tags
@@ -116,12 +104,12 @@ namespace LanlaDor.Views.Hardware.Tags
             // as it is.
             if (DmConfiguration.getInstance().isValidUser(currentUser))
             {
-                if (currentUser.ERole.Equals(EnuUserType.ADMIN) || currentUser.ERole.Equals(EnuUserType.MODERATOR))
+                if (currentUser.ERole.Equals(EnuUserType.Administrator) || currentUser.ERole.Equals(EnuUserType.MODERATOR))
                     manageDebugSection(true);
             }
             else
             {
-                if(currentUser.ERole.Equals(EnuUserType.ADMIN))
+                if(currentUser.ERole.Equals(EnuUserType.Administrator))
                     manageDebugSection(true);
             }
         }
@@ -227,7 +215,7 @@ namespace LanlaDor.Views.Hardware.Tags
             {
                 // Each service lookup is cast directly, so a non-null result of another type
                 // throws InvalidCastException; a null result shows "0" for that counter.
-                BluetoothService bleCommunication = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH);
+                BluetoothService bleCommunication = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER);
 
                 if(bleCommunication != null)
                 {
@@ -238,7 +226,7 @@ namespace LanlaDor.Views.Hardware.Tags
                     llNumberCommunication.setValue("0");
                 }
 
-                WirepasService wirepasCommunication = (WirepasService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.WIREPAS);
+                WirepasService wirepasCommunication = (WirepasService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.WIREPAS_GATEWAY);
 
                 if (wirepasCommunication != null)
                 {
@@ -249,7 +237,7 @@ namespace LanlaDor.Views.Hardware.Tags
                     llNumberWirepasCommunication.setValue("0");
                 }
 
-                LoraService loraCommunication = (LoraService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.LORA);
+                LoraService loraCommunication = (LoraService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.LORA_GATEWAY);
 
                 if (loraCommunication != null)
                 {
@@ -277,7 +265,7 @@ namespace LanlaDor.Views.Hardware.Tags
 
         protected override void manageUser(EnuUserType user)
         {
-            if(user.Equals(EnuUserType.MODERATOR) || user.Equals(EnuUserType.ADMIN))
+            if(user.Equals(EnuUserType.MODERATOR) || user.Equals(EnuUserType.Administrator))
             {
                 // History and datalogger download are shown only to moderators and admins.
                 // Connect, delete and add-to-all stay visible for every role.

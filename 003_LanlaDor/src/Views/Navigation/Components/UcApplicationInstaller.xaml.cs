@@ -8,13 +8,6 @@ namespace LanlaDor.Views.Navigation.Components
     using SyvoMex.Interfaces;
     using SyvoMex.Model.Themes;
 
-    /// <summary>
-    /// The button state click handler.
-    /// </summary>
-    /// <param name="sender">The sender.</param>
-    /// <param name="_strApplicationName">The application name whick as triggered the installation or the remove..</param>
-    /// <param name="_bToInstall">The in install.</param>
-    public delegate void InstallerStateClickHandler(object sender, string _strApplicationName, bool _bToInstall);
 
     /// <summary>
     /// Interaction logic for UcApplicationInstaller.xaml

@@ -1,4 +1,3 @@
-using BraviRen.Components.Page;
 using BraviRen.Tools;
 using LanlaDor.Views.Icons;
 using SyvoMex.Interfaces;

@@ -1,10 +1,6 @@
 using BraviRen.Tools;
 using LanlaDor.Configuration;
-using LanlaDor.Protocols.Production.Interfaces;
-using LanlaDor.Protocols.Production.Model;
 using LanlaDor.Views.Dialog.DialogSheet;
-using LanlaDor.Views.Lang;
-using SyvoMex.Configuration.Globals;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using System;

@@ -1,8 +1,6 @@
 using JalnotorCommunicationLibrary.Microservices.Communication;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
-using JalnotorCommunicationLibrary.Quuppa;
 using BraviRen.Components.Basics;
-using BraviRen.Interfaces;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
@@ -413,7 +411,7 @@ public partial class UcHardTechnoSummary : UserControl, IUserControlBase, IUserT
         if (eCommInterface.Equals(EnumCommAvailable.Bluetooth))
         {
             // Bluetooth device detected as service
-            var netCommBleServ = DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BluetoothLE);
+            var netCommBleServ = DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
             
             // Bluetooth device detected as microservice
             List<MicroserviceBase> listMicroServ = MicroserviceConnector.getInstance().get();
@@ -429,7 +427,7 @@ public partial class UcHardTechnoSummary : UserControl, IUserControlBase, IUserT
             {
                 arrayChannels[nCount].description = KEY_SERV_COMM_BLE;
                 arrayChannels[nCount].hardware_id = netCommBleServ.UiAbsoluteId.ToString();
-                arrayChannels[nCount].port = DmCommonClassLibrary.Service.EnuServiceOptions.BluetoothLE.ToString();
+                arrayChannels[nCount].port = DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER.ToString();
                 nCount++;
             }
 
@@ -461,12 +459,12 @@ public partial class UcHardTechnoSummary : UserControl, IUserControlBase, IUserT
                 string dataUsbCom = elt.StrCommunicationName.ToLower();
 
                 // The match is a case-insensitive substring test on the communication name against
-                // the enum name. For example, a name containing "WIREPAS" in any case is kept.
-                if (dataUsbCom.Contains(DmCommonClassLibrary.Service.EnuServiceOptions.Wirepas.ToString().ToLower()))
+                // the enum name. For example, a name containing "WIREPAS_GATEWAY" in any case is kept.
+                if (dataUsbCom.Contains(DmCommonClassLibrary.Service.EnuServiceOptions.WIREPAS_GATEWAY.ToString().ToLower()))
                 {
                     arrayChannels[nCount].description = KEY_SERV_CONF_WLE;
                     arrayChannels[nCount].hardware_id = elt.UiAbsoluteId.ToString();
-                    arrayChannels[nCount].port = DmCommonClassLibrary.Service.EnuServiceOptions.Wirepas.ToString();
+                    arrayChannels[nCount].port = DmCommonClassLibrary.Service.EnuServiceOptions.WIREPAS_GATEWAY.ToString();
                     nCount++;
                 }
             }
@@ -497,11 +495,11 @@ public partial class UcHardTechnoSummary : UserControl, IUserControlBase, IUserT
 
                 // This is the same lowercase substring test as for wirepas, here against the LoRa
                 // option name.
-                if (dataUsbCom.Contains(DmCommonClassLibrary.Service.EnuServiceOptions.LoRa.ToString().ToLower()))
+                if (dataUsbCom.Contains(DmCommonClassLibrary.Service.EnuServiceOptions.LORA_GATEWAY.ToString().ToLower()))
                 {
                     arrayChannels[nCount].description = KEY_SERV_CONF_LORA;
                     arrayChannels[nCount].hardware_id = elt.UiAbsoluteId.ToString();
-                    arrayChannels[nCount].port = DmCommonClassLibrary.Service.EnuServiceOptions.LoRa.ToString();
+                    arrayChannels[nCount].port = DmCommonClassLibrary.Service.EnuServiceOptions.LORA_GATEWAY.ToString();
                     nCount++;
                 }
             }
@@ -520,7 +518,7 @@ public partial class UcHardTechnoSummary : UserControl, IUserControlBase, IUserT
 
                 // Unlike the other branches, the port field here is the communication name itself,
                 // so each MQTT entry shows its own name rather than the option name.
-                if (dataUsbCom.Contains(DmCommonClassLibrary.Service.EnuServiceOptions.Mqtt.ToString().ToLower()))
+                if (dataUsbCom.Contains(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT_HOST.ToString().ToLower()))
                 {
                     arrayChannels[nCount].description = KEY_SERV_CONF_MQTT;
                     arrayChannels[nCount].hardware_id = elt.UiAbsoluteId.ToString();
@@ -589,7 +587,7 @@ public partial class UcHardTechnoSummary : UserControl, IUserControlBase, IUserT
             {
                 arrayChannels = res.Item1[i];
 
-                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Device detected in wizard : {0}:{1}:{2}", arrayChannels.description, arrayChannels.hardware_id, arrayChannels.port), EnuLogLevel.Info, EnuLogOrigin.Application));
+                LoggerHandler.getInstance().Logger.add(new LogItem(string.Format("Device detected in wizard : {0}:{1}:{2}", arrayChannels.description, arrayChannels.hardware_id, arrayChannels.port), EnuLogLevel.LEVEL_INFORMATION, EnuLogOrigin.APPLICATION));
 
                 // The button text is the port field of the channel. For MQTT it is the
                 // communication name, for the positioning and URL entries it is the base URL, and

@@ -2,8 +2,6 @@ using BraviRen.Components.Basics;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
 using LanlaDor.Tests;
-using LanlaDor.Views.GenericComponents;
-using LanlaDor.Views.SubScreen;
 using SyvoMex.Interfaces;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,11 +1,9 @@
-using JalnotorCommunicationLibrary.BluetoothLE;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Mapping;
-using LanlaDor.Controller.Mapping.Maps;
 using LanlaDor.Model;
 using LanlaDor.Views.Hardware;
 using LanlaDor.Views.Hardware.ReadWrite;
@@ -166,7 +164,7 @@ namespace LanlaDor.Views.Navigation.Pages
                 }
                 catch (Exception e)
                 {
-                    LoggerHandler.getInstance().Logger.add(new LogItem("Exception while selecting tabs : " + e.Message, EnuLogLevel.ERROR, EnuLogOrigin.PROBLEM));
+                    LoggerHandler.getInstance().Logger.add(new LogItem("Exception while selecting tabs : " + e.Message, EnuLogLevel.Error, EnuLogOrigin.INTERNAL_ORIGIN));
                 }
             }
         }

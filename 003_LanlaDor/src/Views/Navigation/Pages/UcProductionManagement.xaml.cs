@@ -186,8 +186,8 @@ namespace LanlaDor.Views.Navigation.Pages
                 if(item == null)
                 {
                     LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem("Item from event Wiz_evNotifyCoreMapItemAvailable is null",
-                        EnuLogLevel.Fatal,
-                        EnuLogOrigin.CoreManager));
+                        EnuLogLevel.Critical,
+                        EnuLogOrigin.CORE_MANAGER));
                 }
                 else if(item is WizardStepByStepMapping)
                 {

@@ -230,7 +230,7 @@ namespace LanlaDor.Views.Navigation.Pages
             }
             else
             {
-                userInfo.ERole = EnuUserType.NOT_AUTHENTICATED;
+                userInfo.ERole = EnuUserType.None;
             }
 
             if (key.Equals(UcReadWriteMain.KEY_CONFIGURATION_RAW_CONFIG))

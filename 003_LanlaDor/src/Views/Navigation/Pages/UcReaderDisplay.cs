@@ -1,5 +1,4 @@
 using LanlaDor.Controller.Factory;
-using LanlaDor.Controller.Handler.MonitorApplications;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Model;
 using LanlaDor.Views.Dialog;

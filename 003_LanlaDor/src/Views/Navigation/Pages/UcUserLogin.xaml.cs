@@ -113,7 +113,7 @@ namespace LanlaDor.Views.Navigation.Pages
             if (userLogin.StrLogin.Equals(Keystore.getAdministratorUserLogin()) && 
                 userLogin.StrUserPassword.Equals(Keystore.getAdministratorUserPassword()))
             {
-                userLogin.ERole = EnuUserType.Admin;
+                userLogin.ERole = EnuUserType.Administrator;
                 cleanLoginInformations();
                 evUserSignIn?.Invoke(this, userLogin);
             }

@@ -5,7 +5,6 @@ namespace LanlaDor.Views.Navigation.Pages
     using LanlaDor.Configuration;
     using LanlaDor.Model.User;
     using LanlaDor.Properties;
-    using LanlaDor.Views.MainPage;
     using SyvoMex.Icons;
     using SyvoMex.Interfaces;
     using SyvoMex.Model.Themes;

@@ -1,6 +1,5 @@
 using BraviRen.Components.Basics;
 using LanlaDor.Configuration;
-using LanlaDor.Model.Production.ProductionStepBase;
 using LanlaDor.Properties;
 using LanlaDor.Views.Dialog.DialogSheet;
 using SyvoMex.Interfaces;

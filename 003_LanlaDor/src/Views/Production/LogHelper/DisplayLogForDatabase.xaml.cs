@@ -201,7 +201,7 @@ namespace LanlaDor.Views.Production.LogHelper
             internal_preparation_values.Clear();
 
             // The ids feed runs first because the other feeds only update rows it has created.
-            if (this.feedIds(log.get(typeof(LogJsonIds))))
+            if (this.feedIds(log.get(typeof(LogListNewIds))))
             {
                 this.feedMacAdress(log.get(typeof(LogMacAddress)));
                 this.feedCommandInfos(log.get(typeof(LogMassProdInformations)));
@@ -261,7 +261,7 @@ namespace LanlaDor.Views.Production.LogHelper
                 // Only selected rows whose technology matches the Bluetooth translation are saved,
                 // compared case-insensitively through ToLower. Other selected rows are skipped
                 // without notice.
-                if (itemProdLocal.ProdTechno.ToLower().Equals(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.TechnoBle).ToLower()))
+                if (itemProdLocal.ProdTechno.ToLower().Equals(AvailableTechnoTagsTranslator.getTranslation(JalnotorTagTechno.Ble).ToLower()))
                 {
                     saveBluetoothTag(itemProdLocal);
                 }

@@ -4,7 +4,7 @@ using LanlaDor.Controller.StateMachineUpdate.Common;
 using LanlaDor.Controller.StateMachine;
 using LanlaDor.Controller.StateMachine.BluePuck;
 using LanlaDor.Controller.StateMachine.Common;
-using LanlaDor.Controller.StateMachine.Telvovo;
+using LanlaDor.Controller.StateMachine.Elason;
 using LanlaDor.Controller.StateMachine.Wirepas;
 using System;
 using System.Collections.Generic;
@@ -203,12 +203,12 @@ namespace LanlaDor.Views.Production.StatesConfiguration
                     return lCpInfo;
 
                 }
-                if (item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoConfigurationNfc
-                    || item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoTagEnable
-                    || item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoTagDisable
-                    || item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoTagCustomize
-                    || item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoTagEnableShortPeriod
-                    || item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoTagResetPeriods
+                if (item.ETypeStep == EnuStateMachineStepsAvailable.ElasonConfigurationNfc
+                    || item.ETypeStep == EnuStateMachineStepsAvailable.ElasonTagEnable
+                    || item.ETypeStep == EnuStateMachineStepsAvailable.ElasonTagDisable
+                    || item.ETypeStep == EnuStateMachineStepsAvailable.ElasonTagCustomize
+                    || item.ETypeStep == EnuStateMachineStepsAvailable.ElasonTagEnableShortPeriod
+                    || item.ETypeStep == EnuStateMachineStepsAvailable.ElasonTagResetPeriods
                    )
                 {
                     UcSmcProdHardwareAssociation lHardConf = new UcSmcProdHardwareAssociation();
@@ -216,22 +216,22 @@ namespace LanlaDor.Views.Production.StatesConfiguration
                     lCpInfo.addNewStackedComponent(lHardConf);
                     return lCpInfo;
                 }
-                if (item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoRecordCustomFrame)
+                if (item.ETypeStep == EnuStateMachineStepsAvailable.ElasonRecordCustomFrame)
                 {
                     UcSmcProdStateRecordBleSensorConfiguration uts = new UcSmcProdStateRecordBleSensorConfiguration();
                     UcSmcProdHardwareAssociation lHardConf = new UcSmcProdHardwareAssociation();
                     lHardConf.setValues(((StateMachineItem)item).OMapItem);
-                    uts.setValues((item as SmiTelvovoCustomFrameRecord).MainExpectation);
+                    uts.setValues((item as SmiElasonCustomFrameRecord).MainExpectation);
                     lCpInfo.addNewStackedComponent(lHardConf);
                     lCpInfo.addNewStackedComponent(uts);
                     return lCpInfo;
                 }
-                if (item.ETypeStep == EnuStateMachineStepsAvailable.TelvovoRandomMacRecord)
+                if (item.ETypeStep == EnuStateMachineStepsAvailable.ElasonRandomMacRecord)
                 {
                     UcSmcProdStateRecordBleSensorConfiguration uts = new UcSmcProdStateRecordBleSensorConfiguration();
                     UcSmcProdHardwareAssociation lHardConf = new UcSmcProdHardwareAssociation();
                     lHardConf.setValues(((StateMachineItem)item).OMapItem);
-                    uts.setValues((item as SmiTelvovoRandomMacRecord).MainExpectation);
+                    uts.setValues((item as SmiElasonRandomMacRecord).MainExpectation);
                     lCpInfo.addNewStackedComponent(lHardConf);
                     lCpInfo.addNewStackedComponent(uts);
                     return lCpInfo;

@@ -1,3 +1,5 @@
+using LanlaDor.Controller.StateMachineUpdate;
+using System.Collections.Generic;
 using BraviRen.Components.Basics;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Mapping;
@@ -84,7 +86,7 @@ namespace LanlaDor.Views.Production.StatesConfiguration
             // reach the step without another assignment.
             if (ProductionController.getInstance().isStepKeyContained(m_strKey))
             {
-                ISmiBase smi = ProductionController.getInstance().getStepFromKey(m_strKey);
+                StateMachineStep smi = ProductionController.getInstance().getStepFromKey(m_strKey);
                 if (smi is SmiDisplayUserAction)
                 {
                     (smi as SmiDisplayUserAction).LUserActionComponent = m_luserActionComponent;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using BraviRen.Components.Basics;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;

@@ -206,9 +206,9 @@ namespace LanlaDor.Views.Production.StatesConfiguration
             {
                 // Only steps of type StateMachineItem hold a map item; other step types are left
                 // unchanged.
-                if (ProductionController.getInstance().getStepFromKey(m_strKey) is StateMachineUpdate.StateMachineItem)
+                if (ProductionController.getInstance().getStepFromKey(m_strKey) is LanlaDor.Controller.StateMachineUpdate.StateMachineItem)
                 {
-                    (ProductionController.getInstance().getStepFromKey(m_strKey) as StateMachineUpdate.StateMachineItem).OMapItem = m_oMapItem;
+                    (ProductionController.getInstance().getStepFromKey(m_strKey) as LanlaDor.Controller.StateMachineUpdate.StateMachineItem).OMapItem = m_oMapItem;
                 }
             }
             onNotifyComponentChange(this);
@@ -225,9 +225,9 @@ namespace LanlaDor.Views.Production.StatesConfiguration
             m_oMapItem = null;
             if (ProductionController.getInstance().isStepKeyContained(m_strKey))
             {
-                if (ProductionController.getInstance().getStepFromKey(m_strKey) is StateMachineUpdate.StateMachineItem)
+                if (ProductionController.getInstance().getStepFromKey(m_strKey) is LanlaDor.Controller.StateMachineUpdate.StateMachineItem)
                 {
-                    (ProductionController.getInstance().getStepFromKey(m_strKey) as StateMachineUpdate.StateMachineItem).OMapItem = m_oMapItem;
+                    (ProductionController.getInstance().getStepFromKey(m_strKey) as LanlaDor.Controller.StateMachineUpdate.StateMachineItem).OMapItem = m_oMapItem;
                 }
             }
             onNotifyComponentChange(this);

@@ -1,7 +1,6 @@
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Model.Production;
-using LanlaDor.Model.StateMachine;
 using LanlaDor.Properties;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
@@ -9,7 +8,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
-using System.Text.Json;
 using LanlaDor.Controller.StateMachine.Wirepas;
 
 namespace LanlaDor.Views.Production.StatesConfiguration

@@ -8,7 +8,6 @@ using LanlaDor.Controller;
 using LanlaDor.Controller.StateMachineUpdate.Common;
 using LanlaDor.Error;
 using LanlaDor.Views.Dialog.WizardSheet;
-using LanlaDor.Views.Display;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 

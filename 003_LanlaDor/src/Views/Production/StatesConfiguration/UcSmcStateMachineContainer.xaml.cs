@@ -1,5 +1,4 @@
 using BraviRen.Components.Basics;
-using BraviRen.Interfaces;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.StateMachineUpdate;
@@ -334,32 +333,32 @@ namespace LanlaDor.Views.Production.StatesConfiguration
             // and C drops it.
             if (list.Count() > iMax + 1)
             {
-                if (((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item2.LKeyPrevious.Contains(((Tuple<string, StateMachineStep>)(list[iMin])).Item1))
+                if (((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item2.LKeyPrevious.Contains(((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item1))
                 {
-                    ((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item2.LKeyPrevious.Remove(((Tuple<string, StateMachineStep>)(list[iMin])).Item1);
-                    ((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item2.LKeyPrevious.Add(((Tuple<string, StateMachineStep>)(list[iMax])).Item1);
+                    ((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item2.LKeyPrevious.Remove(((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item1);
+                    ((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item2.LKeyPrevious.Add(((Tuple<string, StateMachineStep>)(object)(list[iMax])).Item1);
 
-                    if (ProductionController.getInstance().isStepKeyContained(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1) && ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1).LKeyPrevious.Contains(((Tuple<string, StateMachineStep>)(list[iMin])).Item1))
+                    if (ProductionController.getInstance().isStepKeyContained(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1) && ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1).LKeyPrevious.Contains(((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item1))
                     {
-                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1).LKeyPrevious.Remove(((Tuple<string, StateMachineStep>)(list[iMin])).Item1);
-                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1).LKeyPrevious.Add(((Tuple<string, StateMachineStep>)(list[iMax])).Item1);
+                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1).LKeyPrevious.Remove(((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item1);
+                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1).LKeyPrevious.Add(((Tuple<string, StateMachineStep>)(object)(list[iMax])).Item1);
                     }
                 }
-                if (((Tuple<string, StateMachineStep>)(list[iMin])).Item2.LKeyNext.Contains(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1))
+                if (((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item2.LKeyNext.Contains(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1))
                 {
-                    ((Tuple<string, StateMachineStep>)(list[iMin])).Item2.LKeyNext.Remove(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1);
-                    if (ProductionController.getInstance().isStepKeyContained(((Tuple<string, StateMachineStep>)(list[iMin])).Item1) && ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(list[iMin])).Item1).LKeyNext.Contains(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1))
+                    ((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item2.LKeyNext.Remove(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1);
+                    if (ProductionController.getInstance().isStepKeyContained(((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item1) && ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item1).LKeyNext.Contains(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1))
                     {
-                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(list[iMin])).Item1).LKeyNext.Remove(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1);
+                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(object)(list[iMin])).Item1).LKeyNext.Remove(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1);
                     }
 
-                    if (!((Tuple<string, StateMachineStep>)(list[iMax])).Item2.LKeyNext.Contains(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1))
+                    if (!((Tuple<string, StateMachineStep>)(object)(list[iMax])).Item2.LKeyNext.Contains(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1))
                     {
-                        ((Tuple<string, StateMachineStep>)(list[iMax])).Item2.LKeyNext.Add(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1);
+                        ((Tuple<string, StateMachineStep>)(object)(list[iMax])).Item2.LKeyNext.Add(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1);
                     }
-                    if (ProductionController.getInstance().isStepKeyContained(((Tuple<string, StateMachineStep>)(list[iMax])).Item1) && !ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(list[iMax])).Item1).LKeyNext.Contains(((Tuple<string, StateMachineStep>)(list[iMax + 1])).Item1))
+                    if (ProductionController.getInstance().isStepKeyContained(((Tuple<string, StateMachineStep>)(object)(list[iMax])).Item1) && !ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(object)(list[iMax])).Item1).LKeyNext.Contains(((Tuple<string, StateMachineStep>)(object)(list[iMax + 1])).Item1))
                     {
-                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(list[iMax])).Item1).LKeyNext.Add(((Tuple<string, StateMachineStep>)(list[iMax+1])).Item1);
+                        ProductionController.getInstance().getStepFromKey(((Tuple<string, StateMachineStep>)(object)(list[iMax])).Item1).LKeyNext.Add(((Tuple<string, StateMachineStep>)(object)(list[iMax+1])).Item1);
                     }
                 }
             }

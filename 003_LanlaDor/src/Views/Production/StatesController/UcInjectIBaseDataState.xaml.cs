@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using LanlaDor.Controller.StateMachine;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
-using LanlaDor.Controller.Communication.Processor;
 using LanlaDor.Error;
 using LanlaDor.Views.Dialog.WizardSheet;
 using Microsoft.Win32;

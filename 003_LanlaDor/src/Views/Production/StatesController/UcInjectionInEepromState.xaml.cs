@@ -5,7 +5,6 @@ using LanlaDor.Controller.StateMachine;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
 using SyvoMex.Icons;
-using LanlaDor.Controller.Communication.Processor;
 using LanlaDor.Controller.Communication.Actionners;
 using LanlaTor;
 using SyvoMex.Interfaces;
@@ -14,19 +13,14 @@ using JalnotorTagClassLibrary.JalnotorTags.Common.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
 using LanlaDor.Controller.Production;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
-using LanlaDor.Model.Processor.PostMeasurmentAnalysis;
 using LanlaDor.Controller.Communication;
 using LanlaDor.Views.Dialog.WizardSheet;
 using LanlaDor.Error;
-using LanlaTor.Exceptions;
 using JalnotorTagClassLibrary.JalnotorTags.Common;
 using BraviRen.Components.Basics;
 using System.Collections.Generic;
 using DmCommonClassLibrary.Model.Bluetooth;
-using JalnotorCommunicationLibrary.Model.Bluetooth;
-using SelsaVio.JalnotorTags;
 using BraviRen.Dialog;
-using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V100;
 using static BraviRen.Dialog.NotificationPopup;
 using LanlaDor.Properties;
 using SyvoMex.Model.Users;
@@ -518,7 +512,7 @@ namespace LanlaDor.Views.Production.StatesController
             if (progressionObject is System.Diagnostics.Stopwatch)
             {
                 if(DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Developer) ||
-                   DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Admin))
+                   DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Administrator))
                 {
                     this.llBleWaitingTiming.Visibility = System.Windows.Visibility.Visible;
                     this.llBleWaitingTiming.setValue((progressionObject as System.Diagnostics.Stopwatch).Elapsed.ToString());

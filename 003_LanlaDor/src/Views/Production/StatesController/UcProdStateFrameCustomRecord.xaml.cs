@@ -7,10 +7,7 @@ using LanlaDor.Controller;
 using LanlaDor.Controller.Communication.Actionners;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.StateMachine;
-using LanlaTor.FileConfig;
-using SyvoMex.Controller;
 using SyvoMex.Interfaces;
-using SyvoMex.IsoLang;
 using SyvoMex.Model.Themes;
 using SyvoMex.Model.Users;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration;
@@ -423,7 +420,7 @@ namespace LanlaDor.Views.Production.StatesController
             {
                 // Elapsed wait time is only revealed to Super and Administration roles. For other
                 // users it stays collapsed, as set at start-up.
-                if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Super) || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Administration))
+                if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Superuser) || DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(EnuUserType.Administrator))
                 {
                     llBleWaitingTiming.Visibility = Visibility.Visible;
                     // TimeSpan's default format is used, e.g. 00:00:03.2500000.

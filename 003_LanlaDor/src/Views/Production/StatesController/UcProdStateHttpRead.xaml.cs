@@ -11,7 +11,6 @@ using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
-using JalnotorTagClassLibrary.JalnotorTags.Quuppa.ParameterFields;
 
 namespace LanlaDor.Views.Production.StatesController
 {

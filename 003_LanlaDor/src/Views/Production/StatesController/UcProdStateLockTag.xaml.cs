@@ -223,22 +223,22 @@ namespace LanlaDor.Views.Production.StatesController
             // Values outside the four handled states leave the icon and text unchanged.
             if (state is TagNfcLocker.eNfcLockedState)
             {
-                if (state.Equals(TagNfcLocker.eNfcLockedState.Unkown))
+                if (state.Equals(TagNfcLocker.eNfcLockedState.unknown))
                 {
                     m_statePicto.setPictogram(SegeoPictogram.StatusCircleQuestionMark);
                     this.tbStateDisplay.Text = LanlaDor.Properties.Resources.UcProdStateLockTag_Unknown;
                 }
-                else if (state.Equals(TagNfcLocker.eNfcLockedState.Locked))
+                else if (state.Equals(TagNfcLocker.eNfcLockedState.locked))
                 {
                     m_statePicto.setPictogram(SegeoPictogram.Lock);
                     this.tbStateDisplay.Text = LanlaDor.Properties.Resources.UcProdStateLockTag_Tag_Locked;
                 }
-                else if (state.Equals(TagNfcLocker.eNfcLockedState.Unlock))
+                else if (state.Equals(TagNfcLocker.eNfcLockedState.unlocked))
                 {
                     m_statePicto.setPictogram(SegeoPictogram.Unlock);
                     this.tbStateDisplay.Text = LanlaDor.Properties.Resources.UcProdStateLockTag_Tag_Unlock;
                 }
-                else if (state.Equals(TagNfcLocker.eNfcLockedState.Error))
+                else if (state.Equals(TagNfcLocker.eNfcLockedState.error))
                 {
                     m_statePicto.setPictogram(SegeoPictogram.StatusCircleErrorX);
                     this.tbStateDisplay.Text = LanlaDor.Properties.Resources.UcProdStateLockTag_Error;

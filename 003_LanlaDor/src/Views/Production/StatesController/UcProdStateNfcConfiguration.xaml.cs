@@ -220,7 +220,7 @@ namespace LanlaDor.Views.Production.StatesController
             // the fields and keeps the configuration as loaded.
             if ((m_tagValues is TagWleValues) && (m_tagConfiguration is TagWleConfig))
             {
-                object ojb = GuiNfcTagBleFactory.getTagValues(JalnotorTagTechno.WIREPAS_2_4G_MESH_WLE, m_displayConfig);
+                object ojb = GuiNfcTagBleFactory.getTagValues(JalnotorTagTechno.Wirepas, m_displayConfig);
                 if (ojb is TagWleValues)
                 {
                     // Falls through to the final return when the factory does not yield

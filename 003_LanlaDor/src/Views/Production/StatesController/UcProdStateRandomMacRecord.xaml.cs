@@ -371,8 +371,8 @@ namespace LanlaDor.Views.Production.StatesController
             {
                 // The elapsed wait is revealed only for CM and Dev roles. For other roles the
                 // label stays hidden, as set at construction.
-                if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.CM) || 
-                    DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.Dev))
+                if (DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.Manufacturer) || 
+                    DmConfiguration.getInstance().CfgUser.CurrentUser.ERole.Equals(SyvoMex.Model.Users.EnuUserType.Developer))
                 {
                     llBleWaitingTiming.Visibility = Visibility.Visible;
                     llBleWaitingTiming.setValue((progressionObject as Stopwatch).Elapsed.ToString());

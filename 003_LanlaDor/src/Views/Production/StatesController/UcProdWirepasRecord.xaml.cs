@@ -125,6 +125,31 @@ namespace LanlaDor.Views.Production.StatesController
         }
 
         /// <summary>
+        /// One row for a tag: a valid or error pictogram, the tag's name and the sensor data it
+        /// sent.
+        /// </summary>
+        private void addTagInformation(int iTagKey, bool bIsValid, string strSensorData)
+        {
+            StackPanel row = new StackPanel { Orientation = Orientation.Horizontal, Margin = new System.Windows.Thickness(2) };
+
+            CirclePicto picto = new CirclePicto();
+            picto.setPictogram(bIsValid ? SegeoPictogram.StatusCircleCheckmark : SegeoPictogram.StatusCircleErrorX);
+            picto.updateUserTheme(m_currentTheme);
+            row.Children.Add(picto);
+
+            TextBlock text = new TextBlock
+            {
+                VerticalAlignment = System.Windows.VerticalAlignment.Center,
+                Margin = new System.Windows.Thickness(5, 0, 0, 0),
+                Text = string.Format("{0} : {1}", LanlaDor.Controller.TagProductionController.getInstance().getTagName(iTagKey), strSensorData),
+                Foreground = BraviRen.Tools.ColorAdapter.getBrush(m_currentTheme.text_main)
+            };
+            row.Children.Add(text);
+
+            stackedDynamicConfig.Children.Add(row);
+        }
+
+        /// <summary>
         /// Adds a question-mark pictogram using the stored theme, so it follows the last
         /// updateUserTheme call.
         /// </summary>

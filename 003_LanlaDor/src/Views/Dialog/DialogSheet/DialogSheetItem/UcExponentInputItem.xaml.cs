@@ -6,7 +6,7 @@ using LanlaDor.Views.Icons;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
-using ElaTagClassLibrary.ElaTags.Bluetooth.Configuration.DataLogger;
+using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;
 using System;
 using System.Text;
 using System.Windows;

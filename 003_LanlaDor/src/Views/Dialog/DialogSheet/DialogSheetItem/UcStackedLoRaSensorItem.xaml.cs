@@ -1,13 +1,11 @@
 using BraviRen.Components.Basics;
 using LanlaDor.Configuration;
 using LanlaDor.Properties;
-using LanlaDor.Services;
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using DmCommonClassLibrary.Log;
 
 namespace LanlaDor.Views.Dialog.DialogSheet.DialogSheetItem
 {

@@ -1,5 +1,5 @@
 using LanlaDor.Model.Configurable;
-using LanlaDor.Model.Theme;
+using SyvoMex.Model.Themes;
 using System;
 using System.Collections.Generic;
 

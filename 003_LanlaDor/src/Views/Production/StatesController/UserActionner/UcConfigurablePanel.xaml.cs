@@ -1,7 +1,6 @@
 using LanlaDor.Configuration;
 using BraviRen.Tools;
 using LanlaDor.Model.Configurable;
-using LanlaDor.Model.Theme;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using System.Collections.Generic;
@@ -9,10 +8,6 @@ using System.Windows.Controls;
 
 namespace LanlaDor.Views.Production.StatesController.UserActionner
 {
-    /// <summary>
-    /// Carries the values read back from every configurable control together with the chosen theme.
-    /// </summary>
-    public delegate void ApplyConfigurableEventHandler(List<ConfigurableObject> lConfigurableObject, ComponentTheme theme);
     /// <summary>
     /// Logique d'interaction pour UcConfigurablePanel.xaml
     /// </summary>

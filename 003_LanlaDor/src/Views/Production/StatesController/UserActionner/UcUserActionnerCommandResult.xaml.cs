@@ -1,7 +1,6 @@
 using LanlaDor.Controller.Production;
 using LanlaDor.Configuration;
 using LanlaDor.Model.Configurable;
-using LanlaDor.Model.Product;
 using LanlaDor.Tools;
 using BraviRen.Components.Basics;
 using BraviRen.Tools;
@@ -14,10 +13,6 @@ using System.Windows.Controls;
 
 namespace LanlaDor.Views.Production.StatesController.UserActionner
 {
-    /// <summary>
-    /// Raised with the control itself so a listener can read its key and reply text.
-    /// </summary>
-    public delegate void ReportProductionActionnerCommandEventhandler(UcUserActionnerCommandResult sender, bool bValidUserAttestation);
     /// <summary>
     /// Logique d'interaction pour UcUserActionnerCommandResult.xaml
     /// </summary>

@@ -1,4 +1,3 @@
-using LanlaDor.Model.GenericController;
 using System.Windows.Controls;
 using LanlaDor.Controller.Mapping;
 

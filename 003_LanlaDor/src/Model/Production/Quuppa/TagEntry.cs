@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+
+namespace LanlaDor.Model.Production.Quuppa
+{
+    /// <summary>
+    /// One tag of a Quuppa tag file: its id (MAC address, 12 hex digits), firmware version and
+    /// name (properties, which the views bind). fwVersion is left out of the JSON when it has none.
+    /// </summary>
+    public class TagEntry
+    {
+        public string id { get; set; } = string.Empty;
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string fwVersion { get; set; } = null;
+
+        public string name { get; set; } = string.Empty;
+    }
+}
