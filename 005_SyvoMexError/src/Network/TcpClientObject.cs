@@ -9,18 +9,34 @@ namespace SyvoMex.Network
     /// </summary>
     public class TcpClientObject
     {
-        private readonly TcpClient m_oClient;
+        private TcpClient m_oClient;
+        private readonly string m_strHost;
+        private bool m_bClosed = false;
         private int m_iCounterClientSendExceptionOccurs = 0;
 
         /// <summary>
-        /// Connect to the server
+        /// Connect to the server; while the server is not listening yet, the connection is made on the next Send
         /// </summary>
         /// <param name="strHost">host name or address of the server</param>
         /// <param name="iPort">port of the server</param>
         public TcpClientObject(string strHost, int iPort)
         {
-            m_oClient = new TcpClient(strHost, iPort);
+            m_strHost = strHost;
             Port = iPort;
+            connect();
+        }
+
+        private void connect()
+        {
+            try
+            {
+                m_oClient?.Close();
+                m_oClient = new TcpClient(m_strHost, Port);
+            }
+            catch (SocketException)
+            {
+                m_oClient = null;
+            }
         }
 
         /// <summary>
@@ -51,10 +67,14 @@ namespace SyvoMex.Network
         /// <summary>
         /// Send a message to the server
         /// </summary>
-        /// <returns>ERR_OK when sent, ERR_CLIENT_NOT_CONNECTED when the connection is closed</returns>
+        /// <returns>ERR_OK when sent, ERR_CLIENT_NOT_CONNECTED when the connection is closed or cannot be made</returns>
         public int Send(string strMessage)
         {
-            Socket socket = m_oClient.Client;
+            if (!m_bClosed && (m_oClient?.Client == null || !m_oClient.Client.Connected))
+            {
+                connect();
+            }
+            Socket socket = m_oClient?.Client;
             if (socket == null || !socket.Connected)
             {
                 return (int)ErrorServiceHandlerBase.ERR_CLIENT_NOT_CONNECTED;
@@ -81,11 +101,12 @@ namespace SyvoMex.Network
         }
 
         /// <summary>
-        /// Close the connection
+        /// Close the connection; Send does not reconnect after it
         /// </summary>
         public void Close()
         {
-            m_oClient.Close();
+            m_bClosed = true;
+            m_oClient?.Close();
         }
     }
 }

@@ -6,6 +6,10 @@ namespace DmCommonClassLibrary.Service
     public class ServiceTaskInformation
     {
         public string StrTaskName { get; set; } = string.Empty;
+        /// <summary>
+        /// Name of the hardware the client registers for this task: the task name.
+        /// </summary>
+        public string StrAssociatedHardware => StrTaskName;
         public string StrTaskIpAdress { get; set; } = string.Empty;
         /// <summary>
         /// Address of the real host behind the task (the broker for a proxy task).

@@ -143,7 +143,7 @@ namespace DeviceManager.Tests.Service
             }
         }
 
-        [Fact(Skip = "Needs SyvoMex TcpClientObject to connect on first Send: the client listens only once START_APPLICATION has told it the port")]
+        [Fact]
         public void StartStopApplication_Bluetooth_AddsAndRemovesTask()
         {
             DmClientInformation client = ServiceFixture.client("ble-app");
@@ -157,7 +157,7 @@ namespace DeviceManager.Tests.Service
             Assert.Equal(ConnectionErrors.ERROR_START_APP_UNKNOWN, m_service.send(client, EnuServiceFunction.START_APPLICATION, EnuServiceApplications.NONE).ILastErrorCode);
         }
 
-        [Fact(Skip = "Needs SyvoMex TcpClientObject to connect on first Send: the client listens only once START_APPLICATION has told it the port")]
+        [Fact]
         public void BlePush_AdvertisementReachesClientListenerAsBleDevice()
         {
             DmClientInformation client = ServiceFixture.client("ble-push");

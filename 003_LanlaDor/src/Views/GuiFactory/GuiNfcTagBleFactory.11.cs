@@ -28,7 +28,7 @@ namespace LanlaDor.Views.GuiFactory
         {
             // Min and max share one builder. Only targetProperty differs, and it selects which
             // part of each JsonField receives the screen value.
-            return updateTagAddditionnalValues(components, EnuJsonProperty.JSON_MAX_PROPERTY, currentTag);
+            return updateTagAddditionnalValues(components, EnuJsonProperty.maximum, currentTag);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace LanlaDor.Views.GuiFactory
         /// </summary>
         public static object? updateTagMinValues(Dictionary<string, UserControl> components, TagBle? currentTag)
         {
-            return updateTagAddditionnalValues(components, EnuJsonProperty.JSON_MIN_PROPERTY, currentTag);
+            return updateTagAddditionnalValues(components, EnuJsonProperty.minimum, currentTag);
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace LanlaDor.Views.GuiFactory
         /// </summary>
         public static object? updateTagQpMinValues(Dictionary<string, UserControl> components, TagQp? currentTag)
         {
-            return updateTagAddditionnalValues(components, EnuJsonProperty.JSON_MIN_PROPERTY, currentTag);
+            return updateTagAddditionnalValues(components, EnuJsonProperty.minimum, currentTag);
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace LanlaDor.Views.GuiFactory
                     // same holds for every numeric field below.
                     int netAddr = 0;
                     int.TryParse(ltbNetAddress.getValue(), out netAddr);
-                    tagWle.setProperty(EnuTagFields.Netaddress, EnuJsonProperty.Value, netAddr);
+                    tagWle.setProperty(EnuTagFields.Netaddress, EnuJsonProperty.VALUE, netAddr);
                 }
 
                 // The "Add" control feeds Ch1 and the "Chan" control feeds Ch0. Keep this mapping
@@ -64,7 +64,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int ch1 = 0;
                     int.TryParse(ltbV100WleAdd.getValue(), out ch1);
-                    tagWle.setProperty(EnuTagFields.Ch1, EnuJsonProperty.Value, ch1);
+                    tagWle.setProperty(EnuTagFields.Ch1, EnuJsonProperty.VALUE, ch1);
                 }
 
                 LabelizedTextbox? ltbV100WleChan = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbV100WleChan, components);
@@ -72,7 +72,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int ch0 = 0;
                     int.TryParse(ltbV100WleChan.getValue(), out ch0);
-                    tagWle.setProperty(EnuTagFields.Ch0, EnuJsonProperty.Value, ch0);
+                    tagWle.setProperty(EnuTagFields.Ch0, EnuJsonProperty.VALUE, ch0);
                 }
 
                 LabelizedTextbox? ltbV101WleClass = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbV101WleClass, components);
@@ -80,7 +80,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int networkClass = 0;
                     int.TryParse(ltbV101WleClass.getValue(), out networkClass);
-                    tagWle.setProperty(EnuTagFields.Networkclass, EnuJsonProperty.Value, networkClass);
+                    tagWle.setProperty(EnuTagFields.Networkclass, EnuJsonProperty.VALUE, networkClass);
                 }
 
                 // Power comes from the control keyed ltbEnable, read as a textbox here. In the
@@ -90,7 +90,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int power = 0;
                     int.TryParse(ltbEnable.getValue(), out power);
-                    tagWle.setProperty(EnuTagFields.Power, EnuJsonProperty.Value, power);
+                    tagWle.setProperty(EnuTagFields.Power, EnuJsonProperty.VALUE, power);
                 }
 
                 // The role combobox feeds DiagSend, and its selected string is stored without
@@ -98,7 +98,7 @@ namespace LanlaDor.Views.GuiFactory
                 LabelizedCombobox? cbxV100WleRole = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbV100WleRole, components);
                 if (cbxV100WleRole != null)
                 {
-                    tagWle.setProperty(EnuTagFields.DiagSend, EnuJsonProperty.Value, cbxV100WleRole.getSelectedValue());
+                    tagWle.setProperty(EnuTagFields.DiagSend, EnuJsonProperty.VALUE, cbxV100WleRole.getSelectedValue());
                 }
 
                 LabelizedTextbox? ltbV100WlePmin = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbV100WlePmin, components);
@@ -106,7 +106,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int pmin = 0;
                     int.TryParse(ltbV100WlePmin.getValue(), out pmin);
-                    tagWle.setProperty(EnuTagFields.Pmin, EnuJsonProperty.Value, pmin);
+                    tagWle.setProperty(EnuTagFields.Pmin, EnuJsonProperty.VALUE, pmin);
                 }
 
                 LabelizedTextbox? ltbV100WlePmax = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbV100WlePmax, components);
@@ -114,13 +114,13 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int pmax = 0;
                     int.TryParse(ltbV100WlePmax.getValue(), out pmax);
-                    tagWle.setProperty(EnuTagFields.Pmax, EnuJsonProperty.Value, pmax);
+                    tagWle.setProperty(EnuTagFields.Pmax, EnuJsonProperty.VALUE, pmax);
                 }
 
                 LabelizedCombobox? ltbFormat = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbFormat, components);
                 if (ltbFormat != null)
                 {
-                    tagWle.setProperty(EnuTagFields.Format, EnuJsonProperty.Value, ltbFormat.getSelectedValue());
+                    tagWle.setProperty(EnuTagFields.Format, EnuJsonProperty.VALUE, ltbFormat.getSelectedValue());
                 }
 
                 // Both threshold controls write ThresholdAcceleration. The V100 box stores raw
@@ -129,7 +129,7 @@ namespace LanlaDor.Views.GuiFactory
                 LabelizedTextbox? ltbV100WleThreshold = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbV100WleThreshold, components);
                 if (ltbV100WleThreshold != null)
                 {
-                    tagWle.setProperty(EnuTagFields.ThresholdAcceleration, EnuJsonProperty.Value, ltbV100WleThreshold.getValue());
+                    tagWle.setProperty(EnuTagFields.ThresholdAcceleration, EnuJsonProperty.VALUE, ltbV100WleThreshold.getValue());
                 }
 
                 LabelizedTextbox? ltbV200WleThreshold = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbV200WleThreshold, components);
@@ -137,7 +137,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int threshold = 0;
                     int.TryParse(ltbV200WleThreshold.getValue(), out threshold);
-                    tagWle.setProperty(EnuTagFields.ThresholdAcceleration, EnuJsonProperty.Value, threshold);
+                    tagWle.setProperty(EnuTagFields.ThresholdAcceleration, EnuJsonProperty.VALUE, threshold);
                 }
 
                 // Combobox selected values are parsed as int. A non-numeric selection is stored as
@@ -147,7 +147,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int moveLatency = 0;
                     int.TryParse(ltbV100WleMovLat.getSelectedValue(), out moveLatency);
-                    tagWle.setProperty(EnuTagFields.MoveLatency, EnuJsonProperty.Value, moveLatency);
+                    tagWle.setProperty(EnuTagFields.MoveLatency, EnuJsonProperty.VALUE, moveLatency);
                 }
 
                 LabelizedCombobox? ltbV100WleMagLat = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbV100WleMagLat, components);
@@ -155,7 +155,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int magnetLatency = 0;
                     int.TryParse(ltbV100WleMagLat.getSelectedValue(), out magnetLatency);
-                    tagWle.setProperty(EnuTagFields.MagnetLatency, EnuJsonProperty.Value, magnetLatency);
+                    tagWle.setProperty(EnuTagFields.MagnetLatency, EnuJsonProperty.VALUE, magnetLatency);
                 }
 
                 LabelizedCombobox? ltbV100WleBleEn = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbV100WleBleEn, components);
@@ -163,7 +163,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int bleEn = 0;
                     int.TryParse(ltbV100WleBleEn.getSelectedValue(), out bleEn);
-                    tagWle.setProperty(EnuTagFields.BleEn, EnuJsonProperty.Value, bleEn);
+                    tagWle.setProperty(EnuTagFields.BleEn, EnuJsonProperty.VALUE, bleEn);
                 }
 
                 LabelizedTextbox? ltb100WleBleAdv = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltb100WleBleAdv, components);
@@ -171,7 +171,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int bleAdv = 0;
                     int.TryParse(ltb100WleBleAdv.getValue(), out bleAdv);
-                    tagWle.setProperty(EnuTagFields.BleAdv, EnuJsonProperty.Value, bleAdv);
+                    tagWle.setProperty(EnuTagFields.BleAdv, EnuJsonProperty.VALUE, bleAdv);
                 }
 
                 // The string fields (name, beacon format, UUID, major, minor) are stored as typed,
@@ -179,7 +179,7 @@ namespace LanlaDor.Views.GuiFactory
                 LabelizedTextbox? ltb100WleBleName = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltb100WleBleName, components);
                 if (ltb100WleBleName != null)
                 {
-                    tagWle.setProperty(EnuTagFields.BleName, EnuJsonProperty.Value, ltb100WleBleName.getValue());
+                    tagWle.setProperty(EnuTagFields.BleName, EnuJsonProperty.VALUE, ltb100WleBleName.getValue());
                 }
 
                 LabelizedCombobox? ltb100WlePower = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltb100WlePower, components);
@@ -187,7 +187,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int blePower = 0;
                     int.TryParse(ltb100WlePower.getSelectedValue(), out blePower);
-                    tagWle.setProperty(EnuTagFields.BlePower, EnuJsonProperty.Value, blePower);
+                    tagWle.setProperty(EnuTagFields.BlePower, EnuJsonProperty.VALUE, blePower);
                 }
 
                 LabelizedCombobox? ltbLevel = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbLevel, components);
@@ -195,31 +195,31 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int newLevel = 0;
                     int.TryParse(ltbLevel.getSelectedValue(), out newLevel);
-                    tagWle.setProperty(EnuTagFields.LogLevelLed, EnuJsonProperty.Value, newLevel);
+                    tagWle.setProperty(EnuTagFields.LogLevelLed, EnuJsonProperty.VALUE, newLevel);
                 }
 
                 LabelizedCombobox? ltbBleFormat = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbBleFormat, components);
                 if (ltbBleFormat != null)
                 {
-                    tagWle.setProperty(EnuTagFields.BeaconFormat, EnuJsonProperty.Value, ltbBleFormat.getSelectedValue());
+                    tagWle.setProperty(EnuTagFields.BeaconFormat, EnuJsonProperty.VALUE, ltbBleFormat.getSelectedValue());
                 }
 
                 LabelizedTextbox? ltbUUID = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbUUID, components);
                 if (ltbUUID != null)
                 {
-                    tagWle.setProperty(EnuTagFields.LogUuid, EnuJsonProperty.Value, ltbUUID.getValue());
+                    tagWle.setProperty(EnuTagFields.LogUuid, EnuJsonProperty.VALUE, ltbUUID.getValue());
                 }
 
                 LabelizedTextbox? ltbMajor = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbMajor, components);
                 if (ltbMajor != null)
                 {
-                    tagWle.setProperty(EnuTagFields.Major, EnuJsonProperty.Value, ltbMajor.getValue());
+                    tagWle.setProperty(EnuTagFields.Major, EnuJsonProperty.VALUE, ltbMajor.getValue());
                 }
 
                 LabelizedTextbox? ltbMinor = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbMinor, components);
                 if (ltbMinor != null)
                 {
-                    tagWle.setProperty(EnuTagFields.Minor, EnuJsonProperty.Value, ltbMinor.getValue());
+                    tagWle.setProperty(EnuTagFields.Minor, EnuJsonProperty.VALUE, ltbMinor.getValue());
                 }
             }
 
@@ -256,7 +256,7 @@ namespace LanlaDor.Views.GuiFactory
                 LabelizedTextbox? ltbName = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbName, components);
                 if (ltbName != null)
                 {
-                    tagLora.setProperty(EnuTagFields.Name, EnuJsonProperty.Value, ltbName.getValue());
+                    tagLora.setProperty(EnuTagFields.Name, EnuJsonProperty.VALUE, ltbName.getValue());
                 }
 
                 LabelizedCombobox? ltbEnable = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbEnable, components);
@@ -267,7 +267,7 @@ namespace LanlaDor.Views.GuiFactory
                     // becomes false and is written as 0.
                     bool enable = false;
                     bool.TryParse(ltbEnable.getSelectedValue(), out enable);
-                    tagLora.setProperty(EnuTagFields.Enable, EnuJsonProperty.Value, enable ? 1 : 0);
+                    tagLora.setProperty(EnuTagFields.Enable, EnuJsonProperty.VALUE, enable ? 1 : 0);
                 }
 
                 LabelizedCombobox? ltbPowerLora = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbPowerLora, components);
@@ -275,14 +275,14 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int powerLora = 0;
                     int.TryParse(ltbPowerLora.getSelectedValue(), out powerLora);
-                    tagLora.setProperty(EnuTagFields.PowerLora, EnuJsonProperty.Value, powerLora);
+                    tagLora.setProperty(EnuTagFields.PowerLora, EnuJsonProperty.VALUE, powerLora);
                 }
                 // The power-class combobox feeds Servicemode, and its selected string is stored
                 // unparsed.
                 LabelizedCombobox? ltbPowerClass = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbPowerClass, components);
                 if (ltbPowerClass != null)
                 {
-                    tagLora.setProperty(EnuTagFields.Servicemode, EnuJsonProperty.Value, ltbPowerClass.getSelectedValue());
+                    tagLora.setProperty(EnuTagFields.Servicemode, EnuJsonProperty.VALUE, ltbPowerClass.getSelectedValue());
                 }
 
                 LabelizedCombobox? ltbLoraDrMode = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbLoraDrMode, components);
@@ -290,7 +290,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int loraDrMode = 0;
                     int.TryParse(ltbLoraDrMode.getSelectedValue(), out loraDrMode);
-                    tagLora.setProperty(EnuTagFields.LoraDrMode, EnuJsonProperty.Value, loraDrMode);
+                    tagLora.setProperty(EnuTagFields.LoraDrMode, EnuJsonProperty.VALUE, loraDrMode);
                 }
 
                 // The ack value comes from a textbox, not a combobox. Non-numeric text is stored
@@ -300,7 +300,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int loraAck = 0;
                     int.TryParse(ltbLoraAck.getValue(), out loraAck);
-                    tagLora.setProperty(EnuTagFields.LoraAckMode, EnuJsonProperty.Value, loraAck);
+                    tagLora.setProperty(EnuTagFields.LoraAckMode, EnuJsonProperty.VALUE, loraAck);
                 }
 
                 // DevEui, AppEui and AppKey are stored as entered. No length or hex format is
@@ -308,19 +308,19 @@ namespace LanlaDor.Views.GuiFactory
                 LabelizedTextbox? ltbLoRaDEVEUI = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbLoRaDEVEUI, components);
                 if (ltbLoRaDEVEUI != null)
                 {
-                    tagLora.setProperty(EnuTagFields.DevEui, EnuJsonProperty.Value, ltbLoRaDEVEUI.getValue());
+                    tagLora.setProperty(EnuTagFields.DevEui, EnuJsonProperty.VALUE, ltbLoRaDEVEUI.getValue());
                 }
 
                 LabelizedTextbox? ltbLoRaAppEUI = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbLoRaAppEUI, components);
                 if (ltbLoRaAppEUI != null)
                 {
-                    tagLora.setProperty(EnuTagFields.AppEui, EnuJsonProperty.Value, ltbLoRaAppEUI.getValue());
+                    tagLora.setProperty(EnuTagFields.AppEui, EnuJsonProperty.VALUE, ltbLoRaAppEUI.getValue());
                 }
 
                 LabelizedTextbox? ltbLoRaAppKey = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbLoRaAppKey, components);
                 if (ltbLoRaAppKey != null)
                 {
-                    tagLora.setProperty(EnuTagFields.AppKey, EnuJsonProperty.Value, ltbLoRaAppKey.getValue());
+                    tagLora.setProperty(EnuTagFields.AppKey, EnuJsonProperty.VALUE, ltbLoRaAppKey.getValue());
                 }
 
                 LabelizedCombobox? ltbLoRaNumSensor = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbLoRaNumSensor, components);
@@ -328,7 +328,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int numSensor = 0;
                     int.TryParse(ltbLoRaNumSensor.getSelectedValue(), out numSensor);
-                    tagLora.setProperty(EnuTagFields.NumSensor, EnuJsonProperty.Value, numSensor);
+                    tagLora.setProperty(EnuTagFields.NumSensor, EnuJsonProperty.VALUE, numSensor);
                 }
 
                 LabelizedTextbox? ltbLoRaStandardPeriod = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbLoRaStandardPeriod, components);
@@ -336,7 +336,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int standardPeriod = 0;
                     int.TryParse(ltbLoRaStandardPeriod.getValue(), out standardPeriod);
-                    tagLora.setProperty(EnuTagFields.PeriodStandard, EnuJsonProperty.Value, standardPeriod);
+                    tagLora.setProperty(EnuTagFields.PeriodStandard, EnuJsonProperty.VALUE, standardPeriod);
                 }
 
                 LabelizedTextbox? ltbLoRaMotionPeriod = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbLoRaMotionPeriod, components);
@@ -344,7 +344,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int motionPeriod = 0;
                     int.TryParse(ltbLoRaMotionPeriod.getValue(), out motionPeriod);
-                    tagLora.setProperty(EnuTagFields.PeriodMotion, EnuJsonProperty.Value, motionPeriod);
+                    tagLora.setProperty(EnuTagFields.PeriodMotion, EnuJsonProperty.VALUE, motionPeriod);
                 }
 
 
@@ -353,7 +353,7 @@ namespace LanlaDor.Views.GuiFactory
                 LabelizedTextbox? ltbAccelerationThreshold = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbAccelerationThreshold, components);
                 if (ltbAccelerationThreshold != null)
                 {
-                    tagLora.setProperty(EnuTagFields.Accelthreshold, EnuJsonProperty.Value, ltbAccelerationThreshold.getValue());
+                    tagLora.setProperty(EnuTagFields.Accelthreshold, EnuJsonProperty.VALUE, ltbAccelerationThreshold.getValue());
                 }
 
             }
@@ -390,7 +390,7 @@ namespace LanlaDor.Views.GuiFactory
                 LabelizedTextbox? ltbName = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbName, components);
                 if (ltbName != null)
                 {
-                    tagQp.setProperty(EnuTagQpFields.Name, EnuJsonProperty.Value, ltbName.getValue());
+                    tagQp.setProperty(EnuTagQpFields.Name, EnuJsonProperty.VALUE, ltbName.getValue());
                 }
 
                 LabelizedCombobox? ltbEnable = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbEnable, components);
@@ -400,14 +400,14 @@ namespace LanlaDor.Views.GuiFactory
                     // selections are written as 0. This also applies to ACC and Storage_LS below.
                     bool enable = false;
                     bool.TryParse(ltbEnable.getSelectedValue(), out enable);
-                    tagQp.setProperty(EnuTagQpFields.Enable, EnuJsonProperty.Value, enable ? 1 : 0);
+                    tagQp.setProperty(EnuTagQpFields.Enable, EnuJsonProperty.VALUE, enable ? 1 : 0);
                 }
 
                 LabelizedTextbox? ltbMacAddr = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbMacAddr, components);
                 if (ltbMacAddr != null)
                 {
                     // The MAC address is stored as typed, with no format check.
-                    tagQp.setProperty(EnuTagQpFields.MacAddr, EnuJsonProperty.Value, ltbMacAddr.getValue());
+                    tagQp.setProperty(EnuTagQpFields.MacAddr, EnuJsonProperty.VALUE, ltbMacAddr.getValue());
                 }
 
                 LabelizedCombobox? ltbACC = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbAccEN, components);
@@ -415,14 +415,14 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     bool accEn = false;
                     bool.TryParse(ltbACC.getSelectedValue(), out accEn);
-                    tagQp.setProperty(EnuTagQpFields.ACC, EnuJsonProperty.Value, accEn ? 1 : 0);
+                    tagQp.setProperty(EnuTagQpFields.ACC, EnuJsonProperty.VALUE, accEn ? 1 : 0);
                 }
 
                 LabelizedTextbox? ltbAccelerationThreshold = getLabelizedTextbox(Resources.UcTagBleConfigureNfc_ltbAccelerationThreshold, components);
                 if (ltbAccelerationThreshold != null)
                 {
                     // The threshold is stored as raw text under ACCTH.
-                    tagQp.setProperty(EnuTagQpFields.ACCTH, EnuJsonProperty.Value, ltbAccelerationThreshold.getValue());
+                    tagQp.setProperty(EnuTagQpFields.ACCTH, EnuJsonProperty.VALUE, ltbAccelerationThreshold.getValue());
                 }
 
                 LabelizedCombobox? ltbMovLat = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbMovLat, components);
@@ -430,7 +430,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     int movLat = 0;
                     int.TryParse(ltbMovLat.getSelectedValue(), out movLat);
-                    tagQp.setProperty(EnuTagQpFields.MovLat, EnuJsonProperty.Value, movLat);
+                    tagQp.setProperty(EnuTagQpFields.MovLat, EnuJsonProperty.VALUE, movLat);
                 }
 
                 LabelizedCombobox? ltbLowStorage = getLabelizedCombobox(Resources.UcTagBleConfigureNfc_ltbStorageLS, components);
@@ -438,7 +438,7 @@ namespace LanlaDor.Views.GuiFactory
                 {
                     bool lowStorage = false;
                     bool.TryParse(ltbLowStorage.getSelectedValue(), out lowStorage);
-                    tagQp.setProperty(EnuTagQpFields.Storage_LS, EnuJsonProperty.Value, lowStorage ? 1 : 0);
+                    tagQp.setProperty(EnuTagQpFields.Storage_LS, EnuJsonProperty.VALUE, lowStorage ? 1 : 0);
                 }
 
             }

@@ -12,7 +12,11 @@ namespace DmCommonClassLibrary.Model.Bluetooth
 
         public string LocalName { get; set; } = string.Empty;
         public string MacAdress { get; set; } = string.Empty;
-        public string ela_base_object_json { get; set; } = string.Empty;
+        public string jalnotor_base_object_json { get; set; } = string.Empty;
+        /// <summary>
+        /// Readable values of the record, filled by the client for display.
+        /// </summary>
+        public string FormattedDataValue { get; set; } = string.Empty;
 
         public BleDevice() { }
 
@@ -20,7 +24,15 @@ namespace DmCommonClassLibrary.Model.Bluetooth
         {
             LocalName = other.LocalName;
             MacAdress = other.MacAdress;
-            ela_base_object_json = other.ela_base_object_json;
+            jalnotor_base_object_json = other.jalnotor_base_object_json;
+        }
+
+        /// <summary>
+        /// The device as one CSV line: address, name and formatted values, each followed by ';'.
+        /// </summary>
+        public string getFormattedCSV()
+        {
+            return $"{MacAdress};{LocalName};{FormattedDataValue};";
         }
 
         public string xmlSerialize()

@@ -181,7 +181,7 @@ namespace DeviceManagerService.Core.Controller.Bluetooth
                 ela_object.provider.baseServiceInfos.microserviceGuid = m_strMicroserviceId;
                 ela_object.payload = payload;
 
-                device.ela_base_object_json = ela_object.toJson();
+                device.jalnotor_base_object_json = ela_object.toJson();
                 logCurrentBleDevice(device);
 
                 evNotifyNewData?.Invoke(m_strMicroserviceId, device);
@@ -198,7 +198,7 @@ namespace DeviceManagerService.Core.Controller.Bluetooth
             // configuration.
             if (DmServiceConfiguration.getInstance().isBleLoggerEnable())
             {
-                string logMsg = device.ela_base_object_json ?? "";
+                string logMsg = device.jalnotor_base_object_json ?? "";
                 SyvoMex.Log.LoggerHandler.getInstance().Logger.add(new SyvoMex.Log.LogItem(logMsg,
                                                                                                                 SyvoMex.Log.EnuLogLevel.BLE,
                                                                                                                 SyvoMex.Log.EnuLogOrigin.Component));

@@ -406,7 +406,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
 
                                     // Devices whose JSON has no "macaddress" text are decoded and
                                     // counted but not raised.
-                                    if (bleDevice.ela_base_object_json.Contains("macaddress"))
+                                    if (bleDevice.jalnotor_base_object_json.Contains("macaddress"))
                                     {
                                         iCounterSendToServer++;
                                         evBleReceived?.Invoke(bleDevice);

@@ -199,7 +199,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     {
 
                         List<PayloadFrameCustomItem> outputPayload = OutputPayloadWrapper.wrap(FramecustomWrapper.unwrap(tag.custom_frame.value.ToString()));
-                        lLength = CustomFrameParser.GetCustomFrameLength(outputPayload);
+                        lLength = CustomFrameParser.GetCustomFrameLengths(outputPayload);
                     }
                 }
                 onStartedProgress(null);
@@ -478,7 +478,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     try
                     {
                         JalnotorBaseData tagInfo = new JalnotorBaseData();
-                        tagInfo.fromJson(device.ela_base_object_json);
+                        tagInfo.fromJson(device.jalnotor_base_object_json);
                         // Only payloads whose length and leading text match one of the
                         // custom-frame entries in lLength are decoded. lLength is filled in
                         // StartProcess only for a single-tag batch using frame type 1. In any

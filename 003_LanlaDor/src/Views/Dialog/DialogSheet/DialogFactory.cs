@@ -260,6 +260,20 @@ namespace LanlaDor.Views.Dialog.DialogSheet
             tree.setJson(strJson);
             return buildInformation(tree, string.Empty, SegeoPictogram.Document, parent);
         }
+
+        /// <summary>
+        /// Edits an incremental entry of the production; the edited entry comes back.
+        /// </summary>
+        public DialogSheet getEditIncrementalEntry(LanlaDor.Model.Production.TagIncrementalEntryBase entry, NotifyObjectUpdatedEventHandler evObjectUpdated, Window parent = null)
+        {
+            UcIncrementalEntry editor = new UcIncrementalEntry();
+            editor.setValues(entry);
+            if (evObjectUpdated != null)
+            {
+                editor.evObjectUpdated += evObjectUpdated;
+            }
+            return build(new DialogSheet(parent), editor, entry?.StrUserDisplayName, SegeoPictogram.Edit, parent);
+        }
         #endregion
 
         #region Hardware

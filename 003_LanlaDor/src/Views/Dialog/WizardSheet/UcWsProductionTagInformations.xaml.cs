@@ -2211,7 +2211,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             // dot before "tmp".
             string strFilenameTmp = ltbQuuppaQspEntryFile.getValue().Substring(ltbQuuppaQspEntryFile.getValue().LastIndexOf("\\")+1);
             string strPathTmp = ltbQuuppaQspEntryFile.getValue().Substring(0, ltbQuuppaQspEntryFile.getValue().LastIndexOf("\\")+1);
-            ltbQuuppaQspOutputFile.setValue(strPathTmp + SyvoMex.Tools.Horodatage.getHeurodatageFilePrefix() + "_result_"+strFilenameTmp+"tmp");
+            ltbQuuppaQspOutputFile.setValue(strPathTmp + LanlaDor.Tools.DateTools.getFormattedDatePrefix() + "_result_"+strFilenameTmp+"tmp");
             Controller.Production.Quuppa.ProductionFileProcessQuuppa.getInstance().setFileResultName(ltbQuuppaQspOutputFile.getValue());
         }
         private void btnLoraAppEuiRandom_evCircleButtonClick(object sender)

@@ -80,7 +80,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
         private void BleFlow_evReportProgress(object sender, BleDevice device)
         {
-            string strRecord = string.Format("{0};{1};{2};{3}", DateTime.Now.ToString(BleDevice.FORMAT_TIMESTAMP), device.LocalName, device.MacAdress, device.ela_base_object_json);
+            string strRecord = string.Format("{0};{1};{2};{3}", DateTime.Now.ToString(BleDevice.FORMAT_TIMESTAMP), device.LocalName, device.MacAdress, device.jalnotor_base_object_json);
             lock (m_oLock)
             {
                 m_lRecords.Add(strRecord);

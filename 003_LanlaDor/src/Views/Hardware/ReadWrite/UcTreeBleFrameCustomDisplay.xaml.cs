@@ -77,7 +77,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
             Dispatcher.Invoke(() =>
             {
-                lstFrames.Items.Insert(0, device.ela_base_object_json);
+                lstFrames.Items.Insert(0, device.jalnotor_base_object_json);
                 if (lstFrames.Items.Count > MAX_FRAMES)
                     lstFrames.Items.RemoveAt(lstFrames.Items.Count - 1);
             });

@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace DeviceManager.Tests.LanlaDor
+{
+    /// <summary>
+    /// The LanlaDor tests share the program's singletons (configuration, production, NFC reader
+    /// stand-in), so they run one after the other, with the configuration root in a temporary
+    /// folder set before the configuration is first read.
+    /// </summary>
+    [CollectionDefinition(NAME)]
+    public class LanlaDorCollection : ICollectionFixture<LanlaDorRoot>
+    {
+        public const string NAME = "LanlaDor";
+    }
+
+    public class LanlaDorRoot
+    {
+        public string StrRoot { get; } = Path.Combine(Path.GetTempPath(), "lanlador-tests-" + Guid.NewGuid().ToString("N")) + "/";
+
+        public LanlaDorRoot()
+        {
+            Directory.CreateDirectory(StrRoot);
+            Environment.SetEnvironmentVariable("LANLADOR_ROOT_FOLDER", StrRoot);
+        }
+    }
+}
