@@ -22,6 +22,9 @@ namespace DeviceManager.Tests.LanlaDor
         public LanlaDorRoot()
         {
             Directory.CreateDirectory(StrRoot);
+            // The program's settings: the service application (LanlaDorClient tests give it the
+            // test service's port).
+            File.WriteAllText(StrRoot + "DeviceManager.ini", LanlaDorClient.ServiceClientTests.STR_SETTINGS);
             Environment.SetEnvironmentVariable("LANLADOR_ROOT_FOLDER", StrRoot);
         }
     }
