@@ -1,4 +1,3 @@
-using DmCommonClassLibrary;
 
 namespace LanlaDor
 {

@@ -1,4 +1,3 @@
-using JalnotorCommunicationLibrary;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Initialization;

@@ -118,6 +118,10 @@ namespace LanlaDor.Configuration
                 Directory.CreateDirectory(StrUsersFolder + KEY_DEFAULT_USER);
                 Directory.CreateDirectory(StrProductionFolder);
                 Directory.CreateDirectory(getDocumentationFolder());
+                // The shipped DeviceManager.ini (dashboard, functions and user sections) seeds a new root.
+                string strShippedIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FILE_MAIN_CONFIGURATION);
+                if (!File.Exists(m_strRootFolder + FILE_MAIN_CONFIGURATION) && File.Exists(strShippedIni))
+                    File.Copy(strShippedIni, m_strRootFolder + FILE_MAIN_CONFIGURATION);
                 return true;
             }
             catch (Exception e)

@@ -82,16 +82,16 @@ namespace SelsaVio.Views
             if (!(e.Argument is NfcSecurityInfos)) return;
 
             NfcSecurityInfos securityInfos = e.Argument as NfcSecurityInfos;
-            // This tuple keeps Item3 at zero on every path, so the warning branch in the completed
-            // handler, which needs a negative Item3, is not reached from here.
+            // Item3 carries the reader's status of the write, negative when the tag was not written.
             Tuple<string, string, long> done = new Tuple<string, string, long>(string.Empty, string.Empty, 0);
             try
             {
                 // Write the new state
-                NFCReaderController.getInstance().enablePassword(
+                Tuple<bool, long> written = NFCReaderController.getInstance().enablePassword(
                     securityInfos.bEnableAuthenticationLastState,
                     securityInfos.sPassword,
                     securityInfos.sPack);
+                done = new Tuple<string, string, long>(string.Empty, string.Empty, written.Item2);
             }
             catch (Exception ex)
             {

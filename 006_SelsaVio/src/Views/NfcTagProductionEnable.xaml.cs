@@ -579,9 +579,8 @@ namespace SelsaVio.Views
                 NfcWritingItem item = e.Argument as NfcWritingItem;
                 NFCReaderController.getInstance().writeJson(item.jsonConfig, item.jsonValues);
 
-                // Both arguments are the config JSON, and the enable state to verify is taken from
-                // what was just written.
-                Tuple<object, object> values = TagFactory.getInstance().getTagProperties(item.jsonConfig, item.jsonConfig);
+                // The enable state to verify is taken from what was just written.
+                Tuple<object, object> values = TagFactory.getInstance().getTagProperties(item.jsonConfig, item.jsonValues);
                 // state to be written
                 m_bTargetState = (TagFactory.getInstance().getEnableState(values.Item1, values.Item2)).Value;
             }

@@ -3,11 +3,7 @@ namespace ScottPlot
 {
     public enum LineStyle
     {
-        None,
         Solid,
-        Dash,
-        DashDot,
-        DashDotDot,
         Dot
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for ScottPlot 4 (ScottPlot.WPF package): ScottPlot.Plot, with the members 003 calls.
 // It keeps what is plotted (bars, populations), the axis limits, labels, ticks, legend and grid;
 // WpfPlot.Render draws it.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -50,9 +49,6 @@ namespace ScottPlot
 
         public BarSeries PlotBar(double[] xs, double[] ys, double[] errorY = null, string label = null, double barWidth = 0.8)
         {
-            if (xs == null || ys == null || xs.Length != ys.Length)
-                throw new ArgumentException("xs and ys must have the same length");
-
             BarSeries bar = new BarSeries { xs = xs, ys = ys, errorY = errorY, label = label, barWidth = barWidth };
             m_lBars.Add(bar);
             return bar;

@@ -3,14 +3,6 @@ namespace ScottPlot
 {
     public enum legendLocation
     {
-        none,
-        lowerLeft,
-        lowerRight,
-        upperLeft,
-        upperRight,
-        upperCenter,
-        lowerCenter,
-        middleLeft,
-        middleRight
+        lowerRight
     }
 }

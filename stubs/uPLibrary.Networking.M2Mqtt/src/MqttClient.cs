@@ -36,9 +36,6 @@ namespace uPLibrary.Networking.M2Mqtt
         private Timer m_keepAlive;
 
         public bool IsConnected { get; private set; }
-        public string ClientId { get; private set; }
-
-        public MqttClient(string brokerHostName) : this(brokerHostName, 1883, false, null, null, MqttSslProtocols.None) { }
 
         public MqttClient(string brokerHostName, int brokerPort, bool secure, X509Certificate caCert, X509Certificate clientCert, MqttSslProtocols sslProtocol)
         {
@@ -57,7 +54,6 @@ namespace uPLibrary.Networking.M2Mqtt
         /// </summary>
         public byte Connect(string clientId, string username, string password)
         {
-            ClientId = clientId;
             m_tcp = new TcpClient();
             m_tcp.Connect(m_strHost, m_iPort);
             m_stream = m_tcp.GetStream();
@@ -128,11 +124,6 @@ namespace uPLibrary.Networking.M2Mqtt
             return id;
         }
 
-        public ushort Publish(string topic, byte[] message)
-        {
-            return Publish(topic, message, MqttMsgBase.QOS_LEVEL_AT_MOST_ONCE, false);
-        }
-
         public ushort Publish(string topic, byte[] message, byte qosLevel, bool retain)
         {
             ushort id = 0;
@@ -185,7 +176,7 @@ namespace uPLibrary.Networking.M2Mqtt
                         }
                         byte[] payload = new byte[body.Length - pos];
                         Array.Copy(body, pos, payload, 0, payload.Length);
-                        queue.Add(new MqttMsgPublishEventArgs(topic, payload, (header & 0x08) != 0, (byte)qos, (header & 0x01) != 0));
+                        queue.Add(new MqttMsgPublishEventArgs(topic, payload));
                     }
                     else if (type == 5)
                     {

@@ -3,10 +3,6 @@ namespace uPLibrary.Networking.M2Mqtt
 {
     public enum MqttSslProtocols
     {
-        None,
-        SSLv3,
-        TLSv1_0,
-        TLSv1_1,
-        TLSv1_2
+        None
     }
 }

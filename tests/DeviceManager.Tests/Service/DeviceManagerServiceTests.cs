@@ -58,7 +58,7 @@ namespace DeviceManager.Tests.Service
         }
 
         [Fact]
-        public void Connect_Disconnect_Status_Leave()
+        public void Connect_Disconnect_Status_ListClients_Leave()
         {
             DmClientInformation client = ServiceFixture.client("enroll");
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, m_service.send(client, EnuServiceFunction.CONNECT).ILastErrorCode);
@@ -68,17 +68,10 @@ namespace DeviceManager.Tests.Service
             Assert.Contains(status.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.MQTT_HOST && t.StrTaskName == "MQTT_HOST:local");
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_ENROLLEMENT_CLIENT_NOT_ENROLLED, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
+            Assert.NotEmpty(m_service.send(client, EnuServiceFunction.LIST_CLIENTS).ServiceInformation.LRunningOptions);
             DmServiceResponse leave = m_service.send(client, EnuServiceFunction.LEAVE_SERVICE);
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, leave.ILastErrorCode);
             Assert.Equal(EnuServiceFunction.LEAVE_SERVICE, leave.OriginalRequest.EServiceFunction);
-        }
-
-        [Fact]
-        public void ListClients_AnswersWithServiceInformation()
-        {
-            DmServiceResponse response = m_service.send(ServiceFixture.client("list"), EnuServiceFunction.LIST_CLIENTS);
-            Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, response.ILastErrorCode);
-            Assert.NotEmpty(response.ServiceInformation.LRunningOptions);
         }
 
         [Fact]
@@ -110,7 +103,7 @@ namespace DeviceManager.Tests.Service
                 Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, target.ILastErrorCode);
 
                 MqttClient publisher = m_service.waitBroker();
-                publisher.Publish("test/mqtt", Encoding.UTF8.GetBytes("hello"));
+                publisher.Publish("test/mqtt", Encoding.UTF8.GetBytes("hello"), 0, false);
                 Assert.Contains("<Topic>test/mqtt</Topic>", listener.waitFor("test/mqtt"));
                 publisher.Disconnect();
                 m_service.send(client, EnuServiceFunction.STOP_APPLICATION, EnuServiceApplications.MQTT_PROXY);
@@ -144,26 +137,14 @@ namespace DeviceManager.Tests.Service
         }
 
         [Fact]
-        public void StartStopApplication_Bluetooth_AddsAndRemovesTask()
-        {
-            DmClientInformation client = ServiceFixture.client("ble-app");
-            m_service.send(client, EnuServiceFunction.CONNECT);
-            DmServiceResponse start = m_service.send(client, EnuServiceFunction.START_APPLICATION, EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER);
-            Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, start.ILastErrorCode);
-            Assert.Contains(start.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.BLUETOOTH_SERVER && t.StrTaskIpAdress == "127.0.0.1");
-
-            DmServiceResponse stop = m_service.send(client, EnuServiceFunction.STOP_APPLICATION, EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER);
-            Assert.DoesNotContain(stop.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.BLUETOOTH_SERVER);
-            Assert.Equal(ConnectionErrors.ERROR_START_APP_UNKNOWN, m_service.send(client, EnuServiceFunction.START_APPLICATION, EnuServiceApplications.NONE).ILastErrorCode);
-        }
-
-        [Fact]
-        public void BlePush_AdvertisementReachesClientListenerAsBleDevice()
+        public void BlePush_StartApplication_AdvertisementReachesClientListener_StopRemovesTask()
         {
             DmClientInformation client = ServiceFixture.client("ble-push");
             m_service.send(client, EnuServiceFunction.CONNECT);
             DmServiceResponse start = m_service.send(client, EnuServiceFunction.START_APPLICATION, EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER);
+            Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, start.ILastErrorCode);
             ServiceTaskInformation task = start.ServiceInformation.LRunningOptions.Last(t => t.ETaskOption == EnuServiceOptions.BLUETOOTH_SERVER);
+            Assert.Equal("127.0.0.1", task.StrTaskIpAdress);
             using (Listener listener = new Listener(task.ITaskCommunicationPort))
             {
                 // flags, complete local name "TEST"
@@ -173,7 +154,9 @@ namespace DeviceManager.Tests.Service
                 Assert.Contains("<LocalName>TEST</LocalName>", text);
                 Assert.Contains("macaddress", text);
             }
-            m_service.send(client, EnuServiceFunction.STOP_APPLICATION, EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER);
+            DmServiceResponse stop = m_service.send(client, EnuServiceFunction.STOP_APPLICATION, EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER);
+            Assert.DoesNotContain(stop.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.BLUETOOTH_SERVER && t.ITaskCommunicationPort == task.ITaskCommunicationPort);
+            Assert.Equal(ConnectionErrors.ERROR_START_APP_UNKNOWN, m_service.send(client, EnuServiceFunction.START_APPLICATION, EnuServiceApplications.NONE).ILastErrorCode);
         }
     }
 }

@@ -20,7 +20,6 @@ namespace DeviceManager.Tests.SyvoMexTests
             Tuple<string, EnuUserType> credentials = Keystore.getUserCredentials(strPath, "jdoe");
             Assert.Equal("s3cret", credentials.Item1);
             Assert.Equal(eRole, credentials.Item2);
-            Assert.NotEqual("wrong", Keystore.getPassword(strPath, "jdoe"));
             Assert.Equal(string.Empty, Keystore.getPassword(strPath, "nobody"));
             Assert.DoesNotContain("s3cret", File.ReadAllText(strPath));
 

@@ -20,7 +20,7 @@ namespace DeviceManager.Tests.SyvoMexUiTests
         }
 
         [Fact]
-        public void SettingsFileKeepsDashboardAndSeparatorButNotTheIniResolution()
+        public void SettingsFileKeepsDashboardAndSeparatorButNotTheIniResolution_UnreadableResolutionGivesDefault()
         {
             string strPath = Path.Combine(m_strFolder, "user_settings.xml");
             UserSettings saved = new UserSettings() { StrCsvSeparator = "|", StrUserResolution = "800x600" };
@@ -36,14 +36,11 @@ namespace DeviceManager.Tests.SyvoMexUiTests
             Assert.Equal(1920, read.getStartuptResolutionWidth());
             Assert.Equal(1080, read.getStartuptResolutionHeight());
             Assert.False(read.deserialize(Path.Combine(m_strFolder, "missing.xml")));
-        }
 
-        [Fact]
-        public void UnreadableResolutionGivesTheDefaultSize()
-        {
-            UserSettings settings = new UserSettings() { StrUserResolution = "fullscreen" };
-            Assert.Equal(1280, settings.getStartuptResolutionWidth());
-            Assert.Equal(720, settings.getStartuptResolutionHeight());
+            // an unreadable resolution gives the default size
+            read.StrUserResolution = "fullscreen";
+            Assert.Equal(1280, read.getStartuptResolutionWidth());
+            Assert.Equal(720, read.getStartuptResolutionHeight());
         }
 
         [Fact]

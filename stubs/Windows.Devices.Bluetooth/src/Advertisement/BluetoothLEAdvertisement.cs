@@ -38,7 +38,7 @@ namespace Windows.Devices.Bluetooth.Advertisement
                 {
                     byte[] md = new byte[data.Length - 2];
                     System.Array.Copy(data, 2, md, 0, md.Length);
-                    adv.ManufacturerData.Add(new BluetoothLEManufacturerData((ushort)(data[0] | (data[1] << 8)), new ByteBuffer(md)));
+                    adv.ManufacturerData.Add(new BluetoothLEManufacturerData(new ByteBuffer(md)));
                 }
                 pos += 1 + length;
             }

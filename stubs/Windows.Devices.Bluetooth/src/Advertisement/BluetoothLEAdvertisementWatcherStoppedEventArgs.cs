@@ -3,6 +3,5 @@ namespace Windows.Devices.Bluetooth.Advertisement
 {
     public class BluetoothLEAdvertisementWatcherStoppedEventArgs
     {
-        public BluetoothError Error { get; set; }
     }
 }

@@ -5,12 +5,10 @@ namespace Windows.Devices.Bluetooth.Advertisement
 {
     public class BluetoothLEManufacturerData
     {
-        public ushort CompanyId { get; set; }
         public IBuffer Data { get; set; }
 
-        public BluetoothLEManufacturerData(ushort companyId, IBuffer data)
+        public BluetoothLEManufacturerData(IBuffer data)
         {
-            CompanyId = companyId;
             Data = data;
         }
     }

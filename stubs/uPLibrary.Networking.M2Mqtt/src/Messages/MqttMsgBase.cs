@@ -1,10 +1,8 @@
-// Stands in for the M2Mqtt library's uPLibrary.Networking.M2Mqtt.Messages.MqttMsgBase (QoS level constants).
+// Stands in for the M2Mqtt library's uPLibrary.Networking.M2Mqtt.Messages.MqttMsgBase (the QoS level constant called).
 namespace uPLibrary.Networking.M2Mqtt.Messages
 {
     public abstract class MqttMsgBase
     {
-        public const byte QOS_LEVEL_AT_MOST_ONCE = 0x00;
-        public const byte QOS_LEVEL_AT_LEAST_ONCE = 0x01;
         public const byte QOS_LEVEL_EXACTLY_ONCE = 0x02;
     }
 }

@@ -7,17 +7,11 @@ namespace uPLibrary.Networking.M2Mqtt.Messages
     {
         public string Topic { get; private set; }
         public byte[] Message { get; private set; }
-        public bool DupFlag { get; private set; }
-        public byte QosLevel { get; private set; }
-        public bool Retain { get; private set; }
 
-        public MqttMsgPublishEventArgs(string topic, byte[] message, bool dupFlag, byte qosLevel, bool retain)
+        public MqttMsgPublishEventArgs(string topic, byte[] message)
         {
             Topic = topic;
             Message = message;
-            DupFlag = dupFlag;
-            QosLevel = qosLevel;
-            Retain = retain;
         }
     }
 }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 
-using JalnotorCommunicationLibrary;
 using LanlaDor.Controller.StateMachineUpdate;
 using LanlaDor.Controller.Production;
 using LanlaDor.Controller.Mapping;

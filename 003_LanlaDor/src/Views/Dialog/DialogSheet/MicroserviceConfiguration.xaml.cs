@@ -5,7 +5,6 @@ using BraviRen.Components.Tools;
 using BraviRen.Tools;
 using LanlaDor.Configuration;
 using SyvoMex.Interfaces;
-using SyvoMex.Model;
 using SyvoMex.Model.Themes;
 using SelsaVio.Configuration;
 using System;

@@ -1,5 +1,4 @@
 using BraviRen.Components.Basics;
-using BraviRen.Components.Hardware;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Error;

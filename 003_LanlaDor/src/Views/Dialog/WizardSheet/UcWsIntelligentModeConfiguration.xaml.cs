@@ -1,5 +1,4 @@
 using BraviRen.Components.Basics;
-using BraviRen.Components.Hardware;
 using BraviRen.Components.Hardware.Configuration;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using SyvoMex.Model.Themes;
 using BraviRen.Tools;
 using SyvoMex.Tools;
-using BraviRen.Components;
 using System.ComponentModel;
 using LanlaDor.Model;
 using System.Windows;

@@ -5,7 +5,6 @@ using SyvoMex.Interfaces;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using BraviRen.Components;
 using SyvoMex.Model.Themes;
 using BraviRen.Tools;
 using SyvoMex.Model.Users;

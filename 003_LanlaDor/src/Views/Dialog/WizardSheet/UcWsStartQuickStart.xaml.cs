@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using BraviRen.Tools;
 using SyvoMex.Model.Themes;
-using BraviRen.Components;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Model;
 using SyvoMex.Tools;

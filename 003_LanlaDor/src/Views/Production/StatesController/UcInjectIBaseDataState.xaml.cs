@@ -8,7 +8,6 @@ using LanlaDor.Views.Dialog.WizardSheet;
 using Microsoft.Win32;
 using SyvoMex.Interfaces;
 using SyvoMex.Icons;
-using LanlaTor;
 
 
 namespace LanlaDor.Views.Production.StatesController

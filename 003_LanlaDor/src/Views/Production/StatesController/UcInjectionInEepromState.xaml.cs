@@ -6,7 +6,6 @@ using BraviRen.Tools;
 using LanlaDor.Configuration;
 using SyvoMex.Icons;
 using LanlaDor.Controller.Communication.Actionners;
-using LanlaTor;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Configuration;
