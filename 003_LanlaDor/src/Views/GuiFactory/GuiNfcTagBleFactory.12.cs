@@ -1,5 +1,6 @@
 using BraviRen.Components.Basics;
 using LanlaDor.Tools;
+using SyvoMex.Tools;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration;
 using JalnotorTagClassLibrary.JalnotorTags.Lora;

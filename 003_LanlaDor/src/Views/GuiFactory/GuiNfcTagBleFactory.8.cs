@@ -1,6 +1,7 @@
 using BraviRen.Components.Basics;
 using LanlaDor.Properties;
 using LanlaDor.Tools;
+using SyvoMex.Tools;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;

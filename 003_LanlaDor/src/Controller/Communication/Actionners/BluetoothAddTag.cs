@@ -1,5 +1,4 @@
 using System;
-using DmCommonClassLibrary;
 using DmCommonClassLibrary.Model.Bluetooth;
 using BraviRen.Components.Basics;
 using LanlaDor.Views;

@@ -1,4 +1,3 @@
-using DmCommonClassLibrary;
 using LanlaDor.Controller.Communication.Bluetooth;
 using LanlaDor.Error;
 using LanlaDor.Views;

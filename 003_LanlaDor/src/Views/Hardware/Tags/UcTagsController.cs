@@ -16,7 +16,6 @@ using BraviRen.Components.Basics;
 using DmCommonClassLibrary.Service;
 using SyvoMex.Model.Themes;
 using System.Windows.Controls.Primitives;
-using LanlaTor;
 using SelsaVio;
 using LanlaDor.Configuration;
 using DmCommonClassLibrary.Model.Bluetooth;

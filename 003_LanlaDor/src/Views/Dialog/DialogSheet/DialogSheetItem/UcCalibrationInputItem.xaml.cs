@@ -3,6 +3,7 @@ using BraviRen.Tools;
 using LanlaDor.Configuration;
 using LanlaDor.Properties;
 using LanlaDor.Tools;
+using SyvoMex.Tools;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;
