@@ -451,7 +451,7 @@ namespace LanlaDor.Controller
             else if (target is TagElasonBase)
             {
                 m_strVersionFirmware = TagFactory.getInstance().getTagVersion(target as TagElasonBase);
-                m_eTechno = JalnotorTagTechno.Elason;
+                m_eTechno = TagFactory.getInstance().getTagTechno(target as TagElasonBase);
             }
             else
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Windows;
 using System.Windows.Controls;
 
 using BraviRen.Components.Basics;
@@ -10,7 +11,7 @@ namespace BraviRen.Dialog.Controls
 {
     /// <summary>
     /// Asks the user for one text per expected entry, each under its label and prefilled with its
-    /// default value.
+    /// default value. The other entry dialogs of this folder build on it (addEntry, translate).
     /// </summary>
     public class GetEntry : UserControl, IDialogInterface, IUserTheme
     {
@@ -34,10 +35,27 @@ namespace BraviRen.Dialog.Controls
             {
                 LabelizedTextbox entry = new LabelizedTextbox(lstExpectedEntries[i]);
                 entry.setValue((lstDefaultValues != null && i < lstDefaultValues.Count) ? lstDefaultValues[i] : string.Empty);
-                entry.Margin = new System.Windows.Thickness(5);
                 m_lEntries.Add(entry);
-                m_stackedEntries.Children.Add(entry);
+                addEntry(entry);
             }
+        }
+
+        /// <summary>
+        /// Stacks an input under the previous ones; it follows the user theme with them.
+        /// </summary>
+        protected void addEntry(FrameworkElement entry)
+        {
+            entry.Margin = new Thickness(5);
+            m_stackedEntries.Children.Add(entry);
+        }
+
+        /// <summary>
+        /// The text of the key in the culture of the current thread.
+        /// </summary>
+        protected static string translate(string key)
+        {
+            LibLocalization.getInstance().TranslationDictionnary.setCurrentLocale(System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+            return LibLocalization.getInstance().TranslationDictionnary.get(key);
         }
 
         /// <summary>
@@ -53,12 +71,12 @@ namespace BraviRen.Dialog.Controls
             return entries;
         }
 
-        public object getValues()
+        public virtual object getValues()
         {
             return getUserEntries();
         }
 
-        public void setValues(object values)
+        public virtual void setValues(object values)
         {
         }
 
@@ -74,9 +92,9 @@ namespace BraviRen.Dialog.Controls
 
         public void updateUserTheme(UITheme uitheme)
         {
-            foreach (LabelizedTextbox entry in m_lEntries)
+            foreach (UIElement entry in m_stackedEntries.Children)
             {
-                entry.updateUserTheme(uitheme);
+                (entry as IUserTheme)?.updateUserTheme(uitheme);
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Xml.Serialization;
 
 namespace SyvoMex.Model.Users
@@ -58,19 +57,7 @@ namespace SyvoMex.Model.Users
         /// <returns>true when written</returns>
         public bool serialize(string strFilePath)
         {
-            try
-            {
-                XmlSerializer serializer = new XmlSerializer(GetType());
-                using (StreamWriter writer = new StreamWriter(strFilePath))
-                {
-                    serializer.Serialize(writer, this);
-                }
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return XmlFileTools.write(this, strFilePath);
         }
 
         /// <summary>
@@ -79,23 +66,11 @@ namespace SyvoMex.Model.Users
         /// <returns>true when read</returns>
         public bool deserialize(string strFilePath)
         {
-            try
-            {
-                XmlSerializer serializer = new XmlSerializer(GetType());
-                UserBase read;
-                using (StreamReader reader = new StreamReader(strFilePath))
-                {
-                    read = serializer.Deserialize(reader) as UserBase;
-                }
-                if (read == null)
-                    return false;
-                copyFrom(read);
-                return true;
-            }
-            catch (Exception)
-            {
+            UserBase read = XmlFileTools.read<UserBase>(GetType(), strFilePath);
+            if (read == null)
                 return false;
-            }
+            copyFrom(read);
+            return true;
         }
 
         /// <summary>

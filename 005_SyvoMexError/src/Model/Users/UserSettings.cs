@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 
@@ -83,19 +82,7 @@ namespace SyvoMex.Model.Users
         /// <returns>true when written</returns>
         public bool serialize(string strFilePath)
         {
-            try
-            {
-                XmlSerializer serializer = new XmlSerializer(typeof(UserSettings));
-                using (StreamWriter writer = new StreamWriter(strFilePath))
-                {
-                    serializer.Serialize(writer, this);
-                }
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return XmlFileTools.write(this, strFilePath);
         }
 
         /// <summary>
@@ -104,24 +91,12 @@ namespace SyvoMex.Model.Users
         /// <returns>true when read</returns>
         public bool deserialize(string strFilePath)
         {
-            try
-            {
-                XmlSerializer serializer = new XmlSerializer(typeof(UserSettings));
-                UserSettings read;
-                using (StreamReader reader = new StreamReader(strFilePath))
-                {
-                    read = serializer.Deserialize(reader) as UserSettings;
-                }
-                if (read == null)
-                    return false;
-                MapDashboard = read.MapDashboard;
-                StrCsvSeparator = read.StrCsvSeparator;
-                return true;
-            }
-            catch (Exception)
-            {
+            UserSettings read = XmlFileTools.read<UserSettings>(typeof(UserSettings), strFilePath);
+            if (read == null)
                 return false;
-            }
+            MapDashboard = read.MapDashboard;
+            StrCsvSeparator = read.StrCsvSeparator;
+            return true;
         }
     }
 }

@@ -26,19 +26,8 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogge
         /// </summary>
         public static List<CalibrationValues> getCalibrationValues(string target, string measured)
         {
-            List<double> t = DataLoggerValuesParser.parse(target);
-            List<double> m = DataLoggerValuesParser.parse(measured);
-            List<CalibrationValues> result = new List<CalibrationValues>();
-            for (int i = 0; i < System.Math.Max(t.Count, m.Count); i++)
-            {
-                result.Add(new CalibrationValues
-                {
-                    calibrationId = i,
-                    targetValue = i < t.Count ? t[i] : 0,
-                    measuredValue = i < m.Count ? m[i] : 0
-                });
-            }
-            return result;
+            return DataLoggerValuesParser.pair(target, measured,
+                (i, t, m) => new CalibrationValues { calibrationId = i, targetValue = t, measuredValue = m });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -19,6 +20,22 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogge
                 if (double.TryParse(part.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double d)) values.Add(d);
             }
             return values;
+        }
+
+        /// <summary>
+        /// The values of two lists paired by position, one item a position; a value missing from
+        /// the shorter list is 0.
+        /// </summary>
+        public static List<T> pair<T>(string first, string second, Func<int, double, double, T> make)
+        {
+            List<double> a = parse(first);
+            List<double> b = parse(second);
+            List<T> result = new List<T>();
+            for (int i = 0; i < Math.Max(a.Count, b.Count); i++)
+            {
+                result.Add(make(i, i < a.Count ? a[i] : 0, i < b.Count ? b[i] : 0));
+            }
+            return result;
         }
     }
 }

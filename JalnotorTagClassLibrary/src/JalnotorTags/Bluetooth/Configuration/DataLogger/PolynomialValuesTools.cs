@@ -26,19 +26,8 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogge
         /// </summary>
         public static List<PolynomialValues> getPolynomialValues(string exponents, string coefficients)
         {
-            List<double> e = DataLoggerValuesParser.parse(exponents);
-            List<double> c = DataLoggerValuesParser.parse(coefficients);
-            List<PolynomialValues> result = new List<PolynomialValues>();
-            for (int i = 0; i < System.Math.Max(e.Count, c.Count); i++)
-            {
-                result.Add(new PolynomialValues
-                {
-                    polynomialId = i,
-                    polynomialExponent = i < e.Count ? e[i] : 0,
-                    polynomialCoeff = i < c.Count ? c[i] : 0
-                });
-            }
-            return result;
+            return DataLoggerValuesParser.pair(exponents, coefficients,
+                (i, e, c) => new PolynomialValues { polynomialId = i, polynomialExponent = e, polynomialCoeff = c });
         }
     }
 }
