@@ -6,6 +6,7 @@ using System.IO;
 using SyvoMex.Crypto;
 using SyvoMex.Log;
 using SyvoMex.Model.Users;
+using SyvoMex.Tools.Files.Ini;
 
 namespace LanlaDor.Configuration
 {
@@ -82,6 +83,7 @@ namespace LanlaDor.Configuration
         {
             m_strRootFolder = getRootFolder();
             m_bIsFileSystemInitialized = initFileSystem();
+            Keystore.StrUserKeystorePath = getUserKeystore();
 
             string strIni = m_strRootFolder + FILE_MAIN_CONFIGURATION;
             m_cfgWhiteMark = new ConfigurationWhiteMark(strIni);
@@ -107,8 +109,8 @@ namespace LanlaDor.Configuration
         }
 
         /// <summary>
-        /// Creates the root, users (with the default user), production and documentation folders
-        /// when they are missing.
+        /// Creates the root, users (with the default user and its profile), production and
+        /// documentation folders when they are missing; a start with no last user takes the default.
         /// </summary>
         private bool initFileSystem()
         {
@@ -122,6 +124,12 @@ namespace LanlaDor.Configuration
                 string strShippedIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FILE_MAIN_CONFIGURATION);
                 if (!File.Exists(m_strRootFolder + FILE_MAIN_CONFIGURATION) && File.Exists(strShippedIni))
                     File.Copy(strShippedIni, m_strRootFolder + FILE_MAIN_CONFIGURATION);
+                string strDefaultProfile = StrUsersFolder + KEY_DEFAULT_USER + "/" + ConfigurationUser.FILE_USER_PROFILE_CONFIG;
+                if (!File.Exists(strDefaultProfile))
+                    new ExtendedUser() { StrLogin = KEY_DEFAULT_USER }.serialize(strDefaultProfile);
+                InifileParser ini = new InifileParser(m_strRootFolder + FILE_MAIN_CONFIGURATION);
+                if (ini.get(ConfigurationUser.SECTION_USER, ConfigurationUser.KEY_LAST_USER).Length == 0)
+                    ini.write(ConfigurationUser.SECTION_USER, ConfigurationUser.KEY_LAST_USER, KEY_DEFAULT_USER);
                 return true;
             }
             catch (Exception e)

@@ -23,6 +23,12 @@ namespace SyvoMex.Crypto
         private static readonly object s_oLock = new object();
 
         /// <summary>
+        /// Keystore of the program's users, in which a saved user keeps its password and from which
+        /// a read user takes its role (UserBase serialize and deserialize); none when null
+        /// </summary>
+        public static string StrUserKeystorePath { get; set; }
+
+        /// <summary>
         /// Login of the administrator, null when it is not set
         /// </summary>
         public static string getAdministratorUserLogin()
@@ -75,6 +81,24 @@ namespace SyvoMex.Crypto
             {
                 Dictionary<string, string[]> entries = read(strKeystorePath);
                 entries[strLogin] = new string[] { strLogin, eRole.ToString(), protect(strPassword ?? string.Empty) };
+                write(strKeystorePath, entries);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Store a new password for a stored login, keeping its role
+        /// </summary>
+        /// <returns>true when stored, false when the keystore does not hold the login</returns>
+        public static bool updatePassword(string strKeystorePath, string strLogin, string strPassword)
+        {
+            lock (s_oLock)
+            {
+                Dictionary<string, string[]> entries = read(strKeystorePath);
+                string[] entry;
+                if (strLogin == null || !entries.TryGetValue(strLogin, out entry))
+                    return false;
+                entry[2] = protect(strPassword);
                 write(strKeystorePath, entries);
                 return true;
             }

@@ -44,18 +44,18 @@ namespace DeviceManager.Tests.SyvoMexUiTests
         }
 
         [Fact]
-        public void ProfileFileKeepsTheProfileButNeverThePassword()
+        public void ProfileFileKeepsTheProfileButNeverThePasswordNorTheRole()
         {
             string strPath = Path.Combine(m_strFolder, "user_profile.xml");
             ExtendedUser saved = new ExtendedUser() { StrLogin = "jdoe", StrUserPassword = "secret", StrCity = "Lyon", ERole = EnuUserType.Developer };
             Assert.True(saved.serialize(strPath));
             Assert.DoesNotContain("secret", File.ReadAllText(strPath));
+            Assert.DoesNotContain("Developer", File.ReadAllText(strPath));
 
             ExtendedUser read = new ExtendedUser() { StrUserPassword = "from keystore" };
             Assert.True(read.deserialize(strPath));
             Assert.Equal("jdoe", read.StrLogin);
             Assert.Equal("Lyon", read.StrCity);
-            Assert.Equal(EnuUserType.Developer, read.ERole);
             Assert.Equal("from keystore", read.StrUserPassword);
         }
 

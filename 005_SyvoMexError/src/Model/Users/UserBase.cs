@@ -1,11 +1,12 @@
 using System;
 using System.Xml.Serialization;
+using SyvoMex.Crypto;
 
 namespace SyvoMex.Model.Users
 {
     /// <summary>
-    /// User of the applications: login, name and role. The password is held in memory only, the
-    /// keystore keeps it.
+    /// User of the applications: login, name and role. The password and the role are held in
+    /// memory only, the keystore keeps them.
     /// </summary>
     public class UserBase
     {
@@ -31,8 +32,9 @@ namespace SyvoMex.Model.Users
         public string StrLastName { get; set; } = string.Empty;
 
         /// <summary>
-        /// Role
+        /// Role, never written to the profile file
         /// </summary>
+        [XmlIgnore]
         public EnuUserType ERole { get; set; } = EnuUserType.None;
 
         public UserBase()
@@ -52,16 +54,20 @@ namespace SyvoMex.Model.Users
         }
 
         /// <summary>
-        /// Writes the user to the given XML file
+        /// Writes the user to the given XML file; a password it holds goes to the user keystore
+        /// when that holds the login
         /// </summary>
         /// <returns>true when written</returns>
         public bool serialize(string strFilePath)
         {
+            if (!string.IsNullOrEmpty(StrUserPassword) && Keystore.StrUserKeystorePath != null)
+                Keystore.updatePassword(Keystore.StrUserKeystorePath, StrLogin, StrUserPassword);
             return XmlFileTools.write(this, strFilePath);
         }
 
         /// <summary>
-        /// Fills the user from the given XML file; the password is left as it is
+        /// Fills the user from the given XML file and its role from the user keystore; the password
+        /// is left as it is
         /// </summary>
         /// <returns>true when read</returns>
         public bool deserialize(string strFilePath)
@@ -70,6 +76,8 @@ namespace SyvoMex.Model.Users
             if (read == null)
                 return false;
             copyFrom(read);
+            if (Keystore.StrUserKeystorePath != null)
+                ERole = Keystore.getUserCredentials(Keystore.StrUserKeystorePath, StrLogin).Item2;
             return true;
         }
 
