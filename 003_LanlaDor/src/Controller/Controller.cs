@@ -35,12 +35,13 @@ namespace LanlaDor.Controller
 
         /// <summary>
         /// Registers a page under its menu item; a page already registered under the same key is
-        /// replaced.
+        /// replaced. The page becomes the current one when it is shown.
         /// </summary>
         public void add(LeftMenuItem item, UserControl control)
         {
             m_lControls.RemoveAll(pair => pair.Item1.getKey().Equals(item.getKey()));
             m_lControls.Add(new Tuple<LeftMenuItem, UserControl>(item, control));
+            control.Loaded += (sender, e) => setCurrentPage(item.getKey());
         }
 
         public List<Tuple<LeftMenuItem, UserControl>> getControls()
@@ -49,21 +50,25 @@ namespace LanlaDor.Controller
         }
 
         /// <summary>
-        /// The page registered under the key, or null. Asking for another page than the current
-        /// one records the current one as the last navigation page.
+        /// The page registered under the key, or null.
         /// </summary>
         public UserControl getUIComponent(string key)
         {
             Tuple<LeftMenuItem, UserControl> pair = m_lControls.Find(p => p.Item1.getKey().Equals(key));
-            if (pair == null)
-                return null;
+            return pair?.Item2;
+        }
 
+        /// <summary>
+        /// Showing another page than the current one records the current one as the last
+        /// navigation page.
+        /// </summary>
+        private void setCurrentPage(string key)
+        {
             if (!key.Equals(m_strCurrentPage))
             {
                 m_strLastNavigationPage = m_strCurrentPage;
                 m_strCurrentPage = key;
             }
-            return pair.Item2;
         }
 
         public LeftMenuItem getLeftMenuItem(string key)
