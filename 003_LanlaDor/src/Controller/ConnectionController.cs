@@ -126,7 +126,7 @@ namespace LanlaDor.Controller
                 try
                 {
                     if (string.IsNullOrEmpty(request.ClientInformation.StrDeviceManagerComputerName))
-                        request.ClientInformation = ClientTools.get(Versions.getSoftwareVersionOnly());
+                        request.ClientInformation = ClientTools.get(Versions.getSoftwareVersionOnly(), client.Client);
 
                     NetworkStream stream = client.GetStream();
                     byte[] data = Encoding.ASCII.GetBytes(request.serialize());

@@ -5,11 +5,12 @@ using System.Net.Sockets;
 namespace DmCommonClassLibrary.Client
 {
     /// <summary>
-    /// Builds the client information of the running computer.
+    /// Builds the client information of the running computer; given the client's connection to
+    /// the service, its address is the local one of that connection, where the service reaches it.
     /// </summary>
     public static class ClientTools
     {
-        public static DmClientInformation get(string version)
+        public static DmClientInformation get(string version, Socket connection = null)
         {
             DmClientInformation client = new DmClientInformation();
             client.StrDeviceManagerComputerName = Environment.MachineName;
@@ -22,6 +23,8 @@ namespace DmCommonClassLibrary.Client
                     break;
                 }
             }
+            if (connection != null)
+                client.StrDeviceManagerConnectionIpAdress = ((IPEndPoint)connection.LocalEndPoint).Address.ToString();
             client.StrDeviceManagerVersion = version ?? string.Empty;
             return client;
         }

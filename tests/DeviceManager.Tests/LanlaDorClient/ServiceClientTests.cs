@@ -15,6 +15,7 @@ using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Communication.Bluetooth;
 using LanlaDor.Controller.Communication.Mqtt;
+using LanlaDor.Controller.Communication.Wirepas;
 using LanlaDor.Controller.Initialization;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.Release;
@@ -30,7 +31,8 @@ namespace DeviceManager.Tests.LanlaDorClient
     /// <summary>
     /// LanlaDor's client of the Device Manager Service against the real service on loopback
     /// (svc's ServiceFixture): the start steps connect and open the listeners, a BLE
-    /// advertisement of the radio stand-in and an MQTT message reach them, the release steps
+    /// advertisement of the radio stand-in, an MQTT message and Wirepas gateway traffic reach
+    /// them (the service pushing to the address the program reaches it from), the release steps
     /// stop the application and disconnect.
     /// </summary>
     [Collection("Service")]
@@ -89,6 +91,8 @@ namespace DeviceManager.Tests.LanlaDorClient
             // BLE: the listener of the started application receives the radio's advertisement
             Assert.True(new InitBluetoothService().process(null));
             BluetoothService ble = (BluetoothService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER);
+            // the service pushes to the address the program reaches it from
+            Assert.Equal("127.0.0.1", ble.StrIpAdress);
             uint uiBle = ble.asyncSubscribe();
             File.AppendAllText(m_service.BleFile, "C0:FF:EE:00:00:01 -60 020106050950205431\n");
             Assert.Contains(waitResults(() => ble.getLastResultAync(uiBle)), d => d.MacAdress == "C0:FF:EE:00:00:01");
@@ -107,6 +111,19 @@ namespace DeviceManager.Tests.LanlaDorClient
             MqttClient publisher = m_service.waitBroker();
             publisher.Publish("lanlador/test", Encoding.UTF8.GetBytes("hello"), 0, false);
             Assert.Contains(waitResults(() => mqtt.getLastResultAync(uiMqtt)), m => m.Topic == "lanlador/test");
+
+            // Wirepas: the gateway traffic reaches the listener once the topic is targeted, as the dashboard does
+            Assert.True(new InitWirepasService().process(null));
+            WirepasService wirepas = (WirepasService)DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.WIREPAS_GATEWAY);
+            SpinWait.SpinUntil(() => wirepas.BIsCommunicationActive, 5000);
+            uint uiWirepas = wirepas.asyncSubscribe();
+            MqttConfigurationObject cfgWirepas = new MqttConfigurationObject { EMqttFunction = EnuMqttFunction.TOPIC_ADD };
+            cfgWirepas.HostConfiguration.StrBrokerHost = wirepas.StrHostName;
+            cfgWirepas.HostConfiguration.MqttTopics.Add(new MqttTopic { StrTopic = "#", StrBrokerAdress = wirepas.StrHostName, Role = EnuMqttTopicRole.Final });
+            ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE,
+                new DmClientRequest { EServiceFunction = EnuServiceFunction.TARGET, EServiceApplication = EnuServiceApplications.WIREPAS_PROXY, StrConfigurationObject = cfgWirepas.serialize() });
+            publisher.Publish("gw-event/received_data/gw1/sink1", new byte[] { 1, 2 }, 0, false);
+            Assert.Contains(waitResults(() => wirepas.getLastResultAync(uiWirepas)), m => m.Topic == "gw-event/received_data/gw1/sink1");
             publisher.Disconnect();
 
             // release: the BLE application stops, the program leaves the service

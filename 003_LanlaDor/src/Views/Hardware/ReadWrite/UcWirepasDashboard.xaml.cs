@@ -5,8 +5,11 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
+using DmCommonClassLibrary.Client;
 using DmCommonClassLibrary.Model.Mqtt;
+using DmCommonClassLibrary.Service;
 
+using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Communication.Wirepas;
 
@@ -18,7 +21,8 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 {
     /// <summary>
     /// Shows the Wirepas network traffic the reader's listener receives (topic and payload of
-    /// each message), newest first.
+    /// each message), newest first; the service forwards the gateway's topics ("#") while the
+    /// dashboard is subscribed.
     /// </summary>
     public partial class UcWirepasDashboard : UserControl, IPinnableControl, IConnectable
     {
@@ -54,6 +58,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                 return;
 
             m_uiConnectId = wirepas.asyncSubscribe();
+            sendTopic(wirepas, EnuMqttFunction.TOPIC_ADD);
             m_worker = new BackgroundWorker();
             m_worker.WorkerSupportsCancellation = true;
             m_worker.WorkerReportsProgress = true;
@@ -66,10 +71,22 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         {
             WirepasService wirepas = DeviceController.getInstance().getExternalCommunication(m_strHardwareName) as WirepasService;
             if (wirepas != null)
+            {
                 wirepas.asyncUnsubscribe(m_uiConnectId);
+                sendTopic(wirepas, EnuMqttFunction.TOPIC_REMOVE);
+            }
 
             if (m_worker != null && m_worker.IsBusy)
                 m_worker.CancelAsync();
+        }
+
+        private void sendTopic(WirepasService wirepas, EnuMqttFunction eFunction)
+        {
+            MqttConfigurationObject cfg = new MqttConfigurationObject { EMqttFunction = eFunction };
+            cfg.HostConfiguration.StrBrokerHost = wirepas.StrHostName;
+            cfg.HostConfiguration.MqttTopics.Add(new MqttTopic { StrTopic = "#", StrBrokerAdress = wirepas.StrHostName, Role = EnuMqttTopicRole.Final });
+            DmClientRequest request = new DmClientRequest { EServiceFunction = EnuServiceFunction.TARGET, EServiceApplication = EnuServiceApplications.WIREPAS_PROXY, StrConfigurationObject = cfg.serialize() };
+            ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
         }
 
         public void setComponentPinState(bool bPinState)
