@@ -185,22 +185,14 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         }
 
         /// <summary>
-        /// Connects the selected application; the connected map item replaces the selected one. On
-        /// failure the error is shown in place of the spinner and the selected item is kept.
+        /// The selected reader is an option the connected device manager service runs
+        /// (BLUETOOTH_SERVER, WIREPAS_GATEWAY, an MQTT host), not an application to connect: its
+        /// name is handed on for the Readers page to open the tab that holds it.
         /// </summary>
         private object manageApplicationMapItem(WizardStepByStepMapping mapping)
         {
-            ApplicationMapItem item = mapping.MappingObject as ApplicationMapItem;
-            object result = Controller.ConnectionController.getInstance().connectApplication(item.StrObjectName);
-            if (result is ApplicationMapItem)
-            {
-                return result;
-            }
-
-            string strError = (result is Error.BaseError) ? (result as Error.BaseError).StrDisplayErrorMessage : string.Empty;
-            backgroundConfiguration.WorkerReportsProgress = true;
-            backgroundConfiguration.ReportProgress(0, string.Format("{0} {1}", Properties.Resources.UcWsPreConfigureHardware_ReportCoreConfigurationError, strError));
-            return item;
+            mapping.AdditionnalConfigurationInput = (mapping.MappingObject as ApplicationMapItem).StrObjectName;
+            return mapping.MappingObject;
         }
 
         /// <summary>
