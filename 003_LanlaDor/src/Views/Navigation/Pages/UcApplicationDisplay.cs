@@ -44,15 +44,20 @@ namespace LanlaDor.Views.Navigation.Pages
             UcMainController controller;
             if (m_mainControllers.TryGetValue(applicationName, out controller))
             {
-                UcApplicationServiceController optionController = getOptionController(featureName);
-                if (optionController != null && !controller.AssociatedComponents.ContainsKey(optionController.GetType()))
-                {
-                    optionController.updateComponent(assodiatedObject);
-                    optionController.evUnpinApplication += Compo_evUnpinApplication;
-                    controller.AssociatedComponents.Add(optionController.GetType(), optionController);
-                }
+                pinOption(controller, featureName, assodiatedObject);
             }
             displayCurrentItem(applicationName);
+        }
+
+        private void pinOption(UcMainController controller, string featureName, object assodiatedObject)
+        {
+            UcApplicationServiceController optionController = getOptionController(featureName);
+            if (optionController != null && !controller.AssociatedComponents.ContainsKey(optionController.GetType()))
+            {
+                optionController.updateComponent(assodiatedObject);
+                optionController.evUnpinApplication += Compo_evUnpinApplication;
+                controller.AssociatedComponents.Add(optionController.GetType(), optionController);
+            }
         }
 
         private void Compo_evUnpinApplication(object sender, string applicationName, string featureName, object assodiatedObject)
@@ -87,7 +92,6 @@ namespace LanlaDor.Views.Navigation.Pages
                 UcMainController controller;
                 if (m_mainControllers.TryGetValue(_strHardwareName, out controller))
                 {
-                    controller.clearComponents();
                     controller.updateComponent(objMapItem);
                 }
                 else
@@ -106,6 +110,13 @@ namespace LanlaDor.Views.Navigation.Pages
                     controller.evUnpinApplication += Compo_evUnpinApplication;
                     controller.updateUI(m_userCurrentRole);
                     m_mainControllers.Add(_strHardwareName, controller);
+                    // The service controller pins its running options while it is built, before
+                    // this page listens: they are pinned here as it does.
+                    ServiceInformation service = (objMapItem as ApplicationMapItem)?.ODestSoftwareObject as ServiceInformation;
+                    foreach (ServiceTaskInformation task in service?.LRunningOptions ?? new List<ServiceTaskInformation>())
+                    {
+                        pinOption(controller, task.StrTaskName, objMapItem);
+                    }
                 }
 
                 stackDisplayWidgets.Children.Add(controller);
