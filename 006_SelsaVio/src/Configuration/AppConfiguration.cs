@@ -1,12 +1,15 @@
 using System;
+using System.Configuration;
 using System.IO;
+using SyvoMex.Crypto;
 using SyvoMex.Model.Users;
 using SyvoMex.Tools.Files.Ini;
 
 namespace SelsaVio.Configuration
 {
     /*  Settings of the application, read from the ini file next to the executable:
-     *  the users and the last one signed in, the white-label branding and the stock server.
+     *  the last user signed in, the white-label branding and the stock server. The users are those
+     *  sign-in (SyvoMex UserLogin) knows: the administrator login and the user keystore.
      */
     public class AppConfiguration
     {
@@ -14,8 +17,8 @@ namespace SelsaVio.Configuration
 
         public static readonly string SECTION_USER = "user";
         public static readonly string KEY_LAST_USER = "lastusername";
-        // One key per login, whose value is the role (EnuUserType)
-        public static readonly string SECTION_USERS = "users";
+        // The user keystore sign-in reads: this appSettings key, else users.keystore beside the program
+        private const string KEY_USER_KEYSTORE_PATH = "UserKeystorePath";
         public static readonly string SECTION_WHITE_MARK = "whitemark";
         public static readonly string KEY_WHITE_MARK_ENABLE = "enable";
         public static readonly string KEY_WHITE_MARK_LOGO = "logo";
@@ -62,15 +65,16 @@ namespace SelsaVio.Configuration
             }
         }
 
-        /*  Makes the last signed-in user current; null when it is not one of the users
+        /*  Makes the last signed-in user current when it is one of the users; else the current user stays
          */
         public bool loadUser()
         {
-            m_currentUser = getUser(m_iniParser.get(SECTION_USER, KEY_LAST_USER));
-            return m_currentUser != null;
+            UserBase user = getUser(m_iniParser.get(SECTION_USER, KEY_LAST_USER));
+            if (user != null) m_currentUser = user;
+            return user != null;
         }
 
-        /*  Makes the default user current: the one of DEFAULT_USER_LOGIN, not signed in when not listed
+        /*  Makes the default user current: the one of DEFAULT_USER_LOGIN, with no role when sign-in does not know it
          */
         public void logDefaultUser()
         {
@@ -82,14 +86,17 @@ namespace SelsaVio.Configuration
             m_iniParser.write(SECTION_USER, KEY_LAST_USER, strLogin);
         }
 
+        /*  The user of a login as sign-in knows it; null when sign-in knows no such login
+         */
         private UserBase getUser(string strLogin)
         {
-            EnuUserType eRole;
-            if (string.IsNullOrEmpty(strLogin) || !Enum.TryParse(m_iniParser.get(SECTION_USERS, strLogin), out eRole))
-            {
-                return null;
-            }
-            return new UserBase() { StrLogin = strLogin, ERole = eRole };
+            if (string.IsNullOrEmpty(strLogin)) return null;
+            if (strLogin.Equals(Keystore.getAdministratorUserLogin())) return new UserBase() { StrLogin = strLogin, ERole = EnuUserType.Administrator };
+
+            string strKeystorePath = ConfigurationManager.AppSettings[KEY_USER_KEYSTORE_PATH];
+            if (string.IsNullOrEmpty(strKeystorePath)) strKeystorePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "users.keystore");
+            Tuple<string, EnuUserType> credentials = Keystore.getUserCredentials(strKeystorePath, strLogin);
+            return string.IsNullOrEmpty(credentials.Item1) ? null : new UserBase() { StrLogin = strLogin, ERole = credentials.Item2 };
         }
     }
 }
