@@ -5,26 +5,26 @@ using BraviRen.Components.Basics;
 namespace BraviRen.Dialog.Controls
 {
     /// <summary>
-    /// Input of the two JSON records written to an NFC tag (configuration and values), and
-    /// whether the configuration goes to the first sector. getValues gives them as a
-    /// Tuple&lt;string, string, bool&gt;, or null (dialog kept open) while both records are empty.
+    /// Input of the two records written to an NFC tag (configuration and values), and whether
+    /// they are JSON records (else the configuration is raw bytes in hexadecimal). getValues gives
+    /// them as a Tuple&lt;string, string, bool&gt;, or null (dialog kept open) while both are empty.
     /// </summary>
     public class JsonRecords : GetEntry
     {
         private readonly LabelizedTextbox m_ltbConfiguration = new LabelizedTextbox();
         private readonly LabelizedTextbox m_ltbValues = new LabelizedTextbox();
-        private readonly LabelizedSwitch m_lswConfigFirstSector = new LabelizedSwitch();
+        private readonly LabelizedSwitch m_lswJson = new LabelizedSwitch();
 
         public JsonRecords()
         {
             addEntry(m_ltbConfiguration);
             addEntry(m_ltbValues);
-            addEntry(m_lswConfigFirstSector);
+            addEntry(m_lswJson);
 
             m_ltbConfiguration.setDisplayLabel(translate("JsonRecords_Configuration"));
             m_ltbValues.setDisplayLabel(translate("JsonRecords_Values"));
-            m_lswConfigFirstSector.setDisplayLabel(translate("JsonRecords_ConfigurationFirstSector"));
-            m_lswConfigFirstSector.setSwitchState(true);
+            m_lswJson.setDisplayLabel(translate("JsonRecords_Json"));
+            m_lswJson.setSwitchState(true);
         }
 
         public override object getValues()
@@ -33,7 +33,7 @@ namespace BraviRen.Dialog.Controls
             {
                 return null;
             }
-            return new Tuple<string, string, bool>(m_ltbConfiguration.getValue(), m_ltbValues.getValue(), m_lswConfigFirstSector.getSwitchState());
+            return new Tuple<string, string, bool>(m_ltbConfiguration.getValue(), m_ltbValues.getValue(), m_lswJson.getSwitchState());
         }
 
         public override void setValues(object values)
@@ -42,7 +42,7 @@ namespace BraviRen.Dialog.Controls
             {
                 m_ltbConfiguration.setValue(records.Item1);
                 m_ltbValues.setValue(records.Item2);
-                m_lswConfigFirstSector.setSwitchState(records.Item3);
+                m_lswJson.setSwitchState(records.Item3);
             }
         }
     }
