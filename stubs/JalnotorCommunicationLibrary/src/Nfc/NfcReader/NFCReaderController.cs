@@ -1,26 +1,36 @@
 // Stands in for the NFC reader controller of JalnotorCommunicationLibrary (a PC/SC NFC reader):
-// one reader with one presented tag, an NTAG216-like memory it holds: 16 header bytes (UID, lock
-// and capability bytes, read-only) then 872 bytes of user memory. The JSON configuration is kept in
+// one reader with one presented NFC tag whose memory it holds: 16 header bytes (UID, lock and
+// capability bytes, read-only) then 872 bytes of user memory. The JSON configuration is kept in
 // the user memory as an NDEF message (TLV 0x03) of two application/json records, the configuration
 // then the values; raw writes put their bytes at the start of the user memory, and an Elason
-// configuration written there raw is read back as its JSON. A locked tag refuses every write until
-// it is unlocked with its password.
+// configuration written there raw is read back as its JSON. An Elason frame written raw on an
+// Elason configuration changes the fields it holds and keeps the others, as the tag applies it.
+// A locked tag refuses every write until it is unlocked with its password.
+// The presented tag is the one of the UID (7 bytes in hexadecimal) in the file named by the
+// DM_NFC_TAG_UID_FILE environment variable; when the UID in the file changes, the tag is removed
+// and the other one presented (a new UID is a blank tag, a UID presented before comes back as it
+// was left) and detected while watching. Without that file the tag 04 1A 2B 3C 4D 5E 6F stays.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Elason.Wrapper;
+using Newtonsoft.Json.Linq;
 
 namespace JalnotorCommunicationLibrary.Nfc.NfcReader
 {
     public class NFCReaderController
     {
         public const string STR_READER_NAME = "NFC Reader";
-        public const int I_HEADER_SIZE = 16;
-        public const int I_USER_MEMORY_SIZE = 872;
+        private const int I_HEADER_SIZE = 16;
+        private const int I_USER_MEMORY_SIZE = 872;
         private const string STR_JSON_RECORD_TYPE = "application/json";
+        private const string ENV_TAG_UID_FILE = "DM_NFC_TAG_UID_FILE";
+        private const int POLL_INTERVAL_MS = 200;
 
         private static NFCReaderController m_oInstance = null;
         private static readonly object m_oInstanceLock = new object();
@@ -33,12 +43,12 @@ namespace JalnotorCommunicationLibrary.Nfc.NfcReader
         private bool m_bLocked = false;
         private string m_strPassword = string.Empty;
         private bool m_bPaused = false;
+        private string m_strUid = "041A2B3C4D5E6F";
+        // The tags presented before, by UID: their user memory, lock and password
+        private readonly Dictionary<string, Tuple<byte[], bool, string>> m_dicTags = new Dictionary<string, Tuple<byte[], bool, string>>();
 
         public event NfcTagEventHandler evTagDetected;
-        // The presented tag stays in the field, so it is never raised.
-#pragma warning disable CS0067
         public event NfcTagEventHandler evTagRemoved;
-#pragma warning restore CS0067
 
         public string NfcReaderCurrent { get; private set; } = string.Empty;
         public bool BNfcIsWatching { get; private set; } = false;
@@ -46,6 +56,58 @@ namespace JalnotorCommunicationLibrary.Nfc.NfcReader
 
         private NFCReaderController()
         {
+            string strFile = Environment.GetEnvironmentVariable(ENV_TAG_UID_FILE);
+            if (string.IsNullOrEmpty(strFile)) return;
+            presentTag(strFile);
+            new Thread(delegate ()
+            {
+                while (true)
+                {
+                    Thread.Sleep(POLL_INTERVAL_MS);
+                    // A paused watch is handling the tag in the field, which stays there until it resumes
+                    if (!(BNfcIsWatching && m_bPaused) && presentTag(strFile) && BNfcIsWatching)
+                    {
+                        evTagRemoved?.Invoke(this);
+                        evTagDetected?.Invoke(this);
+                    }
+                }
+            }) { IsBackground = true, Name = "NfcTagUidFile" }.Start();
+        }
+
+        /// <summary>
+        /// Presents the tag of the UID in the file, keeping the state of the tag it replaces; false
+        /// when the file names no UID or the tag already in the field.
+        /// </summary>
+        private bool presentTag(string strFile)
+        {
+            string strUid;
+            try
+            {
+                strUid = Regex.Replace(File.ReadAllText(strFile), "[^0-9A-Fa-f]", string.Empty).ToUpperInvariant();
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            lock (m_oLock)
+            {
+                if (strUid.Length != 14 || strUid.Equals(m_strUid)) return false;
+                m_dicTags[m_strUid] = Tuple.Create((byte[])m_abMemory.Clone(), m_bLocked, m_strPassword);
+                Tuple<byte[], bool, string> tag;
+                if (!m_dicTags.TryGetValue(strUid, out tag)) tag = Tuple.Create(new byte[I_USER_MEMORY_SIZE], false, string.Empty);
+                Array.Copy(tag.Item1, m_abMemory, I_USER_MEMORY_SIZE);
+                m_bLocked = tag.Item2;
+                m_strPassword = tag.Item3;
+                m_strUid = strUid;
+                // UID bytes 0-2, their check byte, UID bytes 3-6, their check byte
+                byte[] abUid = new byte[7];
+                for (int i = 0; i < 7; i++) abUid[i] = Convert.ToByte(strUid.Substring(2 * i, 2), 16);
+                Array.Copy(abUid, 0, m_abHeader, 0, 3);
+                m_abHeader[3] = (byte)(0x88 ^ abUid[0] ^ abUid[1] ^ abUid[2]);
+                Array.Copy(abUid, 3, m_abHeader, 4, 4);
+                m_abHeader[8] = (byte)(abUid[3] ^ abUid[4] ^ abUid[5] ^ abUid[6]);
+                return true;
+            }
         }
 
         public static NFCReaderController getInstance()
@@ -278,7 +340,31 @@ namespace JalnotorCommunicationLibrary.Nfc.NfcReader
 
         public Tuple<bool, long> writeRawConfiguration(byte[] abConfiguration)
         {
-            return writeMemory(abConfiguration, true);
+            lock (m_oLock)
+            {
+                return writeMemory(mergeElason(abConfiguration) ?? abConfiguration, true);
+            }
+        }
+
+        /// <summary>
+        /// The Elason configuration in the user memory with the fields of the Elason frame set, as
+        /// a frame; null when the frame or the memory holds no Elason configuration.
+        /// </summary>
+        private byte[] mergeElason(byte[] abFrame)
+        {
+            int iSize;
+            List<string> lCurrent = readElasonRecord(out iSize);
+            if (abFrame == null || lCurrent == null) return null;
+            try
+            {
+                JObject config = JObject.Parse(lCurrent[0]);
+                config.Merge(JObject.Parse(ElasonWrapper.getInstance().wrap(abFrame)), new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
+                return ElasonWrapper.getInstance().unwrap(config.ToString(), ElasonWrapper.EnuCommandMode.rawOutput);
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
