@@ -3,7 +3,6 @@ namespace ScottPlot
 {
     public enum LineStyle
     {
-        Solid,
         Dot
     }
 }

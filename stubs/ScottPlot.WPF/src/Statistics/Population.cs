@@ -1,19 +1,13 @@
-// Stand-in for ScottPlot 4 (ScottPlot.WPF package): ScottPlot.Statistics.Population.
-using System.Linq;
-
+// Stand-in for ScottPlot 4 (ScottPlot.WPF package): ScottPlot.Statistics.Population, holding its values.
 namespace ScottPlot.Statistics
 {
     public class Population
     {
-        public double mean;
-        public double min;
-        public double max;
+        public double[] values;
 
         public Population(double[] values)
         {
-            mean = values.Average();
-            min = values.Min();
-            max = values.Max();
+            this.values = values;
         }
     }
 }
