@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows;
-using System.Windows.Controls;
 
 using DmCommonClassLibrary.Model.Bluetooth;
-
-using LanlaDor.Controller.Communication.Actionners;
 
 using Microsoft.Win32;
 
@@ -20,7 +17,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
     /// Records the advertisements the reader receives (time, name, MAC address, data) and saves
     /// them to a CSV file the user chooses.
     /// </summary>
-    public partial class TagBluetoothRecorder : UserControl, IPinnableControl, IConnectable
+    public partial class TagBluetoothRecorder : BleFlowUserControl, IPinnableControl
     {
         public static readonly string STR_KEY_TAG_RECORDER = "DisplayTagRecorder";
 
@@ -30,8 +27,6 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         private readonly string m_strHardwareName;
         private readonly List<string> m_lRecords = new List<string>();
         private readonly object m_oLock = new object();
-        private BluetoothAdvertisingFlow m_bleFlow = null;
-        private bool m_bIsPinned;
 
         public TagBluetoothRecorder(string hardwareName, Window parent = null)
         {
@@ -55,30 +50,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             btnClearData.evCircleButtonClick += BtnClearData_evCircleButtonClick;
         }
 
-        public void subscribeConnection(string hardwareName)
-        {
-            unsubscribeConnection();
-            m_bleFlow = new BluetoothAdvertisingFlow();
-            m_bleFlow.evReportProgress += BleFlow_evReportProgress;
-            m_bleFlow.subscribeConnection(hardwareName);
-        }
-
-        public void unsubscribeConnection()
-        {
-            if (m_bleFlow != null)
-            {
-                m_bleFlow.unsubscribeConnection();
-                m_bleFlow.evReportProgress -= BleFlow_evReportProgress;
-                m_bleFlow = null;
-            }
-        }
-
-        public void setComponentPinState(bool bPinState)
-        {
-            m_bIsPinned = bPinState;
-        }
-
-        private void BleFlow_evReportProgress(object sender, BleDevice device)
+        protected override void BleFlow_evReportProgress(object sender, BleDevice device)
         {
             string strRecord = string.Format("{0};{1};{2};{3}", DateTime.Now.ToString(BleDevice.FORMAT_TIMESTAMP), device.LocalName, device.MacAdress, device.jalnotor_base_object_json);
             lock (m_oLock)

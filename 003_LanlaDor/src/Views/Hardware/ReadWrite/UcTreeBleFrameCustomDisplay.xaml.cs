@@ -1,9 +1,6 @@
 using System.Windows;
-using System.Windows.Controls;
 
 using DmCommonClassLibrary.Model.Bluetooth;
-
-using LanlaDor.Controller.Communication.Actionners;
 
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
@@ -14,17 +11,15 @@ namespace LanlaDor.Views.Hardware.ReadWrite
     /// Shows the advertisements of the one device associated with a custom frame file: each
     /// frame the reader receives from that MAC address, newest first.
     /// </summary>
-    public partial class UcTreeBleFrameCustomDisplay : UserControl, IPinnableControl, IConnectable
+    public partial class UcTreeBleFrameCustomDisplay : BleFlowUserControl, IPinnableControl
     {
         private const int MAX_FRAMES = 200;
 
         public event PinApplicationEventHandler evUnpinApplication;
 
         private readonly Window m_owner;
-        private BluetoothAdvertisingFlow m_bleFlow = null;
         private string m_strMacAddress = string.Empty;
         private string m_strCustomFrameFile = string.Empty;
-        private bool m_bIsPinned;
 
         public UcTreeBleFrameCustomDisplay(Window parent = null)
         {
@@ -47,30 +42,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             lstFrames.Items.Clear();
         }
 
-        public void subscribeConnection(string hardwareName)
-        {
-            unsubscribeConnection();
-            m_bleFlow = new BluetoothAdvertisingFlow();
-            m_bleFlow.evReportProgress += BleFlow_evReportProgress;
-            m_bleFlow.subscribeConnection(hardwareName);
-        }
-
-        public void unsubscribeConnection()
-        {
-            if (m_bleFlow != null)
-            {
-                m_bleFlow.unsubscribeConnection();
-                m_bleFlow.evReportProgress -= BleFlow_evReportProgress;
-                m_bleFlow = null;
-            }
-        }
-
-        public void setComponentPinState(bool bPinState)
-        {
-            m_bIsPinned = bPinState;
-        }
-
-        private void BleFlow_evReportProgress(object sender, BleDevice device)
+        protected override void BleFlow_evReportProgress(object sender, BleDevice device)
         {
             if (!device.MacAdress.Equals(m_strMacAddress, System.StringComparison.OrdinalIgnoreCase))
                 return;
