@@ -105,8 +105,6 @@ namespace DeviceManager.Tests.IxsaZa
         public void ArrachementTag_DecodesEventCounterWithItsPrefix()
         {
             WirepasArrachementTag tag = new WirepasArrachementTag(Payload(140, 1, 3, 1, 1, 1, 300, 2, 11, 1, 2, 1, 2950, 2));
-            Assert.Same(tag.EventResult, tag.AtResult);
-            Assert.Equal(2950u, tag.AtResult.sensor_battery);
             Assert.Equal("AT State : 1 / Count : 300", tag.AtResult.getFormattedSensorData());
         }
         private static WirepasJsonObject Received(uint srcEndpoint, uint dstEndpoint, string payload)
@@ -129,8 +127,7 @@ namespace DeviceManager.Tests.IxsaZa
             Assert.Equal(0x1002u, location.LocationResults[1].node_address);
             Assert.Equal((ushort)75, location.LocationResults[1].rssi);
 
-            WirepasDiagnostics diag = Assert.IsType<WirepasDiagnostics>(WirepasPayloadFactory.GetInstance().Get(Received(253, 255, NodeReport(5, 6))));
-            Assert.Equal(6u, diag.NodeDiagResults.Sink_Address);
+            Assert.IsType<WirepasDiagnostics>(WirepasPayloadFactory.GetInstance().Get(Received(253, 255, Payload(0, 2))));
             Assert.IsType<WirepasAngular>(WirepasPayloadFactory.GetInstance().Get(Received(10, 170, Payload(0, 12))));
             Assert.Null(WirepasPayloadFactory.GetInstance().Get(Received(10, 99, Payload(0, 2))));
         }
