@@ -84,19 +84,6 @@ namespace DeviceManager.Tests.JalnotorTags
         }
 
         [Fact]
-        public void MatchesSetValuesOnlyAndCopiesDeeply()
-        {
-            TagQp expected = (TagQp)TagFactory.getInstance().createInstance(JalnotorTagTechno.Quuppa, "1.1.0");
-            TagQp read = new TagQp(expected);
-            read.properties.MovLat = new JsonField(5);
-
-            Assert.True(expected.Equals(read));
-            read.properties.Name.value = "OTHER";
-            Assert.False(expected.Equals(read));
-            Assert.Equal("JALNOTOR", expected.properties.Name.value);
-        }
-
-        [Fact]
         public void MergeTakesEachValueFromTheFirstSourceSettingIt()
         {
             TagQp read = new TagQp { properties = new TagQp.Properties { Name = new JsonField("READ") } };

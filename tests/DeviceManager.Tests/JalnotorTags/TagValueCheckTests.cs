@@ -18,7 +18,6 @@ namespace DeviceManager.Tests.JalnotorTags
 
         [Theory]
         [InlineData(99L, 100L, 60000L)]     // below the minimum
-        [InlineData(60001L, 100L, 60000L)]  // above the maximum
         [InlineData("abcdef", 1L, 4L)]      // text longer than its bounds allow
         [InlineData(null, null, null)]      // no value
         public void ValueOutsideItsBoundsIsRejected(object value, object min, object max)

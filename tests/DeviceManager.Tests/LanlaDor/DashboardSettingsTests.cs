@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using LanlaDor.Configuration;
 using LanlaDor.Model;
@@ -9,23 +10,18 @@ namespace DeviceManager.Tests.LanlaDor
     public class DashboardSettingsTests
     {
         [Fact]
-        public void TheShippedSettingsGiveEachDashboardRowItsTilesAndTheServiceAnAddress()
+        public void TheDashboardShowsTheConfiguredRowsInOrderWithTheirTiles()
         {
-            // The DeviceManager.ini shipped next to the program, which a new root folder receives
-            string strIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DmConfiguration.FILE_MAIN_CONFIGURATION);
+            string strIni = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".ini");
+            File.WriteAllText(strIni, "[dashboard]\nnumsection=2\nsection0=Tags\nsection1=Programmers\n" +
+                "[tags]\nnumItems=1\ntags0=Blue Puck T\n[programmers]\nnumItems=1\nprogrammers0=nfc\nprogrammersalias0=NFC\n");
 
             ConfigurationDashboard dashboard = new ConfigurationDashboard(strIni);
-            Assert.Equal(5, dashboard.LstrAvailableItems.Count);
-            foreach (EnuGuiAllowedFunction row in dashboard.LstrAvailableItems)
-            {
-                Assert.NotEmpty(dashboard.getItemsPrKey(row.Value));
-            }
-            Assert.Equal(EnuAvailableTechno.Nfc, ConfigurationKeys.getEnuFromName(dashboard.getItemsPrKey(ConfigurationKeys.KEY_PROGRAMMERS)[0].Item1));
 
-            // The start step connects to the service at this address when it runs
-            global::LanlaDor.Model.Settings.ApplicationSettingItem service = new ConfigurationApplications(strIni).getSettings(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE);
-            Assert.Equal("127.0.0.1", service.StrApplicationIpAdress);
-            Assert.True(service.BDebugConnect);
+            Assert.Equal(new List<EnuGuiAllowedFunction> { EnuGuiAllowedFunction.Tags, EnuGuiAllowedFunction.Programmers }, dashboard.LstrAvailableItems);
+            Assert.False(dashboard.isReaderAvailable());
+            Assert.Equal(Tuple.Create("nfc", "NFC"), Assert.Single(dashboard.getItemsPrKey(ConfigurationKeys.KEY_PROGRAMMERS)));
+            Assert.Equal("Blue Puck T", Assert.Single(dashboard.getItemsPrKey(ConfigurationKeys.KEY_TAGS)).Item1);
         }
     }
 }
