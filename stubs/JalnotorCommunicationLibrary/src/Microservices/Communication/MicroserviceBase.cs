@@ -1,13 +1,29 @@
-// Stands in for the microservice client of JalnotorCommunicationLibrary; no microservice runs on
-// this machine, so none is ever found and callers take their other paths.
+// Stands in for the microservice client of JalnotorCommunicationLibrary: the connection to one
+// microservice. The stand-in microservices run inside this program (see MicroserviceConnector), so
+// reaching one and logging in always succeed.
+using jalnotorMicroservicesGrpc.Constant;
+
 namespace JalnotorCommunicationLibrary.Microservices.Communication
 {
     public abstract class MicroserviceBase
     {
+        protected MicroserviceBase(string strName)
+        {
+            Username = strName;
+            Hostname = JalnotorGrpcConstants.DEFAULT_LOCALHOST;
+        }
+
         public string Username { get; protected set; } = string.Empty;
         public string Hostname { get; protected set; } = string.Empty;
 
-        public abstract bool connect();
-        public abstract bool login();
+        public bool connect()
+        {
+            return true;
+        }
+
+        public bool login()
+        {
+            return true;
+        }
     }
 }

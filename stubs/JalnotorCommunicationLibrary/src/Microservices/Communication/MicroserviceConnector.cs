@@ -1,12 +1,20 @@
-// Stands in for the microservice client of JalnotorCommunicationLibrary; no microservice runs on
-// this machine, so none is ever found and callers take their other paths.
+// Stands in for the microservice client of JalnotorCommunicationLibrary: the microservices found.
+// The stand-in finds one Bluetooth and one Wirepas microservice, named as their kinds are shown
+// ("Bluetooth", "Wirepas"); both run inside this program, so there is nothing to release.
 using System.Collections.Generic;
+using JalnotorCommunicationLibrary.CommunicationLibrary.Communication;
 
 namespace JalnotorCommunicationLibrary.Microservices.Communication
 {
     public class MicroserviceConnector
     {
         private static MicroserviceConnector m_oInstance = null;
+
+        private readonly List<MicroserviceBase> m_lMicroservices = new List<MicroserviceBase>()
+        {
+            new MsBluetoothBase(EnuAllowedMicroServiceTranslate.getTranslatedValue(EnuAllowedMicroService.BLUETOOTH)),
+            new MsWirepasBase(EnuAllowedMicroServiceTranslate.getTranslatedValue(EnuAllowedMicroService.WIREPAS)),
+        };
 
         private MicroserviceConnector()
         {
@@ -18,17 +26,11 @@ namespace JalnotorCommunicationLibrary.Microservices.Communication
             return m_oInstance;
         }
 
-        /// <summary>
-        /// The microservices found; none is found here.
-        /// </summary>
         public List<MicroserviceBase> get()
         {
-            return new List<MicroserviceBase>();
+            return new List<MicroserviceBase>(m_lMicroservices);
         }
 
-        /// <summary>
-        /// Releases the connections to the microservices found; there is none.
-        /// </summary>
         public void release()
         {
         }

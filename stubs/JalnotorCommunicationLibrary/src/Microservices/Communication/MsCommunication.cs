@@ -1,5 +1,5 @@
-// Stands in for the microservice client of JalnotorCommunicationLibrary; no microservice runs on
-// this machine, so none is ever found and callers take their other paths.
+// Stands in for the microservice client of JalnotorCommunicationLibrary: the communication with one
+// microservice (BluetoothMicroservice, WirepasMicroservice), by name.
 namespace JalnotorCommunicationLibrary.Microservices.Communication
 {
     public abstract class MsCommunication

@@ -1,8 +1,11 @@
-// Stands in for the microservice client of JalnotorCommunicationLibrary; no microservice runs on
-// this machine, so none is ever found and callers take their other paths.
+// Stands in for the microservice client of JalnotorCommunicationLibrary: the connection to the
+// Wirepas microservice, whose data flow is the WirepasMicroservice registered under the same name.
 namespace JalnotorCommunicationLibrary.Microservices.Communication
 {
-    public abstract class MsWirepasBase : MicroserviceBase
+    public class MsWirepasBase : MicroserviceBase
     {
+        public MsWirepasBase(string strName) : base(strName)
+        {
+        }
     }
 }

@@ -1,5 +1,4 @@
-// Stands in for the microservice client of JalnotorCommunicationLibrary; no microservice runs on
-// this machine, so none is ever found and callers take their other paths.
+// Stands in for the microservice client of JalnotorCommunicationLibrary: what a microservice reports.
 using IxsaZa;
 
 namespace JalnotorCommunicationLibrary.Microservices.Communication
