@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Xml.Serialization;
+using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V200;
@@ -637,7 +638,8 @@ namespace LanlaDor.Controller
         }
 
         /// <summary>
-        /// Listens to the completion of every step.
+        /// Listens to the completion of every step, and selects the NFC reader the wizard gave
+        /// the steps: the NFC steps work on the current reader.
         /// </summary>
         public void initItemEvents()
         {
@@ -647,6 +649,8 @@ namespace LanlaDor.Controller
                 {
                     item.evProgressCompleted -= Step_evProgressCompleted;
                     item.evProgressCompleted += Step_evProgressCompleted;
+                    if (item.OMapItem?.EAssociatedtechno == Model.EnuAvailableTechno.Nfc)
+                        NFCReaderController.getInstance().setCurrentReader(item.OMapItem.StrObjectName);
                 }
             }
         }
@@ -732,7 +736,8 @@ namespace LanlaDor.Controller
         /// <summary>
         /// The next step of the main line after the key, the one to display once the key is
         /// left: the following step, the first step of its container again while the container
-        /// has not met its condition, else the step after the container. Null at the end.
+        /// has not met its condition (a batch: while a tag is left), else the step after the
+        /// container. Null at the end.
         /// </summary>
         public string getNextMainStep(string strKey)
         {
@@ -752,7 +757,11 @@ namespace LanlaDor.Controller
 
             if (getStepFromKey(step.StrKeyParent) is StateMachineContainer parent)
             {
-                if (!parent.isConditionSucceed())
+                // a batch that draws its tags from the production runs again only while one is left
+                bool bTagLeft = !parent.ERepeatCondition.Equals(EnuContainerRepeatCondition.Batch)
+                                || (getStepFromKey(parent.StrKeyParent) as StateMachineContainer)?.ERepeatCondition == EnuContainerRepeatCondition.Batch
+                                || TagProductionController.getInstance().isTagLeft();
+                if (!parent.isConditionSucceed() && bTagLeft)
                 {
                     return getNextItemToDo(parent.StrKey);
                 }
@@ -815,6 +824,9 @@ namespace LanlaDor.Controller
                 releaseThreadSafe();
                 if (step != null)
                 {
+                    // the container follows the step it runs, for its end test
+                    if (getStepFromKey(step.StrKeyParent) is StateMachineContainer parent)
+                        parent.StrCurrent = strKey;
                     step.StartProcess();
                 }
             }

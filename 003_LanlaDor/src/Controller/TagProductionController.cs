@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V300;
+using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 using LanlaDor.Controller.StateMachineUpdate;
 using LanlaDor.Model.Production;
 
@@ -90,12 +91,7 @@ namespace LanlaDor.Controller
                     return m_iCurrentKey;
                 }
 
-                if (m_bNoMoreTag)
-                    return -1;
-
-                int iTarget = (m_lLoadedTags.Count > 0) ? m_lLoadedTags.Count : (int)ProductionController.getInstance().CurrentInfo.Informations.UiNumberTagToProduce;
-                int iInProduction = m_dicTags.Keys.Count(key => !m_liRemoved.Contains(key));
-                if (iInProduction >= iTarget || (m_lLoadedTags.Count > 0 && m_iNextLoadedTag >= m_lLoadedTags.Count))
+                if (!isTagLeft())
                     return -1;
 
                 TagProduction tag = new TagProduction();
@@ -108,6 +104,13 @@ namespace LanlaDor.Controller
                     Tuple<object, object> tagConfig = copyConfiguration(ProductionController.getInstance().getSavedTagConfig());
                     tag.config = tagConfig.Item1;
                     tag.value = tagConfig.Item2;
+                    // the tag takes the values the wizard's incremental entry gives the n-th tag
+                    foreach (IncrementalVariableSpecific variable in ProductionController.getInstance().CurrentInfo.Informations.TagBluetoothEntry?.LVariableSpecific ?? new List<IncrementalVariableSpecific>())
+                    {
+                        JsonField field = getIncrementField(tag.config, variable.EIncrementalVar);
+                        if (field != null)
+                            field.value = variable.getValue((ulong)m_iNextKey);
+                    }
                 }
                 tag.password = ProductionController.getInstance().CurrentInfo.Informations.StrPassword;
                 tag.pack = ProductionController.getInstance().CurrentInfo.Informations.StrPack;
@@ -115,6 +118,19 @@ namespace LanlaDor.Controller
                 m_iCurrentKey = m_iNextKey++;
                 m_dicTags[m_iCurrentKey] = tag;
                 return m_iCurrentKey;
+            }
+        }
+
+        /// <summary>
+        /// True while getNextTagKey has a key to hand out.
+        /// </summary>
+        public bool isTagLeft()
+        {
+            lock (m_oLock)
+            {
+                int iTarget = (m_lLoadedTags.Count > 0) ? m_lLoadedTags.Count : (int)ProductionController.getInstance().CurrentInfo.Informations.UiNumberTagToProduce;
+                int iInProduction = m_dicTags.Keys.Count(key => !m_liRemoved.Contains(key));
+                return m_liRedo.Count > 0 || (!m_bNoMoreTag && iInProduction < iTarget && !(m_lLoadedTags.Count > 0 && m_iNextLoadedTag >= m_lLoadedTags.Count));
             }
         }
 
@@ -261,24 +277,9 @@ namespace LanlaDor.Controller
         public string getMainBleIncrement(int iKey)
         {
             EnuIncrementalVariable eVariable = ProductionController.getInstance().getMainIncrementalVariable();
-            TagProduction tag = getTagFromKey(iKey);
-
-            if (tag?.config is TagBleBase300 ble && ble.properties != null)
-            {
-                JalnotorTagClassLibrary.JalnotorTags.Common.Json.JsonField field = null;
-                switch (eVariable)
-                {
-                    case EnuIncrementalVariable.name_ble: field = ble.properties.Name; break;
-                    case EnuIncrementalVariable.uuid: field = ble.properties.UUID; break;
-                    case EnuIncrementalVariable.major: field = ble.properties.Major; break;
-                    case EnuIncrementalVariable.minor: field = ble.properties.Minor; break;
-                    case EnuIncrementalVariable.nid: field = ble.properties.NID; break;
-                    case EnuIncrementalVariable.bid: field = ble.properties.BID; break;
-                    case EnuIncrementalVariable.mfr_id: field = ble.properties.MfrID; break;
-                }
-                if (field?.value != null)
-                    return field.value.ToString();
-            }
+            JsonField field = getIncrementField(getTagFromKey(iKey)?.config, eVariable);
+            if (field?.value != null)
+                return field.value.ToString();
 
             TagIncrementalEntry entry = ProductionController.getInstance().CurrentInfo.Informations.TagBluetoothEntry;
             IncrementalVariableSpecific variable = entry?.LVariableSpecific.FirstOrDefault(x => x.EIncrementalVar.Equals(eVariable));
@@ -286,6 +287,27 @@ namespace LanlaDor.Controller
                 return variable.getValue((ulong)iKey);
 
             return getTagName(iKey);
+        }
+
+        /// <summary>
+        /// The field of a BLE configuration that the incremental variable fills; null for another
+        /// configuration or variable.
+        /// </summary>
+        private static JsonField getIncrementField(object config, EnuIncrementalVariable eVariable)
+        {
+            if (!(config is TagBleBase300 ble) || ble.properties == null)
+                return null;
+            switch (eVariable)
+            {
+                case EnuIncrementalVariable.name_ble: return ble.properties.Name;
+                case EnuIncrementalVariable.uuid: return ble.properties.UUID;
+                case EnuIncrementalVariable.major: return ble.properties.Major;
+                case EnuIncrementalVariable.minor: return ble.properties.Minor;
+                case EnuIncrementalVariable.nid: return ble.properties.NID;
+                case EnuIncrementalVariable.bid: return ble.properties.BID;
+                case EnuIncrementalVariable.mfr_id: return ble.properties.MfrID;
+                default: return null;
+            }
         }
 
         /// <summary>
