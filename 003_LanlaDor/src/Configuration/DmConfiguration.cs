@@ -118,10 +118,14 @@ namespace LanlaDor.Configuration
                 Directory.CreateDirectory(StrUsersFolder + KEY_DEFAULT_USER);
                 Directory.CreateDirectory(StrProductionFolder);
                 Directory.CreateDirectory(getDocumentationFolder());
-                // The shipped DeviceManager.ini (dashboard, functions and user sections) seeds a new root.
-                string strShippedIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FILE_MAIN_CONFIGURATION);
-                if (!File.Exists(m_strRootFolder + FILE_MAIN_CONFIGURATION) && File.Exists(strShippedIni))
-                    File.Copy(strShippedIni, m_strRootFolder + FILE_MAIN_CONFIGURATION);
+                // The shipped DeviceManager.ini (dashboard, functions and user sections) and
+                // production.ini (every key the production reads) seed a new root.
+                foreach (string strFile in new[] { FILE_MAIN_CONFIGURATION, FOLDER_PRODUCTION + ConfigurationProduction.STR_FILE_PRODUCTION_CONFIG })
+                {
+                    string strShippedIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(strFile));
+                    if (!File.Exists(m_strRootFolder + strFile) && File.Exists(strShippedIni))
+                        File.Copy(strShippedIni, m_strRootFolder + strFile);
+                }
                 return true;
             }
             catch (Exception e)
