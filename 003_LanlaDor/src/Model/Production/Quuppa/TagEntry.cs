@@ -4,13 +4,15 @@ namespace LanlaDor.Model.Production.Quuppa
 {
     /// <summary>
     /// One tag of a Quuppa tag file: its id (MAC address, 12 hex digits), firmware version and
-    /// name (properties, which the views bind). fwVersion is left out of the JSON when it has none.
+    /// name (properties, which the views bind). fwVersion is left out of the JSON when it has none;
+    /// it holds the text of its JSON value, as the merge of production files reads it (unquoted).
     /// </summary>
     public class TagEntry
     {
         public string id { get; set; } = string.Empty;
 
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        [JsonConverter(typeof(RawJsonValueConverter))]
         public string fwVersion { get; set; } = null;
 
         public string name { get; set; } = string.Empty;
