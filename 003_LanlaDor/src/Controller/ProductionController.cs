@@ -884,6 +884,14 @@ namespace LanlaDor.Controller
             m_bProductionRunning = false;
         }
 
+        /// <summary>
+        /// The production's title (the tag in production) changes.
+        /// </summary>
+        public void updateTitle(string strTitle)
+        {
+            evProductionControllerUpdateTitle?.Invoke(this, strTitle);
+        }
+
         private void finishProduction(bool bShow)
         {
             m_bProductionRunning = false;

@@ -77,8 +77,9 @@ namespace LanlaDor.Controller
         }
 
         /// <summary>
-        /// The key of the next tag to produce: a tag given back to redo first, else a new tag.
-        /// -1 when the operator has no tag left or the production has all its tags.
+        /// The key of the next tag to produce: a tag given back to redo first, else a new tag; its
+        /// name becomes the production's title. -1 when the operator has no tag left or the
+        /// production has all its tags.
         /// </summary>
         public int getNextTagKey()
         {
@@ -88,6 +89,7 @@ namespace LanlaDor.Controller
                 {
                     m_iCurrentKey = m_liRedo[0];
                     m_liRedo.RemoveAt(0);
+                    ProductionController.getInstance().updateTitle(getTagName(m_iCurrentKey));
                     return m_iCurrentKey;
                 }
 
@@ -117,6 +119,7 @@ namespace LanlaDor.Controller
 
                 m_iCurrentKey = m_iNextKey++;
                 m_dicTags[m_iCurrentKey] = tag;
+                ProductionController.getInstance().updateTitle(tag.getTagName());
                 return m_iCurrentKey;
             }
         }

@@ -112,6 +112,9 @@ namespace DeviceManager.Tests.LanlaDor
             m_production.setProductionRunning(true);
             bool bFinished = false;
             m_production.evProductionControllerFinished += (sender, bShow) => bFinished = true;
+            List<string> lstrTitles = new List<string>();
+            ProductionControllerUpdateTitleEventHandler title = (sender, strTitle) => lstrTitles.Add(strTitle);
+            m_production.evProductionControllerUpdateTitle += title;
             try
             {
                 string strShown = m_production.getNextItemToDo("rt");
@@ -132,12 +135,14 @@ namespace DeviceManager.Tests.LanlaDor
                     strShown = next(strShown);
                 }
                 Assert.Equal(new[] { "VRF01", "VRF01", "VRF02", "VRF02" }, lstrWritten);
+                Assert.Equal(new[] { "VRF01", "VRF02" }, lstrTitles);
                 Assert.Equal("rt-msg", strShown);
                 Assert.Null(next(strShown));
                 Assert.True(bFinished);
             }
             finally
             {
+                m_production.evProductionControllerUpdateTitle -= title;
                 m_production.removeStep("rt");
                 m_production.clearTags();
             }
