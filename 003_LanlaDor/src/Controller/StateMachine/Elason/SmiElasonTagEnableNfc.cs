@@ -319,7 +319,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         // The BLE overrides apply only when the production technology is
                         // BleElason. mac_address_type and production_cold_chain_mode are changed
                         // only if they already exist; they are never created.
-                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Elason))
+                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Ble))
                         {
                             if (null == newTagConfig.properties.ble_frame_type)
                             {

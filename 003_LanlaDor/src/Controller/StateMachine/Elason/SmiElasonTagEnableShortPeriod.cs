@@ -339,7 +339,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         // The Bluetooth period values apply only to Elacard. Any technology other
                         // than Elacard or Wirepass keeps the periods read from the stored
                         // configuration.
-                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Elason))
+                        if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Ble))
                         {
                             tag.properties.tx_emit_period_1_ms.value = I_TX_EMIT_PERIOD_01_BLUETOOTH;
                             tag.properties.tx_emit_period_2_ms.value = I_TX_EMIT_PERIOD_02_BLUETOOTH;
