@@ -40,14 +40,8 @@ namespace LanlaDor.Controller
         private readonly List<string> m_lstrStepKeys = new List<string>();
         private readonly Mutex m_mutThreadSafe = new Mutex();
 
-        private StateMachineHeader m_header = new StateMachineHeader();
-        private List<string> m_lstrRecords = new List<string>();
-        private JalnotorTagTechno m_eTechno;
-        private TagIncrementalEntries m_tagIncrementalEntries = new TagIncrementalEntries();
-        private string m_strVersionFirmware = string.Empty;
-        private List<EnuTagBleFormat> m_tagFormat = new List<EnuTagBleFormat>();
-        private List<EnuTagWleFormat> m_tagWleFormat = new List<EnuTagWleFormat>();
-        private List<EnuTagRole> m_tagRoles = new List<EnuTagRole>();
+        // the header, records and tag settings of the sequence, as its file holds them
+        private ProductionStateMachineFile m_sequence = new ProductionStateMachineFile();
 
         private Tuple<object, object> m_tagConfiguration = new Tuple<object, object>(null, null);
         private Tuple<object, object> m_savedTagConfiguration = new Tuple<object, object>(null, null);
@@ -82,14 +76,14 @@ namespace LanlaDor.Controller
 
         #region accessor
 
-        public StateMachineHeader Header { get => m_header; set => m_header = value; }
-        public List<string> LstrRecords { get => m_lstrRecords; set => m_lstrRecords = value; }
-        public JalnotorTagTechno ETechno { get => m_eTechno; set => m_eTechno = value; }
-        public TagIncrementalEntries TagIncrementalEntries { get => m_tagIncrementalEntries; set => m_tagIncrementalEntries = value; }
-        public string StrVersionFirmware { get => m_strVersionFirmware; set => m_strVersionFirmware = value; }
-        public List<EnuTagBleFormat> TagFormat { get => m_tagFormat; set => m_tagFormat = value; }
-        public List<EnuTagWleFormat> TagWleFormat { get => m_tagWleFormat; set => m_tagWleFormat = value; }
-        public List<EnuTagRole> TagRoles { get => m_tagRoles; set => m_tagRoles = value; }
+        public StateMachineHeader Header { get => m_sequence.Header; set => m_sequence.Header = value; }
+        public List<string> LstrRecords { get => m_sequence.LstrRecords; set => m_sequence.LstrRecords = value; }
+        public JalnotorTagTechno ETechno { get => m_sequence.ETechno; set => m_sequence.ETechno = value; }
+        public TagIncrementalEntries TagIncrementalEntries { get => m_sequence.TagIncrementalEntries; set => m_sequence.TagIncrementalEntries = value; }
+        public string StrVersionFirmware { get => m_sequence.StrVersionFirmware; set => m_sequence.StrVersionFirmware = value; }
+        public List<EnuTagBleFormat> TagFormat { get => m_sequence.TagFormat; set => m_sequence.TagFormat = value; }
+        public List<EnuTagWleFormat> TagWleFormat { get => m_sequence.TagWleFormat; set => m_sequence.TagWleFormat = value; }
+        public List<EnuTagRole> TagRoles { get => m_sequence.TagRoles; set => m_sequence.TagRoles = value; }
         public MassProduction CurrentInfo { get => m_currentInfo; set => m_currentInfo = value; }
         public SmiTimeStatistics StepStatistics { get => m_stepStatistics; set => m_stepStatistics = value; }
         public UserBase User { get => m_user; set => m_user = value; }
@@ -212,7 +206,7 @@ namespace LanlaDor.Controller
         public List<string> getAllConfigurationFiles()
         {
             List<string> lstrFiles = new List<string>();
-            foreach (string strRecord in m_lstrRecords)
+            foreach (string strRecord in LstrRecords)
             {
                 addFile(lstrFiles, strRecord);
             }
@@ -260,14 +254,14 @@ namespace LanlaDor.Controller
         /// </summary>
         public void updateFromStateMachine(LanlaDor.Controller.StateMachine.StateMachine stateMachine)
         {
-            m_header = new StateMachineHeader(stateMachine.Header);
-            m_lstrRecords = new List<string>(stateMachine.LstrRecord);
-            m_eTechno = stateMachine.ETechno;
-            m_tagIncrementalEntries = new TagIncrementalEntries(stateMachine.TagIncrementalEntries);
-            m_tagFormat = new List<EnuTagBleFormat>(stateMachine.TagFormat);
-            m_tagWleFormat = new List<EnuTagWleFormat>(stateMachine.TagWleFormat);
-            m_strVersionFirmware = stateMachine.StrVersionFirmware;
-            m_tagRoles = new List<EnuTagRole>(stateMachine.TagRoles);
+            Header = new StateMachineHeader(stateMachine.Header);
+            LstrRecords = new List<string>(stateMachine.LstrRecord);
+            ETechno = stateMachine.ETechno;
+            TagIncrementalEntries = new TagIncrementalEntries(stateMachine.TagIncrementalEntries);
+            TagFormat = new List<EnuTagBleFormat>(stateMachine.TagFormat);
+            TagWleFormat = new List<EnuTagWleFormat>(stateMachine.TagWleFormat);
+            StrVersionFirmware = stateMachine.StrVersionFirmware;
+            TagRoles = new List<EnuTagRole>(stateMachine.TagRoles);
             foreach (StateMachineContainer container in stateMachine.Containers)
             {
                 addStep(container);
@@ -289,27 +283,18 @@ namespace LanlaDor.Controller
                 if (!Directory.Exists(strFolderPath))
                     return false;
 
-                if (string.IsNullOrEmpty(m_header.StrStateMachineKey))
+                if (string.IsNullOrEmpty(Header.StrStateMachineKey))
                 {
-                    m_header.StrStateMachineKey = m_header.StrStateMachineName;
+                    Header.StrStateMachineKey = Header.StrStateMachineName;
                 }
 
-                ProductionStateMachineFile file = new ProductionStateMachineFile();
-                file.Header = new StateMachineHeader(m_header);
-                file.LstrRecords = new List<string>(m_lstrRecords);
-                file.ETechno = m_eTechno;
-                file.TagIncrementalEntries = new TagIncrementalEntries(m_tagIncrementalEntries);
-                file.StrVersionFirmware = m_strVersionFirmware;
-                file.TagFormat = new List<EnuTagBleFormat>(m_tagFormat);
-                file.TagWleFormat = new List<EnuTagWleFormat>(m_tagWleFormat);
-                file.TagRoles = new List<EnuTagRole>(m_tagRoles);
-                file.Steps = States;
+                m_sequence.Steps = States;
 
-                string strPath = Path.Combine(strFolderPath, m_header.StrStateMachineKey + "." + FILE_EXTENTION);
+                string strPath = Path.Combine(strFolderPath, Header.StrStateMachineKey + "." + FILE_EXTENTION);
                 XmlSerializer xs = new XmlSerializer(typeof(ProductionStateMachineFile));
                 using (StreamWriter writer = new StreamWriter(strPath))
                 {
-                    xs.Serialize(writer, file);
+                    xs.Serialize(writer, m_sequence);
                 }
                 return true;
             }
@@ -344,14 +329,7 @@ namespace LanlaDor.Controller
                 m_dicSteps.Clear();
                 m_lstrStepKeys.Clear();
 
-                m_header = file.Header ?? new StateMachineHeader();
-                m_lstrRecords = file.LstrRecords ?? new List<string>();
-                m_eTechno = file.ETechno;
-                m_tagIncrementalEntries = file.TagIncrementalEntries ?? new TagIncrementalEntries();
-                m_strVersionFirmware = file.StrVersionFirmware ?? string.Empty;
-                m_tagFormat = file.TagFormat ?? new List<EnuTagBleFormat>();
-                m_tagWleFormat = file.TagWleFormat ?? new List<EnuTagWleFormat>();
-                m_tagRoles = file.TagRoles ?? new List<EnuTagRole>();
+                m_sequence = file;
 
                 foreach (StateMachineStep step in file.Steps)
                 {
@@ -402,8 +380,8 @@ namespace LanlaDor.Controller
         {
             try
             {
-                string strConfig = (m_lstrRecords.Count > 0 && File.Exists(m_lstrRecords[0])) ? File.ReadAllText(m_lstrRecords[0]) : string.Empty;
-                string strValues = (m_lstrRecords.Count > 1 && File.Exists(m_lstrRecords[1])) ? File.ReadAllText(m_lstrRecords[1]) : string.Empty;
+                string strConfig = (LstrRecords.Count > 0 && File.Exists(LstrRecords[0])) ? File.ReadAllText(LstrRecords[0]) : string.Empty;
+                string strValues = (LstrRecords.Count > 1 && File.Exists(LstrRecords[1])) ? File.ReadAllText(LstrRecords[1]) : string.Empty;
 
                 if (strConfig.Equals(string.Empty))
                 {
@@ -431,28 +409,28 @@ namespace LanlaDor.Controller
 
             if (target is TagBleBase300)
             {
-                m_strVersionFirmware = (target as TagBle).title;
-                m_eTechno = JalnotorTagTechno.Ble;
+                StrVersionFirmware = (target as TagBle).title;
+                ETechno = JalnotorTagTechno.Ble;
             }
             else if (target is TagQp)
             {
-                m_strVersionFirmware = (target as TagQp).title;
-                m_eTechno = JalnotorTagTechno.Quuppa;
+                StrVersionFirmware = (target as TagQp).title;
+                ETechno = JalnotorTagTechno.Quuppa;
             }
             else if (target is TagWleConfig)
             {
-                m_strVersionFirmware = (target as TagWleConfig).FirmwareVersion;
-                m_eTechno = JalnotorTagTechno.Wirepas;
+                StrVersionFirmware = (target as TagWleConfig).FirmwareVersion;
+                ETechno = JalnotorTagTechno.Wirepas;
             }
             else if (target is TagWle)
             {
-                m_strVersionFirmware = (target as TagWle).title;
-                m_eTechno = JalnotorTagTechno.Wirepas;
+                StrVersionFirmware = (target as TagWle).title;
+                ETechno = JalnotorTagTechno.Wirepas;
             }
             else if (target is TagElasonBase)
             {
-                m_strVersionFirmware = TagFactory.getInstance().getTagVersion(target as TagElasonBase);
-                m_eTechno = TagFactory.getInstance().getTagTechno(target as TagElasonBase);
+                StrVersionFirmware = TagFactory.getInstance().getTagVersion(target as TagElasonBase);
+                ETechno = TagFactory.getInstance().getTagTechno(target as TagElasonBase);
             }
             else
             {
@@ -480,20 +458,20 @@ namespace LanlaDor.Controller
         /// </summary>
         public void feetTagFormat()
         {
-            if (m_eTechno.Equals(JalnotorTagTechno.Wirepas))
+            if (ETechno.Equals(JalnotorTagTechno.Wirepas))
             {
                 TagWirepasEntry entry = m_currentInfo.Informations.TagWirepasEntry;
-                if (entry != null && m_tagWleFormat.Contains(entry.ETagTargetType))
+                if (entry != null && TagWleFormat.Contains(entry.ETagTargetType))
                 {
-                    m_tagWleFormat = new List<EnuTagWleFormat> { entry.ETagTargetType };
+                    TagWleFormat = new List<EnuTagWleFormat> { entry.ETagTargetType };
                 }
             }
             else
             {
                 TagIncrementalEntry entry = m_currentInfo.Informations.TagBluetoothEntry;
-                if (entry != null && m_tagFormat.Contains(entry.ETagTargetType))
+                if (entry != null && TagFormat.Contains(entry.ETagTargetType))
                 {
-                    m_tagFormat = new List<EnuTagBleFormat> { entry.ETagTargetType };
+                    TagFormat = new List<EnuTagBleFormat> { entry.ETagTargetType };
                 }
             }
         }
@@ -503,16 +481,16 @@ namespace LanlaDor.Controller
         /// </summary>
         public string getFormattedTagTypes()
         {
-            if (m_eTechno.Equals(JalnotorTagTechno.Wirepas))
+            if (ETechno.Equals(JalnotorTagTechno.Wirepas))
             {
-                return string.Join(", ", m_tagWleFormat.Select(format => TagWleFormatTranslate.getFirmwareKey(format)));
+                return string.Join(", ", TagWleFormat.Select(format => TagWleFormatTranslate.getFirmwareKey(format)));
             }
-            return string.Join(", ", m_tagFormat.Select(format => TagBleFormatTranslate.getFirmwareKey(format)));
+            return string.Join(", ", TagFormat.Select(format => TagBleFormatTranslate.getFirmwareKey(format)));
         }
 
         public string getDataBaseTechno()
         {
-            return m_eTechno.ToString().ToLower();
+            return ETechno.ToString().ToLower();
         }
 
         public void setCustomFrame(FrameCustomConfiguration customFrame)

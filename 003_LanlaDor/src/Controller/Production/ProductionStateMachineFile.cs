@@ -13,7 +13,8 @@ namespace LanlaDor.Controller.Production
     /// <summary>
     /// Content of a sequence file (<c>key.xml</c> in the state machine folder): the header, the
     /// record files, the tag settings and every step of the sequence, containers included.
-    /// Written and read by ProductionController.save/open through XmlSerializer.
+    /// Written and read by ProductionController.save/open through XmlSerializer; the controller
+    /// holds the header and tag settings of its sequence in one.
     /// </summary>
     [Serializable]
     [XmlRoot(ElementName = "StateMachine")]
