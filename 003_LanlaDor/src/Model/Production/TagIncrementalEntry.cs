@@ -1,7 +1,5 @@
 using System;
-using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
-using JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model;
 
 namespace LanlaDor.Model.Production
 {
@@ -12,8 +10,6 @@ namespace LanlaDor.Model.Production
     public class TagIncrementalEntry : TagIncrementalEntryBase
     {
         private EnuTagBleFormat m_eTagTargetType;
-        private EnuTagHardwareType m_eHardwareType;
-        private string m_strHardwareType = string.Empty;
 
         public TagIncrementalEntry() : base()
         {
@@ -24,26 +20,9 @@ namespace LanlaDor.Model.Production
             if (entry is TagIncrementalEntry ble)
             {
                 m_eTagTargetType = ble.ETagTargetType;
-                m_eHardwareType = ble.EHardwareType;
-                m_strHardwareType = ble.StrHardwareType;
             }
         }
 
         public EnuTagBleFormat ETagTargetType { get => m_eTagTargetType; set => m_eTagTargetType = value; }
-
-        /// <summary>
-        /// Setting the hardware also sets its name, StrHardwareType.
-        /// </summary>
-        public EnuTagHardwareType EHardwareType
-        {
-            get => m_eHardwareType;
-            set
-            {
-                m_eHardwareType = value;
-                m_strHardwareType = TagHardwareAllowedTypeTranslate.getHardwareKey(value);
-            }
-        }
-
-        public string StrHardwareType { get => m_strHardwareType; set => m_strHardwareType = value; }
     }
 }

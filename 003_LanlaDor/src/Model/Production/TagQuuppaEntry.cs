@@ -9,7 +9,6 @@ namespace LanlaDor.Model.Production
     [Serializable]
     public class TagQuuppaEntry : TagIncrementalEntryBase
     {
-        private string m_strHardwareType = string.Empty;
         private string m_strQspEntryFile = string.Empty;
         private string m_strQspOutputFile = string.Empty;
 
@@ -21,13 +20,11 @@ namespace LanlaDor.Model.Production
         {
             if (entry is TagQuuppaEntry qp)
             {
-                m_strHardwareType = qp.StrHardwareType;
                 m_strQspEntryFile = qp.StrQspEntryFile;
                 m_strQspOutputFile = qp.StrQspOutputFile;
             }
         }
 
-        public string StrHardwareType { get => m_strHardwareType; set => m_strHardwareType = value; }
         public string StrQspEntryFile { get => m_strQspEntryFile; set => m_strQspEntryFile = value; }
         public string StrQspOutputFile { get => m_strQspOutputFile; set => m_strQspOutputFile = value; }
     }

@@ -1,6 +1,5 @@
 using System;
 using JalnotorTagClassLibrary.JalnotorTags;
-using JalnotorTagClassLibrary.JalnotorTags.Interoperability.Model;
 using JalnotorTagClassLibrary.JalnotorTags.Wirepas;
 
 namespace LanlaDor.Model.Production
@@ -13,8 +12,6 @@ namespace LanlaDor.Model.Production
     public class TagWirepasEntry : TagIncrementalEntryBase
     {
         private EnuTagWleFormat m_eTagTargetType;
-        private EnuTagHardwareType m_eHardwareType;
-        private string m_strHardwareType = string.Empty;
         private EnuTagRole m_eRole;
         private bool m_bDecimalId = false;
         private bool m_bEnableRtls = false;
@@ -32,8 +29,6 @@ namespace LanlaDor.Model.Production
             if (entry is TagWirepasEntry wle)
             {
                 m_eTagTargetType = wle.ETagTargetType;
-                m_eHardwareType = wle.EHardwareType;
-                m_strHardwareType = wle.StrHardwareType;
                 m_eRole = wle.ERole;
                 m_bDecimalId = wle.BDecimalId;
                 m_bEnableRtls = wle.BEnableRtls;
@@ -45,21 +40,6 @@ namespace LanlaDor.Model.Production
         }
 
         public EnuTagWleFormat ETagTargetType { get => m_eTagTargetType; set => m_eTagTargetType = value; }
-
-        /// <summary>
-        /// Setting the hardware also sets its name, StrHardwareType.
-        /// </summary>
-        public EnuTagHardwareType EHardwareType
-        {
-            get => m_eHardwareType;
-            set
-            {
-                m_eHardwareType = value;
-                m_strHardwareType = TagHardwareAllowedTypeTranslate.getHardwareKey(value);
-            }
-        }
-
-        public string StrHardwareType { get => m_strHardwareType; set => m_strHardwareType = value; }
         public EnuTagRole ERole { get => m_eRole; set => m_eRole = value; }
         public bool BDecimalId { get => m_bDecimalId; set => m_bDecimalId = value; }
         public bool BEnableRtls { get => m_bEnableRtls; set => m_bEnableRtls = value; }
