@@ -8,7 +8,6 @@ using JalnotorCommunicationLibrary.Microservices.Communication;
 using LanlaDor.Controller.Communication.Actionners;
 using LanlaDor.Model.JalnotorTag;
 using LanlaDor.Views.Navigation.Components;
-using BraviRen.Dialog;
 using SyvoMex.Interfaces;
 using SyvoMex.Model.Themes;
 using JalnotorTagClassLibrary.JalnotorTags.Interoperability;

@@ -18,7 +18,6 @@ using SyvoMex.Icons;
 using BraviRen.Components.Basics;
 
 using BraviRen.Tools;
-using DialogOkCancel = BraviRen.Dialog.DialogOkCancel;
 
 using LanlaDor.Configuration;
 using LanlaDor.Controller;

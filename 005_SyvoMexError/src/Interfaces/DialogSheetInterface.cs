@@ -1,8 +1,4 @@
-using LanlaDor.Controller.Communication;
-using LanlaDor.Model;
-using LanlaDor.Controller.Mapping;
-
-namespace LanlaDor.Views.Dialog.DialogSheet
+namespace SyvoMex.Interfaces
 {
     public delegate void NotifyObjectUpdatedEventHandler(object sender, object target);
 
