@@ -23,11 +23,10 @@ namespace DeviceManager.Tests.Service
             m_service = service;
         }
 
-        private static string topicConfiguration(EnuMqttFunction function, string broker, string topic, int port = MqttHostConfiguration.DEFAULT_BROKER_PORT)
+        private static string topicConfiguration(EnuMqttFunction function, string broker, string topic)
         {
             MqttConfigurationObject cfg = new MqttConfigurationObject { EMqttFunction = function };
             cfg.HostConfiguration.StrBrokerHost = broker;
-            cfg.HostConfiguration.IBrokerPort = port;
             cfg.HostConfiguration.StrUserName = "added";
             cfg.HostConfiguration.StrProxyAddress = "127.0.0.1";
             if (topic != null) cfg.HostConfiguration.MqttTopics.Add(new MqttTopic { StrBrokerAdress = broker, StrTopic = topic });
@@ -78,7 +77,7 @@ namespace DeviceManager.Tests.Service
         public void Submit_AddsAndRemovesBroker_OnlyForMqttProxy()
         {
             DmClientInformation client = ServiceFixture.client("submit");
-            string added = topicConfiguration(EnuMqttFunction.ADD_BROKER, "localhost", null, m_service.BrokerPort);
+            string added = topicConfiguration(EnuMqttFunction.ADD_BROKER, "localhost", null);
             DmServiceResponse response = m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, added);
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, response.ILastErrorCode);
             Assert.Contains(response.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:added" && t.StrTaskIpRealAddress == "localhost");
@@ -87,7 +86,7 @@ namespace DeviceManager.Tests.Service
             Assert.Equal(ConnectionErrors.ERROR_SUBMIT_NOT_AVAILABLE, m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, added).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_SUBMIT_NOT_AVAILABLE, m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.WIREPAS_PROXY, added).ILastErrorCode);
 
-            response = m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, topicConfiguration(EnuMqttFunction.REMOVE_BROKER, "localhost", null, m_service.BrokerPort));
+            response = m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, topicConfiguration(EnuMqttFunction.REMOVE_BROKER, "localhost", null));
             Assert.DoesNotContain(response.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:added");
         }
 

@@ -33,12 +33,13 @@ namespace DeviceManager.Tests.Service
     }
 
     /// <summary>
-    /// Starts mosquitto on a free loopback port (with retained Wirepas and LoRa gateway topics for
-    /// discovery), writes a configuration folder pointing at it, and starts the service through OnDebug.
+    /// Starts mosquitto on 1883, the port the service reaches brokers on (with retained Wirepas and
+    /// LoRa gateway topics for discovery), writes a configuration folder pointing at it, and starts
+    /// the service through OnDebug.
     /// </summary>
     public class ServiceFixture : IDisposable
     {
-        public readonly int BrokerPort = freePort();
+        public readonly int BrokerPort = 1883;
         public readonly int ServicePort = freePort();
         public readonly int MqttProxyPort = freePort();
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "dmsvc-" + Guid.NewGuid().ToString("N"));
@@ -64,7 +65,7 @@ namespace DeviceManager.Tests.Service
             File.WriteAllText(Path.Combine(Folder, "ServerConfiguration.ini"), string.Format(
                 "[ServerConfiguration]\nServerIpAdress=127.0.0.1\nEnrollmentPort={0}\nPortRangeStart={1}\nPortRangeEnd={2}\nMaxConnection=20\nBleLoggerEnable=1\n", ServicePort, range, range + 100));
             File.WriteAllText(Path.Combine(Folder, "MqttBrokerConfiguration.ini"), string.Format(
-                "[MqttBrokerConfiguration]\nmqttBroker.numberHost=1\nmqttBroker.host0.proxyAddress=127.0.0.1\nmqttBroker.host0.proxyPort={0}\nmqttBroker.host0.address=127.0.0.1\nmqttBroker.host0.port={1}\nmqttBroker.host0.brokerName=local\nmqttBroker.host0.numberTopics=0\n", MqttProxyPort, BrokerPort));
+                "[MqttBrokerConfiguration]\nmqttBroker.numberHost=1\nmqttBroker.host0.proxyAddress=127.0.0.1\nmqttBroker.host0.proxyPort={0}\nmqttBroker.host0.address=127.0.0.1\nmqttBroker.host0.brokerName=local\nmqttBroker.host0.numberTopics=0\n", MqttProxyPort));
             File.WriteAllText(BleFile, string.Empty);
             Environment.SetEnvironmentVariable("DM_SERVICE_CONFIG_DIR", Folder);
             Environment.SetEnvironmentVariable("DM_BLE_ADVERTISEMENT_FILE", BleFile);

@@ -97,7 +97,6 @@ namespace DeviceManagerService.Core.Configuration
                 // proxyPort, port or qos key makes the cast throw.
                 mqttConfiguration.IProxyPort = (int)ip.getInteger(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, brokerIndexKey, STR_KEY_MQTT_HOST_PROXY_PORT));
                 mqttConfiguration.StrBrokerHost = ip.get(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, brokerIndexKey, STR_KEY_MQTT_HOST_ADDRESS));
-                mqttConfiguration.IBrokerPort = ip.getInteger(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, brokerIndexKey, STR_KEY_MQTT_PORT)) ?? MqttHostConfiguration.DEFAULT_BROKER_PORT;
                 mqttConfiguration.StrUserName = ip.get(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, brokerIndexKey, STR_KEY_MQTT_HOST_BROKER_NAME));
                 mqttConfiguration.StrBrokerUser = ip.get(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, brokerIndexKey, STR_KEY_MQTT_HOST_USER));
                 mqttConfiguration.StrBrokerPassword = ip.get(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, brokerIndexKey, STR_KEY_MQTT_HOST_PASSWORD));
@@ -177,7 +176,6 @@ namespace DeviceManagerService.Core.Configuration
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PROXY_ADDRESS), hostConfiguration.StrProxyAddress);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PROXY_PORT), nextProxyPort);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_ADDRESS), hostConfiguration.StrBrokerHost);
-                ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_PORT), hostConfiguration.IBrokerPort);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_USER), hostConfiguration.StrBrokerUser);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PASSWORD), hostConfiguration.StrBrokerPassword);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_BROKER_NAME), hostConfiguration.StrUserName);
@@ -219,7 +217,6 @@ namespace DeviceManagerService.Core.Configuration
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PROXY_ADDRESS), hostConfiguration.StrProxyAddress);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PROXY_PORT), hostConfiguration.IProxyPort);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_ADDRESS), hostConfiguration.StrBrokerHost);
-                ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_PORT), hostConfiguration.IBrokerPort);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_USER), hostConfiguration.StrBrokerUser);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PASSWORD), hostConfiguration.StrBrokerPassword);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_BROKER_NAME), hostConfiguration.StrUserName);
@@ -274,7 +271,6 @@ namespace DeviceManagerService.Core.Configuration
                     ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PROXY_ADDRESS), m_brokers[i].StrProxyAddress);
                     ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PROXY_PORT), m_brokers[i].IProxyPort);
                     ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_ADDRESS), m_brokers[i].StrBrokerHost);
-                    ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_PORT), m_brokers[i].IBrokerPort);
                     ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_USER), m_brokers[i].StrBrokerUser);
                     ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PASSWORD), m_brokers[i].StrBrokerPassword);
                     ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_BROKER_NAME), m_brokers[i].StrUserName);

@@ -4,16 +4,13 @@ namespace DmCommonClassLibrary.Model.Mqtt
 {
     /// <summary>
     /// A broker the service reaches, the proxy (client listener) its traffic goes to, and its topics.
-    /// Two configurations are the same host when broker address and port match.
+    /// Two configurations are the same host when their broker addresses match.
     /// </summary>
     public class MqttHostConfiguration
     {
-        public const int DEFAULT_BROKER_PORT = 1883;
-
         public string StrProxyAddress { get; set; } = string.Empty;
         public int IProxyPort { get; set; }
         public string StrBrokerHost { get; set; } = string.Empty;
-        public int IBrokerPort { get; set; } = DEFAULT_BROKER_PORT;
         public string StrUserName { get; set; } = string.Empty;
         public string StrBrokerUser { get; set; } = string.Empty;
         public string StrBrokerPassword { get; set; } = string.Empty;
@@ -26,7 +23,6 @@ namespace DmCommonClassLibrary.Model.Mqtt
             StrProxyAddress = other.StrProxyAddress;
             IProxyPort = other.IProxyPort;
             StrBrokerHost = other.StrBrokerHost;
-            IBrokerPort = other.IBrokerPort;
             StrUserName = other.StrUserName;
             StrBrokerUser = other.StrBrokerUser;
             StrBrokerPassword = other.StrBrokerPassword;
@@ -39,12 +35,12 @@ namespace DmCommonClassLibrary.Model.Mqtt
         public override bool Equals(object obj)
         {
             MqttHostConfiguration other = obj as MqttHostConfiguration;
-            return other != null && StrBrokerHost == other.StrBrokerHost && IBrokerPort == other.IBrokerPort;
+            return other != null && StrBrokerHost == other.StrBrokerHost;
         }
 
         public override int GetHashCode()
         {
-            return (StrBrokerHost + ":" + IBrokerPort).GetHashCode();
+            return StrBrokerHost.GetHashCode();
         }
     }
 }

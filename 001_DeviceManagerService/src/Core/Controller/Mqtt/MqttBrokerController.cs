@@ -23,9 +23,13 @@ namespace DeviceManagerService.Core.Controller.Mqtt
     {
         private static MqttBrokerController m_instance;
         private static readonly object m_lock = new object();
+        /// <summary>
+        /// Brokers are reached on this port, as the discovery probe does.
+        /// </summary>
+        private const int I_BROKER_PORT = 1883;
 
         /// <summary>
-        /// Broker links, keyed by broker address and port.
+        /// Broker links, keyed by broker address.
         /// </summary>
         private readonly Dictionary<string, MqttClient> m_brokers = new Dictionary<string, MqttClient>();
         /// <summary>
@@ -144,7 +148,7 @@ namespace DeviceManagerService.Core.Controller.Mqtt
         }
 
         /// <summary>
-        /// The configured broker with this address (its port and credentials), else the given one.
+        /// The configured broker with this address (its credentials), else the given one.
         /// </summary>
         private MqttHostConfiguration findHost(MqttHostConfiguration target)
         {
@@ -160,7 +164,7 @@ namespace DeviceManagerService.Core.Controller.Mqtt
 
         private static string getKey(MqttHostConfiguration host)
         {
-            return string.Format("{0}:{1}", host.StrBrokerHost, host.IBrokerPort);
+            return host.StrBrokerHost;
         }
 
         private MqttClient getBroker(MqttHostConfiguration host)
@@ -173,7 +177,7 @@ namespace DeviceManagerService.Core.Controller.Mqtt
                 {
                     return client;
                 }
-                client = new MqttClient(host.StrBrokerHost, host.IBrokerPort, false, null, null, MqttSslProtocols.None);
+                client = new MqttClient(host.StrBrokerHost, I_BROKER_PORT, false, null, null, MqttSslProtocols.None);
                 client.MqttMsgPublishReceived += (sender, e) => forward(key, e);
                 if (client.Connect(Guid.NewGuid().ToString(), host.StrBrokerUser, host.StrBrokerPassword) != 0)
                 {

@@ -29,7 +29,7 @@ namespace DeviceManagerService.Core.Controller.Mqtt
         static string[] KEYS_TOPIC_BLUETOOTH = { "advertisement", "scan" };
 
         /// <summary>
-        /// Usual broker port; the probe uses the port the host configuration holds, and no TLS.
+        /// The probe always uses this port and no TLS, whatever port the host configuration holds.
         /// </summary>
         private const int I_DISCOVER_BROKER_PORT = 1883;
         /// <summary>
@@ -79,7 +79,7 @@ namespace DeviceManagerService.Core.Controller.Mqtt
             try
             {
                 string myClientId = Guid.NewGuid().ToString();
-                m_disconverClient = new uPLibrary.Networking.M2Mqtt.MqttClient(host.StrBrokerHost, host.IBrokerPort, false, null, null, uPLibrary.Networking.M2Mqtt.MqttSslProtocols.None);
+                m_disconverClient = new uPLibrary.Networking.M2Mqtt.MqttClient(host.StrBrokerHost, I_DISCOVER_BROKER_PORT, false, null, null, uPLibrary.Networking.M2Mqtt.MqttSslProtocols.None);
                 m_disconverClient.Connect(myClientId);
                 // A copy of the host is kept so event handlers receive a configuration that later
                 // changes to the argument cannot alter.

@@ -321,7 +321,7 @@ namespace LanlaDor.Views.Dialog.DialogSheet
         }
 
         /// <summary>
-        /// Broker host, port, user and password; the given configuration object comes back
+        /// Broker host, user and password; the given configuration object comes back
         /// filled with them.
         /// </summary>
         public DialogSheet getBrokerConfiguration(NotifyObjectUpdatedEventHandler evObjectUpdated, MqttConfigurationObject configuration, Window parent = null)
@@ -329,22 +329,17 @@ namespace LanlaDor.Views.Dialog.DialogSheet
             MqttHostConfiguration host = configuration.HostConfiguration;
             GetEntry entry = new GetEntry();
             entry.addExpectedEntries(new List<string>() { Properties.Resources.UcMqttBrokerConfiguration_host_name,
-                                                          Properties.Resources.UcProductionHardwareConfiguration_ltbBrokerPort,
                                                           Properties.Resources.UcMqttBrokerConfiguration_mqtt_user_name,
                                                           Properties.Resources.UcMqttBrokerConfiguration_mqtt_user_password },
-                                     new List<string>() { host.StrBrokerHost, host.IBrokerPort.ToString(), host.StrBrokerUser, host.StrBrokerPassword });
+                                     new List<string>() { host.StrBrokerHost, host.StrBrokerUser, host.StrBrokerPassword });
             entry.evObjectUpdated += (sender, target) =>
             {
                 List<string> texts = target as List<string>;
-                if (texts != null && texts.Count == 4)
+                if (texts != null && texts.Count == 3)
                 {
                     host.StrBrokerHost = texts[0];
-                    if (int.TryParse(texts[1], out int iPort))
-                    {
-                        host.IBrokerPort = iPort;
-                    }
-                    host.StrBrokerUser = texts[2];
-                    host.StrBrokerPassword = texts[3];
+                    host.StrBrokerUser = texts[1];
+                    host.StrBrokerPassword = texts[2];
                     evObjectUpdated?.Invoke(sender, configuration);
                 }
             };
