@@ -67,7 +67,10 @@ namespace DeviceManager.Tests.Service
             Assert.Contains(status.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.MQTT_HOST && t.StrTaskName == "MQTT_HOST:local");
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_ENROLLEMENT_CLIENT_NOT_ENROLLED, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
-            Assert.NotEmpty(m_service.send(client, EnuServiceFunction.LIST_CLIENTS).ServiceInformation.LRunningOptions);
+            // LIST_CLIENTS answers the service's own information, as STATUS does
+            DmServiceResponse list = m_service.send(client, EnuServiceFunction.LIST_CLIENTS);
+            Assert.Equal(m_service.ServicePort, list.ServiceInformation.IServiceAllowedCommunicationPort);
+            Assert.Contains(list.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:local" && t.StrTaskIpRealAddress == "127.0.0.1");
             DmServiceResponse leave = m_service.send(client, EnuServiceFunction.LEAVE_SERVICE);
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, leave.ILastErrorCode);
             Assert.Equal(EnuServiceFunction.LEAVE_SERVICE, leave.OriginalRequest.EServiceFunction);
