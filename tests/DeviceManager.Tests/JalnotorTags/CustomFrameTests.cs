@@ -19,7 +19,7 @@ namespace DeviceManager.Tests.JalnotorTags
             FrameCustomConfiguration saved = new FrameCustomConfiguration { version = "1", format = 2L, type = 1L, buffer = BUFFER, infos = FramecustomWrapper.unwrap(BUFFER) };
             FrameCustomConfiguration read = new FrameCustomConfiguration();
             Assert.True(read.fromJson(saved.toJson()));
-            Assert.Equal(6, CustomFrameParser.GetCustomFrameLength(OutputPayloadWrapper.wrap(read.infos)));
+            Assert.Contains(new Tuple<int, string>(20, "09ff"), CustomFrameParser.GetCustomFrameLength(OutputPayloadWrapper.wrap(read.infos)));
 
             // manufacturer data: company 0x0A0B, then temperature -12.34 (0xFB2E), humidity 55, serial ABCDEF
             string payload = "02010609FF0B0AFB2E37ABCDEF";
@@ -33,10 +33,9 @@ namespace DeviceManager.Tests.JalnotorTags
         [Fact]
         public void CustomFrameGivesTheLengthAndStartOfTheAdvertisementsCarryingIt()
         {
-            List<Tuple<int, string>> lengths = CustomFrameParser.GetCustomFrameLengths(OutputPayloadWrapper.wrap(FramecustomWrapper.unwrap(BUFFER)));
+            List<Tuple<int, string>> lengths = CustomFrameParser.GetCustomFrameLength(OutputPayloadWrapper.wrap(FramecustomWrapper.unwrap(BUFFER)));
             string payload = "02010609ff0b0afb2e37abcdef";
             Assert.Contains(lengths, x => x.Item1 == payload.Length && payload.StartsWith(x.Item2));
-            Assert.Contains(new Tuple<int, string>(20, "09ff"), lengths);
         }
 
         [Fact]

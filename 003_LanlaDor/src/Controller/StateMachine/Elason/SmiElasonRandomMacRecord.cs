@@ -199,7 +199,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     {
 
                         List<PayloadFrameCustomItem> outputPayload = OutputPayloadWrapper.wrap(FramecustomWrapper.unwrap(tag.custom_frame.value.ToString()));
-                        lLength = CustomFrameParser.GetCustomFrameLengths(outputPayload);
+                        lLength = CustomFrameParser.GetCustomFrameLength(outputPayload);
                     }
                 }
                 onStartedProgress(null);

@@ -7,27 +7,14 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.ParseCustomFrame
     public static class CustomFrameParser
     {
         /// <summary>
-        /// The number of payload bytes a custom frame takes.
-        /// </summary>
-        public static int GetCustomFrameLength(List<PayloadFrameCustomItem> items)
-        {
-            int length = 0;
-            foreach (PayloadFrameCustomItem i in items)
-            {
-                length = Math.Max(length, i.offset + i.item.length);
-            }
-            return length;
-        }
-
-        /// <summary>
         /// The advertisements that carry the custom frame, as (length of the raw payload in
         /// hexadecimal characters, its leading hexadecimal text): the manufacturer data section
         /// (length, type 0xFF, company identifier, then the frame) after the flags section
         /// "020106", or alone. E.g. a 6-byte frame gives (26, "02010609ff") and (20, "09ff").
         /// </summary>
-        public static List<Tuple<int, string>> GetCustomFrameLengths(List<PayloadFrameCustomItem> items)
+        public static List<Tuple<int, string>> GetCustomFrameLength(List<PayloadFrameCustomItem> items)
         {
-            int frame = GetCustomFrameLength(items);
+            int frame = frameLength(items);
             string flags = AdvertisingSection.toHex(new byte[] { 2, AdvertisingSection.TYPE_FLAGS, 0x06 }, 0, 3).ToLower();
             string manufacturer = AdvertisingSection.toHex(new byte[] { (byte)(frame + 3), AdvertisingSection.TYPE_MANUFACTURER_DATA }, 0, 2).ToLower();
             return new List<Tuple<int, string>>
@@ -44,12 +31,25 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Interoperability.ParseCustomFrame
         /// </summary>
         public static List<PayloadFrameCustomItem> parse(byte[] payload, List<PayloadFrameCustomItem> items)
         {
-            if (payload.Length < GetCustomFrameLength(items)) throw new FormatException("Payload shorter than its custom frame");
+            if (payload.Length < frameLength(items)) throw new FormatException("Payload shorter than its custom frame");
             foreach (PayloadFrameCustomItem i in items)
             {
                 i.value = read(payload, i.offset, i.item.format, i.item.length, i.item.scale);
             }
             return items;
+        }
+
+        /// <summary>
+        /// The number of payload bytes a custom frame takes.
+        /// </summary>
+        private static int frameLength(List<PayloadFrameCustomItem> items)
+        {
+            int length = 0;
+            foreach (PayloadFrameCustomItem i in items)
+            {
+                length = Math.Max(length, i.offset + i.item.length);
+            }
+            return length;
         }
 
         private static object read(byte[] data, int offset, string format, int length, double scale)
