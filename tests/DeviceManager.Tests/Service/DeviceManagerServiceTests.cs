@@ -151,7 +151,8 @@ namespace DeviceManager.Tests.Service
             {
                 // flags, complete local name "TEST"
                 File.AppendAllText(m_service.BleFile, "01:23:45:67:89:AB -60 020106050954455354\n");
-                string text = listener.waitFor("</BleDevice>");
+                // a started watcher plays the whole file, so the client test's advertisement may come first
+                string text = listener.waitFor("<MacAdress>01:23:45:67:89:AB</MacAdress>");
                 Assert.Contains("<MacAdress>01:23:45:67:89:AB</MacAdress>", text);
                 Assert.Contains("<LocalName>TEST</LocalName>", text);
                 Assert.Contains("macaddress", text);
