@@ -23,11 +23,10 @@ namespace DeviceManager.Tests.Service
             m_service = service;
         }
 
-        private static string topicConfiguration(EnuMqttFunction function, string broker, string topic, int port = MqttHostConfiguration.DEFAULT_BROKER_PORT)
+        private static string topicConfiguration(EnuMqttFunction function, string broker, string topic)
         {
             MqttConfigurationObject cfg = new MqttConfigurationObject { EMqttFunction = function };
             cfg.HostConfiguration.StrBrokerHost = broker;
-            cfg.HostConfiguration.IBrokerPort = port;
             cfg.HostConfiguration.StrUserName = "added";
             cfg.HostConfiguration.StrProxyAddress = "127.0.0.1";
             if (topic != null) cfg.HostConfiguration.MqttTopics.Add(new MqttTopic { StrBrokerAdress = broker, StrTopic = topic });
@@ -68,7 +67,10 @@ namespace DeviceManager.Tests.Service
             Assert.Contains(status.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.MQTT_HOST && t.StrTaskName == "MQTT_HOST:local");
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_ENROLLEMENT_CLIENT_NOT_ENROLLED, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
-            Assert.NotEmpty(m_service.send(client, EnuServiceFunction.LIST_CLIENTS).ServiceInformation.LRunningOptions);
+            // LIST_CLIENTS answers the service's own information, as STATUS does
+            DmServiceResponse list = m_service.send(client, EnuServiceFunction.LIST_CLIENTS);
+            Assert.Equal(m_service.ServicePort, list.ServiceInformation.IServiceAllowedCommunicationPort);
+            Assert.Contains(list.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:local" && t.StrTaskIpRealAddress == "127.0.0.1");
             DmServiceResponse leave = m_service.send(client, EnuServiceFunction.LEAVE_SERVICE);
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, leave.ILastErrorCode);
             Assert.Equal(EnuServiceFunction.LEAVE_SERVICE, leave.OriginalRequest.EServiceFunction);
@@ -78,7 +80,7 @@ namespace DeviceManager.Tests.Service
         public void Submit_AddsAndRemovesBroker_OnlyForMqttProxy()
         {
             DmClientInformation client = ServiceFixture.client("submit");
-            string added = topicConfiguration(EnuMqttFunction.ADD_BROKER, "localhost", null, m_service.BrokerPort);
+            string added = topicConfiguration(EnuMqttFunction.ADD_BROKER, "localhost", null);
             DmServiceResponse response = m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, added);
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, response.ILastErrorCode);
             Assert.Contains(response.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:added" && t.StrTaskIpRealAddress == "localhost");
@@ -87,7 +89,7 @@ namespace DeviceManager.Tests.Service
             Assert.Equal(ConnectionErrors.ERROR_SUBMIT_NOT_AVAILABLE, m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, added).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_SUBMIT_NOT_AVAILABLE, m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.WIREPAS_PROXY, added).ILastErrorCode);
 
-            response = m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, topicConfiguration(EnuMqttFunction.REMOVE_BROKER, "localhost", null, m_service.BrokerPort));
+            response = m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, topicConfiguration(EnuMqttFunction.REMOVE_BROKER, "localhost", null));
             Assert.DoesNotContain(response.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:added");
         }
 
@@ -149,7 +151,8 @@ namespace DeviceManager.Tests.Service
             {
                 // flags, complete local name "TEST"
                 File.AppendAllText(m_service.BleFile, "01:23:45:67:89:AB -60 020106050954455354\n");
-                string text = listener.waitFor("</BleDevice>");
+                // a started watcher plays the whole file, so the client test's advertisement may come first
+                string text = listener.waitFor("<MacAdress>01:23:45:67:89:AB</MacAdress>");
                 Assert.Contains("<MacAdress>01:23:45:67:89:AB</MacAdress>", text);
                 Assert.Contains("<LocalName>TEST</LocalName>", text);
                 Assert.Contains("macaddress", text);
