@@ -38,6 +38,8 @@ namespace LanlaDor.Controller.Factory
         {
             UcTagsController controller = new UcTagsController(owner);
             controller.setDisplayTitle(strHardwareName, strHardwareName);
+            if ((item as ExternTagMapItem)?.OTagInformation is TagBase tag)
+                controller.setReader(tag.StrAssociatedReaderName);
             controller.updateComponent(item);
             return controller;
         }
