@@ -6,6 +6,8 @@ using System.Xml.Serialization;
 
 using DmCommonClassLibrary.Service;
 
+using JalnotorCommunicationLibrary.Microservices.Communication;
+
 using LanlaDor.Configuration;
 using LanlaDor.Controller.Communication;
 using LanlaDor.Controller.Mapping;
@@ -168,7 +170,8 @@ namespace LanlaDor.Controller
 
         /// <summary>
         /// The readers: one item per communication the program holds, its technology taken from
-        /// the communication's name.
+        /// the communication's name, then one per Bluetooth or Wirepas microservice found, named
+        /// as the microservice.
         /// </summary>
         public List<ObjectMapItem> getReaders()
         {
@@ -181,6 +184,13 @@ namespace LanlaDor.Controller
                 item.IdCommunication = (int)communication.UiAbsoluteId;
                 item.IdReader = (int)communication.UiAbsoluteId;
                 item.EAssociatedtechno = ServiceTools.getTechno(communication.StrCommunicationName);
+                lReaders.Add(item);
+            }
+            foreach (MicroserviceBase ms in MicroserviceConnector.getInstance().get().Where(m => m is MsBluetoothBase || m is MsWirepasBase))
+            {
+                CoreMapItem item = new CoreMapItem();
+                item.StrObjectName = ms.Username;
+                item.EAssociatedtechno = ms is MsWirepasBase ? EnuAvailableTechno.Wirepas : EnuAvailableTechno.Bluetooth;
                 lReaders.Add(item);
             }
             return lReaders;
