@@ -409,6 +409,9 @@ namespace LanlaDor.Views.Navigation.Pages
             // Serialization writes whatever getProfile returns. The method returns true whether or
             // not the write succeeds; a failure shows up only as an exception thrown by serialize.
             getProfile().serialize(_strFilePath);
+            // The signed-in user takes the password the keystore now holds for it
+            if (DmConfiguration.getInstance().isValidUser(m_inputLogin.getValue(), m_inputPassword.getValue()))
+                DmConfiguration.getInstance().CfgUser.CurrentUser.StrUserPassword = m_inputPassword.getValue();
             return true;
         }
 
