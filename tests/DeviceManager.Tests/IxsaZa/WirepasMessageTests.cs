@@ -2,6 +2,7 @@ using System;
 using Google.Protobuf;
 using IxsaZa;
 using IxsaZa.Model.Wirepas;
+using LanlaDor.Controller.Communication.Wirepas;
 using Xunit;
 
 namespace DeviceManager.Tests.IxsaZa
@@ -44,6 +45,10 @@ namespace DeviceManager.Tests.IxsaZa
             Assert.Equal("Battery", new DataPacket { SourceEndpoint = 11, DestinationEndpoint = 11 }.LastUpdatedDataType);
             Assert.Equal("Diagnostic", new DataPacket { SourceEndpoint = 253, DestinationEndpoint = 255 }.LastUpdatedDataType);
             Assert.Equal(string.Empty, new DataPacket { SourceEndpoint = 10, DestinationEndpoint = 99 }.LastUpdatedDataType);
+
+            // the Wirepas record step reads its sensor data as it does a gateway's: 3300 mV analog
+            DataPacket analog = new DataPacket { SourceAddress = 70005, SourceEndpoint = 180, DestinationEndpoint = 180, Payload = ByteString.CopyFrom(180, 2, 0xE4, 0x0C, 11, 2, 0xF0, 0x0A) };
+            Assert.Equal("3.3 V", new WirepasDisplayInformations(analog).StrSensorData);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 
+using Google.Protobuf;
 using IxsaZa;
 using IxsaZa.Model.Wirepas;
 using IxsaZa.Model.Wirepas.Payload;
@@ -44,11 +45,12 @@ namespace LanlaDor.Controller.Communication.Wirepas
         }
 
         /// <summary>
-        /// A packet as the Wirepas microservice reports it.
+        /// A packet as the Wirepas microservice reports it, its payload decoded as a gateway's.
         /// </summary>
         public WirepasDisplayInformations(DataPacket packet)
         {
             setAddress(packet.SourceAddress, packet.SourceEndpoint, packet.DestinationEndpoint, packet.RxTimeMsEpoch);
+            update(WirepasPayloadFactory.GetInstance().Get(new WirepasInputMessage(new WirepasFlow { FlowData = new FlowData { DataPacket = packet } }.ToByteArray()).WirepasObject));
         }
 
         private void setAddress(uint uiAddress, uint uiSourceEndpoint, uint uiDestinationEndpoint, ulong ulRxTimeMsEpoch)
