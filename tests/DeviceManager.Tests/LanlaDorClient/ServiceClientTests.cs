@@ -126,8 +126,10 @@ namespace DeviceManager.Tests.LanlaDorClient
             Assert.Contains(waitResults(() => wirepas.getLastResultAync(uiWirepas)), m => m.Topic == "gw-event/received_data/gw1/sink1");
             publisher.Disconnect();
 
-            // release: the BLE application stops, the program leaves the service
+            // release: the applications stop (MQTT and Wirepas tasks stay listed, STOPPED), the program leaves the service
             Assert.True(new ReleaseBluetoothService().process(null));
+            Assert.True(new ReleaseMqtt().process(null));
+            Assert.True(new ReleaseWirepasService().process(null));
             Assert.True(new ReleaseDeviceManagerService().process(null));
             Assert.False(application.BIsOnline);
         }

@@ -37,7 +37,7 @@ namespace LanlaDor.Controller.Release
                     foreach (ServiceTaskInformation taskInfo in info.LRunningOptions)
                     {
                         // The send-to-MQTT option still running blocks the release.
-                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.MQTT_HOST))
+                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.MQTT_HOST) && !taskInfo.ETaskStatus.Equals(EnuServiceTaskState.STOPPED))
                         {
                             return false;
                         }

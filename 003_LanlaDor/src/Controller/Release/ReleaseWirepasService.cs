@@ -37,7 +37,7 @@ namespace LanlaDor.Controller.Release
                     foreach (ServiceTaskInformation taskInfo in info.LRunningOptions)
                     {
                         // The wireless-config option still running blocks the release.
-                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY))
+                        if (taskInfo.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY) && !taskInfo.ETaskStatus.Equals(EnuServiceTaskState.STOPPED))
                         {
                             return false;
                         }
