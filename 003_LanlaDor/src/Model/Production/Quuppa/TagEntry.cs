@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Newtonsoft.Json;
 
 namespace LanlaDor.Model.Production.Quuppa
@@ -11,9 +12,10 @@ namespace LanlaDor.Model.Production.Quuppa
     {
         public string id { get; set; } = string.Empty;
 
-        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)]
+        [DefaultValue("")]
         [JsonConverter(typeof(RawJsonValueConverter))]
-        public string fwVersion { get; set; } = null;
+        public string fwVersion { get; set; } = string.Empty;
 
         public string name { get; set; } = string.Empty;
     }
