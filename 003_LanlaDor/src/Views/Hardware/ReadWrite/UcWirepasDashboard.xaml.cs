@@ -12,6 +12,7 @@ using DmCommonClassLibrary.Service;
 using LanlaDor.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Communication.Wirepas;
+using LanlaDor.Error;
 
 using SyvoMex.Icons;
 using SyvoMex.Interfaces;
@@ -86,7 +87,20 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             cfg.HostConfiguration.StrBrokerHost = wirepas.StrHostName;
             cfg.HostConfiguration.MqttTopics.Add(new MqttTopic { StrTopic = "#", StrBrokerAdress = wirepas.StrHostName, Role = EnuMqttTopicRole.Final });
             DmClientRequest request = new DmClientRequest { EServiceFunction = EnuServiceFunction.TARGET, EServiceApplication = EnuServiceApplications.WIREPAS_PROXY, StrConfigurationObject = cfg.serialize() };
-            ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
+            object reply = ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, request);
+
+            // as the LoRa dashboard reports the service's answer to its topic requests
+            bool bAdd = EnuMqttFunction.TOPIC_ADD.Equals(eFunction);
+            if (reply is BaseError)
+                LoggerHandler.getInstance().Logger.add(new LogItem((bAdd ? "Cannot add topic to broker. Error : " : "Cannot remove topic to broker. Error : ") + (reply as BaseError).StrDisplayErrorMessage, EnuLogLevel.LOG_LEVEL_WARN, EnuLogOrigin.APPLICATION));
+            using (NotificationWindow notification = new NotificationWindow(reply is BaseError ? EnuNotificationLevel.Error : EnuNotificationLevel.Information))
+            {
+                if (reply is BaseError)
+                    notification.setMessage(bAdd ? Properties.Resources.UcWirepasDashboard_Cannot_add_topic : Properties.Resources.UcWirepasDashboard_Cannot_remove_topic);
+                else
+                    notification.setMessage(bAdd ? Properties.Resources.UcWirepasDashboard_Succes_add_topic : Properties.Resources.UcWirepasDashboard_Succes_remove_topic);
+                notification.notifyUser();
+            }
         }
 
         public void setComponentPinState(bool bPinState)
