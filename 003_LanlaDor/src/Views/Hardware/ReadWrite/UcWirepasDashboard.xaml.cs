@@ -93,6 +93,8 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             bool bAdd = EnuMqttFunction.TOPIC_ADD.Equals(eFunction);
             if (reply is BaseError)
                 LoggerHandler.getInstance().Logger.add(new LogItem((bAdd ? "Cannot add topic to broker. Error : " : "Cannot remove topic to broker. Error : ") + (reply as BaseError).StrDisplayErrorMessage, EnuLogLevel.LOG_LEVEL_WARN, EnuLogOrigin.APPLICATION));
+            if (!(reply is BaseError) && !(reply is DmServiceResponse))
+                return;
             using (NotificationWindow notification = new NotificationWindow(reply is BaseError ? EnuNotificationLevel.Error : EnuNotificationLevel.Information))
             {
                 if (reply is BaseError)
