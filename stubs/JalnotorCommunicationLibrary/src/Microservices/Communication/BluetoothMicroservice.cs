@@ -6,6 +6,7 @@
 // commands of MsBluetoothSendCommand.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading;
 using DmCommonClassLibrary.Model.Bluetooth;
@@ -106,7 +107,7 @@ namespace JalnotorCommunicationLibrary.Microservices.Communication
                 string strMacAddress = Regex.Replace(args.BluetoothAddress.ToString("X12"), "([0-9A-F]{2})(?!$)", "$1:");
                 record.identification.macaddress = strMacAddress;
                 record.rssi = args.RawSignalStrengthInDBm;
-                record.timestamp = args.Timestamp.DateTime.ToString(BleDevice.FORMAT_TIMESTAMP);
+                record.timestamp = args.Timestamp.DateTime.ToString(BleDevice.FORMAT_TIMESTAMP, CultureInfo.InvariantCulture);
 
                 BleDevice device = new BleDevice();
                 device.LocalName = args.Advertisement.LocalName;
