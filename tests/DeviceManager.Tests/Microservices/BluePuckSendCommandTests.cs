@@ -55,15 +55,13 @@ namespace DeviceManager.Tests.Microservices
             SmiBluePuckSendCommand send = new SmiBluePuckSendCommand { StrKey = "ms-send", StrKeyParent = "ms-c", EParallelStateMachine = EnuParallelStateMachine.Main };
             // the hardware the production wizard offers for a Bluetooth microservice
             send.OMapItem = new ObjectMapItem(EnuTypeMapping.Core) { StrObjectName = MicroserviceConnector.getInstance().get().OfType<MsBluetoothBase>().First().Username };
-            send.StrCommand = "INTERVAL";
-            send.StrArgument = "30";
             production.addStep(container);
             production.addStep(send);
             try
             {
                 List<Tuple<int, string>> answers = new List<Tuple<int, string>>();
                 bool bResult = false;
-                using (ManualResetEventSlim done = new ManualResetEventSlim())
+                using (AutoResetEvent done = new AutoResetEvent(false))
                 {
                     send.evReportProgress += (percentage, o) =>
                     {
@@ -74,12 +72,19 @@ namespace DeviceManager.Tests.Microservices
                         }
                     };
                     send.evProgressCompleted += (key, b, o) => { bResult = b; done.Set(); };
-                    Assert.Equal(StateMachineErrors.I_ERROR_OK, send.StartProcess());
-                    Assert.True(done.Wait(20000));
+                    // a value written, then the tags page's Reset counter, which the tag carries out
+                    foreach (string[] command in new[] { new[] { "INTERVAL", "30", "" }, new[] { "RAZ_COUNT", "", "0000" } })
+                    {
+                        send.StrCommand = command[0];
+                        send.StrArgument = command[1];
+                        send.StrPassword = command[2];
+                        Assert.Equal(StateMachineErrors.I_ERROR_OK, send.StartProcess());
+                        Assert.True(done.WaitOne(20000));
+                        Assert.True(bResult);
+                    }
                 }
 
-                Assert.Equal(new[] { Tuple.Create(iKey, "30") }, answers);
-                Assert.True(bResult);
+                Assert.Equal(new[] { Tuple.Create(iKey, "30"), Tuple.Create(iKey, "RAZ_COUNT") }, answers);
                 Assert.Equal(ProdResult.EnuProdResultState.ProcessedValid, tags.getTagFromKey(iKey).prodResult.ResultState);
             }
             finally

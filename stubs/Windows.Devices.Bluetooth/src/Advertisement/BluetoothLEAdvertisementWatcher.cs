@@ -1,9 +1,10 @@
 // Stands in for the Windows Runtime Windows.Devices.Bluetooth.Advertisement.BluetoothLEAdvertisementWatcher (the
 // BLE radio). While started it raises Received for each advertisement line of a plain text file:
 //     <address> <rssi> <raw advertisement bytes in hex>      for example   01:23:45:67:89:AB -60 0201060909...
-// (fields separated by spaces, tabs or commas; lines starting with # are skipped). The file is read from its
-// start and then followed for appended lines. Its path is the DM_BLE_ADVERTISEMENT_FILE environment variable,
-// else the BleAdvertisementFile appSetting of the program's configuration file.
+// (fields separated by spaces, tabs or commas; lines starting with # are skipped, and so are the lines
+// "<address> firmware <version> [LED] [Buzzer]" that the Bluetooth microservice stand-in reads). The file is
+// read from its start and then followed for appended lines. Its path is the DM_BLE_ADVERTISEMENT_FILE
+// environment variable, else the BleAdvertisementFile appSetting of the program's configuration file.
 using System;
 using System.Configuration;
 using System.Globalization;
