@@ -18,6 +18,8 @@ namespace SyvoMex.Crypto
     {
         private const string KEY_ADMINISTRATOR_LOGIN = "AdministratorUserLogin";
         private const string KEY_ADMINISTRATOR_PASSWORD = "AdministratorUserPassword";
+        private const string KEY_USER_KEYSTORE_PATH = "UserKeystorePath";
+        private const string STR_DEFAULT_KEYSTORE_FILE = "users.keystore";
         private const char SEPARATOR = '\t';
 
         private static readonly object s_oLock = new object();
@@ -69,6 +71,18 @@ namespace SyvoMex.Crypto
                 }
                 return Tuple.Create(string.Empty, default(EnuUserType));
             }
+        }
+
+        /// <summary>
+        /// Password and role stored for a login in the user keystore of sign-in: the file of the
+        /// appSettings key UserKeystorePath, by default users.keystore beside the program
+        /// </summary>
+        public static Tuple<string, EnuUserType> getSignInCredentials(string strLogin)
+        {
+            string strKeystorePath = ConfigurationManager.AppSettings[KEY_USER_KEYSTORE_PATH];
+            if (string.IsNullOrEmpty(strKeystorePath))
+                strKeystorePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, STR_DEFAULT_KEYSTORE_FILE);
+            return getUserCredentials(strKeystorePath, strLogin);
         }
 
         /// <summary>

@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -19,9 +17,6 @@ namespace SyvoMex.View
     /// </summary>
     public class UserLogin : UserControl, IUserControlBase, IUserTheme
     {
-        private const string KEY_USER_KEYSTORE_PATH = "UserKeystorePath";
-        private const string STR_DEFAULT_KEYSTORE_FILE = "users.keystore";
-
         /// <summary>
         /// Raised with the signed-in user
         /// </summary>
@@ -91,11 +86,7 @@ namespace SyvoMex.View
                 return new UserBase() { StrLogin = strLogin, StrUserPassword = strPassword, ERole = EnuUserType.Administrator };
             }
 
-            string strKeystorePath = ConfigurationManager.AppSettings[KEY_USER_KEYSTORE_PATH];
-            if (string.IsNullOrEmpty(strKeystorePath))
-                strKeystorePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, STR_DEFAULT_KEYSTORE_FILE);
-
-            Tuple<string, EnuUserType> credentials = Keystore.getUserCredentials(strKeystorePath, strLogin);
+            Tuple<string, EnuUserType> credentials = Keystore.getSignInCredentials(strLogin);
             if (!string.IsNullOrEmpty(credentials.Item1) && credentials.Item1.Equals(strPassword))
             {
                 return new UserBase() { StrLogin = strLogin, StrUserPassword = strPassword, ERole = credentials.Item2 };

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.IO;
 using SyvoMex.Crypto;
 using SyvoMex.Model.Users;
@@ -9,7 +8,7 @@ namespace SelsaVio.Configuration
 {
     /*  Settings of the application, read from the ini file next to the executable:
      *  the last user signed in, the white-label branding and the stock server. The users are those
-     *  sign-in (SyvoMex UserLogin) knows: the administrator login and the user keystore.
+     *  of the user keystore sign-in (SyvoMex UserLogin) reads.
      */
     public class AppConfiguration
     {
@@ -17,8 +16,6 @@ namespace SelsaVio.Configuration
 
         public static readonly string SECTION_USER = "user";
         public static readonly string KEY_LAST_USER = "lastusername";
-        // The user keystore sign-in reads: this appSettings key, else users.keystore beside the program
-        private const string KEY_USER_KEYSTORE_PATH = "UserKeystorePath";
         public static readonly string SECTION_WHITE_MARK = "whitemark";
         public static readonly string KEY_WHITE_MARK_ENABLE = "enable";
         public static readonly string KEY_WHITE_MARK_LOGO = "logo";
@@ -86,16 +83,12 @@ namespace SelsaVio.Configuration
             m_iniParser.write(SECTION_USER, KEY_LAST_USER, strLogin);
         }
 
-        /*  The user of a login as sign-in knows it; null when sign-in knows no such login
+        /*  The user of a login as the user keystore of sign-in holds it; null when it holds no such login
          */
         private UserBase getUser(string strLogin)
         {
             if (string.IsNullOrEmpty(strLogin)) return null;
-            if (strLogin.Equals(Keystore.getAdministratorUserLogin())) return new UserBase() { StrLogin = strLogin, ERole = EnuUserType.Administrator };
-
-            string strKeystorePath = ConfigurationManager.AppSettings[KEY_USER_KEYSTORE_PATH];
-            if (string.IsNullOrEmpty(strKeystorePath)) strKeystorePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "users.keystore");
-            Tuple<string, EnuUserType> credentials = Keystore.getUserCredentials(strKeystorePath, strLogin);
+            Tuple<string, EnuUserType> credentials = Keystore.getSignInCredentials(strLogin);
             return string.IsNullOrEmpty(credentials.Item1) ? null : new UserBase() { StrLogin = strLogin, ERole = credentials.Item2 };
         }
     }

@@ -10,31 +10,33 @@ namespace DeviceManager.Tests.SelsaVioTests
     public class AppConfigurationTests
     {
         /// <summary>
-        /// At start SelsaVio makes the user signed in last current when sign-in knows it (the user
-        /// keystore beside the program); a login sign-in does not know leaves the default user.
+        /// At start SelsaVio makes the user signed in last current when the user keystore beside
+        /// the program holds it; a login it does not hold, the administrator login among them,
+        /// leaves the default user.
         /// </summary>
         [Fact]
         public void StartRestoresTheLastUserSignInKnowsElseKeepsTheDefaultUser()
         {
-            string strKeystore = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "users.keystore");
+            SelsaVioFolder.run(startRestoresTheLastUser);
+        }
+
+        private static void startRestoresTheLastUser()
+        {
+            File.WriteAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile,
+                "<configuration><appSettings><add key=\"AdministratorUserLogin\" value=\"admin\" /></appSettings></configuration>");
             AppConfiguration configuration = AppConfiguration.getInstance();
-            try
+            Keystore.addItem(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "users.keystore"), "alice", "pw", EnuUserType.Superuser);
+            foreach (string strLogin in new[] { "bob", "admin" })
             {
-                Keystore.addItem(strKeystore, "alice", "pw", EnuUserType.Superuser);
-                configuration.saveLastUser("bob");
+                configuration.saveLastUser(strLogin);
                 Assert.False(configuration.loadUser());
                 Assert.Equal(AppConfiguration.DEFAULT_USER_LOGIN, configuration.CurrentUser.StrLogin);
+            }
 
-                configuration.saveLastUser("alice");
-                Assert.True(configuration.loadUser());
-                Assert.Equal("alice", configuration.CurrentUser.StrLogin);
-                Assert.Equal(EnuUserType.Superuser, configuration.CurrentUser.ERole);
-            }
-            finally
-            {
-                File.Delete(strKeystore);
-                configuration.saveLastUser(string.Empty);
-            }
+            configuration.saveLastUser("alice");
+            Assert.True(configuration.loadUser());
+            Assert.Equal("alice", configuration.CurrentUser.StrLogin);
+            Assert.Equal(EnuUserType.Superuser, configuration.CurrentUser.ERole);
         }
     }
 }
