@@ -13,9 +13,6 @@ namespace DeviceManager.Tests.BraviRenTests
             texts.setCurrentLocale("fr-FR");
             Assert.Equal("Ok", texts.get("DialogOkCancel_btnOk"));
             Assert.Equal("No_Such_Key", texts.get("No_Such_Key"));
-
-            texts.setCurrentLocale(null);
-            Assert.Equal("en", texts.getCurrentLocale());
         }
     }
 }

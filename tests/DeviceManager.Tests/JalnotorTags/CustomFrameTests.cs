@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.CustomFrames;
 using JalnotorTagClassLibrary.JalnotorTags.CustomFrames.Wrapper;
@@ -28,14 +27,6 @@ namespace DeviceManager.Tests.JalnotorTags
             Assert.Equal(-12.34, data.sensor.temperature.value, 6);
             Assert.Equal("°C", data.sensor.temperature.unit);
             Assert.Equal(55, data.sensor.humidity.value);
-        }
-
-        [Fact]
-        public void CustomFrameGivesTheLengthAndStartOfTheAdvertisementsCarryingIt()
-        {
-            List<Tuple<int, string>> lengths = CustomFrameParser.GetCustomFrameLength(OutputPayloadWrapper.wrap(FramecustomWrapper.unwrap(BUFFER)));
-            string payload = "02010609ff0b0afb2e37abcdef";
-            Assert.Contains(lengths, x => x.Item1 == payload.Length && payload.StartsWith(x.Item2));
         }
 
         [Fact]

@@ -14,7 +14,6 @@ namespace DeviceManager.Tests.LanlaDor
         public ConfigurationUserTests(LanlaDorRoot root)
         {
             m_strRoot = root.StrRoot + "cfguser/";
-            Directory.CreateDirectory(m_strRoot + "Users/alice");
         }
 
         [Fact]

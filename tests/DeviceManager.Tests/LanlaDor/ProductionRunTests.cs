@@ -71,7 +71,7 @@ namespace DeviceManager.Tests.LanlaDor
         [Fact]
         public void TwoTagsRunThroughTheSequenceToItsEnd()
         {
-            NFCReaderController.getInstance().setCurrentReader(NFCReaderController.STR_READER_NAME);
+            NFCReaderController.getInstance().setCurrentReader(NFCReaderController.getInstance().getNfcReaderAllowed()[0]);
             File.WriteAllText(m_strFolder + "record.json", TagFactory.getInstance().getJson(presentTag("RECORD")));
 
             m_production.Header.StrStateMachineName = "two-tags";
@@ -96,7 +96,7 @@ namespace DeviceManager.Tests.LanlaDor
             Assert.True(m_production.checkTagConfiguration());
             // the reader chosen in the wizard, none on the Programmers page
             foreach (string strKey in new[] { "rt-read", "rt-enable" })
-                ((StateMachineItem)m_production.getStepFromKey(strKey)).OMapItem = new ObjectMapItem { EAssociatedtechno = EnuAvailableTechno.Nfc, StrObjectName = NFCReaderController.STR_READER_NAME };
+                ((StateMachineItem)m_production.getStepFromKey(strKey)).OMapItem = new ObjectMapItem { EAssociatedtechno = EnuAvailableTechno.Nfc, StrObjectName = NFCReaderController.getInstance().getNfcReaderAllowed()[0] };
             NFCReaderController.getInstance().release();
 
             // as UcMassProduction.setMassProductionInformations starts the production

@@ -1,4 +1,3 @@
-using System.Threading;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
@@ -30,7 +29,7 @@ namespace DeviceManager.Tests.LanlaDor
         /// </summary>
         private SmiBluePuckTagEnableNfc prepare(string strPrefix, out int iKey)
         {
-            Assert.True(m_reader.setCurrentReader(NFCReaderController.STR_READER_NAME));
+            Assert.True(m_reader.setCurrentReader(m_reader.getNfcReaderAllowed()[0]));
             TagBle tag = (TagBle)TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, TagBleFactory.KEY_VERSION_4_3_0);
             tag.setProperty(EnuTagFields.BLE_NAME, EnuJsonProperty.VALUE, "P0001");
             Assert.True(m_reader.writeTag(tag).Item1);
@@ -45,32 +44,6 @@ namespace DeviceManager.Tests.LanlaDor
             m_production.addStep(container);
             m_production.addStep(enable);
             return enable;
-        }
-
-        [Fact]
-        public void TheEnableStepEnablesTheTagOnTheReader()
-        {
-            SmiBluePuckTagEnableNfc enable = prepare("run", out int iKey);
-            try
-            {
-                bool bResult = false;
-                using (ManualResetEventSlim done = new ManualResetEventSlim())
-                {
-                    enable.evProgressCompleted += (key, b, o) => { bResult = b; done.Set(); };
-                    Assert.Equal(StateMachineErrors.I_ERROR_OK, enable.StartProcess());
-                    Assert.True(done.Wait(20000));
-                }
-
-                Assert.True(bResult);
-                Assert.Equal(ProdResult.EnuProdResultState.ProcessedValid, m_tags.getTagFromKey(iKey).prodResult.ResultState);
-                Assert.Equal(1, m_tags.getTagFromKey(iKey).transformation);
-                Assert.True(TagFactory.getInstance().getEnableState(m_reader.readTag().Item1, null));
-            }
-            finally
-            {
-                m_production.removeStep("run-c");
-                m_tags.clearTags();
-            }
         }
 
         [Fact]

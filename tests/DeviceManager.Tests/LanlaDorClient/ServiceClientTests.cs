@@ -86,7 +86,7 @@ namespace DeviceManager.Tests.LanlaDorClient
             // request out, answer back
             DmClientRequest status = new DmClientRequest { EServiceFunction = EnuServiceFunction.STATUS, EServiceApplication = EnuServiceApplications.APP_HOST };
             DmServiceResponse response = (DmServiceResponse)ConnectionController.getInstance().sendApplicationRequest(ConfigurationApplications.STR_APP_NAME_DEVICE_MANAGER_SERVICE, status);
-            Assert.Equal(EnuServiceFunction.STATUS, response.OriginalRequest.EServiceFunction);
+            Assert.Equal(m_service.ServicePort, response.ServiceInformation.IServiceAllowedCommunicationPort);
 
             // BLE: the listener of the started application receives the radio's advertisement
             Assert.True(new InitBluetoothService().process(null));

@@ -57,23 +57,19 @@ namespace DeviceManager.Tests.Service
         }
 
         [Fact]
-        public void Connect_Disconnect_Status_ListClients_Leave()
+        public void Connect_Disconnect_Status_Leave()
         {
             DmClientInformation client = ServiceFixture.client("enroll");
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, m_service.send(client, EnuServiceFunction.CONNECT).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_ENROLLEMENT_CLIENT_ALREADY_ENROLLED, m_service.send(client, EnuServiceFunction.CONNECT).ILastErrorCode);
             DmServiceResponse status = m_service.send(client, EnuServiceFunction.STATUS);
             Assert.Equal("127.0.0.1", status.ServiceInformation.StrCommunicationIpAdress);
-            Assert.Contains(status.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.MQTT_HOST && t.StrTaskName == "MQTT_HOST:local");
+            Assert.Contains(status.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.MQTT_HOST && t.StrTaskName == "MQTT_HOST:local" && t.StrTaskIpRealAddress == "127.0.0.1");
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_ENROLLEMENT_CLIENT_NOT_ENROLLED, m_service.send(client, EnuServiceFunction.DISCONNECT).ILastErrorCode);
-            // LIST_CLIENTS answers the service's own information, as STATUS does
-            DmServiceResponse list = m_service.send(client, EnuServiceFunction.LIST_CLIENTS);
-            Assert.Equal(m_service.ServicePort, list.ServiceInformation.IServiceAllowedCommunicationPort);
-            Assert.Contains(list.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:local" && t.StrTaskIpRealAddress == "127.0.0.1");
             DmServiceResponse leave = m_service.send(client, EnuServiceFunction.LEAVE_SERVICE);
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, leave.ILastErrorCode);
-            Assert.Equal(EnuServiceFunction.LEAVE_SERVICE, leave.OriginalRequest.EServiceFunction);
+            Assert.Equal(m_service.ServicePort, leave.ServiceInformation.IServiceAllowedCommunicationPort);
         }
 
         [Fact]

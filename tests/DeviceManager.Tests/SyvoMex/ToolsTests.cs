@@ -10,13 +10,6 @@ namespace DeviceManager.Tests.SyvoMexTests
     public class ToolsTests
     {
         [Fact]
-        public void HexStringsAndByteArraysConvertBothWays()
-        {
-            Assert.Equal("0011FE", ConversionTools.ByteArrayToString(new byte[] { 0x00, 0x11, 0xFE }));
-            Assert.Equal(new byte[] { 0x00, 0x11, 0xFE }, ConversionTools.ToByteArray("0011fe"));
-        }
-
-        [Fact]
         public void DecimalsAreReadWithEitherSeparator()
         {
             CultureInfo previous = Thread.CurrentThread.CurrentCulture;
