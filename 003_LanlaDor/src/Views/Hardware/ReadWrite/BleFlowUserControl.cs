@@ -13,7 +13,6 @@ namespace LanlaDor.Views.Hardware.ReadWrite
     public abstract class BleFlowUserControl : UserControl, IConnectable
     {
         private BluetoothAdvertisingFlow m_bleFlow = null;
-        private bool m_bIsPinned;
 
         public void subscribeConnection(string hardwareName)
         {
@@ -35,7 +34,6 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
         public void setComponentPinState(bool bPinState)
         {
-            m_bIsPinned = bPinState;
         }
 
         protected abstract void BleFlow_evReportProgress(object sender, BleDevice device);

@@ -25,7 +25,7 @@ namespace JalnotorCommunicationLibrary.Nfc.NfcReader
 {
     public class NFCReaderController
     {
-        public const string STR_READER_NAME = "NFC Reader";
+        private const string STR_READER_NAME = "NFC Reader";
         private const int I_HEADER_SIZE = 16;
         private const int I_USER_MEMORY_SIZE = 872;
         private const string STR_JSON_RECORD_TYPE = "application/json";
