@@ -152,7 +152,7 @@ namespace DeviceManagerService.Core.Configuration
         public bool addMqttHostConfiguration(MqttHostConfiguration hostConfiguration)
         {
             // The proxy port comes from ConnexionManager, not from hostConfiguration. It is
-            // written to the file, but the object added to m_brokers keeps its own IProxyPort.
+            // written to the file and set on the object added to m_brokers.
             int nextProxyPort = ConnexionManager.getInstance().getNextPortAllowed();
 
             bool bOk = false;
@@ -164,7 +164,7 @@ namespace DeviceManagerService.Core.Configuration
                 InifileParser ip = new InifileParser(m_internalServiceInifilePath);
 
                 // find number of already registered hosts
-                int iMqttHostNumber = (int)ip.getInteger(STR_SECTION_NAME, String.Format("{0}.{1}", STR_KEY_MQTT_BROKER, STR_KEY_MQTT_HOST_NUMBER));
+                int iMqttHostNumber = ip.getInteger(STR_SECTION_NAME, String.Format("{0}.{1}", STR_KEY_MQTT_BROKER, STR_KEY_MQTT_HOST_NUMBER)) ?? 0;
                 // The new host takes slot index numberHost, that is the old count, and the count
                 // is then raised by one. For example, with 2 hosts the new entry is host2 and
                 // numberHost becomes 3.
@@ -180,6 +180,7 @@ namespace DeviceManagerService.Core.Configuration
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_PASSWORD), hostConfiguration.StrBrokerPassword);
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}.{2}", STR_KEY_MQTT_BROKER, hostEntry, STR_KEY_MQTT_HOST_BROKER_NAME), hostConfiguration.StrUserName);
 
+                hostConfiguration.IProxyPort = nextProxyPort;
                 m_brokers.Add(hostConfiguration);
                 // add entry
                 ip.write(STR_SECTION_NAME, String.Format("{0}.{1}", STR_KEY_MQTT_BROKER, STR_KEY_MQTT_HOST_NUMBER), iMqttHostNumber);
@@ -298,7 +299,7 @@ namespace DeviceManagerService.Core.Configuration
             InifileParser ip = new InifileParser(m_internalServiceInifilePath);
 
             // find number of already registered hosts
-            int iMqttHostNumber = (int)ip.getInteger(STR_SECTION_NAME, String.Format("{0}.{1}", STR_KEY_MQTT_BROKER, STR_KEY_MQTT_HOST_NUMBER));
+            int iMqttHostNumber = ip.getInteger(STR_SECTION_NAME, String.Format("{0}.{1}", STR_KEY_MQTT_BROKER, STR_KEY_MQTT_HOST_NUMBER)) ?? 0;
 
             #region Assert
             // A count of zero or less returns success without clearing m_brokers.
