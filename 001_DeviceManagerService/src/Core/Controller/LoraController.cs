@@ -69,6 +69,7 @@ namespace DeviceManagerService.Core.Controller
                 if (!targetClientId.Equals(string.Empty))
                 {
                     Controller.getInstance().removeClient(targetClientId);
+                    m_loraClientConnexions.Remove(targetClientId);
                 }
             }
             catch (Exception exeption)
