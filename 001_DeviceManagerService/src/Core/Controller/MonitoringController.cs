@@ -136,7 +136,7 @@ namespace DeviceManagerService.Core.Controller
                     return oResponse;
                 }
                 m_mapClientEnrolled.Remove(request.ClientInformation.getKey());
-                if (m_mapClientEnrolled.Count > 0)  // there is at least another client
+                if (m_mapClientEnrolled.Count == 0)  // there is no other client left
                 {
                     disconnectService(request.ClientInformation);
                 }
