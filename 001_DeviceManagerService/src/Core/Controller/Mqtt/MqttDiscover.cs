@@ -84,6 +84,8 @@ namespace DeviceManagerService.Core.Controller.Mqtt
                 // A copy of the host is kept so event handlers receive a configuration that later
                 // changes to the argument cannot alter.
                 m_targetHostConfiguration = new MqttHostConfiguration(host);
+                m_mqttOptions.Clear();
+                m_bMqttPresent = false;
                 m_timerStopDiscover = new System.Timers.Timer();
                 m_timerStopDiscover.Interval = I_TIMER_DISCOVER_INTERVAL_MS;
                 // After 20000 ms the timer ends discovery even if nothing was detected.
@@ -134,8 +136,8 @@ namespace DeviceManagerService.Core.Controller.Mqtt
 
         private void matchTechnologiesAvailable(string topic, byte[] message)
         {
-            // Options collected are never cleared, so the limit applies across every discovery run
-            // on this instance.
+            // Options collected are cleared when each discovery run starts, so the limit applies
+            // per run.
             if (m_mqttOptions.Count >= I_MAX_AVAILABLE)
             {
                 return;
