@@ -71,9 +71,10 @@ namespace DeviceManagerService.Core.Controller
                 string targetClient = getTargetClientId(host.StrBrokerHost);
                 if (!targetClient.Equals(string.Empty))
                 {
-                    // The map entry is kept after removal, so a later call for the same host finds
-                    // the same id again.
+                    // The map entry is dropped after removal, so a later call for the same host finds
+                    // the next remaining id.
                     Controller.getInstance().removeClient(targetClient);
+                    m_wirepasClientConnexions.Remove(targetClient);
                 }
             }
             catch (Exception e)
