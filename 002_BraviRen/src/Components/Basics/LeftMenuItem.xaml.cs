@@ -24,6 +24,7 @@ namespace BraviRen.Components.Basics
         private BackgroundWorker m_refresh = new BackgroundWorker();
         private Brush hover = new SolidColorBrush(Color.FromArgb(125, 255, 255, 255));
         private string m_strAssociatedSection = ""; // key menu to section
+        private bool m_bNextMenuLevelVisible = true;
 
         public LeftMenuItem()
         {
@@ -66,7 +67,7 @@ namespace BraviRen.Components.Basics
                 this.MaxWidth = LeftMenu.LEFT_MENU_MAX_WITDTH;
                 this.Width = LeftMenu.LEFT_MENU_MAX_WITDTH;
                 lblName.Visibility = Visibility.Visible;
-                lblMenuNextLevel.Visibility = Visibility.Visible;
+                lblMenuNextLevel.Visibility = m_bNextMenuLevelVisible ? Visibility.Visible : Visibility.Hidden;
             }
 
             // Keeps the next-level column at the 40 px set in the XAML when expanded. It drops to
@@ -134,6 +135,7 @@ namespace BraviRen.Components.Basics
 
         public void setVisibleNextMenuLevel(bool _bVisible)
         {
+            m_bNextMenuLevelVisible = _bVisible;
             if (!_bVisible)
             {
                 // Hidden rather than Collapsed keeps the arrow's column space, so labels stay
