@@ -175,11 +175,9 @@ namespace BraviRen.Components.Basics
                     iRowSize = 0;
                 }
 
-                // This tests the previous value of m_bPictoVisible, since it is assigned only at
-                // the end, so a change of visibility here does not resize the control;
-                // shortDisplay sets the height instead.
-                if ( this.m_bPictoVisible )
-                    this.Height = MainTopTitle.I_MAX_TITLE_ROW + MainTopTitle.I_MAX_BUTTONS_ROW + MainTopTitle.I_MAX_PICTO_ROW;
+                // The height follows the requested visibility, so showing or hiding the
+                // pictogram here resizes the control.
+                this.Height = MainTopTitle.I_MAX_TITLE_ROW + MainTopTitle.I_MAX_BUTTONS_ROW + iRowSize;
 
                 this.picto.updateScreenSize( eApplicationSize.Large );
                 this.tbPageTitle.Margin = new Thickness( 0 );
