@@ -144,10 +144,9 @@ namespace BraviRen.Components.Basics
                     // Bypasses WPF's image cache keyed by URI; the avatar path never changes, so
                     // without this a replaced avatar would keep showing the old picture.
                     img.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
-                    // The path is built by plain concatenation with "/", so it only resolves if
-                    // the users folder and user name produce a path that Uri accepts in this form.
-                    img.UriSource = new Uri(userAvatarFilePath,
-                        UriKind.Relative);
+                    // The users folder is absolute, so the path is given as an absolute address.
+                    img.UriSource = new Uri(Path.GetFullPath(userAvatarFilePath),
+                        UriKind.Absolute);
                     img.EndInit();
                     imgUser.ImageSource = img;
                 }
