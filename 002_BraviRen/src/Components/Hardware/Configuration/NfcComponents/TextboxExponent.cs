@@ -4,6 +4,7 @@ using SyvoMex.Interfaces;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.DataLogger;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -65,13 +66,13 @@ namespace BraviRen.Components.Hardware.Configuration.NfcComponents
                     // Parse to PolynomialValues
                     if (val is PolynomialValues)
                     {
-                        // Uses the current culture's number format, so a decimal separator may
-                        // come out as a comma, the same sign as the list separator.
-                        m_strExponent += (val as PolynomialValues).polynomialExponent.ToString() + FIRM_CALIB_SEP;
+                        // Uses the invariant number format, so the decimal separator never
+                        // comes out as a comma, the same sign as the list separator.
+                        m_strExponent += Convert.ToString((val as PolynomialValues).polynomialExponent, CultureInfo.InvariantCulture) + FIRM_CALIB_SEP;
                     }
                     if (val is PolynomialValues)
                     {
-                        m_strCoeff += (val as PolynomialValues).polynomialCoeff.ToString() + FIRM_CALIB_SEP;
+                        m_strCoeff += Convert.ToString((val as PolynomialValues).polynomialCoeff, CultureInfo.InvariantCulture) + FIRM_CALIB_SEP;
                     }
                 }
 
