@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Globalization;
 
 namespace BraviRen.Components.Hardware.Configuration.NfcComponents
 {
@@ -78,13 +79,13 @@ namespace BraviRen.Components.Hardware.Configuration.NfcComponents
                     // Parse to PolynomialValues
                     if (val is PolynomialValues)
                     {
-                        // Converted with the current culture's format, so a decimal separator may
-                        // be a comma.
-                        m_strExponent += (val as PolynomialValues).polynomialExponent.ToString() + FIRM_CALIB_SEP;
+                        // Converted with the invariant culture's format, so a decimal separator is
+                        // always a dot.
+                        m_strExponent += Convert.ToString((val as PolynomialValues).polynomialExponent, CultureInfo.InvariantCulture) + FIRM_CALIB_SEP;
                     }
                     if (val is PolynomialValues)
                     {
-                        m_strCoeff += (val as PolynomialValues).polynomialCoeff.ToString() + FIRM_CALIB_SEP;
+                        m_strCoeff += Convert.ToString((val as PolynomialValues).polynomialCoeff, CultureInfo.InvariantCulture) + FIRM_CALIB_SEP;
                     }
                 }
 
