@@ -14,6 +14,7 @@ using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 using static JalnotorTagClassLibrary.JalnotorTags.Lora.Configuration.TagLora;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -309,7 +310,7 @@ namespace BraviRen.Components.Hardware.Configuration
                                 ((List<object>)displayedJsonfield.items).Add(display);
 
                                 // On remplace la valeur actuelle
-                                if (clonedCurrentField.value.ToString().Equals(original.ToString()))
+                                if (clonedCurrentField.value != null && clonedCurrentField.value.ToString().Equals(original.ToString()))
                                 {
                                     displayedJsonfield.value = display;
                                 }
@@ -327,7 +328,7 @@ namespace BraviRen.Components.Hardware.Configuration
                         ((List<object>)displayedJsonfield.items).Add(display);
 
                         // On remplace la valeur actuelle
-                        if (clonedCurrentField.value.ToString().Equals(original.ToString()))
+                        if (clonedCurrentField.value != null && clonedCurrentField.value.ToString().Equals(original.ToString()))
                         {
                             displayedJsonfield.value = display;
                         }
@@ -553,8 +554,7 @@ namespace BraviRen.Components.Hardware.Configuration
                                 }
                                 else
                                 {
-                                    displayItems.Clear();
-                                    break;
+                                    displayItems.Add(item as string);
                                 }
                             }
                         }
@@ -673,8 +673,7 @@ namespace BraviRen.Components.Hardware.Configuration
                             }
                             else
                             {
-                                displayItems.Clear();
-                                break;
+                                displayItems.Add(item as string);
                             }
                         }
                     }
@@ -761,7 +760,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     }
 
                     // On assigne l'init, le minimum et le maximum
-                    if (long.TryParse(tbInit.Text, out valueCheck))
+                    if (tryParseDisplayedInteger(tbInit.Text, out valueCheck))
                     {
                         field.init = valueCheck;
                     }
@@ -770,7 +769,7 @@ namespace BraviRen.Components.Hardware.Configuration
                         field.init = null;
                     }
 
-                    if (long.TryParse(tbMinimum.Text, out valueCheck))
+                    if (tryParseDisplayedInteger(tbMinimum.Text, out valueCheck))
                     {
                         field.minimum = valueCheck;
                     }
@@ -779,7 +778,7 @@ namespace BraviRen.Components.Hardware.Configuration
                         field.minimum = null;
                     }
 
-                    if (long.TryParse(tbMaximum.Text, out valueCheck))
+                    if (tryParseDisplayedInteger(tbMaximum.Text, out valueCheck))
                     {
                         field.maximum = valueCheck;
                     }
@@ -812,7 +811,7 @@ namespace BraviRen.Components.Hardware.Configuration
                             {
                                 // Items that do not parse as integers are left out instead of
                                 // failing the whole list.
-                                if (long.TryParse(cbItems.Items[i].ToString(), out valueCheck))
+                                if (tryParseDisplayedInteger(cbItems.Items[i].ToString(), out valueCheck))
                                 {
                                     ((List<object>)field.items).Add(valueCheck);
                                 }
@@ -1008,6 +1007,18 @@ namespace BraviRen.Components.Hardware.Configuration
             }
 
             return field;
+        }
+
+        /// <summary>
+        /// Parses an integer text in the base it is currently displayed in.
+        /// </summary>
+        private bool tryParseDisplayedInteger(string text, out long result)
+        {
+            if (this.diplays_integer.Equals(eIntegerDisplayType.displayHexadecimal))
+            {
+                return long.TryParse(text, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out result);
+            }
+            return long.TryParse(text, out result);
         }
 
         /// <summary>
@@ -1365,6 +1376,13 @@ namespace BraviRen.Components.Hardware.Configuration
             this.btnItemsEdit.IsEnabled = false;
             this.btnLoraSensors.IsEnabled = false;
             this.btnElasonArray.IsEnabled = false;
+            this.tbCalendar.IsEnabled = false;
+            this.tbCalib.IsEnabled = false;
+            this.tbExpo.IsEnabled = false;
+            if (this.tbExpoRH != null)
+            {
+                this.tbExpoRH.IsEnabled = false;
+            }
         }
 
         /// <summary>
