@@ -56,6 +56,19 @@ namespace BraviRen.Components.Hardware.Configuration.NfcDisplay
         }
 
         /// <summary>
+        /// Finds the first (or last) occurrence of pattern that starts on a byte boundary (even offset).
+        /// </summary>
+        private static int AlignedIndexOf(string hex, string pattern, bool last)
+        {
+            int i = last ? hex.LastIndexOf(pattern) : hex.IndexOf(pattern);
+            while (i > 0 && i % 2 != 0)
+            {
+                i = last ? hex.LastIndexOf(pattern, i + pattern.Length - 2) : hex.IndexOf(pattern, i + 1);
+            }
+            return i;
+        }
+
+        /// <summary>
         /// Never throws: any exception is turned into a message string that is returned in place of
         /// the formatted data.
         /// </summary>
@@ -115,8 +128,8 @@ namespace BraviRen.Components.Hardware.Configuration.NfcDisplay
                 {
 
                     //config must contain a FE tag
-                    int indexOf0011 = config.IndexOf("0011");
-                    int indexOfFE = config.LastIndexOf("FE");
+                    int indexOf0011 = AlignedIndexOf(config, "0011", false);
+                    int indexOfFE = AlignedIndexOf(config, "FE", true);
 
                     ElasonTlv readData = ElasonParser.get(ConversionTools.ToByteArray(config.Substring(indexOf0011, indexOfFE - indexOf0011)), JalnotorTagClassLibrary.JalnotorTags.Elason.Identifiants.EnuIdentifiantsLevel.ID2);
 
