@@ -265,10 +265,22 @@ namespace BraviRen.Components.Hardware.Configuration
       };
       UIFrameCustom tmp = new UIFrameCustom();
       // The separate window unwraps the text box afresh, so it may differ from the inline preview
-      // if the text changed since the last compute. Unlike updateCurrentPayload, this path has no
-      // try/catch.
-      List<FrameCustomItem> fcItems = FramecustomWrapper.unwrap(this.tbCustomFrame.getValue());
-      tmp.update(fcItems, getDisplaytype());
+      // if the text changed since the last compute. As in updateCurrentPayload, unwrapping errors
+      // are logged and reported.
+      try
+      {
+        if (!String.IsNullOrEmpty(this.tbCustomFrame.getValue()))
+        {
+          List<FrameCustomItem> fcItems = FramecustomWrapper.unwrap(this.tbCustomFrame.getValue());
+          tmp.update(fcItems, getDisplaytype());
+        }
+      }
+      catch (Exception ex)
+      {
+        LoggerHandler.getInstance().Logger.add(new LogItem(ex));
+        System.Windows.MessageBox.Show(LibLocalization.getInstance().TranslationDictionnary.get("Probably_Wrong_CustomFrame_Input"), LibLocalization.getInstance().TranslationDictionnary.get("Generic_Error"), MessageBoxButton.OK, MessageBoxImage.Hand);
+        return;
+      }
 
       tmp.HorizontalAlignment = HorizontalAlignment.Stretch;
       tmp.VerticalAlignment = VerticalAlignment.Stretch;
