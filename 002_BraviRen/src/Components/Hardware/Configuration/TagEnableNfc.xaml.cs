@@ -515,9 +515,8 @@ namespace BraviRen.Components.Hardware.Configuration
         #endregion
         #region Gestion asynchrone du demande NFC
         /// <summary>
-        /// This reads the tag, retrying up to six times. The Tuple from waitReadUpdate is never
-        /// null, so the check that ends the loop on success always passes after the first attempt,
-        /// even when the read timed out.
+        /// This reads the tag, retrying up to six times. A timed-out read, whose Tuple holds a
+        /// null configuration, is stored as a null result, so the loop retries.
         /// </summary>
         private void WorkerRefreshNfc_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -532,7 +531,8 @@ namespace BraviRen.Components.Hardware.Configuration
                 // The host is asked to perform the read. Its answer arrives through
                 // updateNfcConfiguration, which waitReadUpdate is polling for.
                 evReadNfcRequest?.Invoke(this);
-                e.Result = waitReadUpdate();
+                Tuple<object, object> readResult = waitReadUpdate();
+                e.Result = (readResult.Item1 != null) ? readResult : null;
                 iCountRetry += 1;
                 dProgressValuePrecent += dProgressStep;
                 if (e.Result == null)
@@ -628,7 +628,7 @@ namespace BraviRen.Components.Hardware.Configuration
 
                 } while ((result.Item1 == null) && (iCountRetry <= I_MAX_RETRY));
 
-                if (result != null)
+                if (result.Item1 != null)
                 {
                     workerForceState.ReportProgress(40, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_UpdateConfig"));
                     // The value objects are checked before the configuration objects, and only the
@@ -742,6 +742,10 @@ namespace BraviRen.Components.Hardware.Configuration
                             ((object)(result.Item1 as TagLora).properties.EN.value).Equals((((object)(result_check.Item1 as TagLora).properties.EN.value)));
                             state = getBooleanValue(((object)(result_check.Item1 as TagLora).properties.EN.value));
                         }
+                        else if (result.Item1 is TagWle)
+                        {
+                            state = getBooleanValue(((object)(result_check.Item1 as TagWle).properties.EN.value));
+                        }
                         else if (result.Item1 is TagElasonBase)
                         {
                             ((object)(result.Item1 as TagElasonBase).properties.enable.value).Equals((((object)(result_check.Item1 as TagElasonBase).properties.enable.value)));
@@ -752,7 +756,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     }
                 }
                 // If no branch matched, this stays false, which shows "off".
-                e.Result = state;
+                e.Result = (result.Item1 != null) ? (object)state : null;
             }
             catch (Exception ex)
             {
