@@ -203,8 +203,9 @@ namespace BraviRen.Components.Hardware.Configuration
             saveFileDialog.Filter = "Intelligent Mode Files | *." + KEY_IM_FILE_EXTENSION;
             if (saveFileDialog.ShowDialog() == true)
             {
-                var json = get().toJson();
-                System.IO.File.WriteAllText(saveFileDialog.FileName, json);
+                var json = get()?.toJson();
+                if (json != null)
+                    System.IO.File.WriteAllText(saveFileDialog.FileName, json);
             }
         }
 
@@ -216,13 +217,22 @@ namespace BraviRen.Components.Hardware.Configuration
             openFileDialog.Filter = "Custom Frame Files | *." + KEY_IM_FILE_EXTENSION;
             if (openFileDialog.ShowDialog() == true)
             {
-                string json = System.IO.File.ReadAllText(openFileDialog.FileName);
-                // A loaded file fully replaces the current configuration before the panel is
-                // rebuilt from it.
-                m_tagConfiguration = new JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration.TagElasonBase();
-                m_tagConfiguration.fromJson(json);
-                clearValues(KEY_CLEAR_ALL);
-                updateNfcConfiguration();
+                try
+                {
+                    string json = System.IO.File.ReadAllText(openFileDialog.FileName);
+                    // A loaded file fully replaces the current configuration before the panel is
+                    // rebuilt from it.
+                    m_tagConfiguration = new JalnotorTagClassLibrary.JalnotorTags.Elason.Configuration.TagElasonBase();
+                    m_tagConfiguration.fromJson(json);
+                    clearValues(KEY_CLEAR_ALL);
+                    updateNfcConfiguration();
+                }
+                catch (Exception ex)
+                {
+                    LoggerHandler.getInstance().Logger.add(new LogItem(ex));
+                    clearValues(KEY_CLEAR_ALL);
+                    stackedConfgiure.Children.Add(m_error);
+                }
             }
         }
 
@@ -1023,9 +1033,9 @@ namespace BraviRen.Components.Hardware.Configuration
             bool bValidMode = false;
             jsonThreshold.value = null;
 
-            int iValueFormat, iValueInfoDetect;
+            int iValueFormat, iValueInfoDetect = 0;
             if (int.TryParse(m_tagConfiguration.properties.sensor_format.value.ToString(), out iValueFormat) == true &&
-                int.TryParse(m_tagConfiguration.properties.dt_sensor_info_detect.value.ToString(), out iValueInfoDetect) == true)
+                (m_tagConfiguration.properties.dt_sensor_info_detect?.value == null || int.TryParse(m_tagConfiguration.properties.dt_sensor_info_detect.value.ToString(), out iValueInfoDetect) == true))
             {
                 var ret = getThreshold(iValueFormat, iValueInfoDetect);
                 bValidMode = ret.Item1;
@@ -1093,10 +1103,10 @@ namespace BraviRen.Components.Hardware.Configuration
             bool bValidMode = false;
             jsonThreshold.value = null;
 
-            int iValueFormat, iValueInfoDetect;
+            int iValueFormat, iValueInfoDetect = 0;
             if (int.TryParse(m_tagConfiguration.properties.sensor_format.value.ToString(), out iValueFormat) == true)
             {
-                bool bSuccess = int.TryParse(m_tagConfiguration.properties.dt_sensor_info_detect.value.ToString(), out iValueInfoDetect);
+                bool bSuccess = m_tagConfiguration.properties.dt_sensor_info_detect?.value == null || int.TryParse(m_tagConfiguration.properties.dt_sensor_info_detect.value.ToString(), out iValueInfoDetect);
                 if (bSuccess == true)
                 {
                     var ret = getThreshold(iValueFormat, iValueInfoDetect);
