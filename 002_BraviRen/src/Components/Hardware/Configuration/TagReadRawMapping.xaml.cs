@@ -400,8 +400,8 @@ namespace BraviRen.Components.Hardware.Configuration
 
             do
             {
-                // An empty file list gives a pass with no writes and no cancellation check, so a
-                // looping configuration would spin forever here.
+                // An empty file list gives a pass with no writes; cancellation is still checked
+                // after each pass below.
                 foreach( string strFilePut in cProgram.files )
                 {
                     string strRead = System.IO.File.ReadAllText( strFilePut );
@@ -482,6 +482,14 @@ namespace BraviRen.Components.Hardware.Configuration
                 }
 
                 iCounter++;
+
+                if( bContinue && m_workerProgram.CancellationPending )
+                {
+                    bContinue = false;
+                    e.Cancel = true;
+
+                    m_workerProgram.ReportProgress( 0, "Operation Cancelled" );
+                }
 
                 System.Threading.Thread.Sleep( 200 );
             }
