@@ -164,18 +164,22 @@ namespace BraviRen.Dialog.Controls
             {
                 (target as CustomFrameFileSystem.CustomFrameFileSystemFiles).IsActive = true;
                 // Entries are matched by UserName. A new name is added as active. If the name
-                // already exists, the incoming object is not added, and every stored entry with
-                // that name is set inactive, so it disappears from the grid.
+                // already exists, every other stored entry with that name is set inactive, and
+                // the incoming object is added as active in its place.
                 if (!m_lFiles.Exists(x => x.UserName.Equals((target as CustomFrameFileSystem.CustomFrameFileSystemFiles).UserName))){
                     m_lFiles.Add((target as CustomFrameFileSystem.CustomFrameFileSystemFiles));
                 } else
                 {
                     foreach (var o in m_lFiles)
                     {
-                        if (o.UserName.Equals((target as CustomFrameFileSystem.CustomFrameFileSystemFiles).UserName))
+                        if (!ReferenceEquals(o, target) && o.UserName.Equals((target as CustomFrameFileSystem.CustomFrameFileSystemFiles).UserName))
                         {
                             o.IsActive = false;
                         }
+                    }
+                    if (!m_lFiles.Contains(target as CustomFrameFileSystem.CustomFrameFileSystemFiles))
+                    {
+                        m_lFiles.Add((target as CustomFrameFileSystem.CustomFrameFileSystemFiles));
                     }
                 }
                 updateDisplay();
