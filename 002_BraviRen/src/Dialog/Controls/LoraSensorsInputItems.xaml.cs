@@ -101,6 +101,8 @@ namespace BraviRen.Dialog.Controls
                     }
 
                     //Get Sensors instancied
+                    this.m_instanciedSensors.Clear();
+                    this.stackedSensors.Children.Clear();
                     for (int index = 0; index < LoraSensorsInputItems.iMaxSensors; index++)
                     {
 
