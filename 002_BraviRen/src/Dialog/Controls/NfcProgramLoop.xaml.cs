@@ -133,8 +133,8 @@ namespace BraviRen.Dialog.Controls
                     this.lvSequenceItems.Items.Add(file);
                 }
 
-                // The wait time is not loaded here, so the box keeps whatever value it already
-                // holds.
+                // The wait time is loaded into the box so getValues returns the stored value.
+                this.tbRepetitionWait.setValue(loopConfiguration.wait_loop_seconds.ToString());
                 this.cbbLoopCondition.setSelectedValue(loopConfiguration.condition.ToString());
             }
 
