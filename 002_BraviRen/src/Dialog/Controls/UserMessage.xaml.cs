@@ -34,7 +34,7 @@ namespace BraviRen.Dialog.Controls
 
         public void updateUserTheme(UserTheme theme)
         {
-            updateUserTheme(new UserTheme().main);                                         
+            updateUserTheme(theme.main);                                         
         }
 
         /// <summary>
