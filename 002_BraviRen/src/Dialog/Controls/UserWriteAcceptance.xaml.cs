@@ -37,7 +37,7 @@ namespace BraviRen.Dialog.Controls
 
         public void updateUserTheme(UserTheme theme)
         {
-            updateUserTheme(new UserTheme().main);
+            updateUserTheme(theme.main);
         }
 
         public void updateUserTheme(UITheme uitheme)
