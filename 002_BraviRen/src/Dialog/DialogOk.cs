@@ -22,9 +22,11 @@ namespace BraviRen.Dialog
         /// </summary>
         private void updateDialog()
         {
-            setCancelButtonVisible(Visibility.Visible);
-            // Only one button is left visible: Ok is hidden and Cancel is shown.
-            setOkButtonVisible(Visibility.Hidden);
+            setCancelButtonVisible(Visibility.Hidden);
+            // Only one button is left visible: Ok is shown and Cancel is hidden.
+            setOkButtonVisible(Visibility.Visible);
+            // OK is the only button, so it closes the dialog even when the content gives no values.
+            setSimpleOk(true);
         }
 
     }
