@@ -56,13 +56,13 @@ namespace LanlaDor.Configuration
 
                     foreach (KeyValuePair<string, string> doc in this.dicKnownConfogurations)
                     {
-                        if (file.Contains(doc.Key))
+                        if (file.Contains(doc.Key) && !this.dicFoundDocumentations.ContainsKey(doc.Value))
                         {
                             string filename = Path.GetFileName(file);
                             bFound = true;
 
                             // The label is the dictionary key, so a second file matching the same
-                            // known guide makes Add throw.
+                            // known guide is listed with a numbered label instead.
                             this.dicFoundDocumentations.Add(doc.Value, filename);
                             break;
                         }
