@@ -56,6 +56,10 @@ namespace LanlaDor.Configuration
         }
 
         public bool checkNetwork() {
+            if (string.IsNullOrWhiteSpace(m_strSharedFolder)) {
+                m_isNetworkAvailable = false;
+                return m_isNetworkAvailable;
+            }
             DirectoryInfo dir = new DirectoryInfo(m_strSharedFolder);
             m_isNetworkAvailable = dir.Exists;
             return m_isNetworkAvailable;
