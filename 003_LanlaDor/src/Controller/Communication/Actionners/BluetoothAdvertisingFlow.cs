@@ -193,12 +193,12 @@ namespace LanlaDor.Controller.Communication.Actionners
         /// <param name="e"></param>
         private void WorkerAsyncBleUpdate_DoWork(object sender, DoWorkEventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
             do
             {
                 BluetoothService bluetooth = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
 
-                // The loop has no sleep, and cancellation is only checked when the service exists
-                // and the mutex was taken.
+                // The loop has no sleep; cancellation is checked on every pass.
                 if (bluetooth != null && additionnalDevicesSynchro.WaitOne())
                 {
                     //Get last results.
@@ -206,16 +206,16 @@ namespace LanlaDor.Controller.Communication.Actionners
                     {
                         // ReportProgress passes each device to ProgressChanged, which raises
                         // evReportProgress on the thread that started the worker.
-                        workerAsyncBleUpdate.ReportProgress(0, bleDevice);
+                        worker.ReportProgress(0, bleDevice);
                     }
 
 
                     additionnalDevicesSynchro.ReleaseMutex();
+                }
 
-                    if (workerAsyncBleUpdate.CancellationPending)
-                    {
-                        e.Cancel = true;
-                    }
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
                 }
             }
             while (!e.Cancel);
@@ -236,10 +236,14 @@ namespace LanlaDor.Controller.Communication.Actionners
         /// <param name="e"></param>
         private void WorkerAsyncBleUpdate_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-           workerAsyncBleUpdate.DoWork           -= WorkerAsyncBleUpdate_DoWork;
-           workerAsyncBleUpdate.ProgressChanged  -= WorkerAsyncBleUpdate_ProgressChanged;
-           workerAsyncBleUpdate.RunWorkerCompleted -= WorkerAsyncBleUpdate_RunWorkerCompleted;
-           workerAsyncBleUpdate = null;
+           BackgroundWorker worker = (BackgroundWorker)sender;
+           worker.DoWork           -= WorkerAsyncBleUpdate_DoWork;
+           worker.ProgressChanged  -= WorkerAsyncBleUpdate_ProgressChanged;
+           worker.RunWorkerCompleted -= WorkerAsyncBleUpdate_RunWorkerCompleted;
+           if (workerAsyncBleUpdate == worker)
+           {
+               workerAsyncBleUpdate = null;
+           }
         }
         #endregion Bulinder specifics methods.
 
