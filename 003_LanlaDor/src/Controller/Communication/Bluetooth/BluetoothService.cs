@@ -114,7 +114,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
             }
 
             //Stop worker
-            workerBluetooth.CancelAsync();
+            workerBluetooth?.CancelAsync();
         }
 
         /// <summary>
@@ -146,6 +146,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
             }
 
 
+            synchroBleMutex.WaitOne();
             try
             {
                 // Add throws if the id is already in the dictionary, which gets reported as an id
@@ -159,6 +160,10 @@ namespace LanlaDor.Controller.Communication.Bluetooth
             {
                 throw new Exception("The identifiant is already associated");
             }
+            finally
+            {
+                synchroBleMutex.ReleaseMutex();
+            }
         }
 
         /// <summary>
@@ -167,6 +172,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
         /// <returns></returns>
         public bool asyncUnsubscribe(uint uiBleId)
         {
+            synchroBleMutex.WaitOne();
             try
             {
                 // Remove returns false for an unknown id without throwing, yet the counter is
@@ -178,6 +184,10 @@ namespace LanlaDor.Controller.Communication.Bluetooth
             catch
             {
                 return false;
+            }
+            finally
+            {
+                synchroBleMutex.ReleaseMutex();
             }
         }
 
@@ -241,6 +251,10 @@ namespace LanlaDor.Controller.Communication.Bluetooth
         void WorkerBluetooth_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             LoggerHandler.getInstance().Logger.add(new LogItem("Bluetooth worker stop", EnuLogLevel.LEVEL_INFORMATION, EnuLogOrigin.MICROSERVICE));
+            if (e.Error != null)
+            {
+                LoggerHandler.getInstance().Logger.add(new LogItem(e.Error));
+            }
             //Finalize all worker
             workerBluetooth.DoWork               -= WorkerBluetooth_DoWork;
             workerBluetooth.ProgressChanged      -= WorkerBluetooth_ProgressChanged;
