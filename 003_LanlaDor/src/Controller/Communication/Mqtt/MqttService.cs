@@ -109,6 +109,7 @@ namespace LanlaDor.Controller.Communication.Mqtt
             {
                 // Ids come from an incrementing counter; Dictionary.Add throws on a duplicate id,
                 // which is reported as an already associated id.
+                m_mutex.WaitOne();
                 uint uiSubscriptionId = m_absSubscriptionBluetoothReceived++;
                 m_treeReceivedItems.Add(uiSubscriptionId, new List<MqttReceivedObejct>());
                 m_uiCounterCommunicationSubscribed++;
@@ -117,6 +118,10 @@ namespace LanlaDor.Controller.Communication.Mqtt
             catch
             {
                 throw new Exception("The identifiant is already associated");
+            }
+            finally
+            {
+                m_mutex.ReleaseMutex();
             }
         }
 
@@ -131,6 +136,7 @@ namespace LanlaDor.Controller.Communication.Mqtt
             {
                 // Dictionary.Remove does not throw on an unknown id, so the counter is decremented
                 // even when nothing was removed.
+                m_mutex.WaitOne();
                 m_treeReceivedItems.Remove(uiBleId);
                 m_uiCounterCommunicationSubscribed--;
                 return true;
@@ -138,6 +144,10 @@ namespace LanlaDor.Controller.Communication.Mqtt
             catch
             {
                 return false;
+            }
+            finally
+            {
+                m_mutex.ReleaseMutex();
             }
 
         }
@@ -248,6 +258,10 @@ namespace LanlaDor.Controller.Communication.Mqtt
         private void WorkerMqttHostSubscribers_RunWorkerCompleted(object? sender, RunWorkerCompletedEventArgs e)
         {
             LoggerHandler.getInstance().Logger.add(new LogItem("Mqtt Host worker stop"));
+            if (e.Error != null)
+            {
+                LoggerHandler.getInstance().Logger.add(new LogItem(e.Error));
+            }
             // Handlers are detached and the worker is released so that the next asyncOpen builds a
             // fresh worker.
             workerMqttHostSubscribers.DoWork -= WorkerMqttHostSubscribers_DoWork;
