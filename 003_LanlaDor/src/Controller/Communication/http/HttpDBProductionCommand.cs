@@ -65,7 +65,7 @@ namespace LanlaDor.Controller.Communication.http
             }
             if (!string.IsNullOrEmpty(logFile)) 
             {
-                strUrl = string.Format("{0}&log_filename={1}", strUrl, logFile);
+                strUrl = string.Format("{0}&log_filename={1}", strUrl, Uri.EscapeDataString(logFile));
 
             }
             if (!string.IsNullOrEmpty(nfcpwd))
@@ -98,10 +98,10 @@ namespace LanlaDor.Controller.Communication.http
             // json2 is added only when present; json1 is always sent.
             if (!string.IsNullOrEmpty(json2))
             {
-                strJson2 = string.Format("&json2={0}", json2);
+                strJson2 = string.Format("&json2={0}", Uri.EscapeDataString(json2));
             }
 
-            string strRequest = string.Format("action=config-create&log_filename={0}&json1={1}{2}&path_log_file={3}&id_ope={4}&id_poste={5}&dm_version={6}&ordernum={7}", logPath, json1, strJson2, pathLogFile, idOperator, idMachine, dmVersion, orderNum);
+            string strRequest = string.Format("action=config-create&log_filename={0}&json1={1}{2}&path_log_file={3}&id_ope={4}&id_poste={5}&dm_version={6}&ordernum={7}", Uri.EscapeDataString(logPath ?? string.Empty), Uri.EscapeDataString(json1 ?? string.Empty), strJson2, Uri.EscapeDataString(pathLogFile ?? string.Empty), idOperator, idMachine, dmVersion, orderNum);
 
             string ip = KEY_IP;
             int port = KEY_PORT;
