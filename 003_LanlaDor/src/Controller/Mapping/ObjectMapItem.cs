@@ -112,7 +112,7 @@ namespace LanlaDor.Controller.Mapping
         { }
 
         /// <summary>
-        /// Clears all role flags, then sets at most one. Bluetooth, Wirepas, LoRa and MQTT mean
+        /// Clears all role flags except the tag role of an extern tag item, then sets at most one. Bluetooth, Wirepas, LoRa and MQTT mean
         /// reader, NFC means programmer, and any other value leaves no role. It does not change
         /// m_isApplication.
         /// </summary>
@@ -120,7 +120,7 @@ namespace LanlaDor.Controller.Mapping
         {
             m_isReader = false;
             m_isProgrammer = false;
-            m_isTag = false;
+            m_isTag = this is ExternTagMapItem;
 
             if (techno.Equals(Model.EnuAvailableTechno.Bluetooth) ||
                 techno.Equals(Model.EnuAvailableTechno.Wirepas) ||
