@@ -53,6 +53,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                 m_transitionConfig = new TransitionConfiguration(smi.TransitionConfiguration);
             }
             m_strGuiAdapterFile = smi.StrGuiAdapterFile;
+            m_lstrRecords.Clear();
             foreach (string lstrRecord in smi.LstrRecords)
             {
                 m_lstrRecords.Add(lstrRecord);
