@@ -750,7 +750,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                             TagProductionController.getInstance().getTagFromKey(iTagkey).mutTag.WaitOne();
                             bTagRecicleOk = true;
                             TagProductionController.getInstance().getTagFromKey(iTagkey).prodResult.ResultState =
-                                EnuProdResultState.ProcessedValid;
+                                EnuProdResultState.ProcessedUnvalid;
                         }
                     }
                 }
@@ -794,9 +794,19 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
             updateRunningState(false);
 
             // A start request that found the worker busy is replayed here, once the previous run
-            // has completed.
+            // has completed. That request subscribed once more, so one subscription is still
+            // attached after the one detached above; the parallel timer stopped above is armed
+            // again.
             if (m_bRestartProcess)
             {
+                if (m_eParallelStateMachine.Equals(EnuParallelStateMachine.Parallel))
+                {
+                    m_parallelTimer.Interval = I_PARALLEL_TIMEOUT;
+                    m_parallelTimer.AutoReset = false;
+                    m_parallelTimer.Elapsed -= onCompletedTimer;
+                    m_parallelTimer.Elapsed += onCompletedTimer;
+                    m_parallelTimer.Enabled = true;
+                }
                 m_worker.RunWorkerAsync();
                 m_bRestartProcess = false;
             }
@@ -992,8 +1002,9 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                                 // in m_dicLastValues, not only the pending ones.
                                 m_worker.ReportProgress(iProgress, new Tuple<List<int>, List<DmCommonClassLibrary.Model.Bluetooth.BleDevice>, List<bool>, List<bool>, string>(lUiTags, lUidevices, lUiDone, ldataValid, strCountState));
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                ProductionLogger.getInstance().addLogEvent(new ProductionLogEvent(string.Format("Failure while processing an advertising frame : {0}", ex.Message), LogEventType.Warning));
                             }
                         }
                         else if (lDevicesRejected.Count > 0)
