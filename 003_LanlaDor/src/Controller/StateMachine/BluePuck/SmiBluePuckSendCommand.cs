@@ -332,7 +332,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                         m_eStateRunning = EnuStateRunning.state_activeWithError;
                         TagProductionController.getInstance().getTagFromKey(iCurrentId).mutTag.WaitOne();
                         bRequireUnlock = true;
-                        TagProductionController.getInstance().getTagFromKey(iCurrentId).prodResult.ResultState = EnuProdResultState.ProcessedValid;
+                        TagProductionController.getInstance().getTagFromKey(iCurrentId).prodResult.ResultState = EnuProdResultState.ProcessedUnvalid;
                     }
                 }
                 else if(EnuParallelStateMachine.Main == m_eParallelStateMachine || EnuParallelStateMachine.Both == m_eParallelStateMachine)
