@@ -332,6 +332,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
             // defaults to false on cancel or an exception.
             m_bConditionMet = false;
             e.Result = false;
+            int iHeldTagKey = -1;
             try
             {
                 m_worker.ReportProgress(0, Resources.SmiBluePuckTagEnableNfc_Step_ManageNfcConnection);
@@ -359,7 +360,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                     if (m_iTagKey != -1 && m_iTagKey == this.getTagIncrement())
                     {
                         // A tag that is rejected, or marked unvalid by another step, is not
-                        // claimed; the write below still happens.
+                        // claimed, and the write below is skipped.
                         if (TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(StateMachineUpdate.ProdResult.EnuProdResultState.RejectedByCode) == false &&
                             TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(StateMachineUpdate.ProdResult.EnuProdResultState.RejectedByUser) == false &&
                             (TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(StateMachineUpdate.ProdResult.EnuProdResultState.ProcessedUnvalid) == false ||
@@ -368,6 +369,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                             if (TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.WaitOne())
                             {
                                 m_bReleaseTag = true;
+                                iHeldTagKey = m_iTagKey;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState = StateMachineUpdate.ProdResult.EnuProdResultState.Pending;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi = m_strKey;
                             }
@@ -384,7 +386,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                             }
                             // A success counts only when the read-back equals the written config,
                             // and the read-back happens only when no cancel is pending.
-                            if (NFCReaderController.getInstance().writeTag(m_tagConfig, null).Item1 &&
+                            if (iHeldTagKey != -1 && NFCReaderController.getInstance().writeTag(m_tagConfig, null).Item1 &&
                                 false == m_worker.CancellationPending)
                             {
                                 m_worker.ReportProgress(66, Resources.SmiBluePuckTagEnableNfc_Step_MatchConfiguration);
@@ -398,7 +400,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                                 }
                             }
                             i = i + 1;
-                        } while (!bReadTagFine && i <= I_MAX_RETRY);
+                        } while (!bReadTagFine && iHeldTagKey != -1 && i <= I_MAX_RETRY);
                         e.Result = bReadTagFine;
                         if (bReadTagFine)
                         {
@@ -422,8 +424,7 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                                 (TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(StateMachineUpdate.ProdResult.EnuProdResultState.ProcessedUnvalid) == false ||
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi == m_strKey))
                             {
-                                // This sets the release flag without calling WaitOne, so it relies
-                                // on the mutex having been taken at the claim above.
+                                // The mutex released below is the one taken at the claim above.
                                 m_bReleaseTag = true;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState = StateMachineUpdate.ProdResult.EnuProdResultState.Pending;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi = m_strKey;
@@ -436,9 +437,10 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                             ProductionLogger.getInstance().addLogEvent(new ProductionLogEvent("NFC CONFIGURATION IS INVALID !", LogEventType.Error));
                         }
 
-                        if (m_bReleaseTag)
+                        if (iHeldTagKey != -1)
                         {
-                            TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                            TagProductionController.getInstance().getTagFromKey(iHeldTagKey).mutTag.ReleaseMutex();
+                            iHeldTagKey = -1;
                         }
                     }
                     else
@@ -455,6 +457,10 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
             {
                 ///Shows error
                 ProductionLogger.getInstance().addLogEvent(new ProductionLogEvent(String.Format("Nfc reading / writing failed {0}", ex.Message), LogEventType.Error));
+                if (iHeldTagKey != -1)
+                {
+                    TagProductionController.getInstance().getTagFromKey(iHeldTagKey).mutTag.ReleaseMutex();
+                }
                 ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(this.GetType()));
             }
 
