@@ -27,6 +27,8 @@ namespace LanlaDor.Controller.StateMachine.Common
 
         private int m_iTagKey = -1;
 
+        private int m_iPendingTagKey = -1;
+
         private string m_strCardId = "";
 
         public SmiReadNfcRaw()
@@ -94,7 +96,10 @@ namespace LanlaDor.Controller.StateMachine.Common
             }
 
             m_eStateRunning = EnuStateRunning.state_running;
-            m_bReleaseTag = false;
+            if (!m_worker.IsBusy)
+            {
+                m_bReleaseTag = false;
+            }
 
             // Handlers are removed before being added so repeated starts never attach them twice.
             // Removing a handler that is not attached does nothing.
@@ -121,14 +126,18 @@ namespace LanlaDor.Controller.StateMachine.Common
                             // return.
                             if (1 == (ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).TagBatch.liTagKeys.Count)
                             {
-                                m_iTagKey = (ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).TagBatch.liTagKeys[0];
-                                if (m_iTagKey != -1)
+                                m_iPendingTagKey = (ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).TagBatch.liTagKeys[0];
+                                if (!m_worker.IsBusy)
+                                {
+                                    m_iTagKey = m_iPendingTagKey;
+                                }
+                                if (m_iPendingTagKey != -1)
                                 {
                                     // Tags already rejected by code or by the user are not read
                                     // again and end in the error return.
-                                    if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(EnuProdResultState.RejectedByCode))
+                                    if (!TagProductionController.getInstance().getTagFromKey(m_iPendingTagKey).prodResult.ResultState.Equals(EnuProdResultState.RejectedByCode))
                                     {
-                                        if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(EnuProdResultState.RejectedByUser))
+                                        if (!TagProductionController.getInstance().getTagFromKey(m_iPendingTagKey).prodResult.ResultState.Equals(EnuProdResultState.RejectedByUser))
                                         {
                                             try
                                             {
@@ -261,11 +270,12 @@ namespace LanlaDor.Controller.StateMachine.Common
             if (m_bReleaseTag)
             {
                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                m_bReleaseTag = false;
             }
 
             // This is set even when the read failed, so the state machine can move on; the outcome
-            // travels in onCompleted.
-            m_bConditionMet = true;
+            // travels in onCompleted. While a restart is pending the step is still running.
+            m_bConditionMet = !m_bRestartProcess;
             #region [ Actualizamos el estado para que termine ]
             if (m_eStateRunning.Equals(EnuStateRunning.state_running))
             {
@@ -275,13 +285,18 @@ namespace LanlaDor.Controller.StateMachine.Common
             {
                 m_eStateRunning = EnuStateRunning.state_activeWithError;
             }
-            updateRunningState(false);
+            if (!m_bRestartProcess)
+            {
+                updateRunningState(false);
+            }
             #endregion
 
             // A restarted run does not raise onCompleted for the cancelled one; only the restarted
             // run reports.
             if (m_bRestartProcess)
             {
+                m_iTagKey = m_iPendingTagKey;
+                m_eStateRunning = EnuStateRunning.state_running;
                 m_worker.RunWorkerAsync();
                 m_bRestartProcess = false;
             }
