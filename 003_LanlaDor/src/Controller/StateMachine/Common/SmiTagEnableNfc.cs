@@ -48,7 +48,10 @@ public abstract class SmiTagEnableNfc : StateMachineItem
         }
 
         m_eStateRunning = EnuStateRunning.state_running;
-        m_bReleaseTag = false;
+        if (!m_worker.IsBusy)
+        {
+            m_bReleaseTag = false;
+        }
         // Handlers are removed before they are added so repeated starts never attach them twice,
         // which would run the work and completion more than once.
         m_worker.DoWork -= M_worker_DoWork;
@@ -276,6 +279,7 @@ public abstract class SmiTagEnableNfc : StateMachineItem
         if (m_bReleaseTag)
         {
             TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+            m_bReleaseTag = false;
         }
 
         m_bConditionMet = true;
@@ -401,9 +405,9 @@ public abstract class SmiTagEnableNfc : StateMachineItem
 
                 m_worker.ReportProgress(33, Resources.SmiBluePuckTagEnableNfc_Step_WritingConfiguration);
 
-                // Only a confirmed write that was not cancelled is read back for checking; a
-                // failed write leaves e.Result false.
-                if (NFCReaderController.getInstance().writeTag(m_tagConfig).Item1 && !m_worker.CancellationPending)
+                // Only a tag claimed above is written, and only a confirmed write that was not
+                // cancelled is read back for checking; a failed write leaves e.Result false.
+                if (m_bReleaseTag && NFCReaderController.getInstance().writeTag(m_tagConfig).Item1 && !m_worker.CancellationPending)
                 {
                     m_worker.ReportProgress(66, Resources.SmiBluePuckTagEnableNfc_Step_MatchConfiguration);
 
@@ -491,6 +495,7 @@ public abstract class SmiTagEnableNfc : StateMachineItem
                 // here only when this pass acquired it.
                 if (m_bReleaseTag)
                 {
+                    m_bReleaseTag = false;
                     TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
                 }
             }
@@ -504,6 +509,12 @@ public abstract class SmiTagEnableNfc : StateMachineItem
                 .addLogEvent(new ProductionLogEvent(
                     string.Format("Nfc reading / writing failed {0}", exc.Message), LogEventType.Error));
             ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(GetType()));
+
+            if (m_bReleaseTag)
+            {
+                m_bReleaseTag = false;
+                TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+            }
         }
     }
 }
