@@ -43,7 +43,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
         /// first.
         /// </summary>
         public SmiElasonConfigurationNfc(SmiElasonConfigurationNfc smi)
-        { initializeComponents(); m_oMapItem = ToolsMapping.clone(smi.OMapItem); if (smi.TransitionConfiguration != null) { m_transitionConfig = new TransitionConfiguration(smi.TransitionConfiguration); }; m_strGuiAdapterFile = smi.StrGuiAdapterFile; foreach (string s in smi.LstrRecords) { m_lstrRecords.Add(s); } m_strFirmwareVersion = smi.StrFirmwareVersion; }
+        { initializeComponents(); m_oMapItem = ToolsMapping.clone(smi.OMapItem); if (smi.TransitionConfiguration != null) { m_transitionConfig = new TransitionConfiguration(smi.TransitionConfiguration); }; m_strGuiAdapterFile = smi.StrGuiAdapterFile; m_lstrRecords.Clear(); foreach (string s in smi.LstrRecords) { m_lstrRecords.Add(s); } m_strFirmwareVersion = smi.StrFirmwareVersion; }
         private void initializeComponents()
         {
             updateType(EnuStateMachineStepsAvailable.ElasonConfigurationNfc);
@@ -352,12 +352,13 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 m_worker.ReportProgress(100, Resources.SmiBluePuckTagEnableNfc_Step_Configuration);
                 ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(GetType()));
                 // Releases the wait taken in DoWork on the worker thread, which owns the mutex. On
-                // the early return for a firmware or release state mismatch, and on an exception,
-                // this line is skipped.
-                if (m_bReleaseTag) { TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex(); } // Release the tag to process
+                // the early return for a firmware or release state mismatch this line is skipped;
+                // on an exception the catch block releases it instead.
+                if (m_bReleaseTag) { m_bReleaseTag = false; TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex(); } // Release the tag to process
             }
             catch (Exception e2)
             {
+                if (m_bReleaseTag) { m_bReleaseTag = false; TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex(); } // Release the tag to process
                 ProductionLogger.getInstance().addLogEvent(new ProductionLogEvent(string.Format("Exception occurs in SmiBluePuckConfigurationNfc : {0}", e2.Message), LogEventType.Error));
                 e.Result = false; return;
             }
