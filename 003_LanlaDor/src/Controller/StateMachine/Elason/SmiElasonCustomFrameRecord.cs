@@ -218,9 +218,9 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                         >= (smiContainer as StateMachineContainer).INumTagTransfo)
                                     {
                                         string mainStep = TagProductionController.getInstance().getTagFromKey(iKeyTag).prodResult.CurrentSmi;
-                                        string mainContainer = ProductionController.getInstance().getStepFromKey(mainStep).StrKeyParent;
-                                        // mainContainer is looked up before mainStep is checked
-                                        // for null.
+                                        string mainContainer = mainStep != null ? ProductionController.getInstance().getStepFromKey(mainStep).StrKeyParent : null;
+                                        // mainContainer is looked up only when mainStep is not
+                                        // null.
                                         if (mainStep != null
                                             && (!ProductionController.getInstance().getCurrents().Contains(mainStep)
                                                 || (ProductionController.getInstance().getCurrents().Contains(mainStep)
