@@ -203,6 +203,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     }
                 }
                 onStartedProgress(null);
+                if (additionnalDevicesSynchro.WaitOne())
+                {
+                    lDevicesUpdate.Clear();
+                    additionnalDevicesSynchro.ReleaseMutex();
+                }
                 // The subscription is made before the worker starts, so advertisements arriving
                 // during the parallel sleep are already queued.
                 subscribeConnection();
