@@ -443,7 +443,14 @@ namespace LanlaDor.Controller.StateMachine.Elason
                             // write, and the tag name is copied into m_tagConfig.
                             if (ProductionController.getInstance().getAutomaticTester())
                             {
+                                if (m_bReleaseTag)
+                                {
+                                    TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                                    m_bReleaseTag = false;
+                                }
                                 m_iTagKey = (int)m_iIndexTagList;
+                                TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.WaitOne();
+                                m_bReleaseTag = true;
                                 var tagName = TagProductionController.getInstance().getTagFromKey(m_iTagKey).getTagName();
                                 m_tagConfig.properties.name.value = tagName;
                                 m_iIndexTagList++;
@@ -460,9 +467,9 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                     // write.
                                     if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.ProcessedUnvalid) || TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi == m_strKey)
                                     {
-                                        // m_bReleaseTag is set here even when no WaitOne was done
-                                        // on this path. The release at line 416 depends only on
-                                        // this flag.
+                                        // The mutex was taken at the claim above, or for the
+                                        // automatic tester just above; the release below depends
+                                        // only on this flag.
                                         m_bReleaseTag = true;
                                         TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState = ProdResult.EnuProdResultState.Pending;
                                         TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi = m_strKey;
