@@ -261,6 +261,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
             if (m_bReleaseTag)
             {
                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                m_bReleaseTag = false;
             }
 
             // The condition is reported as met even on failure. Pass or fail is carried by bRes
