@@ -239,11 +239,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 {
                     bNfcConfigValid = false;
                 }
-                else if (e.Result != null)
+                else if (e.Error == null && e.Result != null)
                 {
                     // DoWork sets e.Result to false before doing anything else, so when the run is
-                    // not cancelled the result is a bool. When it is cancelled, the configuration
-                    // counts as invalid.
+                    // neither cancelled nor failed the result is a bool. When it is cancelled or
+                    // failed, the configuration counts as invalid.
                     bNfcConfigValid = (bool)e.Result;
                 }
             }
@@ -310,6 +310,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 if (m_bReleaseTag)
                 {
                     TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                    m_bReleaseTag = false;
                 }
             }
             else
@@ -503,7 +504,13 @@ namespace LanlaDor.Controller.StateMachine.Elason
                             // index moves on for the next tag.
                             if (ProductionController.getInstance().getAutomaticTester())
                             {
+                                if (m_bReleaseTag)
+                                {
+                                    TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                                    m_bReleaseTag = false;
+                                }
                                 m_iTagKey = ((int)m_iIndexTagList);
+                                m_bReleaseTag = TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.WaitOne();
                                 string strNewKey = TagProductionController.getInstance().getTagFromKey(m_iTagKey).getTagName();
 
                                 // Tag name generated
