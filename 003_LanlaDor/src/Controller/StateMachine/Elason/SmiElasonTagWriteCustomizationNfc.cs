@@ -419,6 +419,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
             // A false result is set up front, so any early exit or exception reports failure to
             // the completion handler.
             e.Result = false;
+            int iLockedTagKey = -1;
 
             try
             {
@@ -460,11 +461,12 @@ namespace LanlaDor.Controller.StateMachine.Elason
                               TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi == m_strKey)) // transitionnal invalid tag
                         {
                             // WaitOne is called only when the tag passes the rejection and state
-                            // checks. m_bReleaseTag records that the mutex is held, so it must be
+                            // checks. iLockedTagKey records which tag's mutex is held, so it is
                             // released exactly once, further down in this method.
                             if (TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.WaitOne())
                             {
                                 m_bReleaseTag = true;
+                                iLockedTagKey = m_iTagKey;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState = EnuProdResultState.Pending;
                                 // update last state
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi = this.m_strKey;
@@ -612,8 +614,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         {
                             // The verified write is taken as final here. On the automatic tester
                             // path, the tag key is replaced by the running list index, so the
-                            // later status update and mutex release act on that tag and not on the
-                            // batch tag.
+                            // later status update acts on that tag and not on the batch tag.
                             ProductionLogger.getInstance().addLogEvent(new ProductionLogEvent("NFC Configuration Read and Write are Valid"));
 
                             // set name automatically ?
@@ -631,9 +632,8 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                                                                                                                         (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(EnuProdResultState.ProcessedUnvalid) || // tag already valid
                                                                                                                                          TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi == m_strKey)) // transitionnal invalid tag
                             {
-                                // This block sets m_bReleaseTag without calling WaitOne. The
-                                // release below is therefore only correct when the earlier block
-                                // already acquired the mutex for the same tag key.
+                                // The release below acts on the tag whose mutex was taken at
+                                // the claim above, not on this one.
                                 this.m_bReleaseTag = true;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState = EnuProdResultState.Pending;
                                 // update last state
@@ -653,9 +653,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         }
 
                         // release mutex
-                        if (m_bReleaseTag)
+                        if (iLockedTagKey != -1)
                         {
-                            TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                            int iKey = iLockedTagKey;
+                            iLockedTagKey = -1;
+                            TagProductionController.getInstance().getTagFromKey(iKey).mutTag.ReleaseMutex();
                         }
                     }
                     else
@@ -675,6 +677,10 @@ namespace LanlaDor.Controller.StateMachine.Elason
             catch (Exception ex)
             {
                 ProductionLogger.getInstance().addLogEvent(new ProductionLogEvent (string.Format("Nfc reading / writing failed {0}", ex.Message), LogEventType.Error));
+                if (iLockedTagKey != -1)
+                {
+                    TagProductionController.getInstance().getTagFromKey(iLockedTagKey).mutTag.ReleaseMutex();
+                }
                 ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(this.GetType()));
             }
         }
