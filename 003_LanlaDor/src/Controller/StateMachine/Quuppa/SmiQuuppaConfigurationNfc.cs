@@ -46,7 +46,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
         /// <summary>
         /// Copy constructor: defaults come first from the production controller, then the source's
-        /// records and firmware version are added to them.
+        /// records and firmware version replace them.
         /// </summary>
         public SmiQuuppaConfigurationNfc(SmiQuuppaConfigurationNfc smi)
         {
@@ -61,6 +61,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
             m_strGuiAdapterFile = smi.StrGuiAdapterFile;
 
+            m_lstrRecords.Clear();
             foreach (string record in smi.LstrRecords)
             {
                 m_lstrRecords.Add(record);
