@@ -125,8 +125,18 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                 m_lstrLastTagsOk.Clear();
             }
 
-            // Both dictionaries are rebuilt on every start, while m_lTagsDone is kept. Tags
-            // handled in an earlier run stay excluded until clearTagDoneList is called.
+            // When the worker is still busy, cancel is requested and RunWorkerCompleted starts
+            // the step again.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
+            // Both dictionaries are rebuilt on every start while the worker is idle, while
+            // m_lTagsDone is kept. Tags handled in an earlier run stay excluded until
+            // clearTagDoneList is called.
             m_dicReleaseTag.Clear();
             m_dicTags.Clear();
             m_eStateRunning = EnuStateRunning.state_running;
@@ -359,12 +369,12 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
             }
             updateRunningState(false);
 
-            // A restart was requested while the worker was still busy. Running it again here
-            // reuses the tags already gathered and skips onCompleted for the cancelled run.
+            // A restart was requested while the worker was still busy. Starting the step again
+            // here gathers the tags anew and skips onCompleted for the cancelled run.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
                 m_bRestartProcess = false;
+                StartProcess();
             }
             else
             {
@@ -523,7 +533,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                     httpQp.send(m_strUrl, strJson, HttpQuuppaCommand.getName, "000000000000000000000000");
                     Thread.Sleep(I_SLEEP_TILE);
                     iTimeout++;
-                    dicMacAddressAndQuppaNameResult.Clear();
+                    dicMacAddressAndQuppaNameResult?.Clear();
                     dicMacAddressAndQuppaNameResult = httpQp.receive(m_strUrl, HttpQuuppaCommand.getName, lCounter);
                     if (dicMacAddressAndQuppaNameResult is not null)
                     {
