@@ -86,6 +86,14 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
         public override int StartProcess()
         {
+            // A worker that is still running cannot be started again. It is asked to cancel, and
+            // the completion handler calls StartProcess again because m_bRestartProcess is set.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
 
             // Step statistics are owned only by non-parallel runs. Parallel runs leave the current
             // statistics untouched.
@@ -147,7 +155,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                                     if (TagProductionController.getInstance().getTagFromKey(iKeyTag).transformation >= ((ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).INumTagTransfo))
                                     {
                                         string strCurrentSMI = TagProductionController.getInstance().getTagFromKey(iKeyTag).prodResult.CurrentSmi;
-                                        string strKeyParent = ProductionController.getInstance().getStepFromKey(strCurrentSMI).StrKeyParent;
+                                        string strKeyParent = strCurrentSMI != null ? ProductionController.getInstance().getStepFromKey(strCurrentSMI).StrKeyParent : null;
                                         if (strCurrentSMI != null && (!ProductionController.getInstance().getCurrents().Contains(strCurrentSMI)
                                         || (ProductionController.getInstance().getCurrents().Contains(strCurrentSMI))
                                         && ProductionController.getInstance().getStepFromKey(strKeyParent) is StateMachineContainer))
@@ -331,7 +339,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
             // completion. The result of the cancelled run is dropped.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else
@@ -417,7 +425,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                     // list.
                     if (iCompteur > I_MAX_ADVERTISING_EXPECTED)
                     {
-                        e.Result = false;
+                        bResult = false;
                         break;
                     }
 
