@@ -113,7 +113,10 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
             }
 
             m_eStateRunning = EnuStateRunning.state_running;
-            m_bReleaseTag = false;
+            if (!m_worker.IsBusy)
+            {
+                m_bReleaseTag = false;
+            }
 
             // Handlers are detached before they are attached again, so repeated starts never
             // subscribe them twice and never make one run fire the handlers more than once.
@@ -345,18 +348,20 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                     ProductionLogger.getInstance().addLogEvent(new ProductionLogEvent(m_tagQp.toJson()));
 
                     //Granting access to write
+                    bool bAccessGranted = false;
                     if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.RejectedByCode)
                         && !TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.RejectedByUser))
                     {
                         // A tag marked ProcessedUnvalid can only be claimed again by the step that
-                        // marked it. When the state checks fail, the lock is not taken, yet the
-                        // write below is still attempted.
+                        // marked it. When the state checks fail, the lock is not taken and the
+                        // write below is skipped.
                         if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.ProcessedUnvalid)
                             || TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi == m_strKey)
                         {
                             if (TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.WaitOne())
                             {
                                 m_bReleaseTag = true;
+                                bAccessGranted = true;
                                 // While the write is in progress the tag is Pending and owned by
                                 // this step. The Completed handler compares CurrentSmi with
                                 // m_strKey to decide the final state.
@@ -369,7 +374,10 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                     //Writing the new Tag
                     bool bWriteTag = false;
                     // Only the success flag of the write result is used.
-                    bWriteTag = NFCController.writeTag(m_tagQp, null).Item1;
+                    if (bAccessGranted)
+                    {
+                        bWriteTag = NFCController.writeTag(m_tagQp, null).Item1;
+                    }
 
                     if (bWriteTag && !m_worker.CancellationPending)
                     {
