@@ -218,6 +218,14 @@ namespace LanlaDor.Controller.StateMachine
                         containers.Remove(item);
                         ProductionController.getInstance().removeStep(key);
 
+                        // Le premier container restant devient le container principal
+                        if (containers.Count > 0 && containers[0].EParallelStateMachine != EnuParallelStateMachine.Main)
+                        {
+                            containers[0].EParallelStateMachine = EnuParallelStateMachine.Main;
+                            if (ProductionController.getInstance().isStepKeyContained(containers[0].StrKey))
+                                (ProductionController.getInstance().getStepFromKey(containers[0].StrKey) as StateMachineContainer).updateParallelStateMachine(EnuParallelStateMachine.Main);
+                        }
+
                         return;
                     }
                 }
