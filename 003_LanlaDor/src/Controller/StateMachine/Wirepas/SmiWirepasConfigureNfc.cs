@@ -68,6 +68,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             m_strGuiAdapterFile = smi.StrGuiAdapterFile;
             // Records are copied item by item so the clone does not share its list with the
             // source.
+            m_lstrRecords.Clear();
             foreach (string strRecord in smi.LstrRecords)
             {
                 m_lstrRecords.Add(strRecord);
@@ -238,7 +239,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                 {
                     bConditionMet = false;
                 }
-                else if (e.Result != null)
+                else if (e.Error == null && e.Result != null)
                 {
                     bConditionMet = (bool)e.Result;
                 }
@@ -359,6 +360,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         {
             m_bConditionMet = false;
             m_bAlreadyDone = false;
+            m_bReleaseTag = false;
 
             Tuple<object, object, long> tuple = NFCReaderController.getInstance().readTag();
             // A cancellation requested during the blocking NFC read discards whatever was read.
