@@ -365,6 +365,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
             e.Result = false;
 
             bool bSuccessfullyRead = false;
+            bool bMutexTaken = false;
             try
             {
                 m_worker.ReportProgress(0, BraviRen.Components.Hardware.Configuration.TagNfcLocker.eNfcLockedState.unlocked);
@@ -395,6 +396,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                             if (TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.WaitOne())
                             {
                                 m_bReleaseTag = true;
+                                bMutexTaken = true;
 
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState = ProdResult.EnuProdResultState.Pending;
                                 TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.CurrentSmi = m_strKey;
@@ -466,6 +468,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                         if (m_bReleaseTag)
                         {
                             TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                            bMutexTaken = false;
                         }
                     }
                 }
@@ -481,6 +484,11 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
             }
             catch (Exception ex)
             {
+                if (bMutexTaken)
+                {
+                    TagProductionController.getInstance().getTagFromKey(m_iTagKey).mutTag.ReleaseMutex();
+                }
+
                 LanlaDor.Controller.Production.ProductionLogger.getInstance().addLogEvent(new Production.ProductionLogEvent(String.Format("Nfc reading / writing failed {0}", ex.Message), LogEventType.Error));
 
                 LanlaDor.Controller.Production.ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(GetType()));
