@@ -246,7 +246,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
                         }
                     }
                 }    
-                else if (configObject is ProdConfigurationObject)
+                if (configObject is ProdConfigurationObject)
                 {
                     m_iTimeout = ((configObject as ProdConfigurationObject)).ITimeout;
                 }
@@ -356,6 +356,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
             {
                 // Outside Batch mode the keys are the indices 0 up to the number of tags to
                 // produce, and the method returns false.
+                m_tagBatch.liTagKeys.Clear();
                 for (int i = 0; i < (int)ProductionController.getInstance().CurrentInfo.Informations.UiNumberTagToProduce; i++)
                 {
                     m_tagBatch.liTagKeys.Add(i);
@@ -704,6 +705,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
         {
             // The container is marked as ended with error and its timer is stopped before any
             // child is cancelled.
+            EnuStateRunning previousState = m_eStateRunning;
             m_eStateRunning = EnuStateRunning.state_finishWithError;
             m_bConditionMet = true;
             m_timer.Enabled = false;
@@ -720,7 +722,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
             }
             else
             {
-                if (m_eStateRunning == EnuStateRunning.state_notStarted)
+                if (previousState == EnuStateRunning.state_notStarted)
                 {
                     foreach (string key in m_lKeyPrevious)
                     {
