@@ -46,15 +46,15 @@ namespace LanlaDor
 
 
         /// <summary>
-        /// The loading worker is started before the GUI is built, so its init steps run alongside
-        /// buildingGui on the UI thread.
+        /// The loading worker is started after the GUI is built, and the initial state is applied
+        /// once loading has completed.
         /// </summary>
         public MainWindow()
         {
             InitializeComponent();
             logStartHeader();
-            initializeWorkers();
             buildingGui();
+            initializeWorkers();
         }
 
         /// <summary>
@@ -66,7 +66,6 @@ namespace LanlaDor
             try
             {
                 initializeComponent();
-                initialState();
             }
             catch(Exception ex)
             {
@@ -200,8 +199,8 @@ namespace LanlaDor
             }
 
             /// <summary>
-            /// The close is never cancelled. When a database record is needed and the dialog is
-            /// dismissed, the window closes without running the release steps.
+            /// When a database record is needed and the dialog is dismissed, the close is
+            /// cancelled.
             /// </summary>
             private void Window_Closing(object sender, CancelEventArgs e)
             {
@@ -213,6 +212,7 @@ namespace LanlaDor
                         startReleaseSoftware();
                         return;
                     }
+                    e.Cancel = true;
                 }
                 else
                 {
@@ -374,6 +374,7 @@ namespace LanlaDor
         /// </summary>
         private void WorkerLoading_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            initialState();
             m_splascreen.updateProgression(100, Properties.Resources.Splashscreen_UserParametersReady);
             this.IsEnabled = true;
             m_splascreen.CloseSplashscreen();
