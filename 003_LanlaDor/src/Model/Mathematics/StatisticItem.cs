@@ -48,13 +48,14 @@ namespace LanlaDor.Model.Mathematics
             m_iCounterData++;
             m_dMinValue = Math.Min(m_dMinValue, val);
             m_dMaxValue = Math.Max(m_dMaxValue, val);
+            double prevAvg = m_iCounterData > 1 ? m_dSumForAverage / (m_iCounterData - 1) : val;
             m_dSumForAverage += val;
             m_dCurrentValue = val;
-            // The deviation term uses the average including the current value, so the result is an
-            // approximation of the population deviation. For 2 then 4: terms are 0 and (4-3)^2=1,
-            // giving sqrt(1/2)≈0.71, whereas the exact value is 1.
+            // The deviation term multiplies the distances to the average before and after the current
+            // value, which yields the exact population deviation. For 2 then 4: terms are 0 and
+            // (4-2)*(4-3)=2, giving sqrt(2/2)=1.
             double avg = m_dSumForAverage / m_iCounterData;
-            m_dSumOfSquaresOfDifferences += (val - avg) * (val - avg);
+            m_dSumOfSquaresOfDifferences += (val - prevAvg) * (val - avg);
         }
         /// <summary>
         /// Resets everything except the current value, which keeps the last added value.
