@@ -130,11 +130,11 @@ namespace LanlaDor.Tests
             {
                 return;
             }
-            // The result handler is subscribed after the run and again on every start, so results
-            // raised during the run are missed and later results are reported once per earlier
-            // start.
-            m_test.startTesting();
+            // The result handler is subscribed once, before the run, so results raised during the
+            // run are reported exactly once.
+            m_test.evReportResult -= M_test_evReportResult;
             m_test.evReportResult += M_test_evReportResult;
+            m_test.startTesting();
         }
 
         private void M_test_evReportResult(object sender, string functionName, bool bResult)
