@@ -133,8 +133,7 @@ namespace LanlaDor.Tools
         /// <returns></returns>
         public static List<string> getStringValuesFromKey(string _strSectionName, string _strKey, string _json)
         {
-            // The section name is only checked for presence; the search starts at the first
-            // occurrence of the key anywhere in the text, not inside that section.
+            // The key is searched from the first occurrence of the section name onwards.
             List<string> lReturn = new List<string>();
 
             /*Ok we try to get data*/
@@ -144,7 +143,11 @@ namespace LanlaDor.Tools
                 int iIndex = _json.IndexOf(_strSectionName);
 
                 /*Key start*/
-                iIndex = _json.IndexOf(_strKey);
+                iIndex = _json.IndexOf(_strKey, iIndex);
+                if (iIndex < 0)
+                {
+                    return lReturn;
+                }
 
                 /*Key end*/
                 int iEnd = _json.IndexOf('}', iIndex);
@@ -154,7 +157,11 @@ namespace LanlaDor.Tools
 
                 /* data value*/
                 iIndex = strData.IndexOf('[');
-                // If there is no '[' after the key, IndexOf returns -1 and this call throws.
+                // If there is no '[' after the key, the value is not an array.
+                if (iIndex < 0)
+                {
+                    return lReturn;
+                }
                 iEnd = strData.IndexOf(']', iIndex);
 
                 // The length excludes the closing ']' and keeps the opening '[', which is removed
@@ -231,10 +238,9 @@ namespace LanlaDor.Tools
             {
                 double dValue;
                 // Round-trips through text in the current culture, which is where a ',' decimal
-                // separator could appear; unlike the double overload, no ',' to '.' replacement is
-                // done.
+                // separator could appear; as in the double overload, ',' is replaced by '.'.
                 double.TryParse(_o.ToString(), out dValue);
-                strReturn += dValue.ToString(FORMAT_DOUBLE);
+                strReturn += dValue.ToString(FORMAT_DOUBLE).Replace(',', '.');
             }
             else
             {
@@ -250,6 +256,7 @@ namespace LanlaDor.Tools
         {
             string strReturn = JSON_QUOTATION + _strKey + JSON_QUOTATION + JSON_SEP_ATTRIBUTE;
             strReturn += JSON_ENUM_OPEN;
+            int iItem = 0;
             foreach (object oItem in _o)
             {
                 if (oItem.GetType().Equals(typeof(string)))
@@ -261,9 +268,8 @@ namespace LanlaDor.Tools
                     strReturn += oItem.ToString();
                 }
 
-                // The separator is skipped for every item equal to the last one, so duplicate
-                // values lose their commas, e.g. [1,2,1] is written as [12,1].
-                if(!_o.Last().Equals(oItem))
+                // The separator is written after every item except the last one.
+                if(++iItem < _o.Count)
                 {
                     strReturn += JSON_SEP_ENUM;
                 }
