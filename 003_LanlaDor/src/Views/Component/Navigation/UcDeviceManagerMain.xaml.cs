@@ -452,8 +452,7 @@ namespace LanlaDor.Views.Component.Navigation
 
         public void update()
         {
-            // Only the first child is refreshed. `updateMainAppView` keeps a single page there,
-            // but `createMassProduction` can add a second one.
+            // Only the first child is refreshed. `updateMainAppView` keeps a single page there.
             if (gridMainApp.Children.Count > 0)
             {
                 UIElement ui = gridMainApp.Children[0];
@@ -960,13 +959,12 @@ namespace LanlaDor.Views.Component.Navigation
                 }
             }
 
-            // When the production page is not on screen, a new instance is created and added
-            // alongside whatever page is shown. This is a separate instance from the one
-            // registered for the Production menu item.
+            // When the production page is not on screen, the instance registered for the
+            // Production menu item is shown in place of the current page.
             if (ucProduction == null)
             {
-                ucProduction = new UcProductionManagement();
-                gridMainApp.Children.Add(ucProduction);
+                ucProduction = (Controller.Controller.getInstance().getUIComponent(Properties.Resources.MenuLeft_Button_Production) as UcProductionManagement) ?? new UcProductionManagement();
+                updateMainAppView(ucProduction);
             }
             ucProduction.createMassProduction();
         }
