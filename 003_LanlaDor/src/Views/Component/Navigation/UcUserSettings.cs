@@ -812,8 +812,9 @@ namespace LanlaDor.Views.Component.Navigation
                 // The archive name is fixed, so every save to the same folder targets the same
                 // file.
                 string strSourceDestination = strDestinationFolder+"/"+ DEFAULT_ENVIRONNEMENT_FILE+DEFAULT_FILE_EXTENSION;
-                // ZipFile.CreateFromDirectory throws if the archive file already exists. That
-                // exception is caught here, logged, and the method returns false.
+                // An existing archive with the same name is replaced. Any exception is caught
+                // here, logged, and the method returns false.
+                if (File.Exists(strSourceDestination)) File.Delete(strSourceDestination);
                 ZipFile.CreateFromDirectory(strCopyForlerSource, strSourceDestination);
                 return true;
             }
@@ -836,9 +837,19 @@ namespace LanlaDor.Views.Component.Navigation
             {
                 string sourceZipPath = _strFilePath;
                 string destinationDirectory = strDestinationFolder;
-                // This overload of ExtractToDirectory throws if a file it would write already
-                // exists. The exception is logged and the method returns false.
-                ZipFile.ExtractToDirectory(sourceZipPath, destinationDirectory);
+                // Files that already exist are overwritten. Any exception is logged and the
+                // method returns false.
+                using (ZipArchive archive = ZipFile.OpenRead(sourceZipPath))
+                {
+                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    {
+                        // As ExtractToDirectory does, an entry that would land outside the folder is refused.
+                        string strEntryPath = Path.GetFullPath(Path.Combine(destinationDirectory, entry.FullName));
+                        if (!strEntryPath.StartsWith(Path.GetFullPath(destinationDirectory + Path.DirectorySeparatorChar))) throw new IOException(entry.FullName);
+                        Directory.CreateDirectory(Path.GetDirectoryName(strEntryPath));
+                        if (entry.Name.Length > 0) entry.ExtractToFile(strEntryPath, true);
+                    }
+                }
                 return true;
             }
             catch (Exception ex)
