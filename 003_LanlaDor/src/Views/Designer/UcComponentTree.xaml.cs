@@ -331,7 +331,7 @@ namespace LanlaDor.Views.Designer
                 Title="SmiQuuppaWriteConfigurationNfc",
                 KeyObject = "UcProdStateNfcConfiguration",
                 Type=typeof(SmiQuuppaWriteConfigurationNfc),
-                DisplayType=typeof(UcProdStateNfcTagEnable)
+                DisplayType=typeof(UcProdStateNfcConfiguration)
             });
             oTreeItemLevel2Quuppa.Items.Add(new TreeDisplayItem()
             {
