@@ -74,9 +74,9 @@ namespace LanlaDor.Views.Designer
         private void BtnApply_evClick(object sender)
         {
             List<GuiWrapperItem> items = new List<GuiWrapperItem>();
-            // Gathers only GuiWrapperItem objects from the source; if the source cannot be cast to
-            // IList of object, an empty list is sent.
-            IList<object> collection = this.GroupedProperties.SourceCollection as IList<object>;
+            // Gathers only GuiWrapperItem objects from the source; if the source is missing,
+            // an empty list is sent.
+            System.Collections.IEnumerable collection = this.GroupedProperties.SourceCollection;
 
             if (collection != null)
             {
