@@ -119,8 +119,7 @@ namespace LanlaDor.Views.Dialog
         /// <param name="ui">la partie à afficher</param>
         private void switchoptionnalComponent(UIElement ui)
         {
-            // The options panel always holds exactly one child, and updateComponentSize relies on
-            // that child being at index 0.
+            // The options panel always holds exactly one child.
             gridOptions.Children.Clear();
             gridOptions.Children.Add(ui);
         }
@@ -140,11 +139,11 @@ namespace LanlaDor.Views.Dialog
         /// <param name="items">les valeurs des composants ( voir libelle )</param>
         private void updateComponentSize(List<GuiWrapperItem> items)
         {
-            // The resized element is whatever sits in the options panel when the event fires, and
+            // The resized element is whatever sits in the display panel when the event fires, and
             // the size is applied only if it is a UserControl.
-            if (gridOptions.Children.Count > 0)
+            if (gridDisplay.Children.Count > 0)
             {
-                UIElement uiItem = gridOptions.Children[0];
+                UIElement uiItem = gridDisplay.Children[0];
                 Size szNewSize = GenericPropertyFactory.getInstance().matchComponentSize(items);
 
                 // A zero dimension means leave it unchanged. For example, a matched size of (Width
