@@ -158,9 +158,13 @@ namespace LanlaDor.Views.Dialog
         /// </summary>
         private void AutomaticWorker_RunWorkerCompleted(object? sender, RunWorkerCompletedEventArgs? e)
         {
-            // This runs back on the UI thread when the worker was started from it. It only
-            // notifies the content with success; it neither sets DialogResult nor closes the
-            // window.
+            // This runs back on the UI thread when the worker was started from it. It sets
+            // DialogResult, which closes the modal window if it is still shown, and notifies the
+            // content with success.
+            if (IsVisible)
+            {
+                DialogResult = true;
+            }
             OnClose();
         }
         #endregion
@@ -192,11 +196,11 @@ namespace LanlaDor.Views.Dialog
             }
             catch (Exception e)
             {
-                // When reading or notifying fails, the dialog still reports true and notifies the
-                // content as successful.
+                // When reading or notifying fails, the dialog reports false and notifies the
+                // content as unsuccessful.
                 string strErrorMessage = e.Message;
-                DialogResult = true;
-                OnClose();
+                DialogResult = false;
+                OnClose(false);
             }
         }
 
@@ -265,8 +269,6 @@ namespace LanlaDor.Views.Dialog
             catch (Exception e)
             {
                 string strErrorMessage = e.Message;
-                DialogResult = true;
-                OnClose();
             }
         }
 

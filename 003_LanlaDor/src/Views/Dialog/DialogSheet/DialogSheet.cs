@@ -18,13 +18,13 @@ namespace LanlaDor.Views.Dialog.DialogSheet
         public DialogSheet(Window parent = null) : base(parent)
         {
             // Runs after DialogOkCancel's own OK handler, which closes only when the hosted
-            // control gives values.
+            // control gives values or fails.
             btnActionOk.evClick += BtnSimpleOk_evClick;
         }
 
         private void BtnSimpleOk_evClick(object sender)
         {
-            if (m_bSimpleOk && (DialogResult != true))
+            if (m_bSimpleOk && (DialogResult == null))
             {
                 DialogResult = true;
                 OnClose();
