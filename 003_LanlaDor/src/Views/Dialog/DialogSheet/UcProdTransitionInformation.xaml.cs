@@ -36,7 +36,7 @@ public partial class UcProdTransitionInformation : UserControl, SyvoMex.Interfac
             img.CacheOption = BitmapCacheOption.OnLoad;
             // Bypasses WPF's image cache so a changed file at the same path is read again.
             img.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
-            img.UriSource = new Uri(fileImageDisplay, UriKind.Relative); 
+            img.UriSource = new Uri(Path.GetFullPath(fileImageDisplay), UriKind.Absolute); 
             img.EndInit();
 
             this.imgDisplay.ImageSource = img;
