@@ -68,9 +68,9 @@ namespace LanlaDor.Views.Dialog
                     bmi_toLoad.BeginInit();
                     bmi_toLoad.CacheOption = BitmapCacheOption.OnDemand;
                     bmi_toLoad.CreateOptions = BitmapCreateOptions.DelayCreation;
-                    // The existing path is given as a relative URI, so it is resolved against the
-                    // application base rather than the working directory that File.Exists used.
-                    bmi_toLoad.UriSource = new Uri(pathtobrandingImage, UriKind.Relative);
+                    // The existing path is made absolute, so it is resolved against the same
+                    // working directory that File.Exists used.
+                    bmi_toLoad.UriSource = new Uri(Path.GetFullPath(pathtobrandingImage), UriKind.Absolute);
                     bmi_toLoad.EndInit();
                     imgWhiteMark.ImageSource = bmi_toLoad;
 
