@@ -178,9 +178,8 @@ namespace LanlaDor.Views.Dialog
             }
         }
         /// <summary>
-        /// Going back adds a new history entry instead of removing one, so the second-to-last entry
-        /// used is often the step just left, and repeated back presses can alternate between two
-        /// sheets.
+        /// Going back replaces the last two history entries with a new entry for the earlier step,
+        /// so repeated back presses walk further back through the steps.
         /// </summary>
         private void Wizard_evPreviousStep(object sender)
         {
@@ -190,10 +189,12 @@ namespace LanlaDor.Views.Dialog
                 // With only one entry, that entry is reused and the current sheet is started
                 // again.
                 results = m_lHistory[m_lHistory.Count - 2];
+                m_lHistory.RemoveRange(m_lHistory.Count - 2, 2);
             }
             else
             {
                 results = m_lHistory.Last();
+                m_lHistory.RemoveAt(m_lHistory.Count - 1);
             }
 
             WizardHistoryItem item = new WizardHistoryItem(results);
@@ -204,6 +205,7 @@ namespace LanlaDor.Views.Dialog
 
             //Init _currentSheet from the last input in list
             UserControl spreviouscomponent = (UserControl)m_mapSheets[results.TypeSheetProcessedObject];
+            m_currentControl = spreviouscomponent;
 
             if (spreviouscomponent is IWizardBase)
             {
@@ -240,6 +242,7 @@ namespace LanlaDor.Views.Dialog
 
                 //Init _currentSheet from by identifying key
                 UserControl snextcomponent = (UserControl)m_mapSheets[keyTypeNextStepComponent];
+                m_currentControl = snextcomponent;
                 gridMainDisplay.Children.Clear();
                 gridMainDisplay.Children.Add(snextcomponent);
 
