@@ -26,8 +26,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
         /// <summary>
         /// Builds three lines: formatted error code, formatted message, then the display message.
-        /// The display text goes through string.Format with no arguments, so braces in it are
-        /// parsed as format items and a stray brace throws FormatException.
+        /// The display text is appended as is, so braces in it are kept literally.
         /// </summary>
         public void updateErrorMessage(BaseError error)
         {
@@ -36,7 +35,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             displayerror += "\r\n";
             displayerror += string.Format(LanlaDor.Properties.Resources.UcWsErrorOccurs_Text_AssociatedMessage, error.StrErrorMessage);
             displayerror += "\r\n";
-            displayerror += string.Format(error.StrDisplayErrorMessage);
+            displayerror += error.StrDisplayErrorMessage;
 
             tbErrorInformation.Text = displayerror;
         }
