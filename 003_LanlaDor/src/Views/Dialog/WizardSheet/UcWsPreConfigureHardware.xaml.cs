@@ -222,7 +222,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         {
             stopProgress();
 
-            if (e.Result != null) {
+            if (e.Error == null && e.Result != null) {
                 if (e.Result is WizardStepByStepMapping || e.Result is Tuple<EnumCommAvailable, string>) {
                      this.evFinish?.Invoke(this, e.Result);
                 }
