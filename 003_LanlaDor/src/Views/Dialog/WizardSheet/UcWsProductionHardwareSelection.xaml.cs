@@ -81,6 +81,14 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
             btnPreviousStep.updateUserTheme(uitheme);
 
+            foreach (var child in stackedOptions.Children)
+            {
+                if (child is FlatButton oTechnoButton)
+                {
+                    oTechnoButton.updateUserTheme(uitheme);
+                }
+            }
+
             // Keeps a copy of the theme for buttons created after this call.
             m_currentTheme = new UITheme(uitheme);
         }
@@ -94,9 +102,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             FlatButton btn = new FlatButton();
             btn.Margin = new Thickness(2);
             btn.setButtonText(AvailableTechnoTranslate.getTranslatedValue(eTechno));
-            // Styles the button with the theme held at call time. Buttons are added before
-            // updateUserTheme runs, and later theme updates restyle only the labels and the back
-            // button, not these buttons.
+            // Styles the button with the theme held at call time. Later theme updates restyle
+            // these buttons as well.
             btn.updateUserTheme(m_currentTheme);
             btn.evClick += Btn_evClick;
             stackedOptions.Children.Add(btn);
