@@ -1464,8 +1464,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 }
                 // Custom entries satisfy the Wirepas ID requirement without a wirepas_id variable.
                 bool isIdSensorFilled = production.Informations.TagWirepasEntry.BCustomEntries;
-                // The two filled flags are never set in this branch. An iBeacon or Eddystone
-                // Wirepas configuration therefore always fails the checks below.
+                // The two filled flags are set from the same uuid, major, minor, nid and bid
+                // variables as in the BLE branch.
                 bool isIBeaconFilled = false;
                 bool isEddystoneFilled = false;
                 foreach (Model.Production.IncrementalVariableSpecific iv in production.Informations.TagWirepasEntry.LVariableSpecific)
@@ -1473,6 +1473,17 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                     if (iv.EIncrementalVar.Equals(Model.Production.EnuIncrementalVariable.wirepas_id))
                     {
                         isIdSensorFilled = true;
+                    }
+                    if (iv.EIncrementalVar.Equals(Model.Production.EnuIncrementalVariable.uuid) ||
+                        iv.EIncrementalVar.Equals(Model.Production.EnuIncrementalVariable.major) ||
+                        iv.EIncrementalVar.Equals(Model.Production.EnuIncrementalVariable.minor))
+                    {
+                        isIBeaconFilled = true;
+                    }
+                    if (iv.EIncrementalVar.Equals(Model.Production.EnuIncrementalVariable.nid) ||
+                        iv.EIncrementalVar.Equals(Model.Production.EnuIncrementalVariable.bid))
+                    {
+                        isEddystoneFilled = true;
                     }
                 }
 
@@ -2033,10 +2044,16 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                             // index is expected to be found here.
                             int iIndex = m_efp.LConfiguration.FindIndex(x => x.Contains(tbFirstId.getValue()));
                             // Takes iQuantity consecutive configurations starting at the first ID.
-                            // The quantity was already checked to be 1..100, but not against how
-                            // many configurations remain after iIndex. For example, index 95 in a
-                            // list of 100 with quantity 10 asks for more entries than the list
-                            // holds.
+                            // The quantity was already checked to be 1..100, and is checked here
+                            // against how many configurations remain after iIndex. For example,
+                            // index 95 in a list of 100 with quantity 10 asks for more entries than
+                            // the list holds.
+                            if (iIndex < 0 || iIndex + iQuantity > m_efp.LConfiguration.Count)
+                            {
+                                lblError.Content = LanlaDor.Properties.Resources.UcWsProductionSerialInformations_error_ltbNumberTag_TooMuch;
+                                lblError.Visibility = Visibility.Visible;
+                                return;
+                            }
                             lstTags.AddRange(m_efp.LConfiguration.GetRange(iIndex, iQuantity));
 
                             // Feed informations
@@ -2242,6 +2259,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         private void LfiImportFile_evInputChange(object sender, string value)
         {
             m_bProductionFileDoable = false;
+            btnProductionFileConfiguration.IsEnabled = false;
             // m_bProductionFileDoable is reset before parsing. Until every step below succeeds, a
             // failed or rejected file leaves the start button's check failing.
             m_efp =  LanlaTor.ProductionFile.Parser.JalnotorFileProductionParser.parse(value);
