@@ -31,7 +31,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
         /// <summary>
         /// Shows a spinner while production workflows and groups reload on a worker thread, then
-        /// always moves on to UcWsProductionAskFunction.
+        /// moves on to UcWsProductionAskFunction once the reload succeeds.
         /// </summary>
         public UcWsProductionUpdateStateMachine(Window parent = null)
         {
@@ -147,12 +147,17 @@ namespace LanlaDor.Views.Dialog.WizardSheet
         }
 
         /// <summary>
-        /// This runs on the UI thread even when DoWork threw. The error in e.Error is not checked,
-        /// so the wizard advances whether or not the reload worked.
+        /// This runs on the UI thread even when DoWork threw. When e.Error is set, the error is
+        /// shown and the wizard does not advance.
         /// </summary>
         private void BackgroundConfiguration_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.stopProgress();
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             this.evNextStep?.Invoke(this, typeof(UcWsProductionAskFunction));
         }
         #endregion BACKGROUND_WORKER
