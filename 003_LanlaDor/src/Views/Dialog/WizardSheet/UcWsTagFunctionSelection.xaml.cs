@@ -196,9 +196,8 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                     {
                         // add tag button to Gui
                         UcButtonTagSelection bAs = new UcButtonTagSelection();
-                        // The button is added even when the local name is empty, but then the tag
-                        // is not recorded below, so later reports of the same tag add more
-                        // buttons.
+                        // The button is added even when the local name is empty; the tag is
+                        // recorded below by its address alone, so later reports add no button.
                         bAs.Margin = new System.Windows.Thickness(10, 2, 10, 2);
                         // set macaddress
                         bAs.setMacAdress(jalnotorBaseData.identification.macaddress);
@@ -224,7 +223,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                         this.stackedTags.Children.Add(bAs);
 
                         // add managed tag to allow event filtering
-                        if (!string.IsNullOrEmpty(jalnotorBaseData.identification.macaddress) && !string.IsNullOrEmpty(jalnotorBaseData.identification.localname))
+                        if (!string.IsNullOrEmpty(jalnotorBaseData.identification.macaddress))
                         {
                             // Add would throw on a duplicate key; the ContainsKey check above is
                             // what prevents it.
@@ -279,11 +278,11 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 // serial number from mac address
                 ulong ulMacAdress = BleDeviceTools.macAdressHexaToLong(bluetoothAdress);
                 // tag associated to the device
-                if (this.m_dictionnaryTagsDetected.ContainsKey(ulMacAdress.ToString()))
+                if (this.m_dictionnaryTagsDetected.ContainsKey(bluetoothAdress))
                 {
-                    // The dictionary is looked up by the decimal form of the address, while
-                    // entries are stored under the address string from the advertising data.
-                    BleDevice device = this.m_dictionnaryTagsDetected[ulMacAdress.ToString()];
+                    // The dictionary is looked up by the address string from the advertising
+                    // data, the same key the entries are stored under.
+                    BleDevice device = this.m_dictionnaryTagsDetected[bluetoothAdress];
 
                     toReturn.StrTagMacAdress = bluetoothAdress;
                     toReturn.StrTagName = device.LocalName;
