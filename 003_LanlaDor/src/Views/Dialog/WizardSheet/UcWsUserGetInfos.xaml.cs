@@ -141,9 +141,12 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             // The profile goes under the users folder in a subfolder named by login; the folder
             // path is used as is, so it must end with a separator.
             bAllRight &= this.currentUser.serialize(DmConfiguration.getInstance().StrUsersFolder + this.currentUser.StrLogin + "/" + ConfigurationUser.FILE_USER_PROFILE_CONFIG);
-            // The settings saved are those of the current session's user, written into the edited
-            // user's folder.
-            bAllRight &= DmConfiguration.getInstance().CfgUser.CurrentSettings.serialize(DmConfiguration.getInstance().StrUsersFolder + this.currentUser.StrLogin + "/" + ConfigurationUser.FILE_USER_SETTINGS_CONFIGURATION);
+            // The current session's settings are saved only when the edited user is the session's
+            // user.
+            if (this.currentUser.StrLogin == DmConfiguration.getInstance().CfgUser.CurrentUser.StrLogin)
+            {
+                bAllRight &= DmConfiguration.getInstance().CfgUser.CurrentSettings.serialize(DmConfiguration.getInstance().StrUsersFolder + this.currentUser.StrLogin + "/" + ConfigurationUser.FILE_USER_SETTINGS_CONFIGURATION);
+            }
             // The wizard stays open if any of the three steps failed; the earlier steps are not
             // undone.
             if (bAllRight)
