@@ -64,14 +64,12 @@ namespace LanlaDor.Views.GuiFactory
                     }
                 }
 
-                // The type comes from tag.properties.name.value, not from version_firm. That means
-                // this line needs a non-null properties.name, or it throws before the name check
-                // further down is ever reached.
+                // The type comes from version_firm.value, the same way the info field above takes
+                // its type from its own value.
                 if (tag.version_firm != null)
                 {
-                    // Passes version_firm as the value, while the control type is chosen from the
-                    // tag name.
-                    System.Windows.Controls.UserControl userControlVFirm = getComponent(getType(tag.properties.name.value), LanlaDor.Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareVersion, tag.version_firm);
+                    // Passes version_firm as the value, and the control type is chosen from it.
+                    System.Windows.Controls.UserControl userControlVFirm = getComponent(getType(tag.version_firm.value), LanlaDor.Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareVersion, tag.version_firm);
                     // The cast below assumes the returned control is a LabelizedTextbox. Any other
                     // control type would make the cast produce null and throw when setEnable is
                     // called.
