@@ -176,7 +176,7 @@ namespace LanlaDor.Views.Hardware.Applications
 
         /// <summary>
         /// Asks the service to stop, then shows a Stopped task with empty address fields and closes
-        /// the local communication if one is found by name.
+        /// the local communication if one is found by name or by type.
         /// </summary>
         private void BtnServiceForceStop_evCircleButtonClick(object sender)
         {
@@ -203,8 +203,29 @@ namespace LanlaDor.Views.Hardware.Applications
                 //Communication
                 BaseCommunication oExternalCommunication =
                             DeviceController.getInstance().getExternalCommunication(m_eTargetTechno.ToString());
-                // Unlike the start path, there is no fallback search by type here, so a
-                // communication found only by type is not closed.
+                // As in the start path, the list is searched by concrete type when the
+                // lookup by name fails.
+                if (oExternalCommunication == null)
+                {
+                    foreach (BaseCommunication com in DeviceController.getInstance().getExternalCommunications())
+                    {
+                        if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.WIREPAS_GATEWAY) && com is WirepasService)
+                        {
+                            oExternalCommunication = com;
+                            break;
+                        }
+                        else if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.LORA_GATEWAY) && com is LoraService)
+                        {
+                            oExternalCommunication = com;
+                            break;
+                        }
+                        else if (m_eTargetTechno.Equals(DmCommonClassLibrary.Service.EnuServiceOptions.MQTT_HOST) && com is MqttService)
+                        {
+                            oExternalCommunication = com;
+                            break;
+                        }
+                    }
+                }
                 if (oExternalCommunication != null)
                 {
                     oExternalCommunication.asyncClose();
