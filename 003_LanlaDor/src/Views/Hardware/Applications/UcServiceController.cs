@@ -96,7 +96,7 @@ namespace LanlaDor.Views.Hardware.Applications
                     // request to the service.
                     foreach (ServiceTaskInformation feature in serviceInformation.LRunningOptions)
                     {
-                        requestPinFeature(feature.StrTaskName);
+                        requestPinFeature(feature.ETaskOption.ToString());
                     }
                 }
                 updateComponent(currentApplicationInformation);
