@@ -74,8 +74,8 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         {
             InitializeComponent();
             m_owner = parent;
-            initializeInternalComponents();
             m_strhardwareName = hardwareName;
+            initializeInternalComponents();
             localizeComponents();
         }
 
@@ -133,7 +133,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
         private void BtnAddTag_evNotifyAddTag(object sender, BleDevice device)
         {
-            if (!tagsAvailable.ContainsKey(device.LocalName))
+            if (!tagsAvailable.ContainsKey(device.LocalName.Equals(string.Empty) ? device.MacAdress : device.LocalName))
             {
                 var jalnotorTagObject = new JalnotorBaseData();
                 // A device whose payload doesn't parse is not added, and no message is shown.
@@ -306,6 +306,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             if (!bMicroserviceWorking)
             {
                 bleFlow = new BluetoothAdvertisingFlow();
+                btnReloeadBluetooth.bind(bleFlow);
                 bleFlow.evReportProgress += BleFlow_evReportProgress;
                 bleFlow.subscribeConnection(hardwareName);
             }
