@@ -66,8 +66,8 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             // The owner is stored before initializeInternalComponents runs, because the add-tag
             // control built there receives m_owner.
             m_owner = parent;
-            initializeInternalComponents();
             m_strhardwareName = hardwareName;
+            initializeInternalComponents();
             localizeComponents();
         }
 
@@ -336,6 +336,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             if(!bYep)
             {
                 bleFlow = new();
+                btnReloeadBluetooth.bind(bleFlow);
                 bleFlow.evReportProgress += BleFlow_evReportProgress;
                 bleFlow.subscribeConnection(hardwareName);
             }
