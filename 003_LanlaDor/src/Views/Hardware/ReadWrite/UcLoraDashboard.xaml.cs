@@ -267,7 +267,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
 			// BackgroundWorker cancellation is cooperative. This only requests the stop, and the
 			// polling loop ends on its next check.
-			if (workerAsyncLoraUpdate.IsBusy == true)
+			if (workerAsyncLoraUpdate != null && workerAsyncLoraUpdate.IsBusy == true)
 			{
 				workerAsyncLoraUpdate.CancelAsync();
 			}
@@ -397,6 +397,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
 		private void WorkerAsyncLoraUpdate_DoWork(object sender, DoWorkEventArgs e)
 		{
+			BackgroundWorker worker = (BackgroundWorker)sender;
 			try
 			{
 				do
@@ -418,24 +419,24 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 								// captured when RunWorkerAsync was called, so the dictionary and
 								// the bound collection are changed only in ProgressChanged and
 								// never on this polling thread.
-								workerAsyncLoraUpdate.ReportProgress(I_NO_ERROR, fetchedResult);
+								worker.ReportProgress(I_NO_ERROR, fetchedResult);
 							}
 
 							additionnalDevicesSynchro.ReleaseMutex();
 						}
+					}
 
 
-						// The polling interval is 50 ms, so the service is asked for new messages
-						// about 20 times per second.
-						Thread.Sleep(50);
+					// The polling interval is 50 ms, so the service is asked for new messages
+					// about 20 times per second.
+					Thread.Sleep(50);
 
-						// Cancellation is only checked after the sleep, so a stop request ends the
-						// loop after at most one more fetch and one sleep. Setting e.Cancel both
-						// ends the loop and marks the run as cancelled.
-						if (workerAsyncLoraUpdate.CancellationPending)
-						{
-							e.Cancel = true;
-						}
+					// Cancellation is only checked after the sleep, so a stop request ends the
+					// loop after at most one more fetch and one sleep. Setting e.Cancel both
+					// ends the loop and marks the run as cancelled.
+					if (worker.CancellationPending)
+					{
+						e.Cancel = true;
 					}
 				} while (!e.Cancel);
 			}
@@ -505,10 +506,14 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 		{
 			// Detaching the handlers lets the finished worker be released. subscribeConnection
 			// builds a new one the next time.
-			workerAsyncLoraUpdate.DoWork -= WorkerAsyncLoraUpdate_DoWork;
-			workerAsyncLoraUpdate.ProgressChanged -= WorkerAsyncLoraUpdate_ProgressChanged;
-			workerAsyncLoraUpdate.RunWorkerCompleted -= WorkerAsyncLoraUpdate_RunWorkerCompleted;
-			workerAsyncLoraUpdate = null;
+			BackgroundWorker worker = sender as BackgroundWorker;
+			worker.DoWork -= WorkerAsyncLoraUpdate_DoWork;
+			worker.ProgressChanged -= WorkerAsyncLoraUpdate_ProgressChanged;
+			worker.RunWorkerCompleted -= WorkerAsyncLoraUpdate_RunWorkerCompleted;
+			if (workerAsyncLoraUpdate == worker)
+			{
+				workerAsyncLoraUpdate = null;
+			}
 		}
 		#endregion
 	}
