@@ -111,7 +111,18 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 
             // Overwrites any existing file; one line per device with no header row, and an empty
             // list writes an empty file.
-            File.WriteAllLines(filename, lCsvLine);
+            try
+            {
+                File.WriteAllLines(filename, lCsvLine);
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
             return true;
         }
 
@@ -374,9 +385,10 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             // Connect with bluetooth flow directly
             if (!ismicroservicesAvalaible)
             {
-                // Replaces the flow created at construction, which the reload button was bound to,
-                // so that button keeps the earlier instance.
+                // Replaces the flow created at construction, and the reload button is bound to the
+                // new instance.
                 this.bleFlow = new BluetoothAdvertisingFlow();
+                this.btnReloeadBluetooth.bind(this.bleFlow);
                 this.bleFlow.evReportProgress += BleFlow_evReportProgress;
                 this.bleFlow.subscribeConnection(hardwareName);
             }
