@@ -404,10 +404,10 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                     // Add throws if the type is already present, which the isComponentDisplayed
                     // check above is meant to prevent.
                     m_associatedComponents.Add(Compo.GetType(), Compo);
-                }
 
-                // The pin event always carries the console key, whatever tool was requested.
-                OnRisePinApplication(this, m_strControllerName, ReadWriteFactory.STR_KEY_CONSOLE, null);
+                    // The pin event carries the key of the requested tool.
+                    OnRisePinApplication(this, m_strControllerName, strButtonKey, null);
+                }
             }
             else
             {
