@@ -373,6 +373,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                         {
                             BleDisplayedDevice displayedTemplate = new BleDisplayedDevice(templateData);
                             displayedTemplate.FormattedDataValue = displayedDevice.FormattedDataValue;
+                            inputBleDevices[displayedDevice.MacAdress] = displayedTemplate;
                             if (m_strFilterValue.Equals(string.Empty) == false)
                             {
                                 if (displayedDevice.getFormattedCSV().Contains(m_strFilterValue))
@@ -578,6 +579,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             if (!bFound)
             {
                 bleFlow = new BluetoothAdvertisingFlow();
+                btnBleReload.bind(bleFlow);
                 bleFlow.evReportProgress += BleFlow_evReportProgress;
                 bleFlow.subscribeConnection(hardwareName);
             }
