@@ -110,10 +110,10 @@ namespace LanlaDor.Views.Hardware.Tags
                 try
                 {
                     m_uiBleConnectId = externComm.asyncSubscribe();
-                    // A new worker is created only when none is running, so one polling loop at
-                    // most reads the subscription. If a cancelled worker is still finishing, it is
-                    // kept and picks up the new m_uiBleConnectId.
-                    if (workerAsyncBleUpdate == null || !workerAsyncBleUpdate.IsBusy)
+                    // A new worker is created when none is running or the running one is
+                    // cancelled, so one active polling loop reads the subscription. A cancelled
+                    // worker still finishing its last pass is left to end on its own.
+                    if (workerAsyncBleUpdate == null || !workerAsyncBleUpdate.IsBusy || workerAsyncBleUpdate.CancellationPending)
                     {
                         workerAsyncBleUpdate = new BackgroundWorker();
                         workerAsyncBleUpdate.WorkerSupportsCancellation = true;
@@ -304,10 +304,11 @@ namespace LanlaDor.Views.Hardware.Tags
         /// <summary>
         /// Polls the subscription until cancelled and forwards every result through ReportProgress.
         /// This keeps the controls from being touched on the worker thread. Cancellation is checked
-        /// only when the service is available.
+        /// on every pass.
         /// </summary>
         private void WorkerAsyncBleUpdate_DoWork(object sender, DoWorkEventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
             do
             {
                 BluetoothService externComm = (BluetoothService)DeviceController.getInstance().getExternalCommunication(DmCommonClassLibrary.Service.EnuServiceOptions.BLUETOOTH_SERVER);
@@ -317,15 +318,15 @@ namespace LanlaDor.Views.Hardware.Tags
                     {
                         foreach (BleDevice ble in externComm.getLastResultAync(m_uiBleConnectId))
                         {
-                            workerAsyncBleUpdate.ReportProgress(0, ble);
+                            worker.ReportProgress(0, ble);
                         }
 
                         additionnalDevicesSynchro.ReleaseMutex();
                     }
-
-                    if (workerAsyncBleUpdate.CancellationPending)
-                        e.Cancel = true;
                 }
+
+                if (worker.CancellationPending)
+                    e.Cancel = true;
 
             } while (!e.Cancel);
         }
@@ -354,15 +355,17 @@ namespace LanlaDor.Views.Hardware.Tags
         }
 
         /// <summary>
-        /// Handlers are detached and the field is set to null so the next subscribe builds a fresh
-        /// worker rather than reusing a finished one.
+        /// Handlers are detached and the field, when it still holds this worker, is set to null so
+        /// the next subscribe builds a fresh worker rather than reusing a finished one.
         /// </summary>
         private void WorkerAsyncBleUpdate_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            workerAsyncBleUpdate.DoWork -= WorkerAsyncBleUpdate_DoWork;
-            workerAsyncBleUpdate.ProgressChanged -= WorkerAsyncBleUpdate_ProgressChanged;
-            workerAsyncBleUpdate.RunWorkerCompleted -= WorkerAsyncBleUpdate_RunWorkerCompleted;
-            workerAsyncBleUpdate = null;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= WorkerAsyncBleUpdate_DoWork;
+            worker.ProgressChanged -= WorkerAsyncBleUpdate_ProgressChanged;
+            worker.RunWorkerCompleted -= WorkerAsyncBleUpdate_RunWorkerCompleted;
+            if (worker == workerAsyncBleUpdate)
+                workerAsyncBleUpdate = null;
         }
 
         /// <summary>
