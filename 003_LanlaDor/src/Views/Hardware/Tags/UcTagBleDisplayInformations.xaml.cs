@@ -154,7 +154,7 @@ namespace LanlaDor.Views.Hardware.Tags
 
             // CancelAsync is called only while the worker is running. The loop then exits on its
             // next check and RunWorkerCompleted runs.
-            if (workerAsyncBleUpdate.IsBusy)
+            if (workerAsyncBleUpdate != null && workerAsyncBleUpdate.IsBusy)
             {
                 workerAsyncBleUpdate.CancelAsync();
             }
@@ -360,9 +360,9 @@ namespace LanlaDor.Views.Hardware.Tags
         /// <param name="sender">the Worker</param>
         private void WorkerAsyncBleUpdate_DoWork(object sender, DoWorkEventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
             // The service is polled continuously with no wait between rounds. The loop ends only
-            // after CancelAsync sets CancellationPending and a round with an available service
-            // sees it.
+            // after CancelAsync sets CancellationPending and the next round sees it.
             do
             {
                 BluetoothService bleService = DeviceController.getInstance().getExternalCommunication(EnuServiceOptions.BLUETOOTH_SERVER) as BluetoothService;
@@ -384,17 +384,17 @@ namespace LanlaDor.Views.Hardware.Tags
                                 // synchronization context captured when the worker started. For a
                                 // worker started on the UI thread, updateInformation can then
                                 // update the controls.
-                                workerAsyncBleUpdate.ReportProgress(0, bleDevice);
+                                worker.ReportProgress(0, bleDevice);
                             }
                         }
                         additionnalDevicesSynchro.ReleaseMutex();
                     }
+                }
 
-                    // Stop asynchrone execution
-                    if (workerAsyncBleUpdate.CancellationPending)
-                    {
-                        e.Cancel = true;
-                    }
+                // Stop asynchrone execution
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
                 }
             } while (!e.Cancel);
         }
@@ -421,10 +421,14 @@ namespace LanlaDor.Views.Hardware.Tags
         {
             // Detach the handlers and drop the worker. A later subscribeConnection creates a new
             // worker.
-            workerAsyncBleUpdate.DoWork -= new DoWorkEventHandler(WorkerAsyncBleUpdate_DoWork);
-            workerAsyncBleUpdate.ProgressChanged -= new ProgressChangedEventHandler(WorkerAsyncBleUpdate_ProgressChanged);
-            workerAsyncBleUpdate.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(WorkerAsyncBleUpdate_RunWorkerCompleted);
-            workerAsyncBleUpdate = null;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= new DoWorkEventHandler(WorkerAsyncBleUpdate_DoWork);
+            worker.ProgressChanged -= new ProgressChangedEventHandler(WorkerAsyncBleUpdate_ProgressChanged);
+            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(WorkerAsyncBleUpdate_RunWorkerCompleted);
+            if (workerAsyncBleUpdate == worker)
+            {
+                workerAsyncBleUpdate = null;
+            }
         }
         #endregion Methods
     }
