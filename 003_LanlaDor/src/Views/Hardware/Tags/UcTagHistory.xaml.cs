@@ -117,7 +117,7 @@ namespace LanlaDor.Views.Hardware.Tags
             {
                 cExternalComm.asyncUnsubscribe(m_uiBleConnectId);
             }
-            if (workerAsyncBleUpdate.IsBusy)
+            if (workerAsyncBleUpdate?.IsBusy == true)
             {
                 workerAsyncBleUpdate.CancelAsync();
             }
@@ -281,6 +281,7 @@ namespace LanlaDor.Views.Hardware.Tags
         /// </summary>
         private void WorkerAsyncBleUpdate_DoWork(Object? sender, DoWorkEventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
             do
             {
                 /* Récupération du socket de connection permettant de récupérer des informations */
@@ -299,19 +300,18 @@ namespace LanlaDor.Views.Hardware.Tags
                                 // Only broadcasts whose MAC address text equals the subscribed tag
                                 // id are forwarded. Percentage 0 is ignored and the device travels
                                 // in UserState.
-                                workerAsyncBleUpdate.ReportProgress(0, item);
+                                worker.ReportProgress(0, item);
                             }
                         }
                         additionnalDevicesSynchro.ReleaseMutex();
                     }
+                }
 
-                    /* Condition de sortie pour le worker */
-                    if (workerAsyncBleUpdate.CancellationPending)
-                    {
-                        // Setting e.Cancel ends the loop and marks the run as cancelled. If the
-                        // service is null, this check is skipped and the loop continues.
-                        e.Cancel = true;
-                    }
+                /* Condition de sortie pour le worker */
+                if (worker.CancellationPending)
+                {
+                    // Setting e.Cancel ends the loop and marks the run as cancelled.
+                    e.Cancel = true;
                 }
             }
             while (!e.Cancel);
@@ -333,12 +333,16 @@ namespace LanlaDor.Views.Hardware.Tags
 
         private void WorkerAsyncBleUpdate_RunWorkerCompleted(object? sender, RunWorkerCompletedEventArgs e)
         {
-            workerAsyncBleUpdate.DoWork -= new DoWorkEventHandler(this.WorkerAsyncBleUpdate_DoWork);
-            workerAsyncBleUpdate.ProgressChanged -= new ProgressChangedEventHandler(this.WorkerAsyncBleUpdate_ProgressChanged);
-            workerAsyncBleUpdate.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(this.WorkerAsyncBleUpdate_RunWorkerCompleted);
-            // After this the field is null, so unsubscribeConnection reading IsBusy later would
-            // need subscribeConnection to create a new worker first.
-            workerAsyncBleUpdate = null;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= new DoWorkEventHandler(this.WorkerAsyncBleUpdate_DoWork);
+            worker.ProgressChanged -= new ProgressChangedEventHandler(this.WorkerAsyncBleUpdate_ProgressChanged);
+            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(this.WorkerAsyncBleUpdate_RunWorkerCompleted);
+            // The field, when it still holds this worker, is null until subscribeConnection
+            // creates a new one.
+            if (workerAsyncBleUpdate == worker)
+            {
+                workerAsyncBleUpdate = null;
+            }
         }
         #endregion
 
