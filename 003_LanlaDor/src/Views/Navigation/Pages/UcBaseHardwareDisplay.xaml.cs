@@ -244,9 +244,9 @@ namespace LanlaDor.Views.Navigation.Pages
             try
             {
                 UcMainController mainController = m_mainControllers[_strComponentId];
-                // This loop unsubscribes and clears the components of every controller, not only
-                // the one being removed.
-                foreach (var pair in m_mainControllers)
+                // This loop unsubscribes and clears the components of the controller being
+                // removed only.
+                foreach (var pair in m_mainControllers.Where(p => p.Key == _strComponentId))
                 {
                     foreach (var item in pair.Value.AssociatedComponents)
                     {
