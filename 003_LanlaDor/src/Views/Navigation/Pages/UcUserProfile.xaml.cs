@@ -356,14 +356,14 @@ namespace LanlaDor.Views.Navigation.Pages
                 StrUserPassword = m_inputPassword.getValue()
             };
 
-            // The second address line is appended straight onto the first with no separator, so
-            // "12 Main St" plus "Apt 4" is stored as "12 Main StApt 4". setProfile puts the whole
-            // stored string back into the first field and clears the second, so the two fields do
-            // not round-trip.
-            l_objExtenedUser.StrAdress += m_inputAdressField02.getValue();
+            // The second address line is appended onto the first with a space separator, so
+            // "12 Main St" plus "Apt 4" is stored as "12 Main St Apt 4". setProfile puts the whole
+            // stored string back into the first field and clears the second, so the two fields are
+            // merged into one.
+            l_objExtenedUser.StrAdress += string.IsNullOrEmpty(m_inputAdressField02.getValue()) ? string.Empty : " " + m_inputAdressField02.getValue();
 
-            // The confirmation value is read here but is not compared with the password and does
-            // not affect the returned profile.
+            // The confirmation value is read here but does not affect the returned profile;
+            // saveCurrentUser compares it with the password.
             string l_strConfirmationPassword = m_inputConfirmPassword.getValue();
             
             return l_objExtenedUser;
@@ -406,8 +406,14 @@ namespace LanlaDor.Views.Navigation.Pages
         /// <returns>The <see cref="bool"/>.</returns>
         public bool saveCurrentUser(string _strFilePath)
         {
-            // Serialization writes whatever getProfile returns. The method returns true whether or
-            // not the write succeeds; a failure shows up only as an exception thrown by serialize.
+            // Serialization writes whatever getProfile returns. Once the passwords match, the method
+            // returns true whether or not the write succeeds; a failure shows up only as an exception
+            // thrown by serialize.
+            if (m_inputPassword.getValue() != m_inputConfirmPassword.getValue())
+            {
+                return false;
+            }
+
             getProfile().serialize(_strFilePath);
             // The signed-in user takes the password the keystore now holds for it
             if (DmConfiguration.getInstance().isValidUser(m_inputLogin.getValue(), m_inputPassword.getValue()))
