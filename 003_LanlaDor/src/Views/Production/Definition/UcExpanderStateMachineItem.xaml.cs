@@ -54,7 +54,7 @@ namespace LanlaDor.Views.Production.Definition
         }
         /// <summary>
         /// Setting this runs updateExpander straight away. So a controller assigned after
-        /// IsExpanded is already true is not shown until the item is collapsed and expanded again.
+        /// IsExpanded is already true is not shown until IsExpanded is set to true again.
         /// </summary>
         public bool IsExpanded
         {
@@ -111,10 +111,9 @@ namespace LanlaDor.Views.Production.Definition
                 btnExpand.setPictogram(SyvoMex.Icons.SegeoPictogram.ChevronUpMed);
                 sepRect.Visibility = Visibility.Visible;
 
-                // The controller is added on every expand and removed on every collapse. Setting
-                // IsExpanded to true twice in a row would add the same element twice, which WPF
-                // rejects, because an element can have only one logical parent.
-                if(m_ucConfigurationController!= null)
+                // The controller is added on expand unless the panel already holds it, and removed
+                // on every collapse, because an element can have only one logical parent.
+                if(m_ucConfigurationController!= null && !stackedOptions.Children.Contains(m_ucConfigurationController))
                 {
                     stackedOptions.Children.Add(m_ucConfigurationController);
                 }
