@@ -159,17 +159,18 @@ namespace LanlaDor.Views.Production.StatesConfiguration
             if (o is SmiDisplayUserAction)
             {
                 SmiDisplayUserAction sda = (o as SmiDisplayUserAction);
-                // Re-enters with the step's own list; since it is not this panel's list, clearing
-                // ours does not empty it before the copy loop.
+                // Re-enters with the step's own list, which may be this panel's list; the list
+                // branch copies it before clearing ours.
                 setValues(sda.LUserActionComponent);
             }
             if (o is List<UserActionInfos>)
             {
                 // Clearing first means a repeated call replaces the entries instead of appending
                 // duplicates.
+                List<UserActionInfos> lsource = new List<UserActionInfos>(o as List<UserActionInfos>);
                 m_luserActionComponent.Clear();
                 stackedUserActionComponents.Children.Clear();
-                foreach (UserActionInfos infos in (o as List<UserActionInfos>))
+                foreach (UserActionInfos infos in lsource)
                 {
                     addUserActionInfo(infos);
                 }
