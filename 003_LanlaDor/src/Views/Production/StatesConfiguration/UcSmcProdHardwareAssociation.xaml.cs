@@ -98,9 +98,8 @@ namespace LanlaDor.Views.Production.StatesConfiguration
             m_strKey = key;
             if (stackedHardware.Children.Count > 0)
             {
-                // Checks stackedHardware's count but walks stackedComponents, whose children are
-                // the section, not the hardware controllers.
-                foreach (UIElement element in stackedComponents.Children)
+                // Passes the key to every hardware controller shown in stackedHardware.
+                foreach (UIElement element in stackedHardware.Children)
                 {
                     if (element is IProdConfiguration)
                     {
