@@ -198,8 +198,15 @@ namespace LanlaDor.Views.Production.StatesConfiguration
 
         private void BtnDeleteNext_evCircleButtonClick(object sender)
         {
-            // Clears only this panel's list. Steps that were linked keep this key in their
-            // LKeyPrevious.
+            // Clears this panel's list and removes this key from the LKeyPrevious of the steps
+            // that were linked.
+            foreach (string strKeyNext in m_lNext)
+            {
+                if (ProductionController.getInstance().isStepKeyContained(strKeyNext))
+                {
+                    ProductionController.getInstance().getStepFromKey(strKeyNext).LKeyPrevious.RemoveAll(k => k == m_strKey);
+                }
+            }
             lblNextSteps.setValue(string.Empty);
             m_lNext.Clear();
             evNotifyComponentChange?.Invoke(this);
@@ -283,9 +290,9 @@ namespace LanlaDor.Views.Production.StatesConfiguration
         public void setValues(object o)
         {
             // Muted before any sub-editor is touched. Changes raised by nested editors while they
-            // are being filled are then dropped in onNotifyComponentChange. The recursive calls
-            // set this flag to true when they return, so only the first nested call runs fully
-            // muted.
+            // are being filled are then dropped in onNotifyComponentChange. Each call restores
+            // the mode it found, so recursive calls keep the whole load muted.
+            bool bPreviousNotifyMode = m_bComponentNotifyMode;
             m_bComponentNotifyMode = false;
             if (o != null)
             {
@@ -519,8 +526,8 @@ namespace LanlaDor.Views.Production.StatesConfiguration
                     }
                 }
             }
-            // Restores notifying whether or not o matched any branch, including when o is null.
-            m_bComponentNotifyMode = true;
+            // Restores the previous mode whether or not o matched any branch, including when o is null.
+            m_bComponentNotifyMode = bPreviousNotifyMode;
         }
         #endregion
     }
