@@ -252,28 +252,28 @@ namespace LanlaDor.Views.Production.StatesConfiguration
             if (o is WleSensorExpectation)
             {
                 WleSensorExpectation cfg = o as WleSensorExpectation;
-                // Each field is written as its ToString text and parsed back by its handler. A
+                // Each field is written as text and parsed back by its handler. A
                 // value that does not parse back is replaced by that handler's default and its box
                 // is flagged invalid.
-                this.ltbMinT.setValue(cfg.DTempMin.ToString());
-                this.ltbMaxT.setValue(cfg.DTempMax.ToString());
+                this.ltbMinT.setValue(XmlConvert.ToString(cfg.DTempMin));
+                this.ltbMaxT.setValue(XmlConvert.ToString(cfg.DTempMax));
 
-                this.ltbMinRhTemperature.setValue(cfg.DRhTempMin.ToString());
-                this.ltbMaxRhTemperature.setValue(cfg.DRhTempMax.ToString());
-                this.ltbMinRhumidity.setValue(cfg.DRhumidityMin.ToString());
-                this.ltbMaxRhumidity.setValue(cfg.DRhumidityMax.ToString());
+                this.ltbMinRhTemperature.setValue(XmlConvert.ToString(cfg.DRhTempMin));
+                this.ltbMaxRhTemperature.setValue(XmlConvert.ToString(cfg.DRhTempMax));
+                this.ltbMinRhumidity.setValue(XmlConvert.ToString(cfg.DRhumidityMin));
+                this.ltbMaxRhumidity.setValue(XmlConvert.ToString(cfg.DRhumidityMax));
 
                 this.ltbMinMag.setValue(cfg.UiMagCount.ToString());
                 this.ltbMinMov.setValue(cfg.UiMovCount.ToString());
-                this.ltbMinAngX.setValue(cfg.DAngXMin.ToString());
-                this.ltbMaxAngX.setValue(cfg.DAngXMax.ToString());
-                this.ltbMinAngY.setValue(cfg.DAngYMin.ToString());
-                this.ltbMaxAngY.setValue(cfg.DAngYMax.ToString());
-                this.ltbMinAngZ.setValue(cfg.DAngZMin.ToString());
-                this.ltbMaxAngZ.setValue(cfg.DAngZMax.ToString());
+                this.ltbMinAngX.setValue(XmlConvert.ToString(cfg.DAngXMin));
+                this.ltbMaxAngX.setValue(XmlConvert.ToString(cfg.DAngXMax));
+                this.ltbMinAngY.setValue(XmlConvert.ToString(cfg.DAngYMin));
+                this.ltbMaxAngY.setValue(XmlConvert.ToString(cfg.DAngYMax));
+                this.ltbMinAngZ.setValue(XmlConvert.ToString(cfg.DAngZMin));
+                this.ltbMaxAngZ.setValue(XmlConvert.ToString(cfg.DAngZMax));
 
-                this.ltbMinAnalogIn.setValue(cfg.DAnalogInMin.ToString());
-                this.ltbMaxAnalogIn.setValue(cfg.DAnalogInMax.ToString());
+                this.ltbMinAnalogIn.setValue(XmlConvert.ToString(cfg.DAnalogInMin));
+                this.ltbMaxAnalogIn.setValue(XmlConvert.ToString(cfg.DAnalogInMax));
 
                 this.ltbMinAt.setValue(cfg.UiAtStatus.ToString());
 
