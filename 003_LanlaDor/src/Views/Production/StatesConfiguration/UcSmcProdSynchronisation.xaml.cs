@@ -189,12 +189,19 @@ namespace LanlaDor.Views.Production.StatesConfiguration
         
 
         /// <summary>
-        /// Clears every previous step at once; there is no per-item removal. The targets' LKeyNext
-        /// entries are not touched here.
+        /// Clears every previous step at once; there is no per-item removal. This step's key is
+        /// also removed from the targets' LKeyNext entries.
         /// </summary>
         private void BtnDeletePrevious_evCircleButtonClick(object sender)
         {
             lblPreviousSteps.setValue(string.Empty);
+            foreach (string strPrevious in m_lPrevious)
+            {
+                if (ProductionController.getInstance().isStepKeyContained(strPrevious))
+                {
+                    ProductionController.getInstance().getStepFromKey(strPrevious).LKeyNext.Remove(m_strKey);
+                }
+            }
             m_lPrevious.Clear();
             if (ProductionController.getInstance().isStepKeyContained(m_strKey))
             {
