@@ -162,6 +162,8 @@ namespace LanlaDor.Views.Production.StatesConfiguration
 
         public void setValues(object o)
         {
+            // Each call restores the mode it found, so the nested call keeps the whole load muted.
+            bool bPreviousNotifyMode = m_bComponentNotifyMode;
             m_bComponentNotifyMode = false;
 
             if (o != null)
@@ -185,6 +187,7 @@ namespace LanlaDor.Views.Production.StatesConfiguration
                     setValues(m_transition);
 
                     m_strAdaptedFilePath = (o as Tuple<List<object>, bool>).Item1[1] as string;
+                    picGuiAdapterFile.setValue(m_strAdaptedFilePath);
 
                     m_bRedoTagsAfterRejection = (o as Tuple<List<object>, bool>).Item2;
                     // Notify mode is still off, so this switch change updates the field but does
@@ -200,8 +203,8 @@ namespace LanlaDor.Views.Production.StatesConfiguration
                 }
             }
             
-            // Turned back on even when o matched neither shape.
-            m_bComponentNotifyMode = true;
+            // Restored even when o matched neither shape.
+            m_bComponentNotifyMode = bPreviousNotifyMode;
 
         }
 
