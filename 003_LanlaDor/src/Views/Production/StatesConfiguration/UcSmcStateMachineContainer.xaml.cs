@@ -239,6 +239,11 @@ namespace LanlaDor.Views.Production.StatesConfiguration
                 }
             }
 
+            if (ProductionController.getInstance().isStepKeyContained(m_strKey) && ProductionController.getInstance().getStepFromKey(m_strKey) is StateMachineContainer)
+            {
+                (ProductionController.getInstance().getStepFromKey(m_strKey) as StateMachineContainer).deleteStateMachineStep(key);
+            }
+
             // The controller entry is removed last, after the neighbours have been relinked.
             if (ProductionController.getInstance().isStepKeyContained(key))
             {
@@ -324,7 +329,7 @@ namespace LanlaDor.Views.Production.StatesConfiguration
                     }
                     if (ProductionController.getInstance().isStepKeyContained((list[iMin] as Tuple<string, StateMachineStep>).Item1) && !ProductionController.getInstance().getStepFromKey((list[iMin] as Tuple<string, StateMachineStep>).Item1).LKeyPrevious.Contains((list[iMin - 1] as Tuple<string, StateMachineStep>).Item1))
                     {
-                        ProductionController.getInstance().getStepFromKey((list[iMax] as Tuple<string, StateMachineStep>).Item1).LKeyPrevious.Add((list[iMin - 1] as Tuple<string, StateMachineStep>).Item1);
+                        ProductionController.getInstance().getStepFromKey((list[iMin] as Tuple<string, StateMachineStep>).Item1).LKeyPrevious.Add((list[iMin - 1] as Tuple<string, StateMachineStep>).Item1);
                     }
                 }
             }
