@@ -61,8 +61,8 @@ namespace LanlaDor.Views.Production.StatesController
         LanlaDor.Model.Production.BleSensorExpectation m_mainExpectation = new LanlaDor.Model.Production.BleSensorExpectation();
         /// <summary>
         /// One statistics accumulator per tag, matched by position in the lists passed to
-        /// updateMeasurement. It is only ever added to, never cleared, so min and max build up
-        /// across every progress report.
+        /// updateMeasurement. It is emptied by clear and otherwise only added to, so min and max
+        /// build up across every progress report of a run.
         /// </summary>
         List<LanlaDor.Model.JalnotorTags.Bluetooth.BleStatisticsData> m_lBleStats = new List<Model.JalnotorTags.Bluetooth.BleStatisticsData>();
         BluetoothReloadCircleButton btnReloeadBluetooth = new BluetoothReloadCircleButton();
@@ -134,6 +134,7 @@ namespace LanlaDor.Views.Production.StatesController
         public void clear()
         {
             this.progressState.reset();
+            this.m_lBleStats.Clear();
             setResultUnknownState();
         }
         public void setResultUnknownState()
