@@ -106,8 +106,8 @@ namespace LanlaDor.Views.Production.StatesController
                 // been replaced.
                 bi.CacheOption = BitmapCacheOption.OnLoad;
                 bi.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
-                // RelativeOrAbsolute accepts both full paths and relative paths.
-                bi.UriSource = new Uri(fileImageDisplay, UriKind.RelativeOrAbsolute);
+                // Relative paths are resolved against the working directory to a full path.
+                bi.UriSource = new Uri(Path.GetFullPath(fileImageDisplay), UriKind.Absolute);
                 bi.EndInit();
                 imgDisplay.ImageSource = bi;
             }
