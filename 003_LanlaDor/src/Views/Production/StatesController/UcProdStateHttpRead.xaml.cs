@@ -29,7 +29,7 @@ namespace LanlaDor.Views.Production.StatesController
 
         /// <summary>
         /// Starts true and is only ever and-ed with later results, so one mismatch keeps it false
-        /// until a new instance is created; clear() does not reset it.
+        /// until clear() resets it at the start of the next run.
         /// </summary>
         private bool m_bExpectedNames = true;
         /// <summary>
@@ -118,6 +118,7 @@ namespace LanlaDor.Views.Production.StatesController
         public void clear()
         {
             this.progressState.reset();
+            m_bExpectedNames = true;
             setResultUnknownState();
         }
 
