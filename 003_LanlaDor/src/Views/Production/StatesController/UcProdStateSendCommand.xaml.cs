@@ -184,10 +184,17 @@ namespace LanlaDor.Views.Production.StatesController
                         }
                     }
 
-                    (ProductionController.getInstance().getThreadSafe(_currentProcess) as SmiBluePuckSendCommand).sendCommand();
+                    SmiBluePuckSendCommand _step = ProductionController.getInstance().getThreadSafe(_currentProcess) as SmiBluePuckSendCommand;
                     // Each getThreadSafe is paired with a releaseThreadSafe in the same iteration.
-                    // If sendCommand throws, the release is not reached.
-                    ProductionController.getInstance().releaseThreadSafe();
+                    // The release also runs if sendCommand throws.
+                    try
+                    {
+                        _step.sendCommand();
+                    }
+                    finally
+                    {
+                        ProductionController.getInstance().releaseThreadSafe();
+                    }
                 }
             }
         }
