@@ -136,9 +136,8 @@ namespace LanlaDor.Views.Production.StatesController.UserActionner
                     // after loading.
                     bitmap.CacheOption = BitmapCacheOption.OnLoad;
                     bitmap.CreateOptions = BitmapCreateOptions.IgnoreColorProfile;
-                    // The path is passed as a relative Uri, so how it resolves depends on whether
-                    // it is relative or rooted.
-                    bitmap.UriSource = new Uri(strFinalPath, UriKind.Relative);
+                    // Relative paths are resolved against the working directory to a full path.
+                    bitmap.UriSource = new Uri(Path.GetFullPath(strFinalPath), UriKind.Absolute);
                     bitmap.EndInit();
 
                     imgDisplay.ImageSource = bitmap;
