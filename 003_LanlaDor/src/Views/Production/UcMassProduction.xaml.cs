@@ -421,7 +421,7 @@ namespace LanlaDor.Views.Production
 
             // If current step has a configuration but result is Error + forcefuly to next step,
             // Add a log event to warn userese
-            if (m_currentStep.getRunningState().Equals(EnuStateRunning.state_activeWithError))
+            if (m_currentStep != null && m_currentStep.getRunningState().Equals(EnuStateRunning.state_activeWithError))
             {
                 DialogSheet d = DialogFactory.getInstance().getReason(Properties.Resources.UcMassProduction_CurrentStepFinishedWithError, null);
 
@@ -902,8 +902,8 @@ namespace LanlaDor.Views.Production
                 string firstStepKey = (ProductionController.getInstance().getStepFromKey(m_currentStep.StrKeyParent) as StateMachineContainer).getFirstStep();
                 bool match = GroupInfoController.getInstance().isStateMachinItemAllowedToPlay(ProductionController.getInstance().getStepFromKey(firstStepKey));
                 // The walk moves to the next step with the same parent until one allowed by the
-                // groups is found, and stops at a step with no next keys; the result may then
-                // still be a step that is not allowed.
+                // groups is found, and stops at a step with no next keys in the same parent; the
+                // result may then still be a step that is not allowed.
                 while (!match )
                 {
                     
@@ -911,6 +911,7 @@ namespace LanlaDor.Views.Production
                     {
                         break;
                     }
+                    string previousKey = firstStepKey;
                     foreach(string key in ProductionController.getInstance().getStepFromKey(firstStepKey).LKeyNext)
                     {
                         if (ProductionController.getInstance().getStepFromKey(key).StrKeyParent.Equals(ProductionController.getInstance().getStepFromKey(firstStepKey).StrKeyParent))
@@ -918,6 +919,10 @@ namespace LanlaDor.Views.Production
                             firstStepKey = ProductionController.getInstance().getStepFromKey(key).StrKey;
                             break;
                         }
+                    }
+                    if (previousKey.Equals(firstStepKey))
+                    {
+                        break;
                     }
                     match = GroupInfoController.getInstance().isStateMachinItemAllowedToPlay(ProductionController.getInstance().getStepFromKey(firstStepKey));
                 }
@@ -1011,6 +1016,7 @@ namespace LanlaDor.Views.Production
 
                     // Request the data base step to start
                     ProductionController.getInstance().getThreadSafe(s.StrKey).StartProcess();
+                    ProductionController.getInstance().releaseThreadSafe();
 
                     break;
                 }
