@@ -44,6 +44,8 @@ public partial class UcProductionHardwareConfiguration : UserControl, IUserContr
         this.m_owner = parent!;
         this.initializeInternalComponents();
         this.localizeComponents();
+        // The saved values are matched once the selectors have been given their technology.
+        this.updateGui(DmConfiguration.getInstance().CfgProduction.DicHardwareConfiguration);
     }
 
     #endregion
@@ -90,9 +92,6 @@ public partial class UcProductionHardwareConfiguration : UserControl, IUserContr
         // The theme is applied before the saved values are loaded. Both read the shared
         // DmConfiguration instance, which must already be initialised.
         this.updateUserTheme(DmConfiguration.getInstance().CfgUser.UserTheme);
-        // This runs from the constructor before localizeComponents, so the selectors have not yet
-        // been given their technology when the values are matched.
-        this.updateGui(DmConfiguration.getInstance().CfgProduction.DicHardwareConfiguration);
     }
 
     public void localizeComponents()
@@ -171,6 +170,13 @@ public partial class UcProductionHardwareConfiguration : UserControl, IUserContr
         DmConfiguration.getInstance().CfgProduction.saveHardwareConfiguration(lstTuple);
     }
 
+    // Key under which a selector's value is saved: its display label cut at the first space
+    private static string getSavedKey(string label)
+    {
+        int iSpace = label.IndexOf(' ');
+        return iSpace < 0 ? label : label.Remove(iSpace);
+    }
+
     // Update gui from a dictionary of current hardware configuration
     private void updateGui(Dictionary<string, string> dicHard)
     {
@@ -178,25 +184,25 @@ public partial class UcProductionHardwareConfiguration : UserControl, IUserContr
         // no selector or broker constant are ignored, so their controls keep their current values.
         foreach (KeyValuePair<string, string> kp in dicHard)
         {
-            // This compares the key with the selector's current display label, so the result
-            // depends on what that label holds at the moment this runs.
-            if (kp.Key.Equals(this.phsNfc.getDisplayLabel()))
+            // This compares the key with the selector's current display label cut at the first
+            // space, so the result depends on what that label holds at the moment this runs.
+            if (kp.Key.Equals(getSavedKey(this.phsNfc.getDisplayLabel())))
             {
                 this.phsNfc.setValue(kp.Value);
             }
-            else if (kp.Key.Equals(this.phsBluetooth.getDisplayLabel()))
+            else if (kp.Key.Equals(getSavedKey(this.phsBluetooth.getDisplayLabel())))
             {
                 this.phsBluetooth.setValue(kp.Value);
             }
-            else if (kp.Key.Equals(this.phsUrl.getDisplayLabel()))
+            else if (kp.Key.Equals(getSavedKey(this.phsUrl.getDisplayLabel())))
             {
                 this.phsUrl.setValue(kp.Value);
             }
-            else if (kp.Key.Equals(this.phsWirepas.getDisplayLabel()))
+            else if (kp.Key.Equals(getSavedKey(this.phsWirepas.getDisplayLabel())))
             {
                 this.phsWirepas.setValue(kp.Value);
             }
-            else if (kp.Key.Equals(this.phsLora.getDisplayLabel()))
+            else if (kp.Key.Equals(getSavedKey(this.phsLora.getDisplayLabel())))
             {
                 this.phsLora.setValue(kp.Value);
             }
