@@ -108,7 +108,7 @@ namespace LanlaDor.Views.Production
         /// </summary>
         private void M_workerExploreFile_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result != null && e.Result is QuickLogProduction)
+            if (e.Error == null && e.Result != null && e.Result is QuickLogProduction)
             {
 
                 bool found_tabitem = false;
