@@ -30,8 +30,8 @@ namespace LanlaDor.Views.Production
 
         private ExpanderContainer expanderSummary = new();
         /// <summary>
-        /// Newly built step rows take their colours from this field; updateUserTheme(UITheme) never
-        /// assigns it, so rows created after a theme change keep this default.
+        /// Newly built step rows take their colours from this field; updateUserTheme(UITheme)
+        /// assigns it, so rows created after a theme change use the current theme.
         /// </summary>
         private UITheme m_currentUiTheme = new UITheme();
         /// <summary>
@@ -310,6 +310,7 @@ namespace LanlaDor.Views.Production
         /// <param name="uitheme">new theme element</param>
         public void updateUserTheme(UITheme uitheme)
         {
+            m_currentUiTheme = uitheme;
             lblTitleProdStatistics.Foreground = ColorAdapter.getBrush(uitheme.text_main);
             
             sectionStateMachine.updateUserTheme(uitheme);
