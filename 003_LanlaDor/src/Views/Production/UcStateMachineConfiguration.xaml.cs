@@ -321,7 +321,7 @@ namespace LanlaDor.Views.Production
                 // Reopening the production file and resetting absolute IDs happens only on a
                 // switch, so refreshes after step edits do not reload from disk and lose in-memory
                 // changes.
-                if(bNewFile)
+                if(bNewFile && this.currentStateMachine != null)
                 {
                     //Fill dynamic section
                     string strFile = this.currentStateMachine.Header.StrStateMachineKey + ".xml";
@@ -410,15 +410,15 @@ namespace LanlaDor.Views.Production
                     this.lblAssociatedSensorsType.setValue(ProductionController.getInstance().getFormattedTagTypes());
                 }
 
-                // This runs outside the null check above, so a missing state machine fails here.
-                TagIncrementalEntries tagincrementalEntries = this.currentStateMachine.TagIncrementalEntries;
-
-                
-                this.tagSequenceallowed.setIncrementalEntries(tagincrementalEntries);
+                // A missing state machine leaves the incremental entries shown as they were.
+                if (this.currentStateMachine != null)
+                {
+                    this.tagSequenceallowed.setIncrementalEntries(this.currentStateMachine.TagIncrementalEntries);
+                }
                 // Tag roles apply only to Wirepas machines. The config types are tried in order
                 // (TagWleConfig, then TagWle, then TagElasonBase). When a type declares no role
                 // list, a fixed default set for that family is offered.
-                if (this.currentStateMachine.ETechno.Equals(JalnotorTagTechno.Wirepas))
+                if (this.currentStateMachine != null && this.currentStateMachine.ETechno.Equals(JalnotorTagTechno.Wirepas))
                 {
                     ProductionController.getInstance().extractTagConfig();
                     Tuple<object, object> config =  ProductionController.getInstance().getTagConfiguration();
@@ -649,11 +649,11 @@ namespace LanlaDor.Views.Production
             {
                 return false;
             }
-            // This dereferences currentStateMachine before the null check below, so the else
-            // branch is reached only if updateStateMachine did not throw.
-            this.updateStateMachine();
+            // The GUI values are copied into the state machine only when one is loaded; otherwise
+            // the selected machine is reloaded first.
             if (this.currentStateMachine != null)
             {
+                this.updateStateMachine();
                 return this.currentStateMachine.save(folderPath);
             }
             else
@@ -906,9 +906,18 @@ namespace LanlaDor.Views.Production
                 }
                 else
                 {
-                    // An empty selection clears only the BLE formats; the WLE format list is left
-                    // as it was.
-                    this.currentStateMachine.TagFormat.Clear();
+                    // An empty selection clears the format list matching the current techno, in
+                    // the state machine and in the controller.
+                    if (ProductionController.getInstance().ETechno.Equals(JalnotorTagTechno.Wirepas))
+                    {
+                        this.currentStateMachine.TagWleFormat.Clear();
+                        ProductionController.getInstance().TagWleFormat = new List<EnuTagWleFormat>(this.currentStateMachine.TagWleFormat);
+                    }
+                    else
+                    {
+                        this.currentStateMachine.TagFormat.Clear();
+                        ProductionController.getInstance().TagFormat = new List<EnuTagBleFormat>(this.currentStateMachine.TagFormat);
+                    }
                 }
                 this.updateGui(this.cbbTargetStateMachine.getSelectedValue());
             }
