@@ -328,8 +328,8 @@ namespace SelsaVio
                 {
                     try 
                     {
-                        // The icon URI is absolute, unlike the relative URI used for the About
-                        // logo. An unreadable icon file leaves the default icon in place.
+                        // The icon URI is absolute. An unreadable icon file leaves the default
+                        // icon in place.
                         Icon = new BitmapImage(new Uri(AppConfiguration.getInstance().SIconFilepath));
                     }
                     catch

@@ -90,7 +90,7 @@ namespace SelsaVio.Views
                     bitmap.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
                     // A relative URI is resolved against the application's location, not the
                     // process working directory that File.Exists uses.
-                    bitmap.UriSource = new System.Uri(filepath, System.UriKind.Relative);
+                    bitmap.UriSource = new System.Uri(filepath, System.UriKind.RelativeOrAbsolute);
                     bitmap.EndInit();
                     imgUser.ImageSource = bitmap;    
                 }
