@@ -67,7 +67,7 @@ namespace SelsaVio.Views
         private bool m_bTargetState;
         /// <summary>
         /// Set once a manual write finishes, so the next read checks the tag and updates the
-        /// database instead of looking for duplicates. It is cleared after that read.
+        /// database for the tag it reads. It is cleared after that read.
         /// </summary>
         private bool m_bwrited;
         /// <summary>
@@ -346,6 +346,8 @@ namespace SelsaVio.Views
             // Watching is paused so the write and read-back below are not broken by new detection
             // events. Every path must reach continuetWatch, or detection stays paused.
             NFCReaderController.getInstance().pausetWatch();
+            try
+            {
             // Gives the tag time to settle on the reader before the first read.
             Thread.Sleep(500);
 
@@ -461,7 +463,16 @@ namespace SelsaVio.Views
                     tbError.Text = string.Empty;
                 }));
             }
-            reentrance -= 1;
+            }
+            catch
+            {
+                NFCReaderController.getInstance().continuetWatch();
+                throw;
+            }
+            finally
+            {
+                reentrance -= 1;
+            }
         }
 
         /// <summary>
@@ -504,7 +515,22 @@ namespace SelsaVio.Views
                         bool? state_updated = TagFactory.getInstance().getEnableState(values.Item1, values.Item2);
                         if (state_updated.Equals(m_bTargetState))
                         {
-                            updateDatabaseTag(techno);
+                            if (techno.Equals(JalnotorTagTechno.Wirepas) && tag_base != null && tag_base.properties?.naming?.wirepasIdentifiant.value != null)
+                            {
+                                m_strTagId = tag_base.properties.naming.wirepasIdentifiant.value.ToString();
+                                m_strTagName = string.Empty;
+                                m_strParam1 = (tag_base.getProperty(EnuInteroperableTagFields.JalnotorWirepasAppProtocole_NetworkAddress.Value) as JalnotorPropertyObject).value.ToString();
+                                m_strParam2 = (tag_base.getProperty(EnuInteroperableTagFields.JalnotorWirepasAppProtocole_NetworkChannel.Value) as JalnotorPropertyObject).value.ToString();
+                                updateDatabaseTag(techno);
+                            }
+                            else
+                            {
+                                string tagNameWritten = tag_base?.properties?.naming?.name?.value?.ToString();
+                                if (!string.IsNullOrWhiteSpace(tagNameWritten) && !isDoublon(tagNameWritten, techno))
+                                {
+                                    updateDatabaseTag(techno);
+                                }
+                            }
                             e.Result = jsons;
                             updt = true;
 
