@@ -34,11 +34,13 @@ namespace IxsaZa.Model.Wirepas.Parser
             }
             if (dataType == typeof(int))
             {
-                // Over 4 bytes it reads 8 via ToInt64, storing a long; inputs of 5 to 7 bytes make
-                // BitConverter throw.
+                // Over 4 bytes it reads 8 via ToInt64, storing a long; inputs of 5 to 7 bytes are
+                // zero-padded to 8 first.
                 if (b.Length > 4)
                 {
-                    result = BitConverter.ToInt64(b, 0);
+                    byte[] extended64 = new byte[Math.Max(8, b.Length)];
+                    Buffer.BlockCopy(b, 0, extended64, 0, b.Length);
+                    result = BitConverter.ToInt64(extended64, 0);
                 }
                 else if (b.Length <= 4 && b.Length >= 2)
                 {
