@@ -215,6 +215,8 @@ namespace SelsaVio.Views
             // Watching is paused during the read, write and readback and resumed on both branches
             // before the result is shown.
             NFCReaderController.getInstance().pausetWatch();
+            try
+            {
             System.Threading.Thread.Sleep(500);
 
             // Item1 empty means the read gave no settings; that is shown as an error and nothing
@@ -270,8 +272,16 @@ namespace SelsaVio.Views
                     nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
                 }));
             }
-
-            reentrance--;
+            }
+            catch
+            {
+                NFCReaderController.getInstance().continuetWatch();
+                throw;
+            }
+            finally
+            {
+                reentrance--;
+            }
         }
 
         private void NfcTagEnable_evTagRemoved(object sender)
