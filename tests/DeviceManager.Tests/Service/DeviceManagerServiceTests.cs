@@ -81,6 +81,9 @@ namespace DeviceManager.Tests.Service
             Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, response.ILastErrorCode);
             Assert.Contains(response.ServiceInformation.LRunningOptions, t => t.StrTaskName == "MQTT_HOST:added" && t.StrTaskIpRealAddress == "localhost");
             Assert.Contains("mqttBroker.host1.address=localhost", File.ReadAllText(Path.Combine(m_service.Folder, "MqttBrokerConfiguration.ini")));
+            // the added host proxies on the port its file entry holds
+            int port = response.ServiceInformation.LRunningOptions.First(t => t.StrTaskName == "MQTT_HOST:added").ITaskCommunicationPort;
+            Assert.Contains("mqttBroker.host1.proxyPort=" + port + "\n", File.ReadAllText(Path.Combine(m_service.Folder, "MqttBrokerConfiguration.ini")).Replace("\r", ""));
 
             Assert.Equal(ConnectionErrors.ERROR_SUBMIT_NOT_AVAILABLE, m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.MQTT_PROXY, added).ILastErrorCode);
             Assert.Equal(ConnectionErrors.ERROR_SUBMIT_NOT_AVAILABLE, m_service.send(client, EnuServiceFunction.SUBMIT, EnuServiceApplications.WIREPAS_PROXY, added).ILastErrorCode);
@@ -152,6 +155,13 @@ namespace DeviceManager.Tests.Service
                 Assert.Contains("<MacAdress>01:23:45:67:89:AB</MacAdress>", text);
                 Assert.Contains("<LocalName>TEST</LocalName>", text);
                 Assert.Contains("macaddress", text);
+
+                // another client leaving keeps this client's push
+                DmClientInformation other = ServiceFixture.client("ble-other");
+                m_service.send(other, EnuServiceFunction.CONNECT);
+                Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, m_service.send(other, EnuServiceFunction.DISCONNECT).ILastErrorCode);
+                File.AppendAllText(m_service.BleFile, "01:23:45:67:89:AC -60 020106050954455354\n");
+                Assert.Contains("<MacAdress>01:23:45:67:89:AC</MacAdress>", listener.waitFor("<MacAdress>01:23:45:67:89:AC</MacAdress>"));
             }
             DmServiceResponse stop = m_service.send(client, EnuServiceFunction.STOP_APPLICATION, EnuServiceApplications.BLUETOOTH_DEVICE_MANAGER);
             Assert.DoesNotContain(stop.ServiceInformation.LRunningOptions, t => t.ETaskOption == EnuServiceOptions.BLUETOOTH_SERVER && t.ITaskCommunicationPort == task.ITaskCommunicationPort);
