@@ -233,10 +233,9 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                                     if (TagProductionController.getInstance().getTagFromKey(iTagKey).transformation >= (ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).INumTagTransfo)
                                     {
                                         string strCurrentStep = TagProductionController.getInstance().getTagFromKey(iTagKey).prodResult.CurrentSmi;
-                                        // This is looked up before the null check on
-                                        // strCurrentStep below, so the lookup always runs with the
-                                        // raw value.
-                                        string strParentStep = ProductionController.getInstance().getStepFromKey(strCurrentStep).StrKeyParent;
+                                        // The parent is looked up only when strCurrentStep is not
+                                        // null.
+                                        string strParentStep = strCurrentStep != null ? ProductionController.getInstance().getStepFromKey(strCurrentStep).StrKeyParent : null;
                                         if
                                         (
                                             null != strCurrentStep
@@ -1102,7 +1101,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                             m_eStateRunning = EnuStateRunning.state_activeWithError;
                             TagProductionController.getInstance().getTagFromKey(iTagKey).mutTag.WaitOne();
                             bImpactStateChange = true;
-                            TagProductionController.getInstance().getTagFromKey(iTagKey).prodResult.ResultState = ProdResult.EnuProdResultState.ProcessedValid;
+                            TagProductionController.getInstance().getTagFromKey(iTagKey).prodResult.ResultState = ProdResult.EnuProdResultState.ProcessedUnvalid;
                         }
                     }
                 }
