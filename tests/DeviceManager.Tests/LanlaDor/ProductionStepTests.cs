@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Threading;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
 using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
@@ -61,6 +63,29 @@ namespace DeviceManager.Tests.LanlaDor
             finally
             {
                 m_production.removeStep("rejected-c");
+                m_tags.clearTags();
+            }
+        }
+
+        [Fact]
+        public void ATagFailedByAnotherStepIsNotEnabled()
+        {
+            SmiBluePuckTagEnableNfc enable = prepare("failed", out int iKey);
+            try
+            {
+                m_tags.getTagFromKey(iKey).prodResult.ResultState = ProdResult.EnuProdResultState.ProcessedUnvalid;
+                m_tags.getTagFromKey(iKey).prodResult.CurrentSmi = "failed-other";
+
+                Assert.Equal(StateMachineErrors.I_ERROR_OK, enable.StartProcess());
+                Stopwatch watch = Stopwatch.StartNew();
+                while (enable.getRunningState().Equals(EnuStateRunning.state_running) && watch.ElapsedMilliseconds < 20000)
+                    Thread.Sleep(20);
+                Assert.Equal(EnuStateRunning.state_activeWithError, enable.getRunningState());
+                Assert.False(TagFactory.getInstance().getEnableState(m_reader.readTag().Item1, null));
+            }
+            finally
+            {
+                m_production.removeStep("failed-c");
                 m_tags.clearTags();
             }
         }
