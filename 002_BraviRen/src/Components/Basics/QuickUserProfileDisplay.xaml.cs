@@ -202,9 +202,8 @@ namespace BraviRen.Components.Basics
                     // instead of showing the old image.
                     b.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
 
-                    // A relative URI is resolved against the application's base, so the users
-                    // folder path must be resolvable from there.
-                    b.UriSource = new Uri(pathAvatarImage, UriKind.Relative);
+                    // The users folder is absolute, so the path is given as an absolute address.
+                    b.UriSource = new Uri(Path.GetFullPath(pathAvatarImage), UriKind.Absolute);
                     b.EndInit();
 
                     //Set the image to the brush
@@ -241,7 +240,7 @@ namespace BraviRen.Components.Basics
                 b.CacheOption = BitmapCacheOption.OnLoad;
                 b.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
 
-                b.UriSource = new Uri(path, UriKind.Relative);
+                b.UriSource = new Uri(Path.GetFullPath(path), UriKind.Absolute);
                 b.EndInit();
 
                 //Set the image to the brush
