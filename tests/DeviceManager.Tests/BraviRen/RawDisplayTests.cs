@@ -35,5 +35,16 @@ namespace DeviceManager.Tests.BraviRenTests
 
             Assert.StartsWith("Oups, your configuration generate the following exception", options.update("04A1B2C3D4E5F601000000002E1106D0ZZ656C6C"));
         }
+
+        [Fact]
+        public void ElasonDisplayFindsTheBlockOnByteBoundariesOnly()
+        {
+            NfcRawDisplayOptions options = new NfcRawDisplayOptions { display_type = NfcRawDisplayOptions.NfcDisplayType.elason };
+
+            string expected = options.update("00110100" + "FE");
+
+            Assert.StartsWith("ID1\t", expected);
+            Assert.Equal(expected, options.update("A0011B00" + "00110100" + "FE" + "0FE0"));
+        }
     }
 }
