@@ -115,7 +115,7 @@ namespace LanlaDor.Views.Navigation.Pages
                     ServiceInformation service = (objMapItem as ApplicationMapItem)?.ODestSoftwareObject as ServiceInformation;
                     foreach (ServiceTaskInformation task in service?.LRunningOptions ?? new List<ServiceTaskInformation>())
                     {
-                        pinOption(controller, task.StrTaskName, objMapItem);
+                        pinOption(controller, task.ETaskOption.ToString(), objMapItem);
                     }
                 }
 
