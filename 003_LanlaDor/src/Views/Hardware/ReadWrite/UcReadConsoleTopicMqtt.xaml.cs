@@ -407,6 +407,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         /// </summary>
         private void WorkerAsyncWleUpdate_DoWork(object sender, DoWorkEventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
             try
             {
                 do
@@ -421,18 +422,18 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                         {
                             foreach (var item in targetWleService.getLastResultAync(this.m_uiWleConnectId))
                             {
-                                this.workerAsyncWleUpdate.ReportProgress(0, item);
+                                worker.ReportProgress(0, item);
                             }
 
                             this.additionnalDevicesSynchro.ReleaseMutex();
                         }
-                        Thread.Sleep(50);
-                        // CancellationPending is set by CancelAsync in unsubscribeConnection.
-                        // Setting e.Cancel ends the do-while and marks the run as cancelled.
-                        if (this.workerAsyncWleUpdate.CancellationPending)
-                        {
-                            e.Cancel = true;
-                        }
+                    }
+                    Thread.Sleep(50);
+                    // CancellationPending is set by CancelAsync in unsubscribeConnection.
+                    // Setting e.Cancel ends the do-while and marks the run as cancelled.
+                    if (worker.CancellationPending)
+                    {
+                        e.Cancel = true;
                     }
 
                 }
@@ -476,10 +477,14 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         /// </summary>
         private void WorkerAsyncWleUpdate_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            workerAsyncWleUpdate.DoWork -= this.WorkerAsyncWleUpdate_DoWork;
-            workerAsyncWleUpdate.ProgressChanged -= this.WorkerAsyncWleUpdate_ProgressChanged;
-            workerAsyncWleUpdate.RunWorkerCompleted -= this.WorkerAsyncWleUpdate_RunWorkerCompleted;
-            this.workerAsyncWleUpdate = null;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= this.WorkerAsyncWleUpdate_DoWork;
+            worker.ProgressChanged -= this.WorkerAsyncWleUpdate_ProgressChanged;
+            worker.RunWorkerCompleted -= this.WorkerAsyncWleUpdate_RunWorkerCompleted;
+            if (this.workerAsyncWleUpdate == worker)
+            {
+                this.workerAsyncWleUpdate = null;
+            }
         }
 
         /// <summary>
