@@ -125,7 +125,12 @@ namespace BraviRen.Dialog
 
         private void AutomaticWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Back on the UI thread: notifies the content with success without closing the window.
+            // Back on the UI thread: closes the modal window if it is still shown and notifies
+            // the content with success.
+            if (IsVisible)
+            {
+                DialogResult = true;
+            }
             OnClose();
         }
         #endregion
@@ -155,8 +160,8 @@ namespace BraviRen.Dialog
             }
             catch (Exception)
             {
-                DialogResult = true;
-                OnClose();
+                // The Closing handler tells the content and the listeners that it failed.
+                DialogResult = false;
             }
         }
 
