@@ -62,7 +62,7 @@ namespace LanlaDor.Views.Dialog.DialogSheet
                 // IgnoreImageCache makes a rewritten file at the same path show its new content
                 // instead of a cached copy.
                 bimg.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
-                bimg.UriSource = new Uri(fileImageDisplay, UriKind.RelativeOrAbsolute);
+                bimg.UriSource = new Uri(Path.GetFullPath(fileImageDisplay), UriKind.Absolute);
                 bimg.EndInit();
                 imgDisplay.ImageSource = bimg;
             }
