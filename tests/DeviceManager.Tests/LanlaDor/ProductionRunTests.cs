@@ -147,5 +147,27 @@ namespace DeviceManager.Tests.LanlaDor
                 m_production.clearTags();
             }
         }
+
+        [Fact]
+        public void ATimeoutContainerRunAgainHoldsEachTagOnce()
+        {
+            StateMachineContainer timed = new StateMachineContainer { StrKey = "to", ERepeatCondition = EnuContainerRepeatCondition.Timeout, EParallelStateMachine = EnuParallelStateMachine.Main };
+            m_production.addStep(timed);
+            m_production.addStep(new SmiDisplayuserMessage { StrKey = "to-msg", StrKeyParent = "to", IDepth = 1, EParallelStateMachine = EnuParallelStateMachine.Main });
+            timed.addStateMachineStep("to-msg");
+            m_production.CurrentInfo.Informations.UiNumberTagToProduce = 2;
+            try
+            {
+                m_production.getThreadSafe("to").StartProcess();
+                m_production.releaseThreadSafe();
+                // the operator leaves the message: the container, its timeout not reached, runs again
+                Assert.Equal("to-msg", next("to-msg"));
+                Assert.Equal(new[] { 0, 1 }, timed.TagBatch.liTagKeys);
+            }
+            finally
+            {
+                m_production.removeStep("to");
+            }
+        }
     }
 }
