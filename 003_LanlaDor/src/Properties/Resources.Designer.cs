@@ -1,1053 +1,965 @@
 namespace LanlaDor.Properties {
+    using System;
+    
+    
+    // Head of the strongly typed resource class whose members stand in Resources*.Designer.cs,
+    // and the members of the keys the code reads that those pieces do not declare.
+    // The strings stand in Resources.resx; the Logo* pictures are PNG files embedded beside it
+    // (src/Resources/), read from the assembly.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     public partial class Resources {
         
-        public static string MicroserviceConfiguration_tbServiceIpAddress {
-            get {
-                return ResourceManager.GetString("MicroserviceConfiguration_tbServiceIpAddress", resourceCulture);
-            }
-        }
-        
-        public static string MicroserviceConfiguration_tbServiceName {
-            get {
-                return ResourceManager.GetString("MicroserviceConfiguration_tbServiceName", resourceCulture);
-            }
-        }
-        
-        public static string MicroserviceConfiguration_tbServicePort {
-            get {
-                return ResourceManager.GetString("MicroserviceConfiguration_tbServicePort", resourceCulture);
-            }
-        }
-        
-        public static string MicroServiceManager_title {
-            get {
-                return ResourceManager.GetString("MicroServiceManager_title", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_addToFavorites {
-            get {
-                return ResourceManager.GetString("NotificationWindow_addToFavorites", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_alreadyInFavorites {
-            get {
-                return ResourceManager.GetString("NotificationWindow_alreadyInFavorites", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_AuthenticationWriteFailed {
-            get {
-                return ResourceManager.GetString("NotificationWindow_AuthenticationWriteFailed", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_AuthenticationWriteSuccess {
-            get {
-                return ResourceManager.GetString("NotificationWindow_AuthenticationWriteSuccess", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_btnClose {
-            get {
-                return ResourceManager.GetString("NotificationWindow_btnClose", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_DataLoggerOptions {
-            get {
-                return ResourceManager.GetString("NotificationWindow_DataLoggerOptions", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_FirmwareNotAllowed {
-            get {
-                return ResourceManager.GetString("NotificationWindow_FirmwareNotAllowed", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_SecurityOptions {
-            get {
-                return ResourceManager.GetString("NotificationWindow_SecurityOptions", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_title_information {
-            get {
-                return ResourceManager.GetString("NotificationWindow_title_information", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_WritingAuthenOnly210 {
-            get {
-                return ResourceManager.GetString("NotificationWindow_WritingAuthenOnly210", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_WritingSuccess {
-            get {
-                return ResourceManager.GetString("NotificationWindow_WritingSuccess", resourceCulture);
-            }
-        }
-        
-        public static string NotificationWindow_WrongConfiguration {
-            get {
-                return ResourceManager.GetString("NotificationWindow_WrongConfiguration", resourceCulture);
-            }
-        }
+        private static global::System.Resources.ResourceManager resourceMan;
         
-        public static string NotificationWindow_WrongEntryParameters {
-            get {
-                return ResourceManager.GetString("NotificationWindow_WrongEntryParameters", resourceCulture);
-            }
-        }
+        private static global::System.Globalization.CultureInfo resourceCulture;
         
-        public static string OutputField_CardId {
-            get {
-                return ResourceManager.GetString("OutputField_CardId", resourceCulture);
-            }
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
         }
         
-        public static string ProductionController_AppKeyFileInsufficient {
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
-                return ResourceManager.GetString("ProductionController_AppKeyFileInsufficient", resourceCulture);
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("LanlaDor.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
             }
         }
         
-        public static string ProductionController_DataBaseRecordNeeded {
-            get {
-                return ResourceManager.GetString("ProductionController_DataBaseRecordNeeded", resourceCulture);
-            }
+        private static System.Drawing.Bitmap getBitmap(string name) {
+            System.IO.Stream stream = typeof(Resources).Assembly.GetManifestResourceStream("LanlaDor.Resources." + name + ".png");
+            return stream == null ? null : new System.Drawing.Bitmap(stream);
         }
         
-        public static string ProductionController_LockAppKeyFailed {
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
             get {
-                return ResourceManager.GetString("ProductionController_LockAppKeyFailed", resourceCulture);
+                return resourceCulture;
             }
-        }
-        
-        public static string ProductionController_NoMoreTag {
-            get {
-                return ResourceManager.GetString("ProductionController_NoMoreTag", resourceCulture);
+            set {
+                resourceCulture = value;
             }
         }
         
-        public static string ProductionController_ReleaseAppKeyFailed {
+        public static string BluetoothReloadCircleButton_explain {
             get {
-                return ResourceManager.GetString("ProductionController_ReleaseAppKeyFailed", resourceCulture);
+                return ResourceManager.GetString("BluetoothReloadCircleButton_explain", resourceCulture);
             }
         }
-        
-        public static string ProductionController_WrongConfiguration {
+
+        public static string BluetoothReloadCircleButton_title {
             get {
-                return ResourceManager.GetString("ProductionController_WrongConfiguration", resourceCulture);
+                return ResourceManager.GetString("BluetoothReloadCircleButton_title", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionLogEvent_explanation {
+
+        public static string BtnBleReload_NotifyUser {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionLogEvent_explanation", resourceCulture);
+                return ResourceManager.GetString("BtnBleReload_NotifyUser", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionLogEvent_title {
+
+        public static string ButtonConnectService_TooltipExplanation {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionLogEvent_title", resourceCulture);
+                return ResourceManager.GetString("ButtonConnectService_TooltipExplanation", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionMergeFileEvent_explanation {
+
+        public static string ButtonConnectService_TooltipTitle {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionMergeFileEvent_explanation", resourceCulture);
+                return ResourceManager.GetString("ButtonConnectService_TooltipTitle", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionMergeFileEvent_title {
+
+        public static string ButtonOpenApplication_TooltipExplanation {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionMergeFileEvent_title", resourceCulture);
+                return ResourceManager.GetString("ButtonOpenApplication_TooltipExplanation", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionOpenMergeFileEvent_explanation {
+
+        public static string ButtonOpenApplication_TooltipTitle {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionOpenMergeFileEvent_explanation", resourceCulture);
+                return ResourceManager.GetString("ButtonOpenApplication_TooltipTitle", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionOpenMergeFileEvent_title {
+
+        public static string ConfigurationProduction_SharedVersionError {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionOpenMergeFileEvent_title", resourceCulture);
+                return ResourceManager.GetString("ConfigurationProduction_SharedVersionError", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionSelectAllEvent_explanation {
+
+        public static string DialogFactory_PasswordRequired {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionSelectAllEvent_explanation", resourceCulture);
+                return ResourceManager.GetString("DialogFactory_PasswordRequired", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_ProductionSelectAllEvent_title {
+
+        public static string DialogOkCancel_btnCancel {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_ProductionSelectAllEvent_title", resourceCulture);
+                return ResourceManager.GetString("DialogOkCancel_btnCancel", resourceCulture);
             }
         }
-        
-        public static string ProductionLogEvent_SearchbarText {
+
+        public static string DialogOkCancel_btnOk {
             get {
-                return ResourceManager.GetString("ProductionLogEvent_SearchbarText", resourceCulture);
+                return ResourceManager.GetString("DialogOkCancel_btnOk", resourceCulture);
             }
         }
-        
-        public static string ProductionManageEnvironnement_OpenEnvironnement {
+
+        public static string DialogYesNo_btnNo {
             get {
-                return ResourceManager.GetString("ProductionManageEnvironnement_OpenEnvironnement", resourceCulture);
+                return ResourceManager.GetString("DialogYesNo_btnNo", resourceCulture);
             }
         }
-        
-        public static string ProductionManageEnvironnement_SavingEnvironnement {
+
+        public static string DialogYesNo_btnYes {
             get {
-                return ResourceManager.GetString("ProductionManageEnvironnement_SavingEnvironnement", resourceCulture);
+                return ResourceManager.GetString("DialogYesNo_btnYes", resourceCulture);
             }
         }
-        
-        public static string ProductionManageEnvironnement_SavingError {
+
+        public static string DisplayLogForDatabase_BtnSave_TooltipExplanation {
             get {
-                return ResourceManager.GetString("ProductionManageEnvironnement_SavingError", resourceCulture);
+                return ResourceManager.GetString("DisplayLogForDatabase_BtnSave_TooltipExplanation", resourceCulture);
             }
         }
-        
-        public static string ProductionManageEnvironnement_SavingPathContainFile {
+
+        public static string DisplayLogForDatabase_BtnSave_TooltipTitle {
             get {
-                return ResourceManager.GetString("ProductionManageEnvironnement_SavingPathContainFile", resourceCulture);
+                return ResourceManager.GetString("DisplayLogForDatabase_BtnSave_TooltipTitle", resourceCulture);
             }
         }
-        
-        public static string ProductionManageEnvironnement_Title {
+
+        public static string DisplayLogForDatabase_BtnSelectAll_TooltipExplanation {
             get {
-                return ResourceManager.GetString("ProductionManageEnvironnement_Title", resourceCulture);
+                return ResourceManager.GetString("DisplayLogForDatabase_BtnSelectAll_TooltipExplanation", resourceCulture);
             }
         }
-        
-        public static string ReaderWriterListManager_lblListManagerTitle_Reader {
+
+        public static string DisplayLogForDatabase_BtnSelectAll_TooltipTitle {
             get {
-                return ResourceManager.GetString("ReaderWriterListManager_lblListManagerTitle_Reader", resourceCulture);
+                return ResourceManager.GetString("DisplayLogForDatabase_BtnSelectAll_TooltipTitle", resourceCulture);
             }
         }
-        
-        public static string ReaderWriterListManager_lblListManagerTitle_Writer {
+
+        public static string DisplayUserInformation_llFirstName {
             get {
-                return ResourceManager.GetString("ReaderWriterListManager_lblListManagerTitle_Writer", resourceCulture);
+                return ResourceManager.GetString("DisplayUserInformation_llFirstName", resourceCulture);
             }
         }
-        
-        public static string ReleaseBluetoothService_TranslatedComment {
+
+        public static string DisplayUserInformation_llLastName {
             get {
-                return ResourceManager.GetString("ReleaseBluetoothService_TranslatedComment", resourceCulture);
+                return ResourceManager.GetString("DisplayUserInformation_llLastName", resourceCulture);
             }
         }
-        
-        public static string ReleaseComponents_getTranslatedComment {
+
+        public static string DisplayUserInformation_llLogin {
             get {
-                return ResourceManager.GetString("ReleaseComponents_getTranslatedComment", resourceCulture);
+                return ResourceManager.GetString("DisplayUserInformation_llLogin", resourceCulture);
             }
         }
-        
-        public static string ReleaseDmService_TranslatedComment {
+
+        public static string DisplayUserInformation_llRole {
             get {
-                return ResourceManager.GetString("ReleaseDmService_TranslatedComment", resourceCulture);
+                return ResourceManager.GetString("DisplayUserInformation_llRole", resourceCulture);
             }
         }
-        
-        public static string ReleaseMicroservices_TranslatedComment {
+
+        public static string Docu_Additionnal_Num {
             get {
-                return ResourceManager.GetString("ReleaseMicroservices_TranslatedComment", resourceCulture);
+                return ResourceManager.GetString("Docu_Additionnal_Num", resourceCulture);
             }
         }
-        
-        public static string ReleaseMqttService_TranslatedComment {
+
+        public static string Docu_Quick_Start_Guide_Device_Manager {
             get {
-                return ResourceManager.GetString("ReleaseMqttService_TranslatedComment", resourceCulture);
+                return ResourceManager.GetString("Docu_Quick_Start_Guide_Device_Manager", resourceCulture);
             }
         }
-        
-        public static string ReleaseWirepasService_TranslatedComment {
+
+        public static string Docu_Quick_Start_Guide_Device_Manager_Connector {
             get {
-                return ResourceManager.GetString("ReleaseWirepasService_TranslatedComment", resourceCulture);
+                return ResourceManager.GetString("Docu_Quick_Start_Guide_Device_Manager_Connector", resourceCulture);
             }
         }
-        
-        public static string sectionGenericInfos_ltbExpectedAdvert {
+
+        public static string EnuGender_Female {
             get {
-                return ResourceManager.GetString("sectionGenericInfos_ltbExpectedAdvert", resourceCulture);
+                return ResourceManager.GetString("EnuGender_Female", resourceCulture);
             }
         }
-        
-        public static string sectionGenericInfos_ltbMaxRssi {
+
+        public static string EnuGender_Male {
             get {
-                return ResourceManager.GetString("sectionGenericInfos_ltbMaxRssi", resourceCulture);
+                return ResourceManager.GetString("EnuGender_Male", resourceCulture);
             }
         }
-        
-        public static string sectionGenericInfos_ltbMinRssi {
+
+        public static string EnuGender_Other {
             get {
-                return ResourceManager.GetString("sectionGenericInfos_ltbMinRssi", resourceCulture);
+                return ResourceManager.GetString("EnuGender_Other", resourceCulture);
             }
         }
-        
-        public static string sectionGenericInfos_sectionGenericInfos {
+
+        public static string Error_Base_Exception_Copy {
             get {
-                return ResourceManager.GetString("sectionGenericInfos_sectionGenericInfos", resourceCulture);
+                return ResourceManager.GetString("Error_Base_Exception_Copy", resourceCulture);
             }
         }
-        
-        public static string SmiBluePuckTagEnableNfc_Step_Configuration {
+
+        public static string Error_Base_External_Exception_Copy {
             get {
-                return ResourceManager.GetString("SmiBluePuckTagEnableNfc_Step_Configuration", resourceCulture);
+                return ResourceManager.GetString("Error_Base_External_Exception_Copy", resourceCulture);
             }
         }
-        
-        public static string SmiBluePuckTagEnableNfc_Step_ManageNfcConnection {
+
+        public static string Error_Connection_Controller_ConnFailed {
             get {
-                return ResourceManager.GetString("SmiBluePuckTagEnableNfc_Step_ManageNfcConnection", resourceCulture);
+                return ResourceManager.GetString("Error_Connection_Controller_ConnFailed", resourceCulture);
             }
         }
-        
-        public static string SmiBluePuckTagEnableNfc_Step_MatchConfiguration {
+
+        public static string Error_Connection_Controller_Unkown {
             get {
-                return ResourceManager.GetString("SmiBluePuckTagEnableNfc_Step_MatchConfiguration", resourceCulture);
+                return ResourceManager.GetString("Error_Connection_Controller_Unkown", resourceCulture);
             }
         }
-        
-        public static string SmiBluePuckTagEnableNfc_Step_WritingConfiguration {
+
+        public static string Error_Core_Code12012 {
             get {
-                return ResourceManager.GetString("SmiBluePuckTagEnableNfc_Step_WritingConfiguration", resourceCulture);
+                return ResourceManager.GetString("Error_Core_Code12012", resourceCulture);
             }
         }
-        
-        public static string SmiDataBaseRecord_Record_Progress {
+
+        public static string Error_Core_Code12014 {
             get {
-                return ResourceManager.GetString("SmiDataBaseRecord_Record_Progress", resourceCulture);
+                return ResourceManager.GetString("Error_Core_Code12014", resourceCulture);
             }
         }
-        
-        public static string SmiLockTag_Step_End {
+
+        public static string Error_Core_CodeUnknown {
             get {
-                return ResourceManager.GetString("SmiLockTag_Step_End", resourceCulture);
+                return ResourceManager.GetString("Error_Core_CodeUnknown", resourceCulture);
             }
         }
-        
-        public static string SmiLockTag_Step_LockingTag {
+
+        public static string Exception_tcpBluetooth_NullReferenceException {
             get {
-                return ResourceManager.GetString("SmiLockTag_Step_LockingTag", resourceCulture);
+                return ResourceManager.GetString("Exception_tcpBluetooth_NullReferenceException", resourceCulture);
             }
         }
-        
-        public static string SmiLockTag_Step_ManageNfcConnection {
+
+        public static string Generic_Continue {
             get {
-                return ResourceManager.GetString("SmiLockTag_Step_ManageNfcConnection", resourceCulture);
+                return ResourceManager.GetString("Generic_Continue", resourceCulture);
             }
         }
-        
-        public static string SmiLockTag_Step_Password {
+
+        public static string Generic_Copy {
             get {
-                return ResourceManager.GetString("SmiLockTag_Step_Password", resourceCulture);
+                return ResourceManager.GetString("Generic_Copy", resourceCulture);
             }
         }
-        
-        public static string SmiLoraRecord_Step_Configuration {
+
+        public static string Generic_Hello {
             get {
-                return ResourceManager.GetString("SmiLoraRecord_Step_Configuration", resourceCulture);
+                return ResourceManager.GetString("Generic_Hello", resourceCulture);
             }
         }
-        
-        public static string SmiParallel_Tags_Rejection {
+
+        public static string Generic_Increment {
             get {
-                return ResourceManager.GetString("SmiParallel_Tags_Rejection", resourceCulture);
+                return ResourceManager.GetString("Generic_Increment", resourceCulture);
             }
         }
-        
-        public static string SmiQuupaTagRead_Step_Configuration {
+
+        public static string Generic_Off {
             get {
-                return ResourceManager.GetString("SmiQuupaTagRead_Step_Configuration", resourceCulture);
+                return ResourceManager.GetString("Generic_Off", resourceCulture);
             }
         }
-        
-        public static string SmiQuupaTagRead_Step_ReadConfiguration {
+
+        public static string Generic_On {
             get {
-                return ResourceManager.GetString("SmiQuupaTagRead_Step_ReadConfiguration", resourceCulture);
+                return ResourceManager.GetString("Generic_On", resourceCulture);
             }
         }
-        
-        public static string SmiQuuppaConfigurationNfc_UnexpectedMacAddress {
+
+        public static string Generic_Question_ToContinue {
             get {
-                return ResourceManager.GetString("SmiQuuppaConfigurationNfc_UnexpectedMacAddress", resourceCulture);
+                return ResourceManager.GetString("Generic_Question_ToContinue", resourceCulture);
             }
         }
-        
-        public static string SmiQuuppaTagRead_Step_Configuration {
+
+        public static string Generic_Remove {
             get {
-                return ResourceManager.GetString("SmiQuuppaTagRead_Step_Configuration", resourceCulture);
+                return ResourceManager.GetString("Generic_Remove", resourceCulture);
             }
         }
-        
-        public static string SmiSynchronisation_Step_CheckSynchronisation {
+
+        public static string Generic_Remove_Item {
             get {
-                return ResourceManager.GetString("SmiSynchronisation_Step_CheckSynchronisation", resourceCulture);
+                return ResourceManager.GetString("Generic_Remove_Item", resourceCulture);
             }
         }
-        
-        public static string SmiSynchronisation_Step_TagOK {
+
+        public static string Generic_Reset {
             get {
-                return ResourceManager.GetString("SmiSynchronisation_Step_TagOK", resourceCulture);
+                return ResourceManager.GetString("Generic_Reset", resourceCulture);
             }
         }
-        
-        public static string SmiWirepasRecord_Step_Configuration {
+
+        public static string Generic_Results {
             get {
-                return ResourceManager.GetString("SmiWirepasRecord_Step_Configuration", resourceCulture);
+                return ResourceManager.GetString("Generic_Results", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_CfgUserLoading {
+
+        public static string Generic_Short_Maximum {
             get {
-                return ResourceManager.GetString("Splashscreen_CfgUserLoading", resourceCulture);
+                return ResourceManager.GetString("Generic_Short_Maximum", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ConnectionBluetoothService {
+
+        public static string Generic_Short_Minimum {
             get {
-                return ResourceManager.GetString("Splashscreen_ConnectionBluetoothService", resourceCulture);
+                return ResourceManager.GetString("Generic_Short_Minimum", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ConnectionHttpRequestService {
+
+        public static string Generic_Start {
             get {
-                return ResourceManager.GetString("Splashscreen_ConnectionHttpRequestService", resourceCulture);
+                return ResourceManager.GetString("Generic_Start", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ConnectionLoraService {
+
+        public static string Generic_Unknown {
             get {
-                return ResourceManager.GetString("Splashscreen_ConnectionLoraService", resourceCulture);
+                return ResourceManager.GetString("Generic_Unknown", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ConnectionMicroService {
+
+        public static string Generic_operation_failed {
             get {
-                return ResourceManager.GetString("Splashscreen_ConnectionMicroService", resourceCulture);
+                return ResourceManager.GetString("Generic_operation_failed", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ConnectionMqttService {
+
+        public static string Generic_operation_success {
             get {
-                return ResourceManager.GetString("Splashscreen_ConnectionMqttService", resourceCulture);
+                return ResourceManager.GetString("Generic_operation_success", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ConnectionToDeviceManagerService {
+
+        public static string Generic_result_non_available {
             get {
-                return ResourceManager.GetString("Splashscreen_ConnectionToDeviceManagerService", resourceCulture);
+                return ResourceManager.GetString("Generic_result_non_available", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ConnectionWirepasService {
+
+        public static string Generic_result_unvalid_name {
             get {
-                return ResourceManager.GetString("Splashscreen_ConnectionWirepasService", resourceCulture);
+                return ResourceManager.GetString("Generic_result_unvalid_name", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_EndClosing {
+
+        public static string Generic_result_unvalid_records {
             get {
-                return ResourceManager.GetString("Splashscreen_EndClosing", resourceCulture);
+                return ResourceManager.GetString("Generic_result_unvalid_records", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_InitCheckSoftwareVersion {
+
+        public static string Generic_result_valid_recods {
             get {
-                return ResourceManager.GetString("Splashscreen_InitCheckSoftwareVersion", resourceCulture);
+                return ResourceManager.GetString("Generic_result_valid_recods", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_InitDone {
+
+        public static string InitGUI_TranslatedComment {
             get {
-                return ResourceManager.GetString("Splashscreen_InitDone", resourceCulture);
+                return ResourceManager.GetString("InitGUI_TranslatedComment", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_LoadingMainConfiguration {
+
+        public static string MainWindow_ClosingApp {
             get {
-                return ResourceManager.GetString("Splashscreen_LoadingMainConfiguration", resourceCulture);
+                return ResourceManager.GetString("MainWindow_ClosingApp", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_LoadingParameters {
+
+        public static string MainWindow_ThanksForPlaying {
             get {
-                return ResourceManager.GetString("Splashscreen_LoadingParameters", resourceCulture);
+                return ResourceManager.GetString("MainWindow_ThanksForPlaying", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_ManagingApplicationAndService {
+
+        public static string MenuLeft_Button_About {
             get {
-                return ResourceManager.GetString("Splashscreen_ManagingApplicationAndService", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_About", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_UserParametersReady {
+
+        public static string MenuLeft_Button_Admin {
             get {
-                return ResourceManager.GetString("Splashscreen_UserParametersReady", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Admin", resourceCulture);
             }
         }
-        
-        public static string Splashscreen_Welcome {
+
+        public static string MenuLeft_Button_ConnectedApp {
             get {
-                return ResourceManager.GetString("Splashscreen_Welcome", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_ConnectedApp", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceBle {
+
+        public static string MenuLeft_Button_Home {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceBle", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Home", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceBleId {
+
+        public static string MenuLeft_Button_MicroServices {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceBleId", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_MicroServices", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceBleSensor {
+
+        public static string MenuLeft_Button_Production {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceBleSensor", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Production", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceBleSensorMagHotfix {
+
+        public static string MenuLeft_Button_Profile {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceBleSensorMagHotfix", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Profile", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceWleRtls {
+
+        public static string MenuLeft_Button_Programmers {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceWleRtls", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Programmers", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceWleRtlsNonRouter {
+
+        public static string MenuLeft_Button_Readers {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceWleRtlsNonRouter", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Readers", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceWleRtlsRouter {
+
+        public static string MenuLeft_Button_Settings {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceWleRtlsRouter", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Settings", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Description_ProduceWleSensors {
+
+        public static string MenuLeft_Button_Tags {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Description_ProduceWleSensors", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Tags", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceBle {
+
+        public static string MenuLeft_Button_Tools {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceBle", resourceCulture);
+                return ResourceManager.GetString("MenuLeft_Button_Tools", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceBleId {
+
+        public static string MicroserviceConfiguration_cbbServiceType {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceBleId", resourceCulture);
+                return ResourceManager.GetString("MicroserviceConfiguration_cbbServiceType", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceBleSensor {
+
+        public static string UcWsProductionSerialInformations_NotDecimal {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceBleSensor", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_NotDecimal", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceBleSensorMagHotfix {
+
+        public static string UcWsProductionSerialInformations_NotHexadecimal {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceBleSensorMagHotfix", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_NotHexadecimal", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceWleRtls {
+
+        public static string UcWsProductionSerialInformations_TagsInformationsFirmwareTechno {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceWleRtls", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_TagsInformationsFirmwareTechno", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceWleRtlsNonRouter {
+
+        public static string UcWsProductionSerialInformations_TagsInformationsFirmwareVersion {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceWleRtlsNonRouter", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_TagsInformationsFirmwareVersion", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceWleRtlsRouter {
+
+        public static string UcWsProductionSerialInformations_TagsInformationsUpdateconfig {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceWleRtlsRouter", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_TagsInformationsUpdateconfig", resourceCulture);
             }
         }
-        
-        public static string StateMachineFactory_Name_ProduceWleSensors {
+
+        public static string UcWsProductionSerialInformations_UpdateIncrementalVariable {
             get {
-                return ResourceManager.GetString("StateMachineFactory_Name_ProduceWleSensors", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_UpdateIncrementalVariable", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_BluePuckConfigurationNfc {
+
+        public static string UcWsProductionSerialInformations_ltbLockPack {
             get {
-                return ResourceManager.GetString("StateMachineItem_BluePuckConfigurationNfc", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbLockPack", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_BluePuckRecordBluetooth {
+
+        public static string UcWsProductionSerialInformations_ltbLockPackExpected {
             get {
-                return ResourceManager.GetString("StateMachineItem_BluePuckRecordBluetooth", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbLockPackExpected", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_BluePuckSendCommand {
+
+        public static string UcWsProductionSerialInformations_ltbLockPassword {
             get {
-                return ResourceManager.GetString("StateMachineItem_BluePuckSendCommand", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbLockPassword", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_BluePuckTagDisable {
+
+        public static string UcWsProductionSerialInformations_ltbLockPasswordExpected {
             get {
-                return ResourceManager.GetString("StateMachineItem_BluePuckTagDisable", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbLockPasswordExpected", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_BluePuckTagEnable {
+
+        public static string UcWsProductionSerialInformations_ltbLoraAppEui {
             get {
-                return ResourceManager.GetString("StateMachineItem_BluePuckTagEnable", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbLoraAppEui", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_CommonDisplayUserMessage {
+
+        public static string UcWsProductionSerialInformations_ltbLoraAppKeyFile {
             get {
-                return ResourceManager.GetString("StateMachineItem_CommonDisplayUserMessage", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbLoraAppKeyFile", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_CommonSynchronisation {
+
+        public static string UcWsProductionSerialInformations_ltbLoraClass {
             get {
-                return ResourceManager.GetString("StateMachineItem_CommonSynchronisation", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbLoraClass", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_CommonUserAction {
+
+        public static string UcWsProductionSerialInformations_ltbNumberTag {
             get {
-                return ResourceManager.GetString("StateMachineItem_CommonUserAction", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbNumberTag", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_ElasonTagCustomize {
+
+        public static string UcWsProductionSerialInformations_ltbOrderNumber {
             get {
-                return ResourceManager.GetString("StateMachineItem_ElasonTagCustomize", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbOrderNumber", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_ElasonTagEnableShortPeriod {
+
+        public static string UcWsProductionSerialInformations_ltbOutputFilename {
             get {
-                return ResourceManager.GetString("StateMachineItem_ElasonTagEnableShortPeriod", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbOutputFilename", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_ElasonTagResetPeriods {
+
+        public static string UcWsProductionSerialInformations_ltbOutputTagFile {
             get {
-                return ResourceManager.GetString("StateMachineItem_ElasonTagResetPeriods", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbOutputTagFile", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_ElasonRandomMacRecord {
+
+        public static string UcWsProductionSerialInformations_ltbQuuppaQspEntryFile {
             get {
-                return ResourceManager.GetString("StateMachineItem_ElasonRandomMacRecord", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbQuuppaQspEntryFile", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_LoraRecord {
+
+        public static string UcWsProductionSerialInformations_ltbQuuppaQspOutputFile {
             get {
-                return ResourceManager.GetString("StateMachineItem_LoraRecord", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbQuuppaQspOutputFile", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_QuuppaTagReadHttp {
+
+        public static string UcWsProductionSerialInformations_ltbStartId {
             get {
-                return ResourceManager.GetString("StateMachineItem_QuuppaTagReadHttp", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbStartId", resourceCulture);
             }
         }
-        
-        public static string StateMachineItem_WirepasRecord {
+
+        public static string UcWsProductionSerialInformations_ltbVirtualMacAddressFile {
             get {
-                return ResourceManager.GetString("StateMachineItem_WirepasRecord", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbVirtualMacAddressFile", resourceCulture);
             }
         }
-        
-        public static string strTitleApplication {
+
+        public static string UcWsProductionSerialInformations_ltbWirepasClass {
             get {
-                return ResourceManager.GetString("strTitleApplication", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbWirepasClass", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Ang {
+
+        public static string UcWsProductionSerialInformations_ltbWirepasNetworkChannel {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Ang", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbWirepasNetworkChannel", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_At {
+
+        public static string UcWsProductionSerialInformations_ltbWirepasNetworkId {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_At", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_ltbWirepasNetworkId", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_DigiIn {
+
+        public static string UcWsProductionSerialInformations_swCustomEntries {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_DigiIn", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_swCustomEntries", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_DigiOut {
+
+        public static string UcWsProductionSerialInformations_swImportFile {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_DigiOut", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_swImportFile", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Humidity {
+
+        public static string UcWsProductionSerialInformations_swWirepasDecimal {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Humidity", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_swWirepasDecimal", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Identification {
+
+        public static string UcWsProductionSerialInformations_swWirepasEnableRtls {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Identification", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_swWirepasEnableRtls", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_InAn {
+
+        public static string UcWsProductionSerialInformations_switchLoraAppKeyInput {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_InAn", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_switchLoraAppKeyInput", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_InCmpt {
+
+        public static string UcWsProductionSerialInformations_switchVirtualMacAddress {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_InCmpt", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_switchVirtualMacAddress", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_InTor {
+
+        public static string UcWsProductionSerialInformations_tbLoggerInformations {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_InTor", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_tbLoggerInformations", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Mag {
+
+        public static string UcWsProductionSerialInformations_tbTagEntries {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Mag", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_tbTagEntries", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_MagOrMov {
+
+        public static string UcWsProductionSerialInformations_tbTagGroupInfos {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_MagOrMov", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_tbTagGroupInfos", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Mov {
+
+        public static string UcWsProductionSerialInformations_tbTargetStateMachine {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Mov", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_tbTargetStateMachine", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_OutTor {
+
+        public static string UcWsProductionSerialInformations_tbUserSeralInformations {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_OutTor", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionSerialInformations_tbUserSeralInformations", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Pir {
+
+        public static string UcWsProductionTagInformations_NotUpToDateMachines {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Pir", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_NotUpToDateMachines", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Rht {
+
+        public static string UcWsProductionTagInformations_invalidFirstId {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Rht", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_invalidFirstId", resourceCulture);
             }
         }
-        
-        public static string TagBleFormatTranslate_Temperature {
+
+        public static string UcWsProductionTagInformations_invalidProductionFile {
             get {
-                return ResourceManager.GetString("TagBleFormatTranslate_Temperature", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_invalidProductionFile", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothPopulationTiming_AdvertisementMonitoring {
+
+        public static string UcWsProductionTagInformations_lblDesignation {
             get {
-                return ResourceManager.GetString("TagBluetoothPopulationTiming_AdvertisementMonitoring", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_lblDesignation", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothPopulationTiming_Title {
+
+        public static string UcWsProductionTagInformations_lblGlobalQuantity {
             get {
-                return ResourceManager.GetString("TagBluetoothPopulationTiming_Title", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_lblGlobalQuantity", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_AddTag {
+
+        public static string UcWsProductionTagInformations_lblIdf {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_AddTag", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_lblIdf", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_AddTag_explain {
+
+        public static string UcWsProductionTagInformations_lblLineNumber {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_AddTag_explain", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_lblLineNumber", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_btnDiplayVignette {
+
+        public static string UcWsProductionTagInformations_lblOfNumber {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_btnDiplayVignette", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_lblOfNumber", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_btnDiplayVignette_Explain {
+
+        public static string UcWsProductionTagInformations_ltbFirstId {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_btnDiplayVignette_Explain", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionTagInformations_ltbFirstId", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_cbbDataType_label {
+
+        public static string UcWsProductionUpdateStateMachine_WaitingUpdateProductionMessage {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_cbbDataType_label", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionUpdateStateMachine_WaitingUpdateProductionMessage", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_ClearData {
+
+        public static string UcWsProductionUserIdentification_BtnSignIn_InvalidLogin {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_ClearData", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionUserIdentification_BtnSignIn_InvalidLogin", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_ClearData_Explain {
+
+        public static string UcWsProductionUserIdentification_BtnSignIn_InvalidUser {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_ClearData_Explain", resourceCulture);
+                return ResourceManager.GetString("UcWsProductionUserIdentification_BtnSignIn_InvalidUser", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_LabelDataDisplay {
+
+        public static string UcWsProgrammerSelection_btnPreviousStep {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_LabelDataDisplay", resourceCulture);
+                return ResourceManager.GetString("UcWsProgrammerSelection_btnPreviousStep", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_RecorderOptions {
+
+        public static string UcWsProgrammerSelection_lblDescription {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_RecorderOptions", resourceCulture);
+                return ResourceManager.GetString("UcWsProgrammerSelection_lblDescription", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_SaveData {
+
+        public static string UcWsProgrammerSelection_lblTitle {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_SaveData", resourceCulture);
+                return ResourceManager.GetString("UcWsProgrammerSelection_lblTitle", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_SaveData_Explain {
+
+        public static string UcWsStartQuickStart_btnCancelFunction {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_SaveData_Explain", resourceCulture);
+                return ResourceManager.GetString("UcWsStartQuickStart_btnCancelFunction", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_SaveDataFail {
+
+        public static string UcWsStartQuickStart_btnDoSomethingProgrammers {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_SaveDataFail", resourceCulture);
+                return ResourceManager.GetString("UcWsStartQuickStart_btnDoSomethingProgrammers", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_SaveDataSuccess {
+
+        public static string UcWsStartQuickStart_btnDoSomethingReaders {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_SaveDataSuccess", resourceCulture);
+                return ResourceManager.GetString("UcWsStartQuickStart_btnDoSomethingReaders", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_TagListLabel {
+
+        public static string UcWsStartQuickStart_btnDoSomethingTags {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_TagListLabel", resourceCulture);
+                return ResourceManager.GetString("UcWsStartQuickStart_btnDoSomethingTags", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRecorder_Title {
+
+        public static string UcWsStartQuickStart_lblDescription {
             get {
-                return ResourceManager.GetString("TagBluetoothRecorder_Title", resourceCulture);
+                return ResourceManager.GetString("UcWsStartQuickStart_lblDescription", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRssi_RssiMonitoring {
+
+        public static string UcWsStartQuickStart_lblHelloUser {
             get {
-                return ResourceManager.GetString("TagBluetoothRssi_RssiMonitoring", resourceCulture);
+                return ResourceManager.GetString("UcWsStartQuickStart_lblHelloUser", resourceCulture);
             }
         }
-        
-        public static string TagBluetoothRssi_Title {
+
+        public static string UcWsTagFunctionSelection_lblDescription {
             get {
-                return ResourceManager.GetString("TagBluetoothRssi_Title", resourceCulture);
+                return ResourceManager.GetString("UcWsTagFunctionSelection_lblDescription", resourceCulture);
             }
         }
-        
-        public static string TagCustomFrames_Display_explanation {
+
+        public static string UcWsTagFunctionSelection_lblTitle {
             get {
-                return ResourceManager.GetString("TagCustomFrames_Display_explanation", resourceCulture);
+                return ResourceManager.GetString("UcWsTagFunctionSelection_lblTitle", resourceCulture);
             }
         }
-        
-        public static string TagCustomFrames_Import {
+
+        public static string UcWsUnderConstruction_lblBePatient {
             get {
-                return ResourceManager.GetString("TagCustomFrames_Import", resourceCulture);
+                return ResourceManager.GetString("UcWsUnderConstruction_lblBePatient", resourceCulture);
             }
         }
-        
-        public static string TagLoraFormatTranslate_Home {
+
+        public static string UcWsUnderConstruction_lblUnderConstruction {
             get {
-                return ResourceManager.GetString("TagLoraFormatTranslate_Home", resourceCulture);
+                return ResourceManager.GetString("UcWsUnderConstruction_lblUnderConstruction", resourceCulture);
             }
         }
-        
-        public static string TagLoraFormatTranslate_Id {
+
+        public static string UcWsUserGetInfos_btnAction_Next {
             get {
-                return ResourceManager.GetString("TagLoraFormatTranslate_Id", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetInfos_btnAction_Next", resourceCulture);
             }
         }
-        
-        public static string TagLoraFormatTranslate_nTrack {
+
+        public static string UcWsUserGetInfos_cbbRole_displayLabel {
             get {
-                return ResourceManager.GetString("TagLoraFormatTranslate_nTrack", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetInfos_cbbRole_displayLabel", resourceCulture);
             }
         }
-        
-        public static string TagLoraFormatTranslate_Temp {
+
+        public static string UcWsUserGetInfos_m_firstName_displayLabel {
             get {
-                return ResourceManager.GetString("TagLoraFormatTranslate_Temp", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetInfos_m_firstName_displayLabel", resourceCulture);
             }
         }
-        
-        public static string TagRoleTranslate_NonRouter {
+
+        public static string UcWsUserGetInfos_m_lastName_displayLabel {
             get {
-                return ResourceManager.GetString("TagRoleTranslate_NonRouter", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetInfos_m_lastName_displayLabel", resourceCulture);
             }
         }
-        
-        public static string TagRoleTranslate_NonRouterAutoMode {
+
+        public static string UcWsUserGetLogin_InvalidInformation {
             get {
-                return ResourceManager.GetString("TagRoleTranslate_NonRouterAutoMode", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetLogin_InvalidInformation", resourceCulture);
             }
         }
-        
-        public static string TagRoleTranslate_NonRouterLowLatency {
+
+        public static string UcWsUserGetLogin_btnAction_Next {
             get {
-                return ResourceManager.GetString("TagRoleTranslate_NonRouterLowLatency", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetLogin_btnAction_Next", resourceCulture);
             }
         }
-        
-        public static string TagRoleTranslate_Router {
+
+        public static string UcWsUserGetLogin_lblDescription {
             get {
-                return ResourceManager.GetString("TagRoleTranslate_Router", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetLogin_lblDescription", resourceCulture);
             }
         }
-        
-        public static string TagRoleTranslate_RouterAutoMode {
+
+        public static string UcWsUserGetLogin_lblTitle {
             get {
-                return ResourceManager.GetString("TagRoleTranslate_RouterAutoMode", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetLogin_lblTitle", resourceCulture);
             }
         }
-        
-        public static string TagRoleTranslate_RouterLowLatency {
+
+        public static string UcWsUserGetLogin_login_displayLabel {
             get {
-                return ResourceManager.GetString("TagRoleTranslate_RouterLowLatency", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetLogin_login_displayLabel", resourceCulture);
             }
         }
-        
-        public static string TagRoleTranslate_SimpleTag {
+
+        public static string UcWsUserGetLogin_passwordConfirm_displayLabel {
             get {
-                return ResourceManager.GetString("TagRoleTranslate_SimpleTag", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetLogin_passwordConfirm_displayLabel", resourceCulture);
             }
         }
-        
-        public static string UcAdministration_tabTests {
+
+        public static string UcWsUserGetLogin_password_displayLabel {
             get {
-                return ResourceManager.GetString("UcAdministration_tabTests", resourceCulture);
+                return ResourceManager.GetString("UcWsUserGetLogin_password_displayLabel", resourceCulture);
             }
         }
-        
-        public static string UcAdministration_tabUser {
+
+        public static string btnOpenDocumentation_TooltipExplanation {
             get {
-                return ResourceManager.GetString("UcAdministration_tabUser", resourceCulture);
+                return ResourceManager.GetString("btnOpenDocumentation_TooltipExplanation", resourceCulture);
             }
         }
-        
-        public static string UcAdminUserManagement_btnAddUser_explain {
+
+        public static string btnOpenDocumentation_TooltipTitle {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_btnAddUser_explain", resourceCulture);
+                return ResourceManager.GetString("btnOpenDocumentation_TooltipTitle", resourceCulture);
             }
         }
-        
-        public static string UcAdminUserManagement_btnAddUser_title {
+
+        public static string lblTitleHardware_lblTitleHardware {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_btnAddUser_title", resourceCulture);
+                return ResourceManager.GetString("lblTitleHardware_lblTitleHardware", resourceCulture);
             }
         }
-        
-        public static string UcAdminUserManagement_btnAuthenticationService_explain {
+
+        public static string lblTitleStateAndGroups_lblTitleStateAndGroups {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_btnAuthenticationService_explain", resourceCulture);
+                return ResourceManager.GetString("lblTitleStateAndGroups_lblTitleStateAndGroups", resourceCulture);
             }
         }
-        
-        public static string UcAdminUserManagement_btnAuthenticationService_title {
+
+        public static System.Drawing.Bitmap LogoBluetooth {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_btnAuthenticationService_title", resourceCulture);
+                return getBitmap("LogoBluetooth");
             }
         }
-        
-        public static string UcAdminUserManagement_btnDelete_Explain {
+
+        public static System.Drawing.Bitmap LogoLora {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_btnDelete_Explain", resourceCulture);
+                return getBitmap("LogoLora");
             }
         }
-        
-        public static string UcAdminUserManagement_btnFilter_explain {
+
+        public static System.Drawing.Bitmap LogoMqtt {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_btnFilter_explain", resourceCulture);
+                return getBitmap("LogoMqtt");
             }
         }
-        
-        public static string UcAdminUserManagement_btnFilter_title {
+
+        public static System.Drawing.Bitmap LogoNfc {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_btnFilter_title", resourceCulture);
+                return getBitmap("LogoNfc");
             }
         }
-        
-        public static string UcAdminUserManagement_DialogDelete_Question {
+
+        public static System.Drawing.Bitmap LogoTools {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_DialogDelete_Question", resourceCulture);
+                return getBitmap("LogoTools");
             }
         }
-        
-        public static string UcAdminUserManagement_DialogDelete_Title {
+
+        public static System.Drawing.Bitmap LogoWirepas {
             get {
-                return ResourceManager.GetString("UcAdminUserManagement_DialogDelete_Title", resourceCulture);
+                return getBitmap("LogoWirepas");
             }
         }
     }
