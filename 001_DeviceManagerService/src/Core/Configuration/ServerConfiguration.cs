@@ -9,12 +9,12 @@ namespace DeviceManagerService.Core.Configuration
 	/// </summary>
 	public class ServerConfiguration
 	{
-		private string m_strIpServer = "127.0.0.1";
-		private int m_iPortEnrollementServer = 31001;
-		private int m_iPortRangeConnectionAllowedStart = 31002;
-		private int m_iPortRangeConnectionAllowedEnd = 35000;
-		private int m_iMaxConnectionAllowed = 20;
-		private int m_iBleLoggerEnable = 0;
+		private string m_strIpServer = DEFAULT_ServerIpAdress;
+		private int m_iPortEnrollementServer = DEFAULT_EnrollmentPort;
+		private int m_iPortRangeConnectionAllowedStart = DEFAULT_PortRangeStart;
+		private int m_iPortRangeConnectionAllowedEnd = DEFAULT_PortRangeEnd;
+		private int m_iMaxConnectionAllowed = DEFAULT_MaxConnection;
+		private int m_iBleLoggerEnable = DEFAULT_BleLoggerEnable;
 
 		/// <summary>
 		/// Section and key names must match the settings file exactly, including the spelling of
