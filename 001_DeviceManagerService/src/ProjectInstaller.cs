@@ -48,7 +48,7 @@ namespace DeviceManagerService
             // SERVICE INSTALLER
             DeviceManagerServiceInstaller.Description = "Device Manager Service to use JALNOTOR Device";
             DeviceManagerServiceInstaller.DisplayName = "Device Manager Service";
-            DeviceManagerServiceInstaller.ServiceName = "DeviceManagerService";
+            DeviceManagerServiceInstaller.ServiceName = Program.SERVICE_NAME;
             DeviceManagerServiceInstaller.StartType = ServiceStartMode.Automatic;
 
             // ADD INSTALLERS TO INSTALLER COLLECTION
