@@ -30,8 +30,8 @@ namespace LanlaDor.Views.GuiFactory
         private const string KEY_TYPE_INT = "int";
         private const string KEY_TYPE_FLOAT = "float";
 
-        private const int STR_DEFAULT_SN = 102030405;
-        private const int STR_DEFAULT_CMD_N = 102030405;
+        private const int I_DEFAULT_SN = 102030405;
+        private const int I_DEFAULT_CMD_N = 102030405;
 
         private const string STR_DEFAULT_DATE = "01122018";
 
@@ -46,8 +46,8 @@ namespace LanlaDor.Views.GuiFactory
         private const string STR_DEFAULT_BLE_PWD = "123456789A";
 
         private const string STR_DEFAULT_REPORT_DATE = "01072019";
-        private const int STR_DEFAULT_ETAL_RESULT = 0;
-        private const int STR_DEFAULT_CALIB_EN = 0;
+        private const int I_DEFAULT_ETAL_RESULT = 0;
+        private const int I_DEFAULT_CALIB_EN = 0;
 
         private const string STR_DEFAULT_TZ = "+00:00";
 
