@@ -46,13 +46,13 @@ namespace LanlaDor.Views.GuiFactory
             }
             // The numeric zero is stored as an object in the field, while the row is still
             // requested as a string type.
-            field.value = 0;
+            field.value = I_DEFAULT_ETAL_RESULT;
             component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbDataLogEtalResult, field);
             if (component != null)
             {
                 components.Add(Properties.Resources.UcTagBleConfigureNfc_ltbDataLogEtalResult, component);
             }
-            field.value = 0;
+            field.value = I_DEFAULT_CALIB_EN;
             component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbDataLogEtalEnable, field);
             if (component != null)
             {
@@ -119,13 +119,13 @@ namespace LanlaDor.Views.GuiFactory
             Dictionary<string, UserControl> components = new Dictionary<string, UserControl>();
             // As in the data-logger rows, the shared field must be reassigned before each call.
             JsonField field = new JsonField();
-            field.value = 102030405;
+            field.value = I_DEFAULT_SN;
             UserControl component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdSerialNumber, field);
             if (component != null)
             {
                 components.Add(Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdSerialNumber, component);
             }
-            field.value = 102030405;
+            field.value = I_DEFAULT_CMD_N;
             component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdCommandNumber, field);
             if (component != null)
             {
@@ -137,13 +137,13 @@ namespace LanlaDor.Views.GuiFactory
             {
                 components.Add(Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdDate, component);
             }
-            field.value = 0;
+            field.value = I_DEFAULT_LED;
             component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdLedConfig, field);
             if (component != null)
             {
                 components.Add(Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdLedConfig, component);
             }
-            field.value = 0;
+            field.value = I_DEFAULT_BUZZ;
             component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdBuzzConfig, field);
             if (component != null)
             {
@@ -155,7 +155,7 @@ namespace LanlaDor.Views.GuiFactory
             {
                 components.Add(Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdHardware, component);
             }
-            field.value = 0;
+            field.value = I_DEFAULT_PR;
             component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdProductRange, field);
             if (component != null)
             {
@@ -171,7 +171,7 @@ namespace LanlaDor.Views.GuiFactory
             // targetVersion. Otherwise its key is absent from the result.
             if (TagBleFactory.getInstance().isProductionEN12830OptionAllowed(targetVersion))
             {
-                field.value = 0;
+                field.value = I_DEFAULT_EN12830;
                 component = getComponent(KEY_TYPE_STRING, Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareProdEn12830, field);
                 if (component != null)
                 {
