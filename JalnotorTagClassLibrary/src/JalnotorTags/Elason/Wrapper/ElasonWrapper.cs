@@ -90,7 +90,7 @@ namespace JalnotorTagClassLibrary.JalnotorTags.Elason.Wrapper
 
             List<byte> frame = new List<byte>();
             if (m_dicCommandBytes.TryGetValue(mode, out byte command)) frame.Add(command);
-            frame.AddRange(ConvertHexadecimal.getInterger16ToByteArray((short)ID1s.ID1_CONFIGURATION));
+            frame.AddRange(ConvertHexadecimal.getInterger16ToByteArray(ID1s.ID1_CONFIGURATION));
             frame.AddRange(Length.create(body.Count + 1).rawvalue);
             frame.AddRange(body);
             frame.Add(ElasonParser.computeCrc(body.ToArray()));
