@@ -542,7 +542,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
         private void BtnCustomFrame_evClick(object sender)
         {
-            ((Window)BraviRen.Dialog.DialogFactory.getFrameCustomSelect(CustomFrame_evObjectUpdated, this.m_uitheme, this.m_owner, EnuUserType.Developer)).ShowDialog();
+            BraviRen.Dialog.DialogFactory.getFrameCustomSelect(CustomFrame_evObjectUpdated, this.m_uitheme, this.m_owner, EnuUserType.Developer).ShowDialog();
         }
 
         private void BtnStartProduction_evClick(object sender)
