@@ -38,7 +38,7 @@ namespace LanlaDor.Views.GuiFactory
                 // down are read through the cast.
                 if (tag is TagBleBase300)
                 {
-                    tag.properties = (GenericProperties)((TagBleBase300)tag).properties;
+                    tag.properties = ((TagBleBase300)tag).properties;
                 }
 
                 // The firmware title is shown only when it is non-empty. It has no backing

@@ -370,7 +370,7 @@ namespace LanlaDor.Views.GuiFactory
                         EnuJsonProperty.VALUE,
                         CalibrationValuesTools.count(ltbDataLogTargetValues.getValue()));
                     vNfcTag.setProperty(EnuTagFields.BLE_PROD_TEMPERATURE_CAL_AB,
-                        EnuJsonProperty.VALUE, (List<object>)CalibrationValuesTools
+                        EnuJsonProperty.VALUE, CalibrationValuesTools
                         .getCalibrations(ltbDataLogTargetValues.getValue()));
                 }
                 var ltbDataLogMeasurementValues = getLabelizedTextboxInput(Resources
@@ -385,7 +385,7 @@ namespace LanlaDor.Views.GuiFactory
                     // Measurements go into a field separate from the target values. Only the
                     // shared count is overwritten.
                     vNfcTag.setProperty(EnuTagFields.BLE_PROD_TEMPERATURE_CAL_MEASUREMENTS,
-                        EnuJsonProperty.VALUE, (List<object>)CalibrationValuesTools
+                        EnuJsonProperty.VALUE, CalibrationValuesTools
                         .getCalibrations(ltbDataLogMeasurementValues.getValue()));
                 }
                 var ltbDataLogEtalResult = getLabelizedTextbox(Resources
@@ -410,7 +410,7 @@ namespace LanlaDor.Views.GuiFactory
                         EnuJsonProperty.VALUE,
                         PolynomialValuesTools.count(ltbDataLogPolynomialCoeff.getValue()));
                     vNfcTag.setProperty(EnuTagFields.BLE_POLYNOMIAL_COEFF,
-                        EnuJsonProperty.VALUE, (List<object>)PolynomialValuesTools
+                        EnuJsonProperty.VALUE, PolynomialValuesTools
                         .getPolynomial(ltbDataLogPolynomialCoeff.getValue()));
                 }
                 var ltbDataLogPolynomialExpo = getLabelizedTextboxInput(Resources
@@ -423,7 +423,7 @@ namespace LanlaDor.Views.GuiFactory
                         EnuJsonProperty.VALUE,
                         PolynomialValuesTools.count(ltbDataLogPolynomialExpo.getValue()));
                     vNfcTag.setProperty(EnuTagFields.BLE_POLYNOMIAL_EXPO,
-                        EnuJsonProperty.VALUE, (List<object>)PolynomialValuesTools
+                        EnuJsonProperty.VALUE, PolynomialValuesTools
                         .getPolynomial(ltbDataLogPolynomialExpo.getValue()));
                 }
                 var ltbDataLogEtalEnable = getLabelizedTextbox(Resources

@@ -57,7 +57,7 @@ namespace LanlaDor.Views.GuiFactory
                     // result.
                     if (userControlInfoApp != null)
                     {
-                        ((BraviRen.Components.Basics.LabelizedTextbox)(userControlInfoApp as BraviRen.Components.Basics.LabelizedTextbox)).setEnable(false);
+                        (userControlInfoApp as BraviRen.Components.Basics.LabelizedTextbox).setEnable(false);
                         // No dicoClé entry is added, so this control is skipped when preferences
                         // and theme are applied at the end.
                         ucs.Add(LanlaDor.Properties.Resources.UcTagBleConfigureNfc_ltbTechno, userControlInfoApp);
@@ -75,7 +75,7 @@ namespace LanlaDor.Views.GuiFactory
                     // called.
                     if (userControlVFirm != null)
                     {
-                        ((BraviRen.Components.Basics.LabelizedTextbox)(userControlVFirm as BraviRen.Components.Basics.LabelizedTextbox)).setEnable(false);
+                        (userControlVFirm as BraviRen.Components.Basics.LabelizedTextbox).setEnable(false);
                         ucs.Add(LanlaDor.Properties.Resources.UcTagBleConfigureNfc_ltbFirmwareVersion, userControlVFirm);
                     }
                 }

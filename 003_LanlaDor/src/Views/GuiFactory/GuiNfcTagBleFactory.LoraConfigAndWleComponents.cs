@@ -44,14 +44,14 @@ namespace LanlaDor.Views.GuiFactory
                 // Name
                 {
                     // A setting is shown only when its default_value is present; a null default is
-                    // how an unsupported setting is skipped. The cast to ObjectValue throws if
-                    // name is null or of another type.
-                    if (((ObjectValue)tag.properties.name).default_value != null)
+                    // how an unsupported setting is skipped. Reading default_value throws if
+                    // name is null.
+                    if (tag.properties.name.default_value != null)
                     {
                         // The field type comes from the property's own declared type, while the
                         // value shown comes from values, so values must not be null once a setting
                         // passes its check.
-                        UserControl component = getComponent(((ObjectValue)tag.properties.name).type, Resources.UcTagBleConfigureNfc_ltbName, tag.properties.name, values.name);
+                        UserControl component = getComponent(tag.properties.name.type, Resources.UcTagBleConfigureNfc_ltbName, tag.properties.name, values.name);
                         if (component != null)
                         {
                             componets.Add(Resources.UcTagBleConfigureNfc_ltbName, component);
@@ -59,72 +59,72 @@ namespace LanlaDor.Views.GuiFactory
                     }
                 }
                 // ENABLE
-                if (((ObjectValue)tag.properties.enable).default_value?.Equals(string.Empty) == false)
+                if (tag.properties.enable.default_value?.Equals(string.Empty) == false)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.enable).type, Resources.UcTagBleConfigureNfc_ltbEnable, tag.properties.enable, values.enable);
+                    UserControl component = getComponent(tag.properties.enable.type, Resources.UcTagBleConfigureNfc_ltbEnable, tag.properties.enable, values.enable);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbEnable, component);
                     }
                 }
                 // POWER
-                if (((ObjectValue)tag.properties.power).default_value != null)
+                if (tag.properties.power.default_value != null)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.power).type, Resources.UcTagBleConfigureNfc_ltbPower, tag.properties.power, values.power);
+                    UserControl component = getComponent(tag.properties.power.type, Resources.UcTagBleConfigureNfc_ltbPower, tag.properties.power, values.power);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbPower, component);
                     }
                 }
                 // DR MODE
-                if (((ObjectValue)tag.properties.lora_dr_mode).default_value != null)
+                if (tag.properties.lora_dr_mode.default_value != null)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.lora_dr_mode).type, Resources.UcTagBleConfigureNfc_ltbLoraDrMode, tag.properties.lora_dr_mode, values.lora_dr_mode);
+                    UserControl component = getComponent(tag.properties.lora_dr_mode.type, Resources.UcTagBleConfigureNfc_ltbLoraDrMode, tag.properties.lora_dr_mode, values.lora_dr_mode);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbLoraDrMode, component);
                     }
                 }
                 // ACK MODE
-                if (((ObjectValue)tag.properties.lora_ack).default_value != null)
+                if (tag.properties.lora_ack.default_value != null)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.lora_ack).type, Resources.UcTagBleConfigureNfc_ltbLoraAck, tag.properties.lora_ack, values.lora_ack);
+                    UserControl component = getComponent(tag.properties.lora_ack.type, Resources.UcTagBleConfigureNfc_ltbLoraAck, tag.properties.lora_ack, values.lora_ack);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbLoraAck, component);
                     }
                 }
                 // TAG ADDRESS
-                if (((ObjectValue)tag.properties.tag_address).default_value != null)
+                if (tag.properties.tag_address.default_value != null)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.tag_address).type, Resources.UcTagBleConfigureNfc_ltbTagAddress, tag.properties.tag_address, values.tag_address);
+                    UserControl component = getComponent(tag.properties.tag_address.type, Resources.UcTagBleConfigureNfc_ltbTagAddress, tag.properties.tag_address, values.tag_address);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbTagAddress, component);
                     }
                 }
                 // mov_sensor_periodic
-                if (((ObjectValue)tag.properties.mov_sensor_periodic).default_value != null)
+                if (tag.properties.mov_sensor_periodic.default_value != null)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.mov_sensor_periodic).type, Resources.UcTagBleConfigureNfc_ltbMovSensorPeriodic, tag.properties.mov_sensor_periodic, values.mov_sensor_periodic);
+                    UserControl component = getComponent(tag.properties.mov_sensor_periodic.type, Resources.UcTagBleConfigureNfc_ltbMovSensorPeriodic, tag.properties.mov_sensor_periodic, values.mov_sensor_periodic);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbMovSensorPeriodic, component);
                     }
                 }
                 // acc_sensor_periodic
-                if (((ObjectValue)tag.properties.acc_sensor_periodic).default_value != null)
+                if (tag.properties.acc_sensor_periodic.default_value != null)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.acc_sensor_periodic).type, Resources.UcTagBleConfigureNfc_ltbAccSensorPeriodic, tag.properties.acc_sensor_periodic, values.acc_sensor_periodic);
+                    UserControl component = getComponent(tag.properties.acc_sensor_periodic.type, Resources.UcTagBleConfigureNfc_ltbAccSensorPeriodic, tag.properties.acc_sensor_periodic, values.acc_sensor_periodic);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbAccSensorPeriodic, component);
                     }
                 }
                 // temp_sensor_periodic
-                if (((ObjectValue)tag.properties.temp_sensor_periodic).default_value != null)
+                if (tag.properties.temp_sensor_periodic.default_value != null)
                 {
-                    UserControl component = getComponent(((ObjectValue)tag.properties.temp_sensor_periodic).type, Resources.UcTagBleConfigureNfc_ltbTempSensorPeriodic, tag.properties.temp_sensor_periodic, values.temp_sensor_periodic);
+                    UserControl component = getComponent(tag.properties.temp_sensor_periodic.type, Resources.UcTagBleConfigureNfc_ltbTempSensorPeriodic, tag.properties.temp_sensor_periodic, values.temp_sensor_periodic);
                     if (component != null)
                     {
                         componets.Add(Resources.UcTagBleConfigureNfc_ltbTempSensorPeriodic, component);

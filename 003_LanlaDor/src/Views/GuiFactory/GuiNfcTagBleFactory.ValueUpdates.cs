@@ -86,7 +86,7 @@ namespace LanlaDor.Views.GuiFactory
                 // The key must be present and its CommandParameter must be a List<object>. A
                 // button holding any other kind of parameter is skipped, and the field keeps
                 // whatever the factory instance had.
-                if (components.ContainsKey(Properties.UcTagBleConfigureNfc_ltbPower) && (components[Properties.UcTagBleConfigureNfc_ltbPower] as Button).CommandParameter is List<object>)
+                if (components.ContainsKey(Properties.UcTagBleConfigureNfc_ltbPower) && components[Properties.UcTagBleConfigureNfc_ltbPower].CommandParameter is List<object>)
                 {
                     if (concretTag.properties.Power == null)
                     {
@@ -103,7 +103,7 @@ namespace LanlaDor.Views.GuiFactory
                     // button list are copied as they are, and an empty list gives an empty items
                     // list.
                     concretTag.properties.Power.items.Clear();
-                    foreach (object o in (components[Properties.UcTagBleConfigureNfc_ltbPower] as Button).CommandParameter as List<object>)
+                    foreach (object o in components[Properties.UcTagBleConfigureNfc_ltbPower].CommandParameter as List<object>)
                     {
                         concretTag.properties.Power.items.Add(o);
                     }
@@ -111,7 +111,7 @@ namespace LanlaDor.Views.GuiFactory
                     isCurrentComponent = true;
                 }
 
-                if (components.ContainsKey(Properties.UcTagBleConfigureNfc_ltbFormat) && (components[Properties.UcTagBleConfigureNfc_ltbFormat] as Button).CommandParameter is List<object>)
+                if (components.ContainsKey(Properties.UcTagBleConfigureNfc_ltbFormat) && components[Properties.UcTagBleConfigureNfc_ltbFormat].CommandParameter is List<object>)
                 {
                     if (concretTag.properties.Format == null)
                     {
@@ -124,7 +124,7 @@ namespace LanlaDor.Views.GuiFactory
                     }
 
                     concretTag.properties.Format.items.Clear();
-                    foreach (object o in (components[Properties.UcTagBleConfigureNfc_ltbFormat] as Button).CommandParameter as List<object>)
+                    foreach (object o in components[Properties.UcTagBleConfigureNfc_ltbFormat].CommandParameter as List<object>)
                     {
                         concretTag.properties.Format.items.Add(o);
                     }
@@ -132,7 +132,7 @@ namespace LanlaDor.Views.GuiFactory
                     isCurrentComponent = true;
                 }
 
-                if (components.ContainsKey(Properties.UcTagBleConfigureNfc_ltbMagLat) && (components[Properties.UcTagBleConfigureNfc_ltbMagLat] as Button).CommandParameter is List<object>)
+                if (components.ContainsKey(Properties.UcTagBleConfigureNfc_ltbMagLat) && components[Properties.UcTagBleConfigureNfc_ltbMagLat].CommandParameter is List<object>)
                 {
                     if (concretTag.properties.MagLat == null)
                     {
@@ -145,7 +145,7 @@ namespace LanlaDor.Views.GuiFactory
                     }
 
                     concretTag.properties.MagLat.items.Clear();
-                    foreach (object o in (components[Properties.UcTagBleConfigureNfc_ltbMagLat] as Button).CommandParameter as List<object>)
+                    foreach (object o in components[Properties.UcTagBleConfigureNfc_ltbMagLat].CommandParameter as List<object>)
                     {
                         concretTag.properties.MagLat.items.Add(o);
                     }
