@@ -338,7 +338,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
 
             try
             {
-                m_worker.ReportProgress((int)0, Resources.SmiBluePuckTagEnableNfc_Step_ManageNfcConnection);
+                m_worker.ReportProgress(0, Resources.SmiBluePuckTagEnableNfc_Step_ManageNfcConnection);
 
                 ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.openType(this.GetType()));
 
@@ -370,7 +370,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     // The tag is processed only when the batch key equals the index that
                     // getTagIncrement finds by tag name. Any other result, including -1, clears
                     // m_iTagKey, and RunWorkerCompleted then ends the step as activeWithError.
-                    if ((int)-1 != m_iTagKey && m_iTagKey == getTagIncrement())
+                    if (-1 != m_iTagKey && m_iTagKey == getTagIncrement())
                     {
                         if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(ProdResult.EnuProdResultState.RejectedByCode))
                         {
@@ -392,7 +392,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                             }
                         }
 
-                        m_worker.ReportProgress((int)33, Resources.SmiBluePuckTagEnableNfc_Step_WritingConfiguration);
+                        m_worker.ReportProgress(33, Resources.SmiBluePuckTagEnableNfc_Step_WritingConfiguration);
                         bool bConfigIsValid = false;
                         int iCpt = 0;
                         do
@@ -494,7 +494,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         m_iTagKey = -1;
                     }
                 }
-                m_worker.ReportProgress((int)100, Resources.SmiBluePuckTagEnableNfc_Step_Configuration);
+                m_worker.ReportProgress(100, Resources.SmiBluePuckTagEnableNfc_Step_Configuration);
                 ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(this.GetType()));
             }
             catch (Exception exNfc)

@@ -424,7 +424,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
             try
             {
                 // manage NFC connection
-                m_worker.ReportProgress((int)0, Resources.SmiBluePuckTagEnableNfc_Step_ManageNfcConnection);
+                m_worker.ReportProgress(0, Resources.SmiBluePuckTagEnableNfc_Step_ManageNfcConnection);
 
                 ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.openType(this.GetType()));
 
@@ -452,7 +452,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         // The configuration is rebuilt from a copy of the production record. This
                         // way, the customization fields set below never touch the shared record
                         // held by TagProductionController.
-                        m_tagConfig.copy(TagProductionController.getInstance().getTagFromKey((int)m_iTagKey).config as TagElasonBase);
+                        m_tagConfig.copy(TagProductionController.getInstance().getTagFromKey(m_iTagKey).config as TagElasonBase);
                     
                         // Try to take the tag
                         if (!TagProductionController.getInstance().getTagFromKey(m_iTagKey).prodResult.ResultState.Equals(EnuProdResultState.RejectedByCode) && // check for Rejected tags
@@ -551,7 +551,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                         }
 
                         // manage configuration writing
-                        m_worker.ReportProgress((int)33, Resources.SmiBluePuckTagEnableNfc_Step_WritingConfiguration);
+                        m_worker.ReportProgress(33, Resources.SmiBluePuckTagEnableNfc_Step_WritingConfiguration);
 
                         bool bVerify = false;
                         int iRetryCount = 0;
@@ -577,7 +577,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                 !this.m_worker.CancellationPending) // check if cancellation is requested
                             {
                                 // manage configuration verification
-                                m_worker.ReportProgress((int)66, Resources.SmiBluePuckTagEnableNfc_Step_MatchConfiguration);
+                                m_worker.ReportProgress(66, Resources.SmiBluePuckTagEnableNfc_Step_MatchConfiguration);
 
                                 // Read configuration
                                 Tuple<object, object, long> tpleRead = NFCReaderController.getInstance().readTag();
@@ -621,7 +621,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                             if (ProductionController.getInstance().getAutomaticTester())
                             {
                                 m_iTagKey = (int)m_iIndexTagList;
-                                string strName = TagProductionController.getInstance().getTagFromKey((int)m_iTagKey).getTagName();
+                                string strName = TagProductionController.getInstance().getTagFromKey(m_iTagKey).getTagName();
                                 m_tagConfig.properties.name.value = strName;
                                 m_iIndexTagList++;                               
                             }
@@ -670,7 +670,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 // process Finished 
 
                 // indicate end
-                m_worker.ReportProgress((int)100, Resources.SmiBluePuckTagEnableNfc_Step_Configuration);
+                m_worker.ReportProgress(100, Resources.SmiBluePuckTagEnableNfc_Step_Configuration);
 
                 ProductionLogger.getInstance().addLogEvent(ProductionLogEventFactory.closeType(this.GetType()));
             }
