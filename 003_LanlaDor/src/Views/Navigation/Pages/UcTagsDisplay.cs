@@ -103,11 +103,11 @@ namespace LanlaDor.Views.Navigation.Pages
                         // A new controller is subscribed once here, before caching, so reuse from
                         // the cache never adds duplicate handlers.
                         var _comp = TagsFactory.getInstance().getTagsMainController(_strHardwareName, item, m_owner);
-                        ((Views.Hardware.UcMainController)_comp).evPinApplication += Compo_evPinApplication;
-                        ((Views.Hardware.UcMainController)_comp).evNotify += Compo_evNotify;
-                        ((Views.Hardware.UcMainController)_comp).evUnpinApplication += Compo_evUnpinApplication;
-                        ((Views.Hardware.UcMainController)_comp).evDeleteObject += Compo_evDeleteObject;
-                        m_mainControllers.Add(_strHardwareName, (Views.Hardware.UcMainController)_comp);
+                        _comp.evPinApplication += Compo_evPinApplication;
+                        _comp.evNotify += Compo_evNotify;
+                        _comp.evUnpinApplication += Compo_evUnpinApplication;
+                        _comp.evDeleteObject += Compo_evDeleteObject;
+                        m_mainControllers.Add(_strHardwareName, _comp);
                         stackDisplayWidgets.Children.Add(_comp);
                     }
                     m_strDisplayedHardwareName = _strHardwareName;

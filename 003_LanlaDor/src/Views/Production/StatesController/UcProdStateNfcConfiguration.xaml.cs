@@ -245,7 +245,7 @@ namespace LanlaDor.Views.Production.StatesController
                 {
                     // The configuration is passed as TagBle so the factory can read the edited
                     // fields against it.
-                    object objOut = GuiNfcTagBleFactory.getTagValues(m_displayConfig, (TagBle) (m_tagConfiguration as TagBleBase300));
+                    object objOut = GuiNfcTagBleFactory.getTagValues(m_displayConfig, m_tagConfiguration as TagBleBase300);
                     // title, info and production are copied from the loaded configuration so that
                     // the fields the form does not display are kept before the merge.
                     if (objOut is TagBleBase300)
@@ -255,9 +255,9 @@ namespace LanlaDor.Views.Production.StatesController
                         (objOut as TagBleBase300).production = (m_tagConfiguration as TagBleBase300).production;
 
                         // merge manual
-                        strMerged = (TagBleTools.merge(objOut as TagBleBase300, m_tagConfiguration as TagBleBase300, m_tagConfiguration as TagBleBase300,
+                        strMerged = TagBleTools.merge(objOut as TagBleBase300, m_tagConfiguration as TagBleBase300, m_tagConfiguration as TagBleBase300,
                                                                                m_tagConfiguration as TagBleBase300,
-                                                                               m_tagConfiguration as TagBleBase300) as TagBleBase300).toJson();
+                                                                               m_tagConfiguration as TagBleBase300).toJson();
                     }
                 }
                 else if (m_tagConfiguration is TagWle)

@@ -232,23 +232,21 @@ namespace LanlaDor.Views.Production.StatesController
                 // The value is boxed and compared with the boxed int 1, so it counts as enabled
                 // only when it is an int equal to 1; a byte, a long or a bool holding the same
                 // value gives false.
-                bool enable = ((object)tagWleConf.properties.EN.value).Equals(1);
+                bool enable = tagWleConf.properties.EN.value.Equals(1);
                 setTagState(bResult, enable);
             }
             else if (completedObject is TagBleBase300)
             {
                 TagBleBase300 tagBle300wpms = completedObject as TagBleBase300;
 
-                // The properties are cast with as; if they are not GenericProperties the result is
-                // null and reading EN throws.
-                bool enable = ((object)(tagBle300wpms.properties as GenericProperties).EN.value).Equals(1);
+                bool enable = tagBle300wpms.properties.EN.value.Equals(1);
                 setTagState(bResult, enable);
             }
             else if (completedObject is TagQp)
             {
                 TagQp tagQuuppa = completedObject as TagQp;
 
-                bool enable = ((object)(tagQuuppa.properties.EN.value)).Equals(1);
+                bool enable = tagQuuppa.properties.EN.value.Equals(1);
                 setTagState(bResult, enable);
             }
             else if (completedObject is TagElasonBase)
@@ -256,7 +254,7 @@ namespace LanlaDor.Views.Production.StatesController
                 TagElasonBase tagElason = completedObject as TagElasonBase;
 
                 // Same boxed comparison with int 1 as above, applied to the enable property.
-                bool enable = ((object)(tagElason.properties.enable.value)).Equals(1);
+                bool enable = tagElason.properties.enable.value.Equals(1);
                 setTagState(bResult, enable);
             }
         }

@@ -87,7 +87,7 @@ namespace LanlaDor.Views.Production.StatesController
                 // values are also present.
                 if(so.TagConfig is TagBleBase300)
                 {
-                    return (((so.TagConfig as TagBleBase300).properties as GenericProperties).Name.value as string);
+                    return ((so.TagConfig as TagBleBase300).properties.Name.value as string);
                 }
                 else if(so.TagConfig is TagQp)
                 {
@@ -99,11 +99,11 @@ namespace LanlaDor.Views.Production.StatesController
                 }
                 else if(so.TagValues is TagWleValuesV100)
                 {
-                    return ((so.TagValues as TagWleValues).v100_id as string);
+                    return (so.TagValues as TagWleValues).v100_id;
                 }
                 else if(so.TagValues is TagWleValues)
                 {
-                    return ((so.TagValues as TagWleValues).name as string);
+                    return (so.TagValues as TagWleValues).name;
                 }
                 return string.Empty;
             }
