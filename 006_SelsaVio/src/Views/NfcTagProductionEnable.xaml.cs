@@ -337,11 +337,11 @@ namespace SelsaVio.Views
         private void NfcTagEnable_evTagDetected(object sender)
         {
             reentrance += 1;
-            Dispatcher.BeginInvoke((Action)(() =>
+            Dispatcher.BeginInvoke(() =>
             {
                 nfc.updateStateUnknown();
                 nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.working);
-            }));
+            });
 
             // Watching is paused so the write and read-back below are not broken by new detection
             // events. Every path must reach continuetWatch, or detection stays paused.
@@ -406,25 +406,25 @@ namespace SelsaVio.Views
                         }
                         else
                         {
-                            Dispatcher.BeginInvoke((Action)(() =>
+                            Dispatcher.BeginInvoke(() =>
                             {
                                 tbError.Text = LibLocalization.getInstance().TranslationDictionnary.get("NfcTagProductionEnable_DatabaseError");
-                            }));
+                            });
                         }
                     }
                     else
                     {
-                        Dispatcher.BeginInvoke((Action)(() =>
+                        Dispatcher.BeginInvoke(() =>
                         {
                             tbError.Text = LibLocalization.getInstance().TranslationDictionnary.get("NfcTagProductionEnable_NfcError");
-                        }));
+                        });
                     }
 
                     // Watching resumes here for written tags. The error branch below may call
                     // continuetWatch a second time.
                     NFCReaderController.getInstance().continuetWatch();
 
-                    Dispatcher.BeginInvoke((Action)(() =>
+                    Dispatcher.BeginInvoke(() =>
                     {
                         if (state_updated.HasValue == true)
                         {
@@ -436,7 +436,7 @@ namespace SelsaVio.Views
                         }
 
                         nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
-                    }));
+                    });
                 }
             }
 
@@ -445,15 +445,15 @@ namespace SelsaVio.Views
             if (true == ok)
             {
                 NFCReaderController.getInstance().continuetWatch();
-                Dispatcher.BeginInvoke((Action)(() =>
+                Dispatcher.BeginInvoke(() =>
                 {
                     nfc.updateStateError();
                     nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
-                }));
+                });
             }
             else
             {
-                Dispatcher.BeginInvoke((Action)(() =>
+                Dispatcher.BeginInvoke(() =>
                 {
                     nfc.updateState(m_bTargetState);
                     nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.remove);
@@ -461,7 +461,7 @@ namespace SelsaVio.Views
                     // Only a success clears the previous error text.
                     tbOk.Content = m_iOk;
                     tbError.Text = string.Empty;
-                }));
+                });
             }
             }
             catch
@@ -480,10 +480,10 @@ namespace SelsaVio.Views
         /// </summary>
         private void NfcTagEnable_evTagRemoved(object sender)
         {
-            Dispatcher.BeginInvoke((Action)(() =>
+            Dispatcher.BeginInvoke(() =>
             {
                 nfc.showProgressAutoManagement(TagEnableNfc.userFeedbackTagState.approach);
-            }));
+            });
         }
         #endregion
 
@@ -748,17 +748,17 @@ namespace SelsaVio.Views
             }
             else if (iMatchCount > 1)
             {
-                Dispatcher.BeginInvoke((Action)(() =>
+                Dispatcher.BeginInvoke(() =>
                 {
                     tbError.Text = string.Format(LibLocalization.getInstance().TranslationDictionnary.get("NfcTagProductionEnable_DuplicateTag"), strName);
-                }));
+                });
             }
             else
             {                
-                Dispatcher.BeginInvoke((Action)(() =>
+                Dispatcher.BeginInvoke(() =>
                 {
                     tbError.Text = string.Format(LibLocalization.getInstance().TranslationDictionnary.get("NfcTagProductionEnable_NotRegisterTag"), strName);
-                }));
+                });
             }
 
 

@@ -123,7 +123,7 @@ namespace IxsaZa.Model.Wirepas.Payload
 					item.updateData(ba);
 					// The offset moves forward only after the copy, so the next item starts right
 					// after this one's block.
-					index += (int)item.blockSize;
+					index += item.blockSize;
 					// Each check compares the item's block name with one key. If two items carried
 					// the same name, the later one would win because the same local is
 					// overwritten.
@@ -218,7 +218,7 @@ namespace IxsaZa.Model.Wirepas.Payload
 					byte[] ba = new byte[item.blockSize];
 					Buffer.BlockCopy(_ba, index, ba, 0, item.blockSize); // copy the portion of payload needed to this process
 					item.updateData(ba);
-					index += (int)item.blockSize;
+					index += item.blockSize;
 					if ((item.result != null) && (item.blockName.Equals(ParserFactory.KEY_NODE_ACCESS_CYCLE)) && (NumberConversion.IsNumber(item.result)))
 					{
 						access_cycles = (uint)NumberConversion.toInt(item.result);
@@ -373,7 +373,7 @@ namespace IxsaZa.Model.Wirepas.Payload
 					byte[] ba = new byte[item.blockSize];
 					Buffer.BlockCopy(_ba, index, ba, 0, item.blockSize); // copy the portion of payload needed to this process
 					item.updateData(ba);
-					index += (int)item.blockSize;
+					index += item.blockSize;
 					if ((item.result != null) && (item.blockName.Equals(ParserFactory.KEY_NEIGHBOUR_ADDRESS)) && (NumberConversion.IsNumber(item.result)))
 					{
 						address = (uint)NumberConversion.toInt(item.result);
@@ -412,7 +412,7 @@ namespace IxsaZa.Model.Wirepas.Payload
 					byte[] ba = new byte[item.blockSize];
 					Buffer.BlockCopy(_ba, index, ba, 0, item.blockSize); // copy the portion of payload needed to this process
 					item.updateData(ba);
-					index += (int)item.blockSize;
+					index += item.blockSize;
 					if ((item.result != null) && (item.blockName.Equals(ParserFactory.KEY_BOOT_BOOT_COUNT)) && (NumberConversion.IsNumber(item.result)))
 					{
 						boot_count = (uint)NumberConversion.toInt(item.result);
