@@ -120,8 +120,8 @@ namespace LanlaDor
             {
                 // The startup size comes from the current user's settings, so the user
                 // configuration must already be readable at this point.
-                this.Width = (double)DmConfiguration.getInstance().CfgUser.CurrentSettings.getStartuptResolutionWidth();
-                this.Height = (double)DmConfiguration.getInstance().CfgUser.CurrentSettings.getStartuptResolutionHeight();
+                this.Width = DmConfiguration.getInstance().CfgUser.CurrentSettings.getStartuptResolutionWidth();
+                this.Height = DmConfiguration.getInstance().CfgUser.CurrentSettings.getStartuptResolutionHeight();
 
                 // m_bIsAdmin is only ever false in this class, so this branch only runs if
                 // something else sets it.

@@ -175,7 +175,7 @@ namespace SelsaVio
             updateUser(AppConfiguration.getInstance().CurrentUser);
             // The login of the default user is saved as the last user, so the next start loads
             // that user and not the one who logged out.
-            AppConfiguration.getInstance().saveLastUser(((UserBase)AppConfiguration.getInstance().CurrentUser).StrLogin);
+            AppConfiguration.getInstance().saveLastUser(AppConfiguration.getInstance().CurrentUser.StrLogin);
         }
 
         private void Settings_evClick(object sender)

@@ -293,12 +293,11 @@ namespace LanlaDor.Controller.Initialization
         }
 
         /// <summary>
-        /// This assumes CfgUser.CurrentUser is set and is a UserBase. A null user raises
-        /// NullReferenceException, and another type raises InvalidCastException.
+        /// This assumes CfgUser.CurrentUser is set. A null user raises NullReferenceException.
         /// </summary>
         public bool process(object o)
         {
-            m_strUserName = ((SyvoMex.Model.Users.UserBase)DmConfiguration.getInstance().CfgUser.CurrentUser).StrLastName;
+            m_strUserName = DmConfiguration.getInstance().CfgUser.CurrentUser.StrLastName;
             // Nothing else to do for user loading
             return true;
         }

@@ -275,7 +275,7 @@ namespace LanlaDor.Controller.StateMachineUpdate
             if (m_eRepeatCondition.Equals(EnuContainerRepeatCondition.Timeout) && m_iTimeout > 0)
             {
                 // ITimeout is in minutes; for example, 5 gives an interval of 300000 ms.
-                m_timer.Interval = (double)(m_iTimeout * 60000);
+                m_timer.Interval = m_iTimeout * 60000;
                 // The timer fires only once per launch.
                 m_timer.AutoReset = false;
                 // Each call adds the handler again, so launching more than once makes every elapse

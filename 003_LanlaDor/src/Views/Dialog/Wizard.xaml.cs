@@ -204,7 +204,7 @@ namespace LanlaDor.Views.Dialog
 
 
             //Init _currentSheet from the last input in list
-            UserControl spreviouscomponent = (UserControl)m_mapSheets[results.TypeSheetProcessedObject];
+            UserControl spreviouscomponent = m_mapSheets[results.TypeSheetProcessedObject];
             m_currentControl = spreviouscomponent;
 
             if (spreviouscomponent is IWizardBase)
@@ -241,7 +241,7 @@ namespace LanlaDor.Views.Dialog
                 m_lHistory.Add(item);
 
                 //Init _currentSheet from by identifying key
-                UserControl snextcomponent = (UserControl)m_mapSheets[keyTypeNextStepComponent];
+                UserControl snextcomponent = m_mapSheets[keyTypeNextStepComponent];
                 m_currentControl = snextcomponent;
                 gridMainDisplay.Children.Clear();
                 gridMainDisplay.Children.Add(snextcomponent);

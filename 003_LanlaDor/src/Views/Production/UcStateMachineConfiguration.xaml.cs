@@ -589,9 +589,7 @@ namespace LanlaDor.Views.Production
                 string sFirmware = string.Empty;
                 JalnotorTagTechno techno = default(JalnotorTagTechno);
                 string xml = File.ReadAllText(record);
-                // The factory result is cast to Tuple<object, object>; any other return type
-                // throws here.
-                object target = ((Tuple<object, object>)TagFactory.getInstance().getTagProperties(xml, string.Empty)).Item1;
+                object target = TagFactory.getInstance().getTagProperties(xml, string.Empty).Item1;
                 if (target != null)
                 {
                     // Checks go from most specific to least, and the first match wins. Adding a

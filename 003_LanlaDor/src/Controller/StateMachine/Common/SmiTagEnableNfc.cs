@@ -346,7 +346,7 @@ public abstract class SmiTagEnableNfc : StateMachineItem
                     // copy, creating the production block when it is missing.
                     if (m_tagConfig is TagBleBase300)
                     {
-                        ((GenericProperties)(m_tagConfig as TagBleBase300).properties).EN.value = 1;
+                        (m_tagConfig as TagBleBase300).properties.EN.value = 1;
 
                         if (null == (m_tagConfig as TagBleBase300).production)
                         {

@@ -286,7 +286,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
             }
             else
             {
-                onCompleted(bRes, (object)m_tagConfig);
+                onCompleted(bRes, m_tagConfig);
             }
             // Step time is recorded only when the current statistics belong to this step. For
             // example, a start at 10:00:00.0 and an end at 10:00:02.5 give 2.5 s.

@@ -174,7 +174,7 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
             {
                 if (m_tagConfig is TagBleBase300 && ((GenericProperties)(m_tagConfig as TagBleBase300).properties)?.Name?.value != null)
                 {
-                    strTagName = ((GenericProperties)(m_tagConfig as TagBleBase300).properties).Name.value.ToString();
+                    strTagName = (m_tagConfig as TagBleBase300).properties.Name.value.ToString();
                 }
                 else if (m_tagConfig is TagWle && (m_tagConfig as TagWle).properties?.Name?.value != null)
                 {

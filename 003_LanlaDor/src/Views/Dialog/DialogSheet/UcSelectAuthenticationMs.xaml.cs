@@ -97,7 +97,7 @@ namespace LanlaDor.Views.Dialog.DialogSheet
         {
             if(values is string)
             {
-                (cbbAuthentMs as LabelizedCombobox).setSelectedValue(values as string);
+                cbbAuthentMs.setSelectedValue(values as string);
             }
         }
     }

@@ -422,7 +422,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
             hardwareInfos.BEn12830Enable = this.swTagEN12830.getSwitchState();
 
             /** get values from listview **/
-            foreach (object o in (List<object>)this.llvTagTypes.getItems())
+            foreach (object o in this.llvTagTypes.getItems())
             {
                 if (o is string)
                 {
@@ -456,7 +456,7 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 lValues.Add(str);
             }
 
-            DialogFactory.getInstance().getItemsListSelector(DialogAddTagType_NotifyObjectUpdated, (List<object>)this.llvTagTypes.getItems(), lValues).ShowDialog();
+            DialogFactory.getInstance().getItemsListSelector(DialogAddTagType_NotifyObjectUpdated, this.llvTagTypes.getItems(), lValues).ShowDialog();
         }
 
         private void LlvTagTypes_evRemove(object sender, object displayLabel)

@@ -292,7 +292,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
             // hardware is not a BluetoothMicroservice.
             if (ms is BluetoothMicroservice)
             {
-                bleMs = (BluetoothMicroservice)ms as BluetoothMicroservice;
+                bleMs = (BluetoothMicroservice)ms;
                 bMicroserviceWorking = true;
 
                 // The handler is attached only if listening started. Otherwise no data arrives on

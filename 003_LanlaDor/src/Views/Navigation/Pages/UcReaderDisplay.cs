@@ -159,7 +159,7 @@ namespace LanlaDor.Views.Navigation.Pages
                 else
                 {
                     // Display the UCtreeView associated to this key name
-                    UcMainController tmpControllerRef = (UcMainController)ReadWriteFactory.getInstance().getReaderMainController(_strHardwareName, objMapItem, m_owner);
+                    UcMainController tmpControllerRef = ReadWriteFactory.getInstance().getReaderMainController(_strHardwareName, objMapItem, m_owner);
 
                     tmpControllerRef.evPinApplication += Compo_evPinApplication;
                     tmpControllerRef.evUnpinApplication += Compo_evUnpinApplication;
