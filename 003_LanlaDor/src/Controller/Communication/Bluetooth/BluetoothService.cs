@@ -450,7 +450,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
         public double getPurcentDecodedFromServer()
         {
             // Before anything is received this is 0/0, which gives NaN.
-            return (double)((double)iCounterDecodeXml / (double)iCounterReceive) * 100;
+            return ((double)iCounterDecodeXml / iCounterReceive) * 100;
         }
 
         /// <summary>
@@ -460,7 +460,7 @@ namespace LanlaDor.Controller.Communication.Bluetooth
         public double getPurcentReportedEvents()
         {
             // Uses the same ratio as getPurcentDecodedFromServer.
-            return (double)((double)iCounterDecodeXml / (double)iCounterReceive) * 100;
+            return ((double)iCounterDecodeXml / iCounterReceive) * 100;
         }
     }
 

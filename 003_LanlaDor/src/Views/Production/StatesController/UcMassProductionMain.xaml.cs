@@ -208,7 +208,7 @@ namespace LanlaDor.Views.Production.StatesController
                             // number of batches rounded up. Example: 4 allowed states, position 2,
                             // rotation 1, 10 tags, batch size 4. Batches = 1 + 9/4 = 3, the total
                             // is 4 * 3 = 12, done is 2 + 4 * 1 = 6, and the bar shows 50.
-                            dRatio = (iStepFounded + (double)uiAllowedState * (double)iNumberOfState) / ((double)uiAllowedState * (double)(1 + (iNumberTag - 1) / iBatchSize)) * 100;
+                            dRatio = (iStepFounded + (double)uiAllowedState * iNumberOfState) / ((double)uiAllowedState * (1 + (iNumberTag - 1) / iBatchSize)) * 100;
                             // The text shows the same done and total counts as the bar, as whole
                             // numbers, for example "6 / 12".
                             string sTmp = string.Format("{0} / {1}", (iStepFounded + uiAllowedState * iNumberOfState).ToString(), (uiAllowedState * (1 + (iNumberTag - 1) / iBatchSize)).ToString());
