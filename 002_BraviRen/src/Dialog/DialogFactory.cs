@@ -527,8 +527,8 @@ namespace BraviRen.Dialog
 
 
             /* DIALOG */
-            dialog.Width = 430;
-            dialog.Height = 570;
+            dialog.Width = I_WIDTH_INFO;
+            dialog.Height = I_HEIGHT_INFO;
             dialog.setSimpleOk(true);
             dialog.addUserControl(userFormat);
             dialog.setTitle(LibLocalization.getInstance().TranslationDictionnary.get("Nfc_Mapping_Display_Settings"));
@@ -570,8 +570,8 @@ namespace BraviRen.Dialog
 
 
             /* DIALOG */
-            dialog.Width = 430;
-            dialog.Height = 570;
+            dialog.Width = I_WIDTH_INFO;
+            dialog.Height = I_HEIGHT_INFO;
             dialog.setSimpleOk(true);
             dialog.addUserControl(userProgramLoop);
             dialog.setTitle(LibLocalization.getInstance().TranslationDictionnary.get("Nfc_Mapping_Program_Loop"));
@@ -610,8 +610,8 @@ namespace BraviRen.Dialog
 
 
             /* DIALOG */
-            dialog.Width = 430;
-            dialog.Height = 570;
+            dialog.Width = I_WIDTH_INFO;
+            dialog.Height = I_HEIGHT_INFO;
             dialog.setSimpleOk(true);
             dialog.addUserControl(error);
             dialog.setTitle(LibLocalization.getInstance().TranslationDictionnary.get("Error_Message_Dialog_Title"));
