@@ -547,8 +547,7 @@ namespace BraviRen.Components.Hardware.Configuration
 
 
             } while ((e.Result == null) && (iCountRetry <= I_MAX_RETRY));
-            // I_TIME_UPDATE_WAIT_MS is 100, so this reports the bar as complete.
-            workerRefreshNfc.ReportProgress(I_TIME_UPDATE_WAIT_MS, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
+            workerRefreshNfc.ReportProgress(100, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
 
         }
         private void WorkerRefreshNfc_ProgressChanged(object sender, ProgressChangedEventArgs e)
