@@ -743,7 +743,7 @@ namespace BraviRen.Components.Hardware.Configuration
                         }
                         else if (result.Item1 is TagWle)
                         {
-                            state = getBooleanValue(((object)(result_check.Item1 as TagWle).properties.EN.value));
+                            state = getBooleanValue((result_check.Item1 as TagWle).properties.EN.value);
                         }
                         else if (result.Item1 is TagElasonBase)
                         {
@@ -755,7 +755,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     }
                 }
                 // If no branch matched, this stays false, which shows "off".
-                e.Result = (result.Item1 != null) ? (object)state : null;
+                e.Result = (result.Item1 != null) ? state : null;
             }
             catch (Exception ex)
             {
