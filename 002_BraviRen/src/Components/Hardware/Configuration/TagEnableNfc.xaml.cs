@@ -323,11 +323,9 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 // A missing properties object or a missing EN entry shows the unknown state rather
                 // than throwing.
-                if ((((obj as TagBleBase300)).properties != null) && ((((GenericProperties)((obj as TagBleBase300)).properties).EN) != null))
+                if ((((obj as TagBleBase300)).properties != null) && ((((obj as TagBleBase300)).properties.EN) != null))
                 {
-                    // The cast to object routes the raw EN value back through the numeric branches
-                    // above.
-                    updateState((object)((((GenericProperties)((obj as TagBleBase300)).properties).EN.value)));
+                    updateState(((obj as TagBleBase300)).properties.EN.value);
                 }
                 else
                 {
@@ -338,7 +336,7 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 if ((((obj as TagBle)).properties != null) && (((obj as TagBle)).properties.EN) != null)
                 {
-                    updateState((object)((((obj as TagBle)).properties.EN.value)));
+                    updateState(((obj as TagBle)).properties.EN.value);
                 }
                 else
                 {
@@ -349,7 +347,7 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 if ((((obj as TagQp)).properties != null) && (((obj as TagQp)).properties.EN) != null)
                 {
-                    updateState((object)((((obj as TagQp)).properties.EN.value)));
+                    updateState(((obj as TagQp)).properties.EN.value);
                 }
                 else
                 {
@@ -360,7 +358,7 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 if ((((obj as TagLora)).properties != null) && (((obj as TagLora)).properties.EN) != null)
                 {
-                    updateState((object)((((obj as TagLora)).properties.EN.value)));
+                    updateState(((obj as TagLora)).properties.EN.value);
                 }
                 else
                 {
@@ -371,7 +369,7 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 if ((((obj as TagWle)).properties != null) && (((obj as TagWle)).properties.EN) != null)
                 {
-                    updateState((object)((((obj as TagWle)).properties.EN.value)));
+                    updateState(((obj as TagWle)).properties.EN.value);
                 }
                 else
                 {
@@ -382,7 +380,7 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 if ((((obj as TagElasonBase)).properties != null) && (((obj as TagElasonBase)).properties.enable != null))
                 {
-                    updateState((object)((((obj as TagElasonBase)).properties.enable.value)));
+                    updateState(((obj as TagElasonBase)).properties.enable.value);
                 }
                 else
                 {
@@ -527,7 +525,7 @@ namespace BraviRen.Components.Hardware.Configuration
             double dProgressValuePrecent = 10;
             do
             {
-                workerRefreshNfc.ReportProgress((int)dProgressValuePrecent, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTag"));
+                workerRefreshNfc.ReportProgress((int)dProgressValuePrecent, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTag"));
                 // The host is asked to perform the read. Its answer arrives through
                 // updateNfcConfiguration, which waitReadUpdate is polling for.
                 evReadNfcRequest?.Invoke(this);
@@ -537,17 +535,17 @@ namespace BraviRen.Components.Hardware.Configuration
                 dProgressValuePrecent += dProgressStep;
                 if (e.Result == null)
                 {
-                    workerRefreshNfc.ReportProgress((int)dProgressValuePrecent, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingRetry"));
+                    workerRefreshNfc.ReportProgress((int)dProgressValuePrecent, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingRetry"));
                     Thread.Sleep(I_MAX_WAIT_MS);
                 }
                 else
                 {
-                    workerRefreshNfc.ReportProgress((int)dProgressValuePrecent, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
+                    workerRefreshNfc.ReportProgress((int)dProgressValuePrecent, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
                 }
 
 
             } while ((e.Result == null) && (iCountRetry <= I_MAX_RETRY));
-            workerRefreshNfc.ReportProgress(100, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
+            workerRefreshNfc.ReportProgress(100, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
 
         }
         private void WorkerRefreshNfc_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -601,7 +599,7 @@ namespace BraviRen.Components.Hardware.Configuration
                 // The argument is the boolean passed by the ON or OFF button.
                 bool bState = (bool)e.Argument;
 
-                workerForceState.ReportProgress(10, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTag"));
+                workerForceState.ReportProgress(10, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTag"));
 
                 // Read progress starts at 30 and grows by 2 per attempt, so six attempts end at
                 // 42.
@@ -616,12 +614,12 @@ namespace BraviRen.Components.Hardware.Configuration
                     dProgressValuePrecent += iProgressStep;
                     if (result.Item1 == null)
                     {
-                        workerForceState.ReportProgress((int)dProgressValuePrecent, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingRetry"));
+                        workerForceState.ReportProgress((int)dProgressValuePrecent, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingRetry"));
                         Thread.Sleep(I_MAX_WAIT_MS);
                     }
                     else
                     {
-                        workerForceState.ReportProgress((int)dProgressValuePrecent, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc__ReadingTagComplete"));
+                        workerForceState.ReportProgress((int)dProgressValuePrecent, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc__ReadingTagComplete"));
                     }
 
 
@@ -629,7 +627,7 @@ namespace BraviRen.Components.Hardware.Configuration
 
                 if (result.Item1 != null)
                 {
-                    workerForceState.ReportProgress(40, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_UpdateConfig"));
+                    workerForceState.ReportProgress(40, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_UpdateConfig"));
                     // The value objects are checked before the configuration objects, and only the
                     // first match is changed. When both exist for a tag, the write therefore
                     // carries the new flag in the values object.
@@ -643,7 +641,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     }
                     else if (result.Item1 is TagBleBase300)
                     {
-                        ((GenericProperties)(result.Item1 as TagBleBase300).properties).EN.value = bState ? 1 : 0;
+                        (result.Item1 as TagBleBase300).properties.EN.value = bState ? 1 : 0;
                     }
                     else if (result.Item1 is TagBle)
                     {
@@ -670,13 +668,13 @@ namespace BraviRen.Components.Hardware.Configuration
                         (result.Item1 as TagElasonBase).properties.enable.value = bState ? 1 : 0;
                     }
 
-                    workerForceState.ReportProgress(50, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_WritingTagComplete"));
+                    workerForceState.ReportProgress(50, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_WritingTagComplete"));
                     evWriteNfcRequest?.Invoke(this, result.Item1, result.Item2);
                     // This waits up to about 6.2 s for reportWriteFinished. Its return value is
                     // not used, so a timed-out write still goes on to the verification read.
                     waitWriteFinished();
 
-                    workerForceState.ReportProgress(90, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_CheckingConfiguration"));
+                    workerForceState.ReportProgress(90, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_CheckingConfiguration"));
                     Tuple<Object, Object> result_check = null;
                     dProgressValuePrecent = 90;
                     // iCountRetry is not reset before this loop, so the verification read shares
@@ -690,17 +688,17 @@ namespace BraviRen.Components.Hardware.Configuration
                         dProgressValuePrecent += iProgressStep;
                         if (result_check.Item1 == null)
                         {
-                            workerForceState.ReportProgress((int)dProgressValuePrecent, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingRetry"));
+                            workerForceState.ReportProgress((int)dProgressValuePrecent, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingRetry"));
                             Thread.Sleep(I_MAX_WAIT_MS);
                         }
                         else
                         {
-                            workerForceState.ReportProgress((int)dProgressValuePrecent, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
+                            workerForceState.ReportProgress((int)dProgressValuePrecent, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_ReadingTagComplete"));
                         }
 
 
                     } while ((result_check.Item1 == null) && (iCountRetry <= I_MAX_RETRY));
-                    workerForceState.ReportProgress(100, (Object)LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_CheckingConfiguration"));
+                    workerForceState.ReportProgress(100, LibLocalization.getInstance().TranslationDictionnary.get("TagEnableNfc_CheckingConfiguration"));
                     // The displayed state is taken from the read-back configuration rather than
                     // from the value requested, so the panel shows what the tag actually holds.
                     if (result_check != null)
@@ -724,22 +722,22 @@ namespace BraviRen.Components.Hardware.Configuration
                         else if (result.Item1 is TagBleBase300)
                         {
                             ((object)((GenericProperties)(result.Item1 as TagBleBase300).properties).EN.value).Equals((object)((GenericProperties)(result_check.Item1 as TagBleBase300).properties).EN.value);
-                            state = getBooleanValue((object)((GenericProperties)(result_check.Item1 as TagBleBase300).properties).EN.value);
+                            state = getBooleanValue((result_check.Item1 as TagBleBase300).properties.EN.value);
                         }
                         else if (result.Item1 is TagBle)
                         {
                             ((object)(result.Item1 as TagBle).properties.EN.value).Equals((((object)(result_check.Item1 as TagBle).properties.EN.value)));
-                            state = getBooleanValue(((object)(result_check.Item1 as TagBle).properties.EN.value));
+                            state = getBooleanValue((result_check.Item1 as TagBle).properties.EN.value);
                         }
                         else if (result.Item1 is TagQp)
                         {
                             ((object)(result.Item1 as TagQp).properties.EN.value).Equals((((object)(result_check.Item1 as TagQp).properties.EN.value)));
-                            state = getBooleanValue(((object)(result_check.Item1 as TagQp).properties.EN.value));
+                            state = getBooleanValue((result_check.Item1 as TagQp).properties.EN.value);
                         }
                         else if (result.Item1 is TagLora)
                         {
                             ((object)(result.Item1 as TagLora).properties.EN.value).Equals((((object)(result_check.Item1 as TagLora).properties.EN.value)));
-                            state = getBooleanValue(((object)(result_check.Item1 as TagLora).properties.EN.value));
+                            state = getBooleanValue((result_check.Item1 as TagLora).properties.EN.value);
                         }
                         else if (result.Item1 is TagWle)
                         {
@@ -748,7 +746,7 @@ namespace BraviRen.Components.Hardware.Configuration
                         else if (result.Item1 is TagElasonBase)
                         {
                             ((object)(result.Item1 as TagElasonBase).properties.enable.value).Equals((((object)(result_check.Item1 as TagElasonBase).properties.enable.value)));
-                            state = getBooleanValue(((object)(result_check.Item1 as TagElasonBase).properties.enable.value));
+                            state = getBooleanValue((result_check.Item1 as TagElasonBase).properties.enable.value);
                         }
 
 
@@ -997,8 +995,8 @@ namespace BraviRen.Components.Hardware.Configuration
             {
                 if (mutex.WaitOne())
                 {
-                    this.config = (Object)results.Item1;
-                    this.values = (Object)results.Item2;
+                    this.config = results.Item1;
+                    this.values = results.Item2;
                     mutex.ReleaseMutex();
                 }
 
