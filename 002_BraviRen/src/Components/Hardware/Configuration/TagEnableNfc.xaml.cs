@@ -521,7 +521,7 @@ namespace BraviRen.Components.Hardware.Configuration
             int iCountRetry = 0;
             // The step is (100 - 10) / 5 = 18, so progress goes 10, 28, 46 and onward. Values
             // above 100 are coerced by the ProgressBar to its maximum.
-            double dProgressStep = (double)(100 - 10) / (double)(5);
+            double dProgressStep = (double)(100 - 10) / 5;
             double dProgressValuePrecent = 10;
             do
             {
