@@ -72,7 +72,7 @@ namespace BraviRen.Dialog.Controls
 
         public void onNotifyUpdate(object target)
         {
-            this.evObjectUpdated?.Invoke((object)this, this.getValues());
+            this.evObjectUpdated?.Invoke(this, this.getValues());
         }
 
         public void setValues(object value)
