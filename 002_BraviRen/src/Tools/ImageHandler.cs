@@ -34,7 +34,7 @@ namespace BraviRen.Tools
                 ImageCodecInfo jpeg = ImageCodecInfo.GetImageEncoders().First(codec => codec.FormatID == ImageFormat.Jpeg.Guid);
                 using (EncoderParameters parameters = new EncoderParameters(1))
                 {
-                    parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Math.Max(0, Math.Min(100, quality)));
+                    parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Math.Max(0, Math.Min(100, quality)));
                     string strFolder = Path.GetDirectoryName(Path.GetFullPath(filePath));
                     Directory.CreateDirectory(strFolder);
                     resized.Save(filePath, jpeg, parameters);
