@@ -267,13 +267,13 @@ namespace BraviRen.Components.Basics
 
             // Throws when either pictogram content or tooltip text is still null, for example
             // before setPictogram has been called on one of them.
-            bool bResultContent = (bool)oOther.pictoBoutton.Content.Equals(this.pictoBoutton.Content);
-            bool bResultTitle = (bool)oOther.tbTitleFunctionToolTip.Text.Equals(this.tbTitleFunctionToolTip.Text);
-            bool bResultExplation = (bool)oOther.tbExplainFunctionToolTip.Text.Equals(this.tbExplainFunctionToolTip.Text);
+            bool bResultContent = oOther.pictoBoutton.Content.Equals(this.pictoBoutton.Content);
+            bool bResultTitle = oOther.tbTitleFunctionToolTip.Text.Equals(this.tbTitleFunctionToolTip.Text);
+            bool bResultExplation = oOther.tbExplainFunctionToolTip.Text.Equals(this.tbExplainFunctionToolTip.Text);
 
             // Two buttons are the same category when the pictogram and both tooltip texts match;
             // the key and the second pictogram are not compared.
-            return (bool)(bResultContent & bResultTitle & bResultExplation);
+            return bResultContent & bResultTitle & bResultExplation;
 
         }
 
