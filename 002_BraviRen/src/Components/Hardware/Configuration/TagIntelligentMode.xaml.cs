@@ -416,14 +416,12 @@ namespace BraviRen.Components.Hardware.Configuration
                 {
                     var jsonfield = iControl.getJsonfield();
 
-                    // Items are cast to List<object>. A field whose items has another type throws
-                    // here, and the catch turns that into a failed check.
                     bSuccess &= TagFactory.getInstance().matchValue
                         (iControl.Tag.ToString(),
                         jsonfield.value,
                         jsonfield.minimum,
                         jsonfield.maximum,
-                        (List<object>)jsonfield.items);
+                        jsonfield.items);
                 }
 
 
@@ -541,7 +539,7 @@ namespace BraviRen.Components.Hardware.Configuration
             // allow only mode 0.
             var jsonGenericDTMode = new JsonField();
             jsonGenericDTMode.items = new List<object>();
-            (jsonGenericDTMode.items as List<object>).Clear();
+            jsonGenericDTMode.items.Clear();
             // When sensor_format.value is null the list stays empty and no value is set, yet the
             // item is still built below.
             if (m_tagConfiguration.properties.sensor_format.value != null)
@@ -555,13 +553,13 @@ namespace BraviRen.Components.Hardware.Configuration
                     iFormat.Equals(Formats.FORMAT_DIGI_OUT) == false)
 
                 {
-                    (jsonGenericDTMode.items as List<object>).Add(0);
-                    (jsonGenericDTMode.items as List<object>).Add(1);
-                    (jsonGenericDTMode.items as List<object>).Add(2);
+                    jsonGenericDTMode.items.Add(0);
+                    jsonGenericDTMode.items.Add(1);
+                    jsonGenericDTMode.items.Add(2);
                 }
                 else
                 {
-                    (jsonGenericDTMode.items as List<object>).Add(0);
+                    jsonGenericDTMode.items.Add(0);
                 }
 
                 // Keeps the current mode only when it parses to an int that is in the allowed
@@ -570,7 +568,7 @@ namespace BraviRen.Components.Hardware.Configuration
                 int iMode;
                 if (m_tagConfiguration.properties.data_transmit_mode?.value != null
                     && int.TryParse(m_tagConfiguration.properties.data_transmit_mode.value.ToString(), out iMode) == true
-                    && (jsonGenericDTMode.items as List<object>).Contains(iMode) == true)
+                    && jsonGenericDTMode.items.Contains(iMode) == true)
                 {
                     jsonGenericDTMode.value = m_tagConfiguration.properties.data_transmit_mode.value;
                 }
@@ -637,17 +635,17 @@ namespace BraviRen.Components.Hardware.Configuration
                     {
                         var jsonSensorInfoDetect = new JsonField();
                         jsonSensorInfoDetect.items = new List<object>();
-                        (jsonSensorInfoDetect.items as List<object>).Clear();
+                        jsonSensorInfoDetect.items.Clear();
                         if (iFormat.Equals(3))
                         {
-                            (jsonSensorInfoDetect.items as List<object>).Add(0);
-                            (jsonSensorInfoDetect.items as List<object>).Add(1);
+                            jsonSensorInfoDetect.items.Add(0);
+                            jsonSensorInfoDetect.items.Add(1);
                         }
                         else
                         {
-                            (jsonSensorInfoDetect.items as List<object>).Add(2);
-                            (jsonSensorInfoDetect.items as List<object>).Add(3);
-                            (jsonSensorInfoDetect.items as List<object>).Add(4);
+                            jsonSensorInfoDetect.items.Add(2);
+                            jsonSensorInfoDetect.items.Add(3);
+                            jsonSensorInfoDetect.items.Add(4);
                         }
 
                         // Keeps the stored detect value when it parses and is in the list.
@@ -655,13 +653,13 @@ namespace BraviRen.Components.Hardware.Configuration
                         int iDetect;
                         if (m_tagConfiguration.properties.dt_sensor_info_detect?.value != null
                             && int.TryParse(m_tagConfiguration.properties.dt_sensor_info_detect.value.ToString(), out iDetect) == true
-                            && (jsonSensorInfoDetect.items as List<object>).Contains(iDetect) == true)
+                            && jsonSensorInfoDetect.items.Contains(iDetect) == true)
                         {
                             jsonSensorInfoDetect.value = m_tagConfiguration.properties.dt_sensor_info_detect.value;
                         }
                         else
                         {
-                            jsonSensorInfoDetect.value = (jsonSensorInfoDetect.items as List<object>)[0];
+                            jsonSensorInfoDetect.value = jsonSensorInfoDetect.items[0];
                         }
 
                         m_tagConfiguration.properties.dt_sensor_info_detect = new JsonField(jsonSensorInfoDetect); ;
@@ -877,7 +875,7 @@ namespace BraviRen.Components.Hardware.Configuration
                 {
                     var jsonGenericDTMode = new JsonField();
                     jsonGenericDTMode.items = new List<object>();
-                    (jsonGenericDTMode.items as List<object>).Clear();
+                    jsonGenericDTMode.items.Clear();
                     if (iMode.Equals(1))
                     {
 
@@ -886,9 +884,9 @@ namespace BraviRen.Components.Hardware.Configuration
                         // is 0 otherwise.
                         if (m_tagConfiguration.properties.sensor_edge_detect_01 == null)
                         {
-                            (jsonGenericDTMode.items as List<object>).Add(0);
-                            (jsonGenericDTMode.items as List<object>).Add(1);
-                            (jsonGenericDTMode.items as List<object>).Add(3);
+                            jsonGenericDTMode.items.Add(0);
+                            jsonGenericDTMode.items.Add(1);
+                            jsonGenericDTMode.items.Add(3);
                             int iDetectMode;
                             if (m_tagConfiguration.properties.sensor_edge_detect_02?.value != null
                                     && int.TryParse(m_tagConfiguration.properties.sensor_edge_detect_02.value.ToString(), out iDetectMode) == true
@@ -939,8 +937,8 @@ namespace BraviRen.Components.Hardware.Configuration
                     }
                     else if (iMode.Equals(2))
                     {
-                        (jsonGenericDTMode.items as List<object>).Add(0);
-                        (jsonGenericDTMode.items as List<object>).Add(1);
+                        jsonGenericDTMode.items.Add(0);
+                        jsonGenericDTMode.items.Add(1);
                         // For formats 4, 9 and 12, edge detect 2 offers only 0 and 1. Other
                         // formats also get 3 and 4, which enable a second threshold in
                         // updateAfterDT2.
@@ -948,8 +946,8 @@ namespace BraviRen.Components.Hardware.Configuration
                             iFormat.Equals(9) == false &&
                             iFormat.Equals(12) == false)
                         {
-                            (jsonGenericDTMode.items as List<object>).Add(3);
-                            (jsonGenericDTMode.items as List<object>).Add(4);
+                            jsonGenericDTMode.items.Add(3);
+                            jsonGenericDTMode.items.Add(4);
                         }
 
                         // An existing edge detect 2 keeps its value only when that value is in the
@@ -960,7 +958,7 @@ namespace BraviRen.Components.Hardware.Configuration
                             int iDetectMode;
                             if (m_tagConfiguration.properties.sensor_edge_detect_02?.value != null
                                 && int.TryParse(m_tagConfiguration.properties.sensor_edge_detect_02.value.ToString(), out iDetectMode) == true
-                                && (jsonGenericDTMode.items as List<object>).Contains(iDetectMode) == true)
+                                && jsonGenericDTMode.items.Contains(iDetectMode) == true)
                             {
                                 jsonGenericDTMode.value = m_tagConfiguration.properties.sensor_edge_detect_02.value;
                             }
