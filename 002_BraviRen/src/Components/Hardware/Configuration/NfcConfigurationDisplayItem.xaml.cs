@@ -299,7 +299,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     // Keeps only the items that have a mapping and swaps each one for its user
                     // label. For example, with original codes [1, 2] mapped to labels ["Off",
                     // "On"], a field with items [2] and value 2 shows items ["On"] and value "On".
-                    foreach (var item in (List<object>)clonedCurrentField.items)
+                    foreach (var item in clonedCurrentField.items)
                     {
                         for (int i = 0; i < entry.lOriginalItems.Count; i++)
                         {
@@ -307,7 +307,7 @@ namespace BraviRen.Components.Hardware.Configuration
                             {
                                 var display = entry.lDisplayedUserValues[i];
                                 var original = entry.lOriginalItems[i];
-                                ((List<object>)displayedJsonfield.items).Add(display);
+                                displayedJsonfield.items.Add(display);
 
                                 // On remplace la valeur actuelle
                                 if (clonedCurrentField.value != null && clonedCurrentField.value.ToString().Equals(original.ToString()))
@@ -325,7 +325,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     {
                         var display = entry.lDisplayedUserValues[i];
                         var original = entry.lOriginalItems[i];
-                        ((List<object>)displayedJsonfield.items).Add(display);
+                        displayedJsonfield.items.Add(display);
 
                         // On remplace la valeur actuelle
                         if (clonedCurrentField.value != null && clonedCurrentField.value.ToString().Equals(original.ToString()))
@@ -441,7 +441,7 @@ namespace BraviRen.Components.Hardware.Configuration
                 if (field.items != null)
                 {
                     this.cbItems.Items.Clear();
-                    foreach (var item in (List<object>)field.items)
+                    foreach (var item in field.items)
                     {
                         this.cbItems.Items.Add(item.ToString());
                     }
@@ -741,12 +741,12 @@ namespace BraviRen.Components.Hardware.Configuration
                     else if (originalField != null && originalField.items != null && currentField.items != null)
                     {
                         // Si on a des valeurs sélectionnable sur le champs, on essaie de récupéré sa correspodance sur l'index pour obtenir la valeur réelle
-                        for (int i = 0; i < ((List<object>)currentField.items).Count; i++)
+                        for (int i = 0; i < currentField.items.Count; i++)
                         {
-                            if (((List<object>)currentField.items)[i].ToString().Equals(value))
+                            if (currentField.items[i].ToString().Equals(value))
                             {
                                 // on a trouvé l'element, on récupère l'index pour avoir la valeur réelle
-                                field.value = ((List<object>)originalField.items)[i];
+                                field.value = originalField.items[i];
                             }
                         }
                     }
@@ -797,9 +797,9 @@ namespace BraviRen.Components.Hardware.Configuration
                             field.items = new List<object>();
 
                             // On assigne les items au field en temps que valeurs réelles
-                            for (int i = 0; i < ((List<object>)originalField.items).Count; i++)
+                            for (int i = 0; i < originalField.items.Count; i++)
                             {
-                                ((List<object>)field.items).Add(((List<object>)originalField.items)[i]);
+                                field.items.Add(originalField.items[i]);
                             }
                         }
                         else
@@ -813,7 +813,7 @@ namespace BraviRen.Components.Hardware.Configuration
                                 // failing the whole list.
                                 if (tryParseDisplayedInteger(cbItems.Items[i].ToString(), out valueCheck))
                                 {
-                                    ((List<object>)field.items).Add(valueCheck);
+                                    field.items.Add(valueCheck);
                                 }
                             }
                         }
@@ -908,7 +908,7 @@ namespace BraviRen.Components.Hardware.Configuration
                         {
                             if (regDouble.Match(cbItems.Items[i].ToString()).Success)
                             {
-                                ((List<object>)field.items).Add(CultureToolbox.getDouble(cbItems.Items[i].ToString()));
+                                field.items.Add(CultureToolbox.getDouble(cbItems.Items[i].ToString()));
                             }
                         }
                     }
@@ -1000,7 +1000,7 @@ namespace BraviRen.Components.Hardware.Configuration
 
                         for (int i = 0; i < (cbItems.Items.Count); i++)
                         {
-                            ((List<object>)field.items).Add(cbItems.Items[i].ToString());
+                            field.items.Add(cbItems.Items[i].ToString());
                         }
                     }
                 }
@@ -1106,7 +1106,7 @@ namespace BraviRen.Components.Hardware.Configuration
                     cbbValue.SelectionChanged += CbbValue_SelectionChanged;
 
                     //on construit la combobox
-                    foreach (var item in (List<object>)currentField.items)
+                    foreach (var item in currentField.items)
                     {
                         this.cbbValue.Items.Add(item.ToString());
                     }
@@ -1394,7 +1394,7 @@ namespace BraviRen.Components.Hardware.Configuration
             if (sender is Button && (sender as Button).Tag is string)
             {
                 var list = TagFactory.getInstance().getAvailableParameters((sender as Button).Tag as string);
-                var dialog = DialogFactory.getListColumnSelection(Select_evObjectUpdated, (List<Object>)currentField.items, list, m_owner);
+                var dialog = DialogFactory.getListColumnSelection(Select_evObjectUpdated, currentField.items, list, m_owner);
                 dialog.ShowDialog();
             }
         }
@@ -1420,27 +1420,27 @@ namespace BraviRen.Components.Hardware.Configuration
         private void Select_evObjectUpdated(object sender, object target)
         {
             // On roule tout les items du tag pour les ajouter dynamiquement sur la current object
-            if ((List<object>)currentField.items != null && target is List<object>)
+            if (currentField.items != null && target is List<object>)
             {
-                ((List<object>)currentField.items).Clear();
+                currentField.items.Clear();
                 foreach (var item in target as List<object>)
                 {
-                    ((List<object>)currentField.items).Add(item);
+                    currentField.items.Add(item);
                 }
 
                 // Si on a une correspondance original on modifie les deux en même temps
                 if (originalField != null && originalField.items != null)
                 {
-                    ((List<object>)originalField.items).Clear();
+                    originalField.items.Clear();
 
-                    foreach (var item in ((List<object>)currentField.items))
+                    foreach (var item in currentField.items)
                     {
                         bool ignore = false;
                         for (int i = 0; i < m_entry.lDisplayedUserValues.Count; i++)
                         {
                             if (item.ToString().Equals(m_entry.lDisplayedUserValues[i].ToString()))
                             {
-                                ((List<object>)originalField.items).Add(m_entry.lOriginalItems[i]);
+                                originalField.items.Add(m_entry.lOriginalItems[i]);
                                 ignore = true;
                                 break;
                             }
@@ -1448,7 +1448,7 @@ namespace BraviRen.Components.Hardware.Configuration
 
                         if (!ignore)
                         {
-                            ((List<object>)originalField.items).Add(item);
+                            originalField.items.Add(item);
                         }
                     }
                 }

@@ -451,7 +451,7 @@ namespace BraviRen.Components.Hardware.Configuration
           
           // For each raw item the tag allows, its user label is collected. A raw item with no
           // label is dropped, so the list may be shorter than property.items.
-          foreach(object l_val in (List<object>)property.items)
+          foreach(object l_val in property.items)
           {
             for (int i = 0; i < l_settings.lOriginalItems.Count; i++)
             {
@@ -479,7 +479,7 @@ namespace BraviRen.Components.Hardware.Configuration
         if (property != null)
         {
           // Without a usable label mapping the raw items and value are shown as they are.
-          cb.addValues((List<object>)property.items);
+          cb.addValues(property.items);
           cb.setSelectedValue(property.value);
           cb.setEnable(true);
         }
