@@ -112,6 +112,25 @@ namespace DeviceManager.Tests.Service
         }
 
         [Fact]
+        public void MqttProxy_PublishLargerThanTcpBuffer_PublishesWholePayload()
+        {
+            string payload = new string('x', 100000);
+            MqttConfigurationObject cfg = new MqttConfigurationObject { EMqttFunction = EnuMqttFunction.PublishTopic };
+            cfg.HostConfiguration.StrBrokerHost = "127.0.0.1";
+            cfg.HostConfiguration.MqttTopics.Add(new MqttTopic { StrBrokerAdress = "127.0.0.1", StrTopic = "test/large", StrPayload = payload });
+            MqttClient subscriber = m_service.waitBroker();
+            string received = null;
+            subscriber.MqttMsgPublishReceived += (sender, e) => received = Encoding.UTF8.GetString(e.Message);
+            subscriber.Subscribe(new[] { "test/large" }, new byte[] { 0 });
+
+            DmServiceResponse response = m_service.send(ServiceFixture.client("large"), EnuServiceFunction.TARGET, EnuServiceApplications.MQTT_PROXY, cfg.serialize());
+            Assert.Equal(ConnectionErrors.ERROR_CONNECTION_OK, response.ILastErrorCode);
+            for (int i = 0; i < 100 && received == null; i++) Thread.Sleep(100);
+            Assert.Equal(payload, received);
+            subscriber.Disconnect();
+        }
+
+        [Fact]
         public void Discovery_FindsWirepasAndLoraGateways_AndProxiesTheirTopics()
         {
             ServiceTaskInformation wirepas = waitTask(EnuServiceOptions.WIREPAS_GATEWAY);

@@ -22,6 +22,7 @@ namespace DeviceManagerService.Core.Network
     public class TcpServiceManagement : TcpReceivedObject
     {
         private int MAX_SIZE = DmCommonConstants.MAX_BUFFER_TCP_SIZE;
+        private const string STR_END_OF_REQUEST = "</DmClientRequest>";
 
         public TcpServiceManagement() : base()
         {
@@ -53,15 +54,20 @@ namespace DeviceManagerService.Core.Network
                     // Once the string is decoded it will be deserializated to get the application's request
                     if (iAvailability > 0)
                     {
-                        // A single Receive of at most MAX_SIZE bytes, so a larger request is cut
-                        // off and its deserialization can fail.
-                        Int32 iReceived = clientSocket.Receive(buffer);
+                        // The request is read until its closing element, as the clients send it
+                        // (a request can be larger than MAX_SIZE or come in several segments).
+                        // Decoded as ASCII; bytes above 127 become '?'.
+                        StringBuilder sbReceived = new StringBuilder();
+                        Int32 iReceived;
+                        while (!sbReceived.ToString().Contains(STR_END_OF_REQUEST) && (iReceived = clientSocket.Receive(buffer)) > 0)
+                        {
+                            sbReceived.Append(System.Text.Encoding.ASCII.GetString(buffer, 0, iReceived));
+                        }
                         DmServiceResponse DmService_response = new DmServiceResponse();
 
                         try
                         {
-                            // Decoded as ASCII; bytes above 127 become '?'.
-                            string received = System.Text.Encoding.ASCII.GetString(buffer, 0, iReceived);
+                            string received = sbReceived.ToString();
                             DmClientRequest request = new DmClientRequest();
                             request.deserialize(received);
 
