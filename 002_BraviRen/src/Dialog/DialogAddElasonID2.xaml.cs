@@ -378,8 +378,8 @@ namespace BraviRen.Dialog
                 // Set the tlv id2 content
                 byte[] id2BaseToByteArray = ConversionTools.ToByteArray(tbFormattedByteValue.getValue());
                 // In ID1 definition mode the rule holds exactly one ID2 child, built from the
-                // typed hex string. Its tag is one byte and its length is a one-byte direct
-                // length. The length keeps only the low 8 bits, so 3 bytes give 0x03.
+                // typed hex string. Its tag is one byte and its length is the Elason length field
+                // of the value size (direct below 0x80, extended above), so 3 bytes give 0x03.
                 newItem.AssociatedElasonTvl.content.Add(
                     new ElasonTlv
                     {
@@ -392,13 +392,7 @@ namespace BraviRen.Dialog
                             rawvalue = new byte[] { (byte)id2Value }
                         },
 
-                        length = new JalnotorTagClassLibrary.JalnotorTags.Elason.Syntax.Length
-                        {
-                            length = 1,
-                            value = id2BaseToByteArray.Length,
-                            rawvalue = new byte[] { (byte)((id2BaseToByteArray.Length) & (0xFF))},
-                            typelength = EnuLengthType.direct
-                        },
+                        length = JalnotorTagClassLibrary.JalnotorTags.Elason.Syntax.Length.create(id2BaseToByteArray.Length),
 
                         value = new byte[id2BaseToByteArray.Length]
                     }
@@ -411,34 +405,27 @@ namespace BraviRen.Dialog
                 // Set value id1, only id2 for now
                 int indexCopy = 0;
                 int id1Length = 0;
-                // Each child record takes one tag byte, one length byte and its value bytes. One
-                // ID2 child holding 3 bytes gives 2 + 3 = 5.
+                // Each child record takes one tag byte, its length field bytes and its value bytes.
+                // One ID2 child holding 3 bytes gives 1 + 1 + 3 = 5.
                 newItem.AssociatedElasonTvl.content.ForEach(item =>
                 {
-                    // 2 for both Identfiant id1_size and content size bytes
-                    id1Length += 2 + item.value.Length;
+                    // 1 for the Identfiant id2 byte, then the length field bytes
+                    id1Length += 1 + item.length.length + item.value.Length;
                 });
 
                 // First create the ID1 value address
                 newItem.AssociatedElasonTvl.value = new byte[id1Length];
                 newItem.AssociatedElasonTvl.content.ForEach(item =>
                 {
-                    // Each child is written as tag byte, then length byte, then value bytes,
-                    // matching the size counted above. Both the tag and the length are truncated
-                    // to a single byte.
+                    // Each child is written as tag byte, then length field bytes, then value bytes,
+                    // matching the size counted above. The tag is truncated to a single byte.
                     newItem.AssociatedElasonTvl.value[indexCopy] = (byte)item.tag.value;
-                    newItem.AssociatedElasonTvl.value[indexCopy + 1] = (byte)item.length.value;
-                    Array.Copy(item.value, 0, newItem.AssociatedElasonTvl.value, indexCopy + 2, item.value.Length);
+                    Array.Copy(item.length.rawvalue, 0, newItem.AssociatedElasonTvl.value, indexCopy + 1, item.length.length);
+                    Array.Copy(item.value, 0, newItem.AssociatedElasonTvl.value, indexCopy + 1 + item.length.length, item.value.Length);
                 });
 
                 // Set the raw id1 value
-                newItem.AssociatedElasonTvl.length = new JalnotorTagClassLibrary.JalnotorTags.Elason.Syntax.Length
-                {
-                    length = 1,
-                    rawvalue = new byte[] { (byte)((id1Length) & (0xFF))},
-                    typelength = EnuLengthType.direct,
-                    value = id1Length
-                };
+                newItem.AssociatedElasonTvl.length = JalnotorTagClassLibrary.JalnotorTags.Elason.Syntax.Length.create(id1Length);
             }
 
             return newItem;
