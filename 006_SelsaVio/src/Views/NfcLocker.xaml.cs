@@ -95,7 +95,7 @@ namespace SelsaVio.Views
             }
             catch (Exception ex)
             {
-                done = new Tuple<string, string, long>(string.Empty, string.Empty, 0);
+                done = new Tuple<string, string, long>(string.Empty, string.Empty, -1);
                 LoggerHandler.getInstance().Logger.add(new LogItem(ex));
             }
 
