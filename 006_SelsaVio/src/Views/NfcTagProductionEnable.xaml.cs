@@ -629,7 +629,12 @@ namespace SelsaVio.Views
             writeWorker.RunWorkerCompleted -= WriteWorker_RunWorkerCompleted;
             writeWorker.DoWork -= WriteWorker_DoWork;
 
-            nfc.reportWriteFinished();
+            // Only a write that ended with code 0 is reported finished; a failed one is left to the
+            // control's write timeout, which marks it failed.
+            if ((e.Result is int) && ((int)e.Result) == 0)
+            {
+                nfc.reportWriteFinished();
+            }
             // Set even when the write failed, so the next read takes the post-write path.
             m_bwrited = true;
         }

@@ -340,11 +340,17 @@ namespace SelsaVio.Views
                 {
                     var jsonValues = TagFactory.getInstance().getJson(config);
                     var valuesUnwrapped = JalnotorTagClassLibrary.JalnotorTags.Elason.Wrapper.ElasonWrapper.getInstance().unwrap(jsonValues);
-                    NFCReaderController.getInstance().writeRawConfiguration(valuesUnwrapped);
+                    if (!NFCReaderController.getInstance().writeRawConfiguration(valuesUnwrapped).Item1)
+                    {
+                        retVal = NfcCoreAdapter.NFC_WRITE_ERROR;
+                    }
                 }
                 else
                 {
-                    NFCReaderController.getInstance().writeTag(config, values);
+                    if (!NFCReaderController.getInstance().writeTag(config, values).Item1)
+                    {
+                        retVal = NfcCoreAdapter.NFC_WRITE_ERROR;
+                    }
                 }
             }
             catch (Exception ex)
@@ -361,8 +367,12 @@ namespace SelsaVio.Views
             writeWorker.RunWorkerCompleted -= WriteWorker_RunWorkerCompleted;
             writeWorker.DoWork -= WriteWorker_DoWork;
 
-            // Reported the same way whether the write succeeded or failed.
-            nfc.reportWriteFinished();
+            // Only a write that ended with code 0 is reported finished; a failed one is left to the
+            // control's write timeout, which marks it failed.
+            if ((e.Result is int) && ((int)e.Result) == 0)
+            {
+                nfc.reportWriteFinished();
+            }
         }
 
         /*
