@@ -517,6 +517,9 @@ namespace LanlaDor.Views.Component.Navigation
                 // if the service is running connect...
                 foreach (var item in (res as DmServiceResponse).ServiceInformation.LRunningOptions)
                 {
+                    // a task already opened locally keeps its communication
+                    if (DeviceController.getInstance().getExternalCommunication(item.StrTaskName) != null)
+                        continue;
                     if (app.Equals(EnuServiceApplications.WIREPAS_PROXY))
                     {
                         if (item.ETaskOption.Equals(EnuServiceOptions.WIREPAS_GATEWAY))
