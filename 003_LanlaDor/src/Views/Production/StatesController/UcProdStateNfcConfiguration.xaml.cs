@@ -691,8 +691,9 @@ namespace LanlaDor.Views.Production.StatesController
 
                     }
                     // This runs even after a warning, and outside the try, so any tag in the list
-                    // is marked as in production once it has been read here.
-                    if (ProductionFileProcessQuuppa.getInstance().tagEntryDic.ContainsKey((m_tagConfiguration as TagQp).properties.MacAddr.value.ToString().ToLower()) == true)
+                    // is marked as in production once it has been read here; a tag without a MAC
+                    // address is not marked.
+                    if ((m_tagConfiguration as TagQp).properties?.MacAddr?.value != null && ProductionFileProcessQuuppa.getInstance().tagEntryDic.ContainsKey((m_tagConfiguration as TagQp).properties.MacAddr.value.ToString().ToLower()) == true)
                     {
                         ProductionFileProcessQuuppa.getInstance().tagEntryDic[(m_tagConfiguration as TagQp).properties.MacAddr.value.ToString().ToLower()].isInProduction = true;
                     }
