@@ -128,14 +128,12 @@ namespace LanlaDor.Views.Dialog.DialogSheet
 
                         selection.setPictogram(AdvertisingToolsGui.getAssociatedPictorgam(device));
                         selection.evClick += Select_evClick;
-                        // The button is added before the name check, so a device with an empty
-                        // name gets a button, is never stored, and gets another button each time
-                        // it is reported again.
-                        stackedTags.Children.Add(selection);
 
-                        // do not add without names
+                        // do not add without names: a device with an empty name gets no button
+                        // until it is reported with one
                         if (!string.IsNullOrEmpty(device.MacAdress) && !device.LocalName.Equals(string.Empty))
                         {
+                            stackedTags.Children.Add(selection);
                             this.m_dictionnaryTagsDetected.Add(device.MacAdress, device);
                         }                       
                     }                   
