@@ -377,18 +377,15 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                 lConstraints.Add(KEY_MAIN_BOARD);
             }
 
+            // The descriptors of every entry of the technology are gathered, so the combobox and
+            // m_lDescriptors hold the same entries.
+            this.m_lDescriptors.Clear();
+            List<string> strDescriptors = new List<string>();
             foreach (ProductionHardwareType productionVersion in DmConfiguration.getInstance().CfgProduction.LAvailableHardware)
             {
                 if (techno.Equals(productionVersion.ETechno))
                 {
                     this.cbbHardwareSelect.setEnable(true);
-
-                    // The descriptor list is rebuilt for each matching technology entry, so when
-                    // several entries share the technology only the last one's descriptors remain
-                    // in m_lDescriptors. The combobox values are added for every matching entry,
-                    // so the combobox can list more entries than m_lDescriptors holds.
-                    this.m_lDescriptors.Clear();
-                    List<string> strDescriptors = new List<string>();
 
                     foreach (ProductDescriptor descriptor in productionVersion.LHardwareAvailable)
                     {
