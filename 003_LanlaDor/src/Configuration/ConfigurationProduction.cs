@@ -241,11 +241,8 @@ namespace LanlaDor.Configuration
                         string hardwareName = inifileParser.get(SECTION_HARDWARE, keyHardwareNameWithArg);
 
                         productionHardwareType.addHardwareAvailable(hardwareVersion, hardwareName);
-                        // Added once per version pair, so a variant with three versions appears
-                        // three times, the same object each time; a variant with zero versions is
-                        // never added.
-                        m_lAvailableHardware.Add(productionHardwareType);
                     }
+                    m_lAvailableHardware.Add(productionHardwareType);
                 }
 
                 List<string> lKeyHardwareProductionConfig = new List<string>();
