@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using DmCommonClassLibrary.Model.Bluetooth;
 using JalnotorCommunicationLibrary.CommunicationLibrary.Communication;
 using LanlaDor.Controller;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Model;
+using LanlaDor.Model.JalnotorTags.Bluetooth;
 using Xunit;
 
 namespace DeviceManager.Tests.LanlaDor
@@ -16,6 +18,16 @@ namespace DeviceManager.Tests.LanlaDor
             List<ObjectMapItem> readers = DeviceController.getInstance().getReaders();
             Assert.Contains(readers, r => r.StrObjectName == EnuAllowedMicroServiceTranslate.getTranslatedValue(EnuAllowedMicroService.BLUETOOTH) && r.EAssociatedtechno == EnuAvailableTechno.Bluetooth);
             Assert.Contains(readers, r => r.StrObjectName == EnuAllowedMicroServiceTranslate.getTranslatedValue(EnuAllowedMicroService.WIREPAS) && r.EAssociatedtechno == EnuAvailableTechno.Wirepas);
+        }
+
+        [Fact]
+        public void TheBleStatisticsGiveTheAddressOfTheDeviceHeard()
+        {
+            BleStatisticsData stats = new BleStatisticsData(new BleDevice { MacAdress = "01:23:45:67:89:AB", jalnotor_base_object_json = "{\"rssi\":-60}" });
+            Assert.Equal("01:23:45:67:89:AB", stats.BleAdress);
+
+            stats.update(new BleDevice { MacAdress = "01:23:45:67:89:AC", jalnotor_base_object_json = "{\"rssi\":-61}" });
+            Assert.Equal("01:23:45:67:89:AC", stats.BleAdress);
         }
     }
 }

@@ -66,6 +66,7 @@ namespace LanlaDor.Model.JalnotorTags.Bluetooth
             // The latest device snapshot replaces the stored one, so getValue always reflects the
             // most recent broadcast while statistics accumulate over all of them.
             this.m_device.clone(device);
+            this.m_strBluetoothAddress = device.MacAdress;
             this.m_dtLastTimestamp = DateTime.Now;
             // 1. Retreive all available data and...
             JalnotorBaseData myBle = new JalnotorBaseData();
