@@ -310,9 +310,9 @@ namespace LanlaDor.Views.GuiFactory
                         myChildren.Add(Resources.UcTagBleConfigureNfc_ltbAdInterval, component);
                     }
                 }
-
-                if (tag.properties.d_advertising_value.default_value != null)
+                else if (tag.properties.d_advertising_value.default_value != null)
                 {
+                    // The double form of the same interval: one "Ad interval" row, read back into both fields.
                     component = getComponent(tag.properties.d_advertising_value.type, Resources.UcTagBleConfigureNfc_ltbAdInterval, tag.properties.d_advertising_value, values.d_advertising_interval);
                     if (component != null)
                     {
