@@ -226,6 +226,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 		#region IConnectable Implementation
 		public void subscribeConnection(string hardwareName)
 		{
+			m_strHardwareName = hardwareName;
 			LoraService loraCom = (LoraService)DeviceController.getInstance().getExternalCommunication(m_strHardwareName);
 
 			if (loraCom != null)
@@ -252,8 +253,6 @@ namespace LanlaDor.Views.Hardware.ReadWrite
 					WizardFactory.getInstance().getErrorDisplay(new BaseError(ex), m_owner).ShowDialog();
 				}
 			}
-
-			m_strHardwareName = hardwareName;
 		}
 
 		public void unsubscribeConnection()

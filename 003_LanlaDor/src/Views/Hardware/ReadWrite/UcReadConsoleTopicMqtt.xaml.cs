@@ -368,11 +368,12 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         #region subscriber handling
         /// <summary>
         /// The subscription id is obtained before the worker starts, so the first poll already
-        /// reads a valid id. The service is looked up by the name already held in
-        /// m_strHardwareName, and the hardwareName argument is stored only afterwards.
+        /// reads a valid id. The hardwareName argument is stored first and the service looked up
+        /// by it.
         /// </summary>
         public void subscribeConnection(string hardwareName)
         {
+            this.m_strHardwareName = hardwareName;
             MqttService targetWleService = (MqttService)DeviceController.getInstance().getExternalCommunication(this.m_strHardwareName);
             if (targetWleService != null)
             {
@@ -395,8 +396,6 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                     WizardFactory.getInstance().getErrorDisplay(new BaseError(ex), null).ShowDialog();
                 }
             }
-
-            this.m_strHardwareName = hardwareName;
         }
 
         /// <summary>
