@@ -90,16 +90,16 @@ namespace LanlaDor.Views.Hardware.ReadWrite
          */
         public void updateUserTheme(UITheme uitheme)
         {
-            // The backgrounds use the text_main colour of the theme, the same key for the grid and
-            // the three labels.
-            this.gridBackground.Background = ColorAdapter.getBrush(uitheme.text_main);
+            // The grid takes the background colour of the theme and the three labels its
+            // text_main colour.
+            this.gridBackground.Background = ColorAdapter.getBrush(uitheme.background);
 
             this.wTitle.updateUserTheme(uitheme);
             this.sectionWirepasPublish.updateUserTheme(uitheme);
 
-            this.tbGatewayId.Background = ColorAdapter.getBrush(uitheme.text_main);
-            this.tbSinkId.Background = ColorAdapter.getBrush(uitheme.text_main);
-            this.tbTagId.Background = ColorAdapter.getBrush(uitheme.text_main);
+            this.tbGatewayId.Foreground = ColorAdapter.getBrush(uitheme.text_main);
+            this.tbSinkId.Foreground = ColorAdapter.getBrush(uitheme.text_main);
+            this.tbTagId.Foreground = ColorAdapter.getBrush(uitheme.text_main);
 
             // A copy is kept so that command buttons created later by updateWirepasCommand get the
             // theme in force at that time.
