@@ -547,7 +547,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 int iKeyTag = pair.Key;
                 // In parallel mode, when the parent container has succeeded, tags still owned by
                 // this step and not valid are rejected by code so they are redone. When the
-                // container has not succeeded, such tags are set valid.
+                // container has not succeeded, such tags are set unvalid.
                 if (EnuParallelStateMachine.Parallel == m_eParallelStateMachine)
                 {
                     if (ProductionController.getInstance().isStepKeyContained(m_strKeyParent)
@@ -573,7 +573,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
 
                         TagProductionController.getInstance().getTagFromKey(iKeyTag).mutTag.WaitOne();
                         bSaveTag = true;
-                        TagProductionController.getInstance().getTagFromKey(iKeyTag).prodResult.ResultState = EnuProdResultState.ProcessedValid;
+                        TagProductionController.getInstance().getTagFromKey(iKeyTag).prodResult.ResultState = EnuProdResultState.ProcessedUnvalid;
 
                     }
 
@@ -721,7 +721,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                         {
                                             m_lTagsId.Remove(iKeyTag);
                                             m_lTagsDone.Add(iKeyTag);
-                                            if (tupleValid.Item1)
+                                            if (m_dicDataValid[iKeyTag])
                                             {
                                                 // A tag rejected by code or user keeps its state. A
                                                 // tag already processed unvalid is accepted only
