@@ -157,8 +157,8 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                     if (ProductionController.getInstance().getStepFromKey(m_strKeyParent) is StateMachineContainer container)
                     {
                         // A configuration to compare against is loaded only for a batch container
-                        // holding exactly one tag key. Otherwise m_tagConfig stays null for this
-                        // run.
+                        // holding exactly one tag key. Otherwise m_tagConfig stays null and the
+                        // step fails below.
                         if (container.ERepeatCondition.Equals(EnuContainerRepeatCondition.Batch)
                             && 1 == container.TagBatch.liTagKeys.Count)
                         {
@@ -167,6 +167,13 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                             m_tagConfig.copy((TagProductionController.getInstance().getTagFromKey(m_iTagKey).config as Tag));
                         }
                     }
+                }
+
+                if (null == m_tagConfig)
+                {
+                    m_eStateRunning = EnuStateRunning.state_activeWithError;
+                    updateRunningState(false);
+                    return StateMachineErrors.I_ERROR_KO;
                 }
 
                 onStartedProgress(null);

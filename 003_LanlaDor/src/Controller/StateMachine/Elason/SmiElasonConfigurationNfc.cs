@@ -112,8 +112,8 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     if (ProductionController.getInstance().getStepFromKey(m_strKeyParent) is StateMachineContainer)
                     {
                         // A tag is only picked up when the parent container repeats by batch and
-                        // holds exactly one tag key. Otherwise m_tagConfig stays null, and the NFC
-                        // check later dereferences it.
+                        // holds exactly one tag key. Otherwise m_tagConfig stays null and the step
+                        // fails below.
                         if ((ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).ERepeatCondition.Equals(EnuContainerRepeatCondition.Batch) && 1 == (ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).TagBatch.liTagKeys.Count)
                         {
                             m_iTagKey = (ProductionController.getInstance().getStepFromKey(m_strKeyParent) as StateMachineContainer).TagBatch.liTagKeys[0];
@@ -125,6 +125,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     }
                 }
 
+                if (null == m_tagConfig) { m_eStateRunning = EnuStateRunning.state_activeWithError; updateRunningState(false); return StateMachineErrors.I_ERROR_KO; }
                 onStartedProgress(null);
                 // A busy worker is cancelled and flagged for restart. RunWorkerCompleted then
                 // starts a new run instead of reporting completion.

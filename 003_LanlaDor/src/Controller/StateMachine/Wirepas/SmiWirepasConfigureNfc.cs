@@ -142,6 +142,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             m_bConfigTypeValid = true;
             m_eStateRunning = EnuStateRunning.state_running;
             m_bReleaseTag = false;
+            m_tagWle = null;
 
             if (OMapItem == null)
             {
@@ -166,8 +167,8 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             try
             {
                 // The tag key and its configuration are only taken when the parent container runs
-                // in batch mode with exactly one tag; otherwise m_iTagKey and m_tagWle keep their
-                // previous values.
+                // in batch mode with exactly one tag; otherwise m_tagWle stays null and the step
+                // fails below.
                 if (ProductionController.getInstance().isStepKeyContained(m_strKeyParent) &&
                     ProductionController.getInstance().getStepFromKey(m_strKeyParent) is StateMachineContainer)
                 {
@@ -194,6 +195,12 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                             return StateMachineErrors.I_ERROR_KO;
                         }
                     }
+                }
+                if (null == m_tagWle)
+                {
+                    m_eStateRunning = EnuStateRunning.state_activeWithError;
+                    updateRunningState(false);
+                    return StateMachineErrors.I_ERROR_KO;
                 }
                 onStartedProgress(null);
 
