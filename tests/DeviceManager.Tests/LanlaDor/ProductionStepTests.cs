@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.Threading;
 using JalnotorCommunicationLibrary.Nfc.NfcReader;
@@ -7,8 +8,14 @@ using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V200;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
 using LanlaDor.Controller;
 using LanlaDor.Controller.StateMachine;
+using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.StateMachine.BluePuck;
+using LanlaDor.Controller.StateMachine.Common;
+using LanlaDor.Controller.StateMachine.Elason;
+using LanlaDor.Controller.StateMachine.Wirepas;
 using LanlaDor.Controller.StateMachineUpdate;
+using LanlaDor.Controller.StateMachineUpdate.Common;
+using LanlaDor.Model;
 using Xunit;
 
 namespace DeviceManager.Tests.LanlaDor
@@ -86,6 +93,107 @@ namespace DeviceManager.Tests.LanlaDor
             finally
             {
                 m_production.removeStep("failed-c");
+                m_tags.clearTags();
+            }
+        }
+
+        /// <summary>
+        /// A configuration step in a batch of two tags has no one tag to configure: it fails at
+        /// its start.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(SmiElasonConfigurationNfc))]
+        [InlineData(typeof(SmiBluePuckConfigurationNfc))]
+        [InlineData(typeof(SmiWirepasConfigureNfc))]
+        public void AConfigurationStepInABatchOfTwoTagsFailsAtItsStart(Type type)
+        {
+            m_tags.clearTags();
+            m_tags.addNewTag(TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, TagBleFactory.KEY_VERSION_4_3_0));
+            m_tags.addNewTag(TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, TagBleFactory.KEY_VERSION_4_3_0));
+            StateMachineContainer container = new StateMachineContainer { StrKey = "two-c", ERepeatCondition = EnuContainerRepeatCondition.Batch };
+            container.TagBatch.liTagKeys.Add(m_tags.getNextTagKey());
+            container.TagBatch.liTagKeys.Add(m_tags.getNextTagKey());
+            StateMachineItem step = (StateMachineItem)Activator.CreateInstance(type);
+            step.StrKey = "two-configure";
+            step.StrKeyParent = "two-c";
+            step.EParallelStateMachine = EnuParallelStateMachine.Main;
+            step.OMapItem = new ObjectMapItem { EAssociatedtechno = EnuAvailableTechno.Nfc, StrObjectName = m_reader.getNfcReaderAllowed()[0] };
+            m_production.addStep(container);
+            m_production.addStep(step);
+            try
+            {
+                Assert.Equal(StateMachineErrors.I_ERROR_KO, step.StartProcess());
+                Assert.Equal(EnuStateRunning.state_activeWithError, step.getRunningState());
+            }
+            finally
+            {
+                m_production.removeStep("two-c");
+                m_tags.clearTags();
+            }
+        }
+
+        /// <summary>
+        /// A synchronisation step in a batch whose one tag is rejected, after a step that has
+        /// not finished.
+        /// </summary>
+        private SmiSynchronisation prepareSynchronisation(string strPrefix, ProdResult.EnuProdResultState eState)
+        {
+            m_tags.clearTags();
+            m_tags.addNewTag(TagFactory.getInstance().createInstance(JalnotorTagTechno.Ble, TagBleFactory.KEY_VERSION_4_3_0));
+            int iKey = m_tags.getNextTagKey();
+            m_tags.getTagFromKey(iKey).prodResult.ResultState = eState;
+            StateMachineContainer container = new StateMachineContainer { StrKey = strPrefix + "-c", ERepeatCondition = EnuContainerRepeatCondition.Batch };
+            container.TagBatch.liTagKeys.Add(iKey);
+            SmiSynchronisation synchronisation = new SmiSynchronisation { StrKey = strPrefix + "-sync", StrKeyParent = strPrefix + "-c", EParallelStateMachine = EnuParallelStateMachine.Main, LKeyPrevious = { strPrefix + "-previous" } };
+            synchronisation.INumTagTransfo = 1;
+            m_production.addStep(container);
+            m_production.addStep(new SmiDisplayuserMessage { StrKey = strPrefix + "-previous", StrKeyParent = strPrefix + "-c", EParallelStateMachine = EnuParallelStateMachine.Main });
+            m_production.addStep(synchronisation);
+            return synchronisation;
+        }
+
+        private static EnuStateRunning waitEnd(StateMachineStep step)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (step.getRunningState().Equals(EnuStateRunning.state_running) && watch.ElapsedMilliseconds < 20000)
+                Thread.Sleep(20);
+            return step.getRunningState();
+        }
+
+        [Fact]
+        public void ASynchronisationOfRejectedTagsWaitsForThePreviousStep()
+        {
+            SmiSynchronisation synchronisation = prepareSynchronisation("sync-rejected", ProdResult.EnuProdResultState.RejectedByUser);
+            try
+            {
+                Assert.Equal(StateMachineErrors.I_ERROR_OK, synchronisation.StartProcess());
+                Thread.Sleep(4000);
+                Assert.Equal(EnuStateRunning.state_running, synchronisation.getRunningState());
+                // the previous step gone, nothing is left to wait for
+                m_production.removeStep("sync-rejected-previous");
+                Assert.Equal(EnuStateRunning.state_finish, waitEnd(synchronisation));
+            }
+            finally
+            {
+                m_production.removeStep("sync-rejected-c");
+                m_tags.clearTags();
+            }
+        }
+
+        [Fact]
+        public void ACancelledSynchronisationEndsWithAnError()
+        {
+            SmiSynchronisation synchronisation = prepareSynchronisation("sync-cancel", ProdResult.EnuProdResultState.Pending);
+            try
+            {
+                Assert.Equal(StateMachineErrors.I_ERROR_OK, synchronisation.StartProcess());
+                Assert.Equal(StateMachineErrors.I_ERROR_OK, synchronisation.cancel());
+                Assert.Equal(EnuStateRunning.state_finishWithError, waitEnd(synchronisation));
+                Assert.False(synchronisation.isConditionSucceed());
+            }
+            finally
+            {
+                m_production.removeStep("sync-cancel-c");
                 m_tags.clearTags();
             }
         }

@@ -341,18 +341,24 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                     }
 
                     // Percentage of valid tags reached. Example: 3 of 4 gives 75. With no valid
-                    // tags this divides by zero; the catch then sets the result to false.
-                    int iProgress = (100 * m_dicTagsValid.Where(x => x.Value == true).Count()) / m_dicTagsValid.Count;
+                    // tags it stays 0 and only the previous steps are waited for.
+                    int iProgress = m_dicTagsValid.Count > 0 ? (100 * m_dicTagsValid.Where(x => x.Value == true).Count()) / m_dicTagsValid.Count : 0;
                     m_oCurrentStateObject = new Tuple<Dictionary<int, bool>, bool, string>(m_dicTagsValid, m_bStepsFinished, Resources.SmiSynchronisation_Step_CheckSynchronisation);
                     m_worker.ReportProgress(iProgress, new Tuple<Dictionary<int, bool>, bool, string>(m_dicTagsValid, m_bStepsFinished, Resources.SmiSynchronisation_Step_CheckSynchronisation));
                     // The sleep happens before the exit test, so even a satisfied condition costs
                     // one full wait.
                     Thread.Sleep(I_SLEEP_TILE);
+                    // A cancel ends the wait with a cancelled, failed result.
+                    if (m_worker.CancellationPending)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
                     if (m_bStepsFinished)
                     {
                         break;
                     }
-                    else if (!m_dicTagsValid.Any(x => x.Value.Equals(false)))
+                    else if (m_dicTagsValid.Count > 0 && !m_dicTagsValid.Any(x => x.Value.Equals(false)))
                     {
                         break;
                     }
@@ -373,7 +379,8 @@ namespace LanlaDor.Controller.StateMachineUpdate.Common
                     }
                 }
 
-                // Both exit paths count as success; only an exception gives a false result.
+                // Both exit paths count as success; only a cancel or an exception gives a false
+                // result.
                 m_bConditionMet = true;
                 e.Result = m_bConditionMet;
             }
