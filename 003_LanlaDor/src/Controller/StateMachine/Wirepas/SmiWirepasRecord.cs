@@ -410,8 +410,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                 ProductionController.getInstance().StepStatistics.ITags = m_lTagsId.Count;
             }
             
-            // Subscription happens once. The direct path never sets m_bIsSubscription, so in that
-            // mode this runs again on each start.
+            // Subscription happens once, until unsubscribeConnection ends it.
             if (!m_bIsSubscription)
             {
                 subscribeConnection();
@@ -796,6 +795,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                     m_msWle.startDataFlow(m_strHostname, m_iPort))
                 {
                     m_msWle.evReportdata += Wle_evReportdata;
+                    m_bIsSubscription = true;
                 }
             }
 
@@ -832,8 +832,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         }
 
         /// <summary>
-        /// In direct mode this returns before the topic is removed and before m_bIsSubscription is
-        /// reset.
+        /// In direct mode this returns before the topic is removed.
         /// </summary>
         public void unsubscribeConnection()
         {
@@ -842,6 +841,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             {
                 m_msWle.stopDataFlow(m_strHostname, m_iPort);
                 m_msWle.evReportdata -= Wle_evReportdata;
+                m_bIsSubscription = false;
                 return;
             }
             // old non Microservice solution
