@@ -125,7 +125,12 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     }
                 }
 
-                if (null == m_tagConfig) { m_eStateRunning = EnuStateRunning.state_activeWithError; updateRunningState(false); return StateMachineErrors.I_ERROR_KO; }
+                if (null == m_tagConfig)
+                {
+                    m_eStateRunning = EnuStateRunning.state_activeWithError;
+                    updateRunningState(false);
+                    return StateMachineErrors.I_ERROR_KO;
+                }
                 onStartedProgress(null);
                 // A busy worker is cancelled and flagged for restart. RunWorkerCompleted then
                 // starts a new run instead of reporting completion.
