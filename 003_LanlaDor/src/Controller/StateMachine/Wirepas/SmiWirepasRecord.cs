@@ -606,7 +606,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                     Match match = regAI.Match(strSensorAdn);
                     if (match.Success && 
                         match.Groups["valueAI"].Success && 
-                        (Convert.ToDouble(match.Groups["valueAI"].ToString()) >= m_expectation.DAnalogInMin && Convert.ToDouble(match.Groups["valueAI"].ToString()) <= m_expectation.DAnalogInMax)
+                        (Double.Parse(match.Groups["valueAI"].ToString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) >= m_expectation.DAnalogInMin && Double.Parse(match.Groups["valueAI"].ToString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) <= m_expectation.DAnalogInMax)
                     )
                     {
                         bCheckValue = true;
@@ -865,6 +865,8 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         // from the real wirepas connection microservice to here directly in Gom
         private void Wle_evReportdata(object sender, IxsaZa.DataPacket data)
         {
+            // The worker takes packets from lDevicesUpdate under the same mutex.
+            additionnalDevicesSynchro.WaitOne();
             try
             {
                 WirepasDisplayInformations wdi = new WirepasDisplayInformations(data);
@@ -910,6 +912,10 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             {
                 LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs in WIREPAS microservice report data : " + ex.Message, SyvoMex.Log.EnuLogLevel.Critical, SyvoMex.Log.EnuLogOrigin.Business));
             }
+            finally
+            {
+                additionnalDevicesSynchro.ReleaseMutex();
+            }
         }
 
         /// <summary>
@@ -921,8 +927,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             do
             {
                 WirepasService wirepas = (WirepasService)DeviceController.getInstance().getExternalCommunication(m_strCommunicationName);
-                // If the service disappears, this loop spins with no sleep and never sees the
-                // cancellation.
+                // While the service is absent, the loop still sleeps and sees the cancellation.
                 if (null != wirepas)
                 {
                     if (additionnalDevicesSynchro.WaitOne())
@@ -933,12 +938,12 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                         }
                         additionnalDevicesSynchro.ReleaseMutex();
                     }
+                }
 
-                    System.Threading.Thread.Sleep(1000);
-                    if (workerAsyncWleUpdate.CancellationPending)
-                    {
-                        e.Cancel = true;
-                    }
+                System.Threading.Thread.Sleep(1000);
+                if (workerAsyncWleUpdate.CancellationPending)
+                {
+                    e.Cancel = true;
                 }
             }
             while (!e.Cancel);
@@ -951,7 +956,8 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         /// </summary>
         private void WorkerAsyncWleUpdate_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            if (e.UserState is MqttReceivedObejct)
+            // ReportProgress only posts this handler, so it takes the worker's mutex itself.
+            if (e.UserState is MqttReceivedObejct && additionnalDevicesSynchro.WaitOne())
             {
                 WirepasInputMessage objWirepasInput = new WirepasInputMessage((e.UserState as MqttReceivedObejct).Message);
 
@@ -1019,6 +1025,7 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                         }
                     }
                 }
+                additionnalDevicesSynchro.ReleaseMutex();
             }
         }
 
@@ -1266,16 +1273,17 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                                                 TagProductionController.getInstance().getTagFromKey(iTagKey).mutTag.WaitOne()
                                             )
                                             {
-                                                // Each tag key is counted once per run through
-                                                // m_lstrLastTagsOk. transformation goes up only on
-                                                // the first pass, and the tag leaves m_lTagsId,
+                                                // Each tag key is counted once through
+                                                // m_lstrLastTagsOk, which a retried run keeps.
+                                                // transformation goes up only on the first pass,
+                                                // and the tag leaves m_lTagsId on every pass,
                                                 // which is what ends the while loop.
                                                 if (null != m_lstrLastTagsOk && !m_lstrLastTagsOk.Contains(iTagKey))
                                                 {
                                                     m_lstrLastTagsOk.Add(iTagKey);
                                                     TagProductionController.getInstance().getTagFromKey(iTagKey).transformation++;
-                                                    m_lTagsId.Remove(iTagKey);
                                                 }
+                                                m_lTagsId.Remove(iTagKey);
                                                 TagProductionController.getInstance().getTagFromKey(iTagKey).prodResult.ResultState = ProdResult.EnuProdResultState.ProcessedValid;
                                                 TagProductionController.getInstance().getTagFromKey(iTagKey).mutTag.ReleaseMutex();
                                             }
@@ -1313,8 +1321,8 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                                                     {
                                                         m_lstrLastTagsOk.Add(iKeyTmp);
                                                         TagProductionController.getInstance().getTagFromKey(iKeyTmp).transformation++;
-                                                        m_lTagsId.Remove(iKeyTmp);
                                                     }
+                                                    m_lTagsId.Remove(iKeyTmp);
                                                     TagProductionController.getInstance().getTagFromKey(iKeyTmp).prodResult.ResultState = ProdResult.EnuProdResultState.ProcessedValid;
                                                     TagProductionController.getInstance().getTagFromKey(iKeyTmp).mutTag.ReleaseMutex();
                                                 }
