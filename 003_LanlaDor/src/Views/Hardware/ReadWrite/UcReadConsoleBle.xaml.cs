@@ -395,11 +395,13 @@ namespace LanlaDor.Views.Hardware.ReadWrite
         }
         public void unsubscribeConnection()
         {
-            // When a microservice was used, only the handler is detached; the flow is left as it
-            // is and the method returns early.
+            // When a microservice was used, only the handler is detached (the microservice keeps
+            // listening for its other clients) and it is forgotten; the flow is left as it is and
+            // the method returns early.
             if (this.bleMs != null)
             {
                 this.bleMs.evReportProgress -= Ble_evReportProgress;
+                this.bleMs = null;
                 return;
             }
 
