@@ -145,9 +145,12 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                     (uint)command.ISourceEndpoint, 
                     Encoding.ASCII.GetBytes(command.StrCommandValue));
 
+            // The broker of the Wirepas hardware of this name; the wirepasBrokerHost setting when
+            // no such hardware is known (e.g. an empty hardware name).
+            string strBrokerHost = (Controller.DeviceController.getInstance().getExternalCommunication(m_strHardwareName) as Controller.Communication.Wirepas.WirepasService)?.StrHostName ?? DmConfiguration.getInstance().CfgUser.StrWirepasBrokerHost;
             DmCommonClassLibrary.Model.Mqtt.MqttTopic oTopic =
                    new DmCommonClassLibrary.Model.Mqtt.MqttTopic();
-            oTopic.StrBrokerAdress = DmConfiguration.getInstance().CfgUser.StrWirepasBrokerHost;
+            oTopic.StrBrokerAdress = strBrokerHost;
             // Topic shape is gw-request/send_data/{gateway}/{sink}; with gateway "gw1" and sink
             // "sink0" it reads gw-request/send_data/gw1/sink0. Empty boxes leave empty path
             // segments.
@@ -159,7 +162,7 @@ namespace LanlaDor.Views.Hardware.ReadWrite
                 new DmCommonClassLibrary.Model.Mqtt.MqttConfigurationObject();
             oConfiguration.HostConfiguration = new DmCommonClassLibrary.Model.Mqtt.MqttHostConfiguration();
             oConfiguration.EMqttFunction = DmCommonClassLibrary.Model.Mqtt.EnuMqttFunction.PublishTopic;
-            oConfiguration.HostConfiguration.StrBrokerHost = DmConfiguration.getInstance().CfgUser.StrWirepasBrokerHost;
+            oConfiguration.HostConfiguration.StrBrokerHost = strBrokerHost;
             // The hardware name given at construction is used as the broker user name.
             oConfiguration.HostConfiguration.StrUserName = m_strHardwareName;
             oConfiguration.HostConfiguration.MqttTopics.Add(oTopic);
