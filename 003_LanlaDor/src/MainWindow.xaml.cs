@@ -330,8 +330,8 @@ namespace LanlaDor
             // Progress is reported at the end of each step's share. With 8 steps each segment is
             // 12.5, so the reports are 12, 25, 37, 50 and so on, truncated by the int cast.
             double dCurrent = dSegment;
-            // A single try around the loop means one failing step stops all the steps after it.
-            // The worker still completes and the window is enabled.
+            // Each step has its own try: a failing step is logged and the steps after it still
+            // run. The worker then completes and the window is enabled.
             try
             {
                 foreach (object item in m_initProcess)
@@ -342,7 +342,14 @@ namespace LanlaDor
                         // Progress is reported before process() runs, so the splash screen names
                         // the step that is in progress.
                         workerLoading.ReportProgress((int)dCurrent, item);
-                        (item as IInitProcess).process(null);
+                        try
+                        {
+                            (item as IInitProcess).process(null);
+                        }
+                        catch (Exception exc)
+                        {
+                            LoggerHandler.getInstance().Logger.add(new LogItem("Exception occurs while loading configuration : " + exc.Message, EnuLogLevel.Error, EnuLogOrigin.APPLICATION));
+                        }
                         dCurrent += dSegment;
                     }
                 }
@@ -370,7 +377,8 @@ namespace LanlaDor
         }
 
         /// <summary>
-        /// Runs even when loading threw, because DoWork catches and only logs the exception.
+        /// Runs even when a loading step threw, because DoWork catches and only logs the exception
+        /// of each step.
         /// </summary>
         private void WorkerLoading_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
