@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -1100,18 +1101,17 @@ namespace LanlaDor.Views.Dialog.WizardSheet
 
         /// <summary>
         /// Validates the production-file flow. The file must be parsed and accepted by
-        /// updateAvailableStateMachines. Some configuration must contain the first ID text. The
-        /// quantity must parse as an int in the range 1..100. The first failure shows its message
-        /// in lblError and returns false.
+        /// updateAvailableStateMachines. Some configuration must hold the first ID as a whole JSON
+        /// value. The quantity must parse as an int in the range 1..100. The first failure shows
+        /// its message in lblError and returns false.
         /// </summary>
         private bool checkPoductionFileValidity()
         {
             if (m_efp != null && m_bProductionFileDoable)
             {
-                // Contains is a substring test. A short first ID such as "1" matches any
-                // configuration holding that digit, and an empty entry matches every
-                // configuration.
-                if (!m_efp.LConfiguration.Any(x => x.Contains(tbFirstId.getValue())))
+                // The first ID is compared with whole JSON values: "2" does not match a
+                // configuration holding 12.
+                if (!m_efp.LConfiguration.Any(x => JToken.Parse(x).SelectTokens("$..*").OfType<JValue>().Any(v => (string)v == tbFirstId.getValue())))
                 {
                     lblError.Content = LanlaDor.Properties.Resources.UcWsProductionTagInformations_invalidFirstId;
                     lblError.Visibility = Visibility.Visible;
@@ -2038,11 +2038,10 @@ namespace LanlaDor.Views.Dialog.WizardSheet
                             // so this TryParse repeats that result. On failure, iQuantity would
                             // stay 0.
                             Int32.TryParse(tbTagQuantity.getValue(), out iQuantity);
-                            // The first tag is located by substring match, so the first
-                            // configuration whose JSON contains the entered ID text is taken.
-                            // checkPoductionFileValidity applied the same Contains rule, so an
-                            // index is expected to be found here.
-                            int iIndex = m_efp.LConfiguration.FindIndex(x => x.Contains(tbFirstId.getValue()));
+                            // The first tag is the first configuration holding the entered ID as
+                            // a whole JSON value. checkPoductionFileValidity applied the same
+                            // rule, so an index is expected to be found here.
+                            int iIndex = m_efp.LConfiguration.FindIndex(x => JToken.Parse(x).SelectTokens("$..*").OfType<JValue>().Any(v => (string)v == tbFirstId.getValue()));
                             // Takes iQuantity consecutive configurations starting at the first ID.
                             // The quantity was already checked to be 1..100, and is checked here
                             // against how many configurations remain after iIndex. For example,
