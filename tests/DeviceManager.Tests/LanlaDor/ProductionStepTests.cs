@@ -6,12 +6,15 @@ using JalnotorTagClassLibrary.JalnotorTags;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth;
 using JalnotorTagClassLibrary.JalnotorTags.Bluetooth.Configuration.V200;
 using JalnotorTagClassLibrary.JalnotorTags.Common.Json;
+using JalnotorTagClassLibrary.JalnotorTags.Quuppa;
+using JalnotorTagClassLibrary.JalnotorTags.Quuppa.Configuration;
 using LanlaDor.Controller;
 using LanlaDor.Controller.StateMachine;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Controller.StateMachine.BluePuck;
 using LanlaDor.Controller.StateMachine.Common;
 using LanlaDor.Controller.StateMachine.Elason;
+using LanlaDor.Controller.StateMachine.Quuppa;
 using LanlaDor.Controller.StateMachine.Wirepas;
 using LanlaDor.Controller.StateMachineUpdate;
 using LanlaDor.Controller.StateMachineUpdate.Common;
@@ -194,6 +197,54 @@ namespace DeviceManager.Tests.LanlaDor
             finally
             {
                 m_production.removeStep("sync-cancel-c");
+                m_tags.clearTags();
+            }
+        }
+
+        /// <summary>
+        /// A Quuppa disable step started again on the batch's next tag while its run on the first
+        /// tag still waits for that tag: the cancelled run settles the first tag, and the restart
+        /// disables the next one.
+        /// </summary>
+        [Fact]
+        public void AQuuppaDisableStartedAgainWhileBusySettlesEachTag()
+        {
+            Assert.True(m_reader.setCurrentReader(m_reader.getNfcReaderAllowed()[0]));
+            m_tags.clearTags();
+            int[] aiKeys = new int[2];
+            for (int i = 0; i < 2; i++)
+            {
+                TagQp tag = (TagQp)TagFactory.getInstance().createInstance(JalnotorTagTechno.Quuppa, TagQpFactory.KEY_VERSION_1_1_0);
+                tag.setProperty(EnuTagQpFields.Enable, EnuJsonProperty.VALUE, 1);
+                tag.setProperty(EnuTagQpFields.ACC, EnuJsonProperty.VALUE, 1);
+                tag.setProperty(EnuTagQpFields.MacAddr, EnuJsonProperty.VALUE, "00000000000" + i);
+                m_tags.addNewTag(tag);
+                aiKeys[i] = m_tags.getNextTagKey();
+                m_tags.AssociateIdentifier(aiKeys[i], "00000000000" + i);
+            }
+            StateMachineContainer container = new StateMachineContainer { StrKey = "qp-busy-c", ERepeatCondition = EnuContainerRepeatCondition.Batch };
+            container.TagBatch.liTagKeys.Add(aiKeys[0]);
+            SmiQuuppaTagDisableNfc disable = new SmiQuuppaTagDisableNfc { StrKey = "qp-busy-disable", StrKeyParent = "qp-busy-c", EParallelStateMachine = EnuParallelStateMachine.Main };
+            ManualResetEvent completed = new ManualResetEvent(false);
+            disable.evProgressCompleted += (strKey, bResult, oEvent) => completed.Set();
+            m_production.addStep(container);
+            m_production.addStep(disable);
+            try
+            {
+                // the first tag, held by another step, keeps the first run busy
+                m_tags.getTagFromKey(aiKeys[0]).mutTag.WaitOne();
+                Assert.Equal(StateMachineErrors.I_ERROR_OK, disable.StartProcess());
+                container.TagBatch.liTagKeys[0] = aiKeys[1];
+                Assert.Equal(StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED, disable.StartProcess());
+                m_tags.getTagFromKey(aiKeys[0]).mutTag.ReleaseMutex();
+
+                Assert.True(completed.WaitOne(20000));
+                Assert.Equal(ProdResult.EnuProdResultState.ProcessedUnvalid, m_tags.getTagFromKey(aiKeys[0]).prodResult.ResultState);
+                Assert.Equal(ProdResult.EnuProdResultState.ProcessedValid, m_tags.getTagFromKey(aiKeys[1]).prodResult.ResultState);
+            }
+            finally
+            {
+                m_production.removeStep("qp-busy-c");
                 m_tags.clearTags();
             }
         }

@@ -28,6 +28,15 @@ public abstract class SmiTagEnableNfc : StateMachineItem
 
     public override int StartProcess()
     {
+        // When a previous run is still busy, it is cancelled and marked for restart, before
+        // anything it uses is replaced; the completion handler then starts the step again.
+        if (m_worker.IsBusy)
+        {
+            m_worker.CancelAsync();
+            m_bRestartProcess = true;
+            return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+        }
+
         // Only a non-parallel step owns the shared step statistics; a parallel step would
         // overwrite those of the main sequence.
         if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -121,16 +130,6 @@ public abstract class SmiTagEnableNfc : StateMachineItem
                                     }
 
                                     onStartedProgress(null);
-                                    // When a previous run is still busy, it is cancelled and
-                                    // marked for restart; the completion handler then starts the
-                                    // worker again.
-                                    if (m_worker.IsBusy)
-                                    {
-                                        m_worker.CancelAsync();
-                                        m_bRestartProcess = true;
-                                        return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                                    }
-
                                     m_worker.RunWorkerAsync();
                                     return StateMachineErrors.I_ERROR_OK;
                                 }
@@ -296,10 +295,10 @@ public abstract class SmiTagEnableNfc : StateMachineItem
         updateRunningState(false);
 
         // When StartProcess found the worker busy, it set m_bRestartProcess, so the step is
-        // started again here instead of reporting completion.
+        // started again here, on the tag now in the batch, instead of reporting completion.
         if (m_bRestartProcess)
         {
-            m_worker.RunWorkerAsync();
+            StartProcess();
             m_bRestartProcess = false;
         }
         else

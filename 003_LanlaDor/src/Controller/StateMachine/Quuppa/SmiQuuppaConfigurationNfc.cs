@@ -117,6 +117,15 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
         public override int StartProcess()
         {
+            // A busy worker cannot be started again, so it is cancelled, before anything it uses
+            // is replaced, and a restart is queued for when it completes.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
             {
                 ProductionController.getInstance().StepStatistics = new SmiTimeStatistics();
@@ -174,18 +183,7 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                 }
 
                 onStartedProgress(null);
-                // A busy worker cannot be started again, so it is cancelled and a restart is
-                // queued for when it completes.
-                if (m_worker.IsBusy)
-                {
-                    m_worker.CancelAsync();
-                    m_bRestartProcess = true;
-                    return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                }
-                else
-                {
-                    m_worker.RunWorkerAsync();
-                }
+                m_worker.RunWorkerAsync();
                 return StateMachineErrors.I_ERROR_OK;
             }
             catch
@@ -316,11 +314,11 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
             updateRunningState(false);
 
-            // A start request that found the worker busy cancelled it and set this flag; the run
-            // starts again here instead of reporting completion.
+            // A start request that found the worker busy cancelled it and set this flag; the step
+            // starts again here, on the tag now in the batch, instead of reporting completion.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
 
                 m_bRestartProcess = false;
             }

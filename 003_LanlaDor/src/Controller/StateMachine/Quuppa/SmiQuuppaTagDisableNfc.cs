@@ -94,6 +94,15 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
         /// </summary>
         public override int StartProcess()
         {
+            // A run that is still busy is cancelled and flagged for restart, before anything it
+            // uses is replaced. The completion handler then starts the step again.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
             {
                 ProductionController.getInstance().StepStatistics = new SmiTimeStatistics();
@@ -152,15 +161,6 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
                                     onStartedProgress(null);
 
-                                    // A run that is still busy is cancelled and flagged for
-                                    // restart. The completion handler then starts the worker
-                                    // again.
-                                    if (m_worker.IsBusy)
-                                    {
-                                        m_worker.CancelAsync();
-                                        m_bRestartProcess = true;
-                                        return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                                    }
                                     m_worker.RunWorkerAsync();
                                     return StateMachineErrors.I_ERROR_OK;
                                 }
@@ -271,11 +271,11 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
             updateRunningState(false);
 
-            // Set by StartProcess when the worker was still busy. The worker is restarted instead
-            // of reporting completion for the cancelled run.
+            // Set by StartProcess when the worker was still busy. The step is started again, on the
+            // tag now in the batch, instead of reporting completion for the cancelled run.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

@@ -94,6 +94,16 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
         public override int StartProcess()
         {
+            // If a previous run is still busy it is cancelled, before anything it uses is
+            // replaced, and m_bRestartProcess makes RunWorkerCompleted start the step again
+            // instead of reporting completion.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Timing statistics are only reset for a step that is not parallel; parallel steps
             // leave the running statistics of the main sequence untouched.
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -162,21 +172,8 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
                                                 m_tagQp.copy(TagProductionController.getInstance().getTagFromKey(m_iTagKey).config as TagQp);
 
                                                 onStartedProgress(null);
-                                                // If a previous run is still busy it is cancelled,
-                                                // and m_bRestartProcess makes RunWorkerCompleted
-                                                // start the worker again instead of reporting
-                                                // completion.
-                                                if (m_worker.IsBusy)
-                                                {
-                                                    m_worker.CancelAsync();
-                                                    m_bRestartProcess = true;
-                                                    return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                                                }
-                                                else
-                                                {
-                                                    m_worker.RunWorkerAsync();
-                                                    return StateMachineErrors.I_ERROR_OK;
-                                                }
+                                                m_worker.RunWorkerAsync();
+                                                return StateMachineErrors.I_ERROR_OK;
                                             }
                                             catch (Exception)
                                             {
@@ -298,10 +295,11 @@ namespace LanlaDor.Controller.StateMachine.Quuppa
 
             updateRunningState(false);
 
-            // When a restart is pending, onCompleted is skipped and the worker runs again.
+            // When a restart is pending, onCompleted is skipped and the step starts again, on the
+            // tag now in the batch.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else
