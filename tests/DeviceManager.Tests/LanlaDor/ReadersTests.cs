@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DmCommonClassLibrary.Model.Bluetooth;
 using JalnotorCommunicationLibrary.CommunicationLibrary.Communication;
 using LanlaDor.Controller;
+using LanlaDor.Controller.Communication.Mqtt;
 using LanlaDor.Controller.Mapping;
 using LanlaDor.Model;
 using LanlaDor.Model.JalnotorTags.Bluetooth;
@@ -28,6 +29,23 @@ namespace DeviceManager.Tests.LanlaDor
 
             stats.update(new BleDevice { MacAdress = "01:23:45:67:89:AC", jalnotor_base_object_json = "{\"rssi\":-61}" });
             Assert.Equal("01:23:45:67:89:AC", stats.BleAdress);
+        }
+
+        [Fact]
+        public void AnMqttServiceTakesASubscriptionRightAfterItsOpen()
+        {
+            // as the screens subscribe to a service the initialisation has just opened
+            MqttService service = new MqttService { StrIpAdress = "127.0.0.1", ICommunicationPort = 0 };
+            Assert.True(service.asyncOpen());
+            try
+            {
+                service.asyncSubscribe();
+                Assert.Equal(1, service.UiCounterCommunicationSubscribed);
+            }
+            finally
+            {
+                service.asyncClose();
+            }
         }
     }
 }

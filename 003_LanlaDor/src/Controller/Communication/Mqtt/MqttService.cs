@@ -88,6 +88,7 @@ namespace LanlaDor.Controller.Communication.Mqtt
             workerMqttHostSubscribers.DoWork += WorkerMqttHostSubscribers_DoWork;
             workerMqttHostSubscribers.ProgressChanged += WorkerMqttHostSubscribers_ProgressChanged;
             workerMqttHostSubscribers.RunWorkerCompleted += WorkerMqttHostSubscribers_RunWorkerCompleted;
+            tcpSubscriber = new Wirepas.TcpMqtt();
             workerMqttHostSubscribers.RunWorkerAsync();
             return true;
         }
@@ -99,7 +100,7 @@ namespace LanlaDor.Controller.Communication.Mqtt
         /// <exception cref="Exception"></exception>
         public uint asyncSubscribe()
         {
-            // Subscribing needs the subscriber object that the worker creates, so asyncOpen must
+            // Subscribing needs the subscriber object that asyncOpen creates, so asyncOpen must
             // have run first.
             if (tcpSubscriber == null)
             {
@@ -195,7 +196,6 @@ namespace LanlaDor.Controller.Communication.Mqtt
         {
             serverMqttBroker = new SyvoMex.Network.TCPServer(IPAddress.Parse(StrIpAdress), ICommunicationPort);
             serverMqttBroker.ITimerCheckTimeDisconnection = MAX_XAIT_SERVER_MQTT_RECEIVED_EVENT;
-            tcpSubscriber = new Wirepas.TcpMqtt();
 
             // The object name decides which broker subscriber the server binds to, LoRa or
             // Wirepas.
