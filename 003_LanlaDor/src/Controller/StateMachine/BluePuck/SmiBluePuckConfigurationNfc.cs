@@ -113,6 +113,16 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
 
         public override int StartProcess()
         {
+            // A worker still busy from an earlier run is asked to cancel, before anything it uses
+            // is replaced, and the restart flag is set. The completed handler then starts the step
+            // again instead of reporting a result.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Parallel runs do not replace the shared step statistics, so the timing of the main
             // sequence is kept.
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -177,16 +187,6 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                 }
 
                 onStartedProgress(null);
-                // A worker still busy from an earlier run is asked to cancel, and the restart flag
-                // is set. The completed handler then starts a new run instead of reporting a
-                // result.
-                if (m_worker.IsBusy)
-                {
-                    m_worker.CancelAsync();
-                    m_bRestartProcess = true;
-                    return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                }
-
                 m_worker.RunWorkerAsync();
 
                 return StateMachineErrors.I_ERROR_OK;
@@ -315,11 +315,11 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
 
             updateRunningState(false);
 
-            // On a restart, onCompleted is skipped, so the caller gets only the result of the
-            // fresh run and not the cancelled one.
+            // On a restart, onCompleted is skipped and the step starts again, on the tag now in the
+            // batch, so the caller gets only the result of the fresh run and not the cancelled one.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

@@ -80,6 +80,16 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
 
         public override int StartProcess()
         {
+            // If a run is still busy it is cancelled and flagged for restart, before anything it
+            // uses is replaced; the completion handler then starts the step again instead of
+            // reporting completion.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Only a non-parallel step starts a fresh statistics record; a parallel one adds to
             // the record already running.
             if (StateMachineUpdate.EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -126,14 +136,6 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
                     try
                     {
                         onStartedProgress(null);
-                        // If a run is still busy it is cancelled and flagged for restart; the
-                        // completion handler then starts it again instead of reporting completion.
-                        if (m_worker.IsBusy)
-                        {
-                            m_worker.CancelAsync();
-                            m_bRestartProcess = true;
-                            return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                        }
                         m_worker.RunWorkerAsync();
                         return StateMachineErrors.I_ERROR_OK;
                     }
@@ -305,10 +307,11 @@ namespace LanlaDor.Controller.StateMachine.BluePuck
             updateRunningState(false);
 
             // A pending restart from StartProcess takes the place of onCompleted, so listeners are
-            // told only once, after the last run.
+            // told only once, after the last run. The step starts again, on the tag now in the
+            // batch.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

@@ -75,6 +75,16 @@ namespace LanlaDor.Controller.StateMachine.Elason
         /// </returns>
         public override int StartProcess()
         {
+            // A busy worker is cancelled and flagged for restart, before anything it uses is
+            // replaced. RunWorkerCompleted then starts the step again instead of reporting
+            // completion.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Parallel machines do not reset the shared step statistics, so the main step's timing
             // is kept.
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -132,19 +142,8 @@ namespace LanlaDor.Controller.StateMachine.Elason
                     return StateMachineErrors.I_ERROR_KO;
                 }
                 onStartedProgress(null);
-                // A busy worker is cancelled and flagged for restart. RunWorkerCompleted then
-                // starts a new run instead of reporting completion.
-                if (m_worker.IsBusy)
-                {
-                    m_worker.CancelAsync();
-                    m_bRestartProcess = true;
-                    return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                }
-                else
-                {
-                    m_worker.RunWorkerAsync();
-                    return StateMachineErrors.I_ERROR_OK;
-                }
+                m_worker.RunWorkerAsync();
+                return StateMachineErrors.I_ERROR_OK;
             }
             catch { m_eStateRunning = EnuStateRunning.state_activeWithError; updateRunningState(false); return StateMachineErrors.I_ERROR_KO; }
         }
@@ -230,7 +229,8 @@ namespace LanlaDor.Controller.StateMachine.Elason
             if (m_eStateRunning.Equals(EnuStateRunning.state_running)) { m_eStateRunning = EnuStateRunning.state_active; }
             else if (m_eStateRunning.Equals(EnuStateRunning.state_runningWithError)) { m_eStateRunning = EnuStateRunning.state_activeWithError; }
             updateRunningState(false);
-            if (m_bRestartProcess) { m_worker.RunWorkerAsync(); m_bRestartProcess = false; }
+            // A pending restart starts the step again, on the tag now in the batch.
+            if (m_bRestartProcess) { StartProcess(); m_bRestartProcess = false; }
             else { onCompleted(result, tagConfig); }
 
             // Time is only recorded when the shared statistics still belong to this step's key.

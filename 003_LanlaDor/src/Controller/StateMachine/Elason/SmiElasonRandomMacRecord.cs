@@ -148,6 +148,15 @@ namespace LanlaDor.Controller.StateMachine.Elason
         /// </summary>
         public override int StartProcess()
         {
+            // If a previous run is still busy, the worker is cancelled, before anything it uses is
+            // replaced, and RunWorkerCompleted starts the step again through m_bRestartProcess.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
             {
                 ProductionController.getInstance().StepStatistics = new SmiTimeStatistics();
@@ -211,14 +220,6 @@ namespace LanlaDor.Controller.StateMachine.Elason
                 // The subscription is made before the worker starts, so advertisements arriving
                 // during the parallel sleep are already queued.
                 subscribeConnection();
-                // If a previous run is still busy, the worker is cancelled and RunWorkerCompleted
-                // restarts it through m_bRestartProcess.
-                if (m_worker.IsBusy)
-                {
-                    m_worker.CancelAsync();
-                    m_bRestartProcess = true;
-                    return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                }
 
                 m_worker.RunWorkerAsync();
 
@@ -605,11 +606,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
             }
             updateRunningState(false);
 
-            // A pending restart relaunches the worker instead of reporting completion, so
-            // onCompleted fires only for the final run.
+            // A pending restart starts the step again, on the tag now in the batch, instead of
+            // reporting completion, so onCompleted fires only for the final run.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

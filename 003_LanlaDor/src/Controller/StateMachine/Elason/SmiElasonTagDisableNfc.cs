@@ -78,6 +78,16 @@ namespace LanlaDor.Controller.StateMachine.Elason
         }
         public override int StartProcess()
         {
+            // If a previous run is still busy, that run is cancelled and a restart is flagged,
+            // before anything it uses is replaced. The restart happens in RunWorkerCompleted, and
+            // this call reports that the worker was busy.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Statistics are reset only for non-parallel steps. Parallel steps leave the shared
             // StepStatistics as they are.
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -132,16 +142,6 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                         try
                                         {
                                             onStartedProgress(null);
-                                            // If a previous run is still busy, that run is
-                                            // cancelled and a restart is flagged. The restart
-                                            // happens in RunWorkerCompleted, and this call reports
-                                            // that the worker was busy.
-                                            if (m_worker.IsBusy)
-                                            {
-                                                m_worker.CancelAsync();
-                                                m_bRestartProcess = true;
-                                                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                                            }
                                             m_worker.RunWorkerAsync();
 
                                             return StateMachineErrors.I_ERROR_OK;
@@ -304,11 +304,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
 
 
 
-            // If a restart was requested while the worker was busy, the worker is run again here
-            // and onCompleted is not raised for this run.
+            // If a restart was requested while the worker was busy, the step is started again
+            // here, on the tag now in the batch, and onCompleted is not raised for this run.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

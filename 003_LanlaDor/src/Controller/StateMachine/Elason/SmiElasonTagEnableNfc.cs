@@ -56,6 +56,16 @@ namespace LanlaDor.Controller.StateMachine.Elason
         }
         public override int StartProcess()
         {
+            // A worker still busy from an earlier run is cancelled rather than started twice,
+            // before anything it uses is replaced. m_bRestartProcess makes the completion handler
+            // start the step again instead of reporting completion.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Statistics are reset only outside parallel mode, so a parallel step does not
             // overwrite the main sequence's timing.
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -122,19 +132,7 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                 m_tagConfig.copy(TagProductionController.getInstance().getTagFromKey(m_iTagKey).config as TagElasonBase);
                             }
                             onStartedProgress(null);
-                            // A worker still busy from an earlier run is cancelled rather than
-                            // started twice. m_bRestartProcess makes the completion handler start
-                            // it again instead of reporting completion.
-                            if (m_worker.IsBusy)
-                            {
-                                m_worker.CancelAsync();
-                                m_bRestartProcess = true;
-                                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                            }
-                            else
-                            {
-                                m_worker.RunWorkerAsync();
-                            }
+                            m_worker.RunWorkerAsync();
                             return StateMachineErrors.I_ERROR_OK;
                         }
                         catch
@@ -260,11 +258,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
 
             updateRunningState(false);
 
-            // A pending restart runs the worker again instead of signalling completion, so
-            // onCompleted fires only for the final run.
+            // A pending restart starts the step again, on the tag now in the batch, instead of
+            // signalling completion, so onCompleted fires only for the final run.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

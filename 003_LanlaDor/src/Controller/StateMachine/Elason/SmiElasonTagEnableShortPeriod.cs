@@ -82,6 +82,16 @@ namespace LanlaDor.Controller.StateMachine.Elason
 
         public override int StartProcess()
         {
+            // If a previous run is still busy, it is cancelled and flagged for restart, before
+            // anything it uses is replaced. The completion handler then starts the step again
+            // instead of reporting completion.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Step statistics are owned by this step only when it is not running as a parallel
             // state machine.
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
@@ -141,15 +151,6 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                         m_tagConfig.copy(TagProductionController.getInstance().getTagFromKey(m_iTagKey).config as TagElasonBase);
                                     }
                                     onStartedProgress(null);
-                                    // If a previous run is still busy, it is cancelled and flagged
-                                    // for restart. The completion handler then starts the worker
-                                    // again instead of reporting completion.
-                                    if (m_worker.IsBusy)
-                                    {
-                                        m_worker.CancelAsync();
-                                        m_bRestartProcess = true;
-                                        return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                                    }
                                     m_worker.RunWorkerAsync();
                                     return StateMachineErrors.I_ERROR_OK;
                                 }
@@ -278,10 +279,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
 
             updateRunningState(false);
 
-            // A restart requested by StartProcess replaces the completion notice for this run.
+            // A restart requested by StartProcess replaces the completion notice for this run; the
+            // step starts again, on the tag now in the batch.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

@@ -101,6 +101,16 @@ namespace LanlaDor.Controller.StateMachine.Elason
         /// </summary>
         public override int StartProcess()
         {
+            // If the worker is still running, it is cancelled and flagged for restart instead of
+            // being started twice, before anything it uses is replaced. The completion handler
+            // then starts the step again.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return (StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED);
+            }
+
             // if it is not a parallel step => reset SMStatistics
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
             {
@@ -149,20 +159,8 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                     try
                                     {
                                         onStartedProgress(null);
-                                        // If the worker is still running, it is cancelled and
-                                        // flagged for restart instead of being started twice. The
-                                        // completion handler then launches the new run.
-                                        if (m_worker.IsBusy)
-                                        {
-                                            m_worker.CancelAsync();
-                                            m_bRestartProcess = true;
-                                            return (StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED);
-                                        }
-                                        else
-                                        {
-                                            m_worker.RunWorkerAsync();
-                                            return (StateMachineErrors.I_ERROR_OK);
-                                        }
+                                        m_worker.RunWorkerAsync();
+                                        return (StateMachineErrors.I_ERROR_OK);
                                     }
                                     catch
                                     {
@@ -331,10 +329,11 @@ namespace LanlaDor.Controller.StateMachine.Elason
             updateRunningState(false);
 
             // A restart was requested because the worker was still busy when StartProcess ran. The
-            // worker is started again, and onCompleted is not raised for the cancelled run.
+            // step is started again, on the tag now in the batch, and onCompleted is not raised for
+            // the cancelled run.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 m_bRestartProcess = false;
             }
             else

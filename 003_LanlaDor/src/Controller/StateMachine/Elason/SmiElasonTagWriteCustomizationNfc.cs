@@ -109,6 +109,17 @@ namespace LanlaDor.Controller.StateMachine.Elason
         /// <returns></returns>
         public override int StartProcess()
         {
+            // When a previous run is still busy, it is cancelled and m_bRestartProcess is set,
+            // before anything it uses is replaced. The completion handler then starts the step
+            // again instead of reporting completion.
+            if (m_worker.IsBusy)
+            {
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             // Init Statistics
             if (EnuParallelStateMachine.Parallel != this.m_eParallelStateMachine) // Not added in the //
             {
@@ -171,22 +182,9 @@ namespace LanlaDor.Controller.StateMachine.Elason
                                 {
                                     onStartedProgress(null);
 
-                                    // When a previous run is still busy, it is cancelled and
-                                    // m_bRestartProcess is set. The completion handler then starts
-                                    // the worker again instead of reporting completion.
-                                    if (m_worker.IsBusy)
-                                    {
-                                        m_worker.CancelAsync();
-                                        m_bRestartProcess = true;
+                                    m_worker.RunWorkerAsync();
 
-                                        return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                                    }
-                                    else
-                                    {
-                                        m_worker.RunWorkerAsync();
-
-                                        return StateMachineErrors.I_ERROR_OK;
-                                    }
+                                    return StateMachineErrors.I_ERROR_OK;
                                 }
                                 catch
                                 {
@@ -380,10 +378,10 @@ namespace LanlaDor.Controller.StateMachine.Elason
             updateRunningState(false);
 
             // When a restart is pending, onCompleted is not raised, so the next run supplies the
-            // outcome.
-            if (this.m_bRestartProcess) // restart worker with waiting task
+            // outcome. The step starts again, on the tag now in the batch.
+            if (this.m_bRestartProcess) // restart the step with waiting task
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 this.m_bRestartProcess = false;
             }
             else

@@ -123,6 +123,16 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
 
         public override int StartProcess()
         {
+            // A busy worker is asked to cancel, before anything it uses is replaced, and the
+            // restart flag makes the completed handler start the step again.
+            if (m_worker.IsBusy == true)
+            {
+                // Cancel the asynchronous operation.
+                m_worker.CancelAsync();
+                m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
             {
                 // Only non-parallel steps reset the shared step statistics; a parallel step would
@@ -204,20 +214,8 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                 }
                 onStartedProgress(null);
 
-                // A busy worker is asked to cancel and the restart flag makes the completed
-                // handler start it again.
-                if (m_worker.IsBusy == true)
-                {
-                    // Cancel the asynchronous operation.
-                    m_worker.CancelAsync();
-                    m_bRestartProcess = true;
-                    return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                }
-                else
-                {
-                    m_worker.RunWorkerAsync();
-                    return StateMachineErrors.I_ERROR_OK;
-                }
+                m_worker.RunWorkerAsync();
+                return StateMachineErrors.I_ERROR_OK;
             }
             catch
             {
@@ -335,10 +333,11 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                 updateRunningState(false);
 
                 // A restart queued by StartProcess while the worker was still busy is run now that
-                // the previous run has finished, and onCompleted is skipped for this run.
+                // the previous run has finished, on the tag now in the batch, and onCompleted is
+                // skipped for this run.
                 if (m_bRestartProcess)
                 {
-                    m_worker.RunWorkerAsync();
+                    StartProcess();
                     m_bRestartProcess = false;
                 }
                 else if (m_tagWle != null)

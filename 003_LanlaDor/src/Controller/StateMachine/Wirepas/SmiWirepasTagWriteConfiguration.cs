@@ -101,12 +101,23 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
         }
 
         /// <summary>
-        /// Runs only when the parent is a batch container holding exactly one tag key, and that tag
+        /// A start while the previous run is still busy only cancels that run. Otherwise the step
+        /// runs only when the parent is a batch container holding exactly one tag key, and that tag
         /// is neither rejected nor marked unvalid by another step. Every other case ends in
         /// activeWithError and returns KO.
         /// </summary>
         public override int StartProcess()
         {
+            // A busy worker is cancelled and flagged for restart, before anything it uses is
+            // replaced. The completion handler then starts the step again instead of reporting a
+            // result.
+            if (this.m_worker.IsBusy)
+            {
+                this.m_worker.CancelAsync();
+                this.m_bRestartProcess = true;
+                return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
+            }
+
             if (EnuParallelStateMachine.Parallel != m_eParallelStateMachine)
             {
                 ProductionController.getInstance().StepStatistics = new SmiTimeStatistics();
@@ -161,15 +172,6 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
                                         }
 
                                         onStartedProgress(null);
-                                        // A busy worker is cancelled and flagged for restart. The
-                                        // completion handler then starts the worker again instead
-                                        // of reporting a result.
-                                        if (this.m_worker.IsBusy)
-                                        {
-                                            this.m_worker.CancelAsync();
-                                            this.m_bRestartProcess = true;
-                                            return StateMachineErrors.I_ERROR_WORKER_BUSY_CANCEL_FAILED;
-                                        }
                                         this.m_worker.RunWorkerAsync();
                                         return StateMachineErrors.I_ERROR_OK;
                                     }
@@ -297,10 +299,10 @@ namespace LanlaDor.Controller.StateMachine.Wirepas
             }
             this.updateRunningState(false);
             // A restart requested during StartProcess takes the place of the onCompleted
-            // notification for this run.
+            // notification for this run; the step starts again, on the tag now in the batch.
             if (m_bRestartProcess)
             {
-                m_worker.RunWorkerAsync();
+                StartProcess();
                 this.m_bRestartProcess = false;
             }
             else if (m_tagWle != null)
